@@ -1,0 +1,67 @@
+using UnityEngine;
+
+using P31RestKit.BusinessEntities;
+using P31RestKit.Common.BusinessEntities;
+using P31RestKit.Common.APIException;
+using Newtonsoft.Json;
+using P31RestKit.Core;
+using P31RestKit.Common;
+using LitJson;
+
+using Game.Api.API;
+using Game.Api.Model;
+using Game.Common.Api.Model;
+using Game.Common.MasterEntities;
+using Game.Common.Sound;
+using Game.Common.Data;
+using Game.Common.Funciton;
+using Game.Util;
+using UnityEngine.Analytics;
+using Game.Api.Model.MasterTable;
+using Game.Common.Scene.GameUI.GachaScene;
+using Game.Api.Model.Gacha;
+using Game.Common.GlobalData;
+
+namespace Game.Common.Api.BusinessEntities
+{
+	public class BELGachaPayLogic : BELGeneralAPILogic
+	{
+	    public int gachaId;
+		public BELGachaPayLogic(){
+
+		}
+
+		public override void SendAPIRequest ()
+		{
+			JsonData jd= new JsonData ();
+		    jd["m_gacha_id"] = gachaId;
+		    
+			string request=jd.ToJson();
+
+            SendAPIRequest<BELResponse> (APIs.GACHA_PAY,request);
+		}
+
+		/// <summary>
+		/// Every local collection a draw can change is replaced, but only on success. A failed draw
+		/// leaves the items, album, messages and history untouched.
+		/// </summary>
+		public override void UpdateLocalDataAndCallDelegateFunction (object obj)
+		{
+			BELResponse response = obj as BELResponse;
+			if (!response.API_INFO.is_error) {
+				PlayerDataSetter.SetPlayerGachaInfoDictionary(response.UPDATE_INFO.gacha_list);
+                PlayerDataSetter.SetPlayerAlbumCGInfoDictionary(response.UPDATE_INFO.player_album_cg_info_list);
+                PlayerDataSetter.SetPlayerAlbumScenarioInfoDictionary(response.UPDATE_INFO.player_album_scenario_info_list);
+                PlayerDataSetter.SetPlayerItemDictionary(response.UPDATE_INFO.player_item_list);
+			    PlayerDataSetter.SetMessageBoxDictionary(response.UPDATE_INFO.message_box_list);
+				// The message box count is set separately from the list.
+				PlayerDataSetter.SetMessageBoxCount(response.UPDATE_INFO.message_box_count);
+			    PlayerDataSetter.SetPlayerGachaHistoryDictionary(response.UPDATE_INFO.player_gacha_history_list);
+            }
+            if (functionDel != null) {
+				functionDel (!response.API_INFO.is_error,obj);
+			}
+            
+		}
+	}
+}
