@@ -15,7 +15,6 @@ using Game.Common.Popup;
 using Game.Common.Scroll;
 using Game.Common.Scene;
 
-using Game.Main.Loading;
 using Game.Main.Jacket;
 using Game.Util;
 using Game.Common.Factory;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Game.Common.Scene;
-using Dictionary;
 
 /// <summary>
 /// Define game constant

@@ -1,6 +1,6 @@
 using Game.Common.Api.Model;
 using Game.Common.Data;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.Scene;
 using Game.Util;
 using Game.Common.Api.BusinessEntities;

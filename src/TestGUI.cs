@@ -1,4 +1,4 @@
-using SDKTool.Payment;
+using Game.Common.Payment;
 using UnityEngine;
 
 public class TestGUI : MonoBehaviour {

@@ -6,7 +6,6 @@ using Game.Common.Factory;
 using Game.Common.Module;
 using Game.Common.Scene;
 using Game.Common.Sound;
-using Game.Common.TimeChange;
 using Game.Common.View;
 using Game.Util;
 using UnityEngine;

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Game.Event.Module;
 using Game.Api.Model;
-using Game.Common.Logger;
-using Game.Event;
 using Game.Common.Module;
 
 namespace Game.Main

@@ -1,7 +1,5 @@
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using Game.Common;
-using Game.Common.GUIController;
 using Game.Common.MasterEntities;
 using Game.Common.Payment;
 using Game.Common.Util;

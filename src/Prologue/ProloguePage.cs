@@ -4,13 +4,11 @@ using Game.Scenario;
 using Game.Util;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.GlobalData;
-using Game.Common.Resource;
 using Game.Common.Scene;
 using Game.Common.Language;
 using Game.Common.Assetbundle;
-using Game.Common.Component;
 
 namespace Game.Prologue
 {

@@ -1,16 +1,12 @@
 using UnityEngine;
 using Utage;
-using UnityEngine.SceneManagement;
 using Game.DownloadPlugin.Download.Manager;
-using Game.Download.AssetFileManager;
 using Game.Common.Api.Model;
 using Game.Common.Scene;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Popup;
 using Game.Common.Factory;
 using Game.Common.Data;
-using Game.Locale;
-using P31RestKit;
 using Game.Common.Language;
 using Game.Common.Loading;
 using Game.Common.Sound;

@@ -1,28 +1,22 @@
 using UnityEngine;
 using Utage;
 using System.Collections;
-using UnityEngine.SceneManagement;
 using Game.DownloadPlugin.Download.Manager;
-using Game.Root.DebugLogView;
-using Game.Common.Command.Delegate;
 
 using Game.Common;
 using Game.Common.Api.Model;
 using System.Collections.Generic;
 using Game.Api.Model.PlayerSignIn;
-using Game.Root.Entities;
 using Game.Common.Scene;
 using Game.Common.Popup;
-using Game.Common.PopupSelection;
 using Game.Common.Loading;
 using Game.Common.Factory;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.Utility.Processor;
 using Game.Common.Language;
 using Game.Common.Data;
 using Game.Events.Jacket;
 using Game.Common.Delegate;
-using Game.Common.PopupMenu;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Scenario
 {

@@ -5,17 +5,10 @@ using Game.Common.Api.BusinessEntities;
 using Game.Common.Delegate;
 using Game.Common.Scene;
 using Game.Common.Factory;
-using Game.Common.Command;
 using Game.Common.Popup;
-using Game.Common.Command.Delegate;
-using Game.Locale;
 using Game.Common.Language;
-using Game.Jacket.Entities;
-using Game.Common.Utility;
-using Game.Jacket;
 using Game.Common.Data;
 using Game.Api.Model.PlayerSignIn;
-using Game.Union.MyPage;
 using Game.Tutorial;
 
 namespace Game.Scenario

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Utage;
 using System;
-using UnityEngine.SceneManagement;
 using Game.DownloadPlugin.Download.Manager;
-using Game.Root.DebugLogView;
 
 namespace Game.Scenario
 {

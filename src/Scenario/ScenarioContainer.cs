@@ -2,11 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Game.Common.Api.Model;
 using Game.Common.Popup;
-using Game.Common.Command.Controller;
-using Game.Common.Command.Delegate;
 using Game.Common.Scene;
 using Game.Common.Factory;
-using Game.Jacket.Entities;
 using Game.Common.Delegate;
 using System.Collections.Generic;
 using Game.Common.Language;
@@ -124,7 +121,7 @@ namespace Game.Scenario
         private void MyPageOnClickHandler()
         {
             DestroyAndHide();
-            if (ScenarioController.GetInstance().scenarioType == ScenarioController.ScenarioType.MAIN)
+            if (ScenarioController.GetInstance().scenarioType == ScenarioType.Normal)
             {
                 //保存して、マイページ
                 ScenarioController.GetInstance().SaveScenario(ScenarioSaveCompleteHandler);

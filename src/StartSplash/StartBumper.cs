@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Common.New.ResourceHandler;
 using Game.Common.Scene;
 using Game.Common.Popup;
 using Game.Common.Sound;
-using Game.Main.Overworld;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.Persistance.Old;
-using Game.Common.Apps.Flurry;
-using Game.Main.Startup;
 using System.Collections.Generic;
 using Game.Common.Delegate;
 using Game.Common.Factory;
@@ -16,7 +11,6 @@ using Game.Main.Menu;
 using Game.Common.Data;
 using Game.Common.Language;
 using Game.Common.Net;
-using Game.Common.Maintenanse;
 
 namespace Game.StartSplash
 {

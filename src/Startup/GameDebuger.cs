@@ -1,7 +1,6 @@
 using Game.Common.Scene;
 using UnityEngine;
 using Game.Common.Factory;
-using Game.Common.Tracking;
 
 namespace Game.Startup
 {

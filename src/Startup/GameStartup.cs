@@ -1,7 +1,6 @@
 using Game.Common.Scene;
 using Game.Manager;
 using Game.Util;
-using Game.Scene;
 using UnityEngine;
 
 namespace Game.Startup
@@ -24,7 +23,7 @@ namespace Game.Startup
 
             // The SDK helper is created after the game base is initialised and before the first
             // scene load, so it exists before the splash scene runs.
-            SDKTool.Instance();
+            Manager.SDKTool.Instance();
 
             // ゲーム起動
             Load();

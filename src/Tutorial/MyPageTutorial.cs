@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Scene;
 using Game.Util;
 using Game.Common.Scene;
 using Game.Common.Factory;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Game.Scene;
 using Game.Scenario;
 using Game.Common.Scene;
 using Game.Common.Factory;

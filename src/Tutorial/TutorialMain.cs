@@ -2,25 +2,18 @@ using DG.Tweening;
 using Game.Common.Api;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Data;
-using Game.Common.Environment;
 using Game.Common.Factory;
-using Game.Common.Jacket;
 using Game.Common.MyJacketImage;
-using Game.Common.Param;
 using Game.Common.Scene;
 using Game.Common.View;
-using Game.Main.Dialog;
 using Game.Main.Jacket;
 using Game.Main.MyPage;
 using Game.Main.StoryPage;
 using Game.Scenario;
 using Game.Util;
 using UnityEngine;
-using FoxPlugin = FoxPlugin;
-using Game.P31;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Game.Common.Logic.AssettypeDetail;
 
 namespace Game.Tutorial {
     /// <summary>

@@ -48,7 +48,7 @@ namespace Game.Util
                 // The second argument marks the first line as column names. Every parser below
                 // looks up fields by those names, so the header row must be present in the
                 // resource.
-                csv = new Game.Util.Csv.CachedCsvReader(new StringReader(text), true);
+                csv = new Csv.CachedCsvReader(new StringReader(text), true);
             }
 		    // Each case must match the resource file name exactly, because the same string also
 		    // builds the Resources path. Renaming a file without changing its case here gives an
@@ -199,7 +199,7 @@ namespace Game.Util
         /// OverflowException. Hashtable.Add throws ArgumentException on a duplicate key. Either
         /// exception ends the whole load, so one bad row means no table is returned at all.
         /// </summary>
-        public static Hashtable GetRewardHb(Game.Util.Csv.CachedCsvReader csv)
+        public static Hashtable GetRewardHb(Csv.CachedCsvReader csv)
 		{
 			Hashtable hb = new Hashtable();
 			while (csv.ReadNextRecord())
@@ -219,7 +219,7 @@ namespace Game.Util
 			return hb;
 		}
 
-		public static Hashtable GetRewardDetailHb(Game.Util.Csv.CachedCsvReader csv)
+		public static Hashtable GetRewardDetailHb(Csv.CachedCsvReader csv)
 		{
 			Hashtable hb = new Hashtable();
 			while (csv.ReadNextRecord())
@@ -236,7 +236,7 @@ namespace Game.Util
 			return hb;
 		}
 
-        public static Hashtable GetCharacter(Game.Util.Csv.CachedCsvReader csv)
+        public static Hashtable GetCharacter(Csv.CachedCsvReader csv)
         {
             Hashtable character = new Hashtable();
             while (csv.ReadNextRecord())
@@ -262,7 +262,7 @@ namespace Game.Util
         /// Unlike the other tables, this one is keyed by the error_code string, not by id. Two rows
         /// with the same error_code fail at Add even if their ids differ.
         /// </summary>
-        public static Hashtable GetErrorMessage(Game.Util.Csv.CachedCsvReader csv)
+        public static Hashtable GetErrorMessage(Csv.CachedCsvReader csv)
         {
             Hashtable m_errorMessage = new Hashtable();
             while (csv.ReadNextRecord())

@@ -3,7 +3,6 @@ using UnityEngine;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
 using Game.Api.Model.PlayerSignIn;
-using Game.Main.HomePage;
 using Game.Common.Api.Model;
 
 namespace Game.Common.Data

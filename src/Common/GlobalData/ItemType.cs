@@ -6,6 +6,10 @@ namespace Game.Common.GlobalData
     public enum ItemType : int
     {
         /// <summary>
+        /// 未選択: the jacket editor's tab kinds before one is chosen
+        /// </summary>
+        All = 0, all = 0, actor = 0, character = 0, pose = 0, scene = 0,
+        /// <summary>
         /// ロゴ
         /// </summary>
         logo = 1,

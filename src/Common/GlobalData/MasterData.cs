@@ -3,7 +3,6 @@ using System.Collections;
 using Game.Common.MasterEntities;
 using Game.Common.Api.Model;
 using System.Collections.Generic;
-using Game.Common.Utils;
 using System;
 using Game.Common.Enums;
 using Game.Common.ConstDef;

@@ -2,7 +2,6 @@ using Game.Common.Factory;
 using Game.Common.Scene;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 namespace Game.Common.Loading
 {
 	/// <summary>

@@ -4,6 +4,10 @@ namespace Game.Common.MasterEntities
 {
         public class MJacketMaterial
         {
+        	/// <summary>
+        	/// The material kinds of the type column, numbered as ItemType
+        	/// </summary>
+        	public enum JacketMaterialType { LOGO = 1, EFFECT = 2, MAKE = 3, FACE = 4, BODY = 5, BACKGROUND = 6 }
         	public int id;
         	public int type;
         	public string title;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debug = Debuger.Debug;
 
 namespace Game.Common.MasterEntities
 {

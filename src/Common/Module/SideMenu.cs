@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Game.Common.Factory;
 using Game.Common.GlobalData;
 using Game.Common.Sound;
-using Game.Constants;
 using Game.Common.Scene;
 using System;
 using Game.Tutorial;

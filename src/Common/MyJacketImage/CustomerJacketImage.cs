@@ -1,10 +1,6 @@
-using Game.Api.Connect;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Assetbundle;
 using Game.Common.Delegate;
-using Game.Constants;
-using Game.ValueObject;
-using MobileKit;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Events.Jacket;
@@ -103,7 +99,7 @@ namespace Game.Common.MyJacketImage
             this.fansText.text = (guest.player_character_list[0].fan_num + guest.player_character_list[1].fan_num) + " Fans";
             JacketImage.Create(jacketData, this.container, true);
             //Background画像
-            image.sprite = Util.PrefabImage.Get("Game/Main/Live/Prefab/Image/Live_bg_Rival0" + (i + 1));
+            image.sprite = Game.Util.PrefabImage.Get("Game/Main/Live/Prefab/Image/Live_bg_Rival0" + (i + 1));
         }
 
         /// <summary>
@@ -121,7 +117,7 @@ namespace Game.Common.MyJacketImage
             this.fansText.text = EventInstance.GetInstance().GetEvent().unit_name + " " + eventGuest.point;
             EventJacketImage.Create(jacketData, this.container, true);
             //Background画像
-            image.sprite = Util.PrefabImage.Get("Game/Main/Live/Prefab/Image/Live_bg_Rival0" + (i + 1));
+            image.sprite = Game.Util.PrefabImage.Get("Game/Main/Live/Prefab/Image/Live_bg_Rival0" + (i + 1));
 
         }
        

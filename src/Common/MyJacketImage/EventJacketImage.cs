@@ -1,4 +1,3 @@
-using Game.Constants;
 using UnityEngine;
 
 using Game.Events.Jacket;

@@ -1,5 +1,3 @@
-using Game.Constants;
-using Game.MasterEntity;
 using UnityEngine;
 using Game.Common.Factory;
 

@@ -3,7 +3,6 @@ using Game.Api.Model.PlayerSignIn;
 
 using System.Collections.Generic;
 using Game.Util;
-using GameManager.Resource;
 using UnityEngine;
 using UnityEngine.UI;
 

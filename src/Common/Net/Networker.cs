@@ -25,7 +25,7 @@ namespace Game.Common.Net
         public static IEnumerator Post<T>(string url, string postJsonStr, HttpResponseHandler httpResponseHandler)
         {
             byte[] postBytes = Encoding.Default.GetBytes(postJsonStr);
-            Request r = new Request("POST", url, postBytes);
+            HTTP.Request r = new HTTP.Request("POST", url, postBytes);
             r.headers.Add("Content-Type", "application/json; charset=UTF-8");
             r.headers.Add("UUID", PlayerData.playerUuid);
             r.headers.Add("Device-ID", AppSystemInfo.GetPlayerDeviceId());
@@ -71,7 +71,7 @@ namespace Game.Common.Net
 
         public static IEnumerator Get<T>(string url, HttpResponseHandler httpResponseHandler)
         {
-            Request r = new Request("GET", url);
+            HTTP.Request r = new HTTP.Request("GET", url);
             r.headers.Add("Device-Platform", "android");
             r.timeout = timeout;
             string userAgentStrTmp = GetUserAgentString().ToString();

@@ -9,9 +9,7 @@ using Game.Common.Factory;
 using Game.Util;
 using Game.Common.Language;
 using Game.Common.Scene;
-using Game.Common.Select;
 using Game.Common.View;
-using Game.Common.Trace;
 using Game.Common.Sound;
 
 namespace Game.Common.PhotoMusicView

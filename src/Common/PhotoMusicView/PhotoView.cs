@@ -7,7 +7,6 @@ using Game.Common.Delegate;
 using UnityEngine.UI;
 using DG.Tweening;
 using Game.Common.View;
-using Game.Common.Trace;
 using Game.Common.Scene;
 using Game.Common.Sound;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Game.Common.Sound;
 using System.Collections;
 using Game.Common.View;
-using Game.Common.Trace;
 namespace Game.Common.Popup
 {
     /// <summary>

@@ -105,7 +105,7 @@ namespace Game.Common.Popup
 			// the drop zone.
 			if (panelRectTransform.anchoredPosition.y < -500f) {
 				gameObjectDelegate (gameObject);
-				GetComponent<Image> ().sprite = Util.PrefabImage.Get ("Game/Main/Scenario/Prefab/Image/btn_selection_act");
+				GetComponent<Image> ().sprite = Game.Util.PrefabImage.Get ("Game/Main/Scenario/Prefab/Image/btn_selection_act");
 			} else {
 				// Kill(true) completes any running return tween first, so its reset handler still
 				// runs before a new tween starts.
@@ -160,9 +160,9 @@ namespace Game.Common.Popup
 		private void Update ()
 		{
 			if (panelRectTransform.anchoredPosition.y < -500f) {
-				GetComponent<Image> ().sprite = Util.PrefabImage.Get ("Game/Main/Scenario/Prefab/Image/btn_selection_act");
+				GetComponent<Image> ().sprite = Game.Util.PrefabImage.Get ("Game/Main/Scenario/Prefab/Image/btn_selection_act");
 			} else {
-				GetComponent<Image> ().sprite = Util.PrefabImage.Get ("Game/Main/Scenario/Prefab/Image/btn_selection_def");
+				GetComponent<Image> ().sprite = Game.Util.PrefabImage.Get ("Game/Main/Scenario/Prefab/Image/btn_selection_def");
 			}
 		}
 	}

@@ -4,9 +4,6 @@ using String = System.String;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System;
-using DragDirection = ScrollDataController.DragDirection;
-using ScrollDirection = ScrollDataController.ScrollDirection;
-using ScrollDir = ScrollDataController.ScrollDir;
 using Hashtable = System.Collections.Hashtable;
 
 namespace Game.Common.Scroll

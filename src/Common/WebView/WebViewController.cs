@@ -7,7 +7,6 @@ using Game.Common.Api.Model;
 using Game.Common.Language;
 using Game.Common.Scene;
 using Game.Common.WebView;
-using UniExtensions;
 using Game.Common.Factory;
 using Game.Common;
 using Game.Common.Data;

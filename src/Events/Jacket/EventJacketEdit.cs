@@ -1,10 +1,9 @@
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
-using Game.Common.Api.ModelEntities;
 using Game.Common.Assetbundle;
 using Game.Common.Data;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.Factory;
 using Game.Common.GlobalData;
 using Game.Common.Language;

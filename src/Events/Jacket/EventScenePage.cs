@@ -7,7 +7,6 @@ using Game.Common.GlobalData;
 using Game.Common.Scene;
 using Game.Common.Popup;
 using Game.Main.Jacket;
-using Game.Common.Api.Dto;
 using Game.Common.Scroll;
 using Game.Common.Factory;
 

@@ -2,15 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Game.Events.Jacket;
-using Game.Common.Api.Dto;
 using Game.Common.GlobalData;
 using Game.Common.Factory;
 using Game.Common.Scene;
 using Game.Common.Api.Model;
-using Game.Common.Api.Entities;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Popup;
-using Game.Library.Api.Common;
 using Game.Common.Data;
 using Game.Util;
 

@@ -19,6 +19,7 @@ using Game.Events.Jacket;
 using Game.Util;
 using UnityEngine;
 using UnityEngine.UI;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Events.Live
 {

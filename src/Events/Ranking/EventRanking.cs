@@ -9,7 +9,6 @@ using Game.Common.Language;
 using Game.Common.View;
 using Game.Scenario;
 using Game.Common.Factory;
-using Game.Common.Fader;
 using Game.Common.Popup;
 using Game.Util;
 using System;
@@ -17,6 +16,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Events.Jacket;
+using Game.Api.Model.PlayerSignIn;
 
 namespace Game.Events.Ranking {
 	/// <summary>

@@ -5,7 +5,6 @@ using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.Delegate;
 using Game.Common.Factory;
-using Game.Common.Fader;
 using Game.Common.Language;
 using Game.Common.MasterEntities;
 using Game.Common.Popup;
@@ -18,6 +17,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Events.Jacket;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Events.StoryPage{
 

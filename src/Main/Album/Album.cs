@@ -11,7 +11,6 @@ using Game.Common.Scroll;
 using Game.Common.Scene;
 using Game.Common.MasterEntities;
 using Game.Common.Sound;
-using Game.Common.EntityParameter;
 using Game.Common.Assetbundle;
 
 namespace Game.Main.Album

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
 using Game.Common.ConstDef;
-using Game.Common.EntityParameter;
 
 namespace Game.Main.Album
 {

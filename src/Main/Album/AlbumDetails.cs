@@ -9,7 +9,6 @@ using Game.Common.MasterEntities;
 using System.Collections.Generic;
 using Game.Common.ConstDef;
 using Game.Common.MyJacketImage;
-using Game.Common.EntityParameter;
 
 namespace Game.Main.Album
 {

@@ -10,7 +10,6 @@ using System;
 using Game.Common.Popup;
 using Game.Common.Language;
 using DG.Tweening;
-using Game.Common.Display.Range;
 using System.Linq;
 using Game.Common.Scroll;
 using Game.Common.PhotoMusicView;

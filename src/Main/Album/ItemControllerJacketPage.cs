@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Game.Common.Api.Model;
 using Game.Common.MasterEntities;
-using Game.Common.Object;
 using Game.Common.GlobalData;
 using Game.Api.Model.PlayerSignIn;
 

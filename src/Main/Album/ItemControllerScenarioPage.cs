@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Game.Common.Api.Model;
 using Game.Common.MasterEntities;
-using Game.Common.Object;
 using Game.Common.GlobalData;
 
 namespace Game.Main.Album

@@ -119,7 +119,7 @@ namespace Game.Main.Album
             if (playerAlbumJacketSave.m_character_group_id == 0)
             {
                 EventCreateJacketManager manager = new EventCreateJacketManager();
-                JacketPhoto jacketPhoto = manager.CreateEventJacket(playerAlbumJacketSave, false, container.transform);
+                Game.Events.Jacket.EventJacketPhoto jacketPhoto = manager.CreateEventJacket(playerAlbumJacketSave, false, container.transform);
                 jacketPhoto.ShowJacketBg(true);
                 return;
             }

@@ -9,7 +9,6 @@ using Game.Common.Popup;
 using Game.Common.Api.Model;
 using Game.Common.MyJacketImage;
 using Game.Common.Factory;
-using Game.Common.AppConfig;
 using Game.Common.Scene;
 using Game.Common;
 

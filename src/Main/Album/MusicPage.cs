@@ -11,7 +11,6 @@ using Game.Common.Api.Model;
 using Game.Common.Popup;
 using Game.Common.PhotoMusicView;
 using Game.Common.Factory;
-using Game.Common.AppConfig;
 using Game.Common.GlobalData;
 using Game.Common;
 using Game.Common.Scene;

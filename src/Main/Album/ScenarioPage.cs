@@ -12,7 +12,6 @@ using Game.Common.PhotoMusicView;
 using Game.Common.Popup;
 using Game.Common.Delegate;
 using Game.Common.Factory;
-using Game.Common.AppConfig;
 using Game.Scenario;
 using Game.Common.GlobalData;
 using Game.Common;

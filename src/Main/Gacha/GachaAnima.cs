@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Common.Resource;
 using Game.Common.Scene;
 using DG.Tweening;
 

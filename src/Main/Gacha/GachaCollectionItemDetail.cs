@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Common.Resource;
 using Game.Common.Scene;
 using Game.Util;
 using Game.Common.Data;
@@ -10,7 +9,6 @@ using Game.Common.MasterEntities;
 using Game.Common.Sound;
 using Game.Common.View;
 using Game.Common.Assetbundle;
-using Game.Common.Extension;
 
 namespace Game.Main.Gacha
 {

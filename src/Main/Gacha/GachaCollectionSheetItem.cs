@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Game.Common.Api.Model;
 using Game.Common.MasterEntities;
-using Game.Common.Resource;
-using Game.Common.Extension;
 using Game.Common.Scene;
 using Game.Util;
 using Game.Common.Factory;

@@ -6,7 +6,6 @@ using Game.Common.MasterEntities;
 using Game.Common.Data;
 using Game.Common.GlobalData;
 using Game.Common.Api.Model;
-using Game.Common.Resource;
 using Game.Common.Assetbundle;
 using Game.Common.Scroll;
 using Game.Common.Factory;

@@ -16,6 +16,7 @@ using Game.Common.Language;
 using UnityEngine.UI;
 using Game.Common.Data;
 using Game.Main.StoryPage;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Gacha
 {

@@ -9,7 +9,6 @@ using Game.Common.Api.Model;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.ConstDef;
 using Game.Common.Data;
-using Game.Common.Deploy;
 using Game.Common.Sound;
 
 namespace Game.Main.Item

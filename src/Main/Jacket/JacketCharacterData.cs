@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Game.Util;
 using Game.Common.MasterEntities;
 using Game.Common;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Jacket
 {

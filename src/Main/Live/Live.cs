@@ -14,7 +14,6 @@ using Game.Common.Delegate;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Tutorial;
-using Debuger;
 
 namespace Game.Main.Live
 {

@@ -1,18 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Game.Common.Control.Prefab;
 using Game.Common.GlobalData;
-using Game.Common.Api.Request.Roadbook;
 using Game.Common.Language;
 using Game.Common.Api.Model;
-using Game.Api.Model.Roadbook;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Factory;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.MasterEntities;
-using Game.Common.Api.Analytics.Event;
-using Debuger;
 using Game.Util;
 
 namespace Game.Main.Live

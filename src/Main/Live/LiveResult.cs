@@ -16,7 +16,6 @@ using Game.Util;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using MessageBox = Game.Common.Module.MessageBox;
 using DG.Tweening;
 using Game.Main;
 using Game.Tutorial;

@@ -15,10 +15,10 @@ using Game.Events.Live;
 using Game.Main.Jacket;
 using Game.Tutorial;
 using Game.Util;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Game.Common.GlobalData;
 
 namespace Game.Main.Live
 {

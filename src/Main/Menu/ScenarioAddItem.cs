@@ -8,7 +8,6 @@ using Game.Common.MasterEntities;
 using Game.Common.Scene;
 using Game.Common.View;
 using Game.Common.Sound;
-using Game.Parchment.Character;
 using Game.Prologue;
 using Game.Scenario;
 using Game.Util;

@@ -1,5 +1,4 @@
 using Game.Common.Scene;
-using Game.Main.MyPage.Item;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,8 +5,6 @@ using Game.Common.Factory;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Common.Scroll;
-using Game.Main.MyPage.Character;
-using Game.Main.MyPage.CharacterAndSupportDialogs;
 using Game.Main.Prologue;
 using Game.Scenario;
 using System.Collections;
@@ -14,7 +12,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Common.View;
-using Game.Common.ViewModel;
 using Game.Common.Language;
 
 

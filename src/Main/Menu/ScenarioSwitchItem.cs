@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Game.Api.Request.Character;
-using Game.Api.Model.Character;
 using Game.Util;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Language;
@@ -9,7 +7,6 @@ using UnityEngine.UI;
 using Game.Common;
 using Game.Common.Scene;
 using Game.Common.View;
-using Boomlagoon.JSON;//ブームライゴンＪｓｏｎ
 using Game.Common.Popup;
 using Game.Common.Factory;
 using System;
@@ -18,6 +15,7 @@ using Game.Common.MasterEntities;
 using Game.Common.Data;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Menu {
         /// <summary>

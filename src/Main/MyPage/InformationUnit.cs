@@ -14,7 +14,7 @@ using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Common.Popup;
 using Game.Common.Language;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.MasterEntities;
 
 namespace Game.Main.MyPage

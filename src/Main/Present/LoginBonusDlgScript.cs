@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Game.Common.Api.Model;
-using Game.Common.Const;
 using Game.Common.Data;
 using Game.Common.Factory;
 using Game.Common.GlobalData;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Debuger;
 using Game.Common.Sound;
 using Game.Common.Language;
 using Game.Common.GlobalData;
@@ -10,10 +9,8 @@ using Game.Common.Factory;
 using Game.Common.Api.Model;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Scene;
-using Game.Common.Message;
 using Game.Common.Data;
 using Game.Common.View;
-using Game.Common.Resource;
 using Game.Main.Item;
 
 namespace Game.Main.Present

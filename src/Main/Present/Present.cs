@@ -1,23 +1,19 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Debuger;
 using System.Collections.Generic;
 using Game.Common.View;
 using Game.Common.Factory;
 using Game.Common.Scene;
 using Game.Common.Data;
 using Game.Api.Model.PlayerSignIn;
-using Game.Api.Model.MailReceive;
 using Game.Common.MasterEntities;
 using Game.Common.GlobalData;
 using Game.Common.Api.Model;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.Resource;
 using Game.Common.Scroll;
 using Game.Common.Language;
-using Game.Common.Common;
-using Game.Common.Message;
+using Game.Main.Item;
 
 namespace Game.Main.Present
 {
@@ -47,7 +43,7 @@ namespace Game.Main.Present
             BackBtn.onClick.AddListener(BackBtnOnClickHandler);
             GetAllPresentBtn.onClick.AddListener(GetAllPresentClick);
             //获取登录奖励
-            Api.Model.PlayerSignIn.LoginBonus info = PlayerDataGetter.GetPlayerLoginBonusInfo();
+            PlayerLoginBonusInfo info = PlayerDataGetter.GetPlayerLoginBonusInfo();
             // The login-bonus button is hidden when the player has no login bonus info.
             if (info != null)
             {

@@ -14,6 +14,7 @@ using Game.Common.Data;
 using Game.Util;
 using Game.Main.Item;
 using Game.Common.Language;
+using Game.Api.Model.PlayerSignIn;
 
 namespace Game.Main.Present
 {

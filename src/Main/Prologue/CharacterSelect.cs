@@ -17,6 +17,7 @@ using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
 using Game.Common.Data;
 using Game.Common.Scene;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Prologue
 {

@@ -16,6 +16,7 @@ using Game.Common.Api.BusinessEntities;
 using Game.Util;
 using Game.Common.Factory;
 using Game.Tutorial;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Prologue
 {

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using UniExtensions;
-using Game.Common.Data.TownGridMapState;
-using Game.Main.Town;
-using Debuger;
 using System;
 using System.Collections.Generic;
 using Game.Api.Model.PlayerSignIn;

@@ -3,17 +3,12 @@ using UnityEngine.UI;
 using System.Collections;
 using Game.Common.MasterEntities;
 using Game.Common.Api.Model;
-using Game.Main.Collection.Character;
 using Game.Common.GlobalData;
-using Game.Common.Data.DataResponse;
 using Game.Common.MyJacketImage;
-using Game.Main.TownMenu;
 using Game.Util;
 using Game.Main.StoryPage;
 using Game.Main.Jacket;
-using UniExtensions;
 using Game.Api.Model.PlayerSignIn;
-using Game.Common.Api.HTML;
 
 
 namespace Game.Main.Ranking{

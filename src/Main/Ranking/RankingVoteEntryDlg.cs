@@ -11,6 +11,7 @@ using Game.Common.Scene;
 using Game.Common.Sound;
 using Game.Main.Jacket;
 using UnityEngine;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Ranking
 {

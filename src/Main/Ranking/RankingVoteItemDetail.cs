@@ -4,6 +4,7 @@ using Game.Common.Api.Model;
 using Game.Common.MyJacketImage;
 using Game.Main.Jacket;
 using UnityEngine;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Ranking
 {

@@ -7,6 +7,7 @@ using Game.Common.MyJacketImage;
 using Game.Main.Jacket;
 using Game.Util;
 using UnityEngine;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Ranking
 {

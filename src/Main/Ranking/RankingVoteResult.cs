@@ -11,6 +11,7 @@ using Game.Common.Scene;
 using Game.Common.Scroll;
 using Game.Common.View;
 using UnityEngine;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Ranking
 {

@@ -10,6 +10,7 @@ using Game.Main.Jacket;
 using Game.Common.Api.Model;
 using Game.Common.Factory;
 using Game.Common.Scene;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Ranking
 {

@@ -8,6 +8,7 @@ using Game.Common.MyJacketImage;
 using Game.Common.Sound;
 using Game.Common.Factory;
 using Game.Common.Scene;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Ranking
 {

@@ -12,7 +12,6 @@ using Game.Common.Payment;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Common.Scroll;
-using Game.Main.Raid;
 using Game.Util;
 
 using System.Collections;

@@ -17,6 +17,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
+using Game.Common.GlobalData;
 
 namespace Game.Main.Shop {
 	/// <summary>
@@ -103,7 +104,7 @@ namespace Game.Main.Shop {
 			if (succeed) {
 				// Jacket gacha tickets get a dialog that links to gacha and refreshes the gacha
 				// detail count if that page is open.
-				if (Convert.ToInt32 (shopItemBuyInfo.item.type) == (int)ItemType.jacketGacha) {
+				if (Convert.ToInt32 (shopItemBuyInfo.item.type) == (int)ItemType.gachaTicket) {
 					GameObject go = GameObjectFactory.Create ("Game/Main/Shop/Prefab/ShopJacketGachaBuySuccessDlg", SceneConstant.UIContainer.transform);
 					ShopJacketGachaBuySuccessDlg script = go.GetComponent<ShopJacketGachaBuySuccessDlg> ();
 					script.goToGachaBtn.gameObject.SetActive (true);

@@ -6,7 +6,6 @@ using Game.Common.Factory;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
 using Game.Common.Sound;
-using Game.Common.UIController;
 using Game.Common.View;
 using Game.Util;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using Game.Common.Factory;
 using Game.Common.GlobalData;
 using Game.Common.Scene;
 using Game.Common.Sound;
-using Game.Common.UIController;
 using Game.Common.View;
 using Game.Main.Gacha;
 using Game.Main.Jacket;

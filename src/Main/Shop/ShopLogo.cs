@@ -11,11 +11,10 @@ using Game.Common.Factory;
 using Game.Common.MasterEntities;
 using Game.Common.Scroll;
 using Game.Common.Sound;
-using Game.Common.Utility;
-using Game.Main.CharacterList;
 using Game.Util;
 using UnityEngine;
 using UnityEngine.UI;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Shop
 {

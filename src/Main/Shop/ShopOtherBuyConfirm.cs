@@ -4,11 +4,11 @@ using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.MasterEntities;
 using Game.Common.Sound;
-using Game.Common.Utility;
 using Game.Util;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Shop
 {

@@ -11,17 +11,12 @@ using Game.Common.Scene;
 using Game.Common.Sound;
 using Game.Common.View;
 using Game.Common.ConstDef;
-using UniExtensions;
 using Game.Util;
 using Game.Common.Module;
 using Game.Main.Jacket;
-using Game.Common.Collections;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.ConstDef.GameConstDef;
-using Debuger;
 using UnityEngine;
 using UnityEngine.UI;
-using P31RestKit;
 
 namespace Game.Main.Shop
 {

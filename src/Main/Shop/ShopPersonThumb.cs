@@ -1,8 +1,6 @@
 using Game.Common.Api.Model;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.Collections;
 using Game.Common.ConstDef;
-using Game.Common.ConstDef.GameConstDef;
 using Game.Common.Data;
 using Game.Common.Factory;
 using Game.Common.GlobalData;
@@ -13,7 +11,6 @@ using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Common.Sound;
 using Game.Util;
-using Debuger;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

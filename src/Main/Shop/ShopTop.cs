@@ -6,15 +6,12 @@ using Game.Common.View;
 using Game.Common.Language;
 using Game.Common.ConstDef;
 using Game.Common.Data;
-using UniExtensions;
 using Game.Common.Scene;
 using Game.Common.Module;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Sound;
-using Debuger;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Common.ConstDef.GameConstDef;
 using Game.Common.Assetbundle;
 
 namespace Game.Main.Shop

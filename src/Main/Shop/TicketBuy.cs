@@ -2,7 +2,6 @@ using System.Linq;
 using Game.Common.Module;
 using Game.Common.Data;
 using Game.Common.Language;
-using Game.Common.Tutorial;
 using Game.Common.ConstDef;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
@@ -11,13 +10,11 @@ using Game.Common.Api.BusinessEntities;
 using Game.Common.Scroll;
 using Game.Common.Factory;
 using Game.Common.Scene;
-using Debuger;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using UniExtensions;
 using DG.Tweening;
 
 namespace Game.Main.Shop

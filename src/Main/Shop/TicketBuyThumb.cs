@@ -11,11 +11,11 @@ using Game.Common.Data;
 using Game.Common.Scene;
 
 using Game.Util;
-using Game.Common.Debug;
 using Game.Common.Language;
 using Game.Common.Factory;
 using Game.Main.Gacha;
 using Game.Main.StoryPage;
+using Game.Common.GlobalData;
 
 namespace Game.Main.Shop
 {
@@ -105,7 +105,7 @@ namespace Game.Main.Shop
                 // other types get no popup or refresh but still update the wallet.
                 switch (System.Convert.ToInt32(this.shopItemBuyInfo.item.type))
                 {
-                    case (int)ItemType.Ticket:
+                    case (int)ItemType.TicketRecovery:
                         TicketCheck ticketCheck = SceneConstant.sceneContainer.pageContainer.GetComponentInChildren<TicketCheck>();
                         if (ticketCheck != null)
                         {
@@ -116,7 +116,7 @@ namespace Game.Main.Shop
                         // with the default ticket number from system info.
                         SceneConstant.sceneContainer.header.SetTicketNum(PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num, PlayerDataGetter.GetSystemInfo().m_parameter.DEFAULT_TICKET_NUM, PlayerDataGetter.GetPlayer().player_login_info.ticket_num);
                         break;
-                    case (int)ItemType.JacketItem:
+                    case (int)ItemType.gachaTicket:
                         GameObject dlgObj = GameObjectFactory.Create("Game/Main/Shop/Prefab/ShopJacketGachaBuySuccessDlg", SceneConstant.UIContainer.transform);
                         ShopJacketGachaBuySuccessDlg successDlg = dlgObj.GetComponent<ShopJacketGachaBuySuccessDlg>();
                         successDlg.goToGachaBtn.gameObject.SetActive(true);

@@ -15,6 +15,7 @@ using Game.Main.Present;
 using Game.Util;
 using UnityEngine;
 using UnityEngine.UI;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.Shop
 {
@@ -271,7 +272,7 @@ namespace Game.Main.Shop
             {
                 // Group-wide slot: only the group total changes. Both character totals are shown
                 // unchanged, and their per-person add labels are not activated.
-                case (int)MJacketMaterial.MJacketMaterialType.LOGO:
+                case (int)MJacketMaterial.JacketMaterialType.LOGO:
                     logoName = GlobalData.MasterData.GetMJacketMaterialImage(jacketBuyInfo.jacketMaterial.id)[0].image_resource_name;
                     int logoPoint = currentPlayerCharacterGroup.logo_m_jacket_material_id == 0 ? 0 : GlobalData.MasterData.GetMJacketMaterial(currentPlayerCharacterGroup.logo_m_jacket_material_id).jacket_point;
                     // A rise is shown as "+n". A drop passes the already negative difference into
@@ -296,7 +297,7 @@ namespace Game.Main.Shop
                     personAPTAll.text = NumberFormat.NumberThreeSprite(lefeCharacterJacketPoint);
                     personBPTAll.text = NumberFormat.NumberThreeSprite(rightCharacterJacketPoint);
                     break;
-                case (int)MJacketMaterial.MJacketMaterialType.EFFECT:
+                case (int)MJacketMaterial.JacketMaterialType.EFFECT:
                     effectName = GlobalData.MasterData.GetMJacketMaterialImage(jacketBuyInfo.jacketMaterial.id)[0].image_resource_name;
                     int effectPoint = currentPlayerCharacterGroup.effect_m_jacket_material_id == 0 ? 0 : GlobalData.MasterData.GetMJacketMaterial(currentPlayerCharacterGroup.effect_m_jacket_material_id).jacket_point;
                     if (changePoint > effectPoint)
@@ -319,7 +320,7 @@ namespace Game.Main.Shop
                 // Character slot. Unlike the group slots, the current item's points are looked up
                 // without a 0 check, so both characters are assumed to have a making item
                 // equipped.
-                case (int)MJacketMaterial.MJacketMaterialType.MAKING:
+                case (int)MJacketMaterial.JacketMaterialType.MAKE:
                     int makingLeftPoint;
                     int makingRightPoint = 0;
                     makingLeftPoint = GlobalData.MasterData.GetMJacketMaterial(leftPerson.making_m_jacket_material_id).jacket_point;
@@ -442,7 +443,7 @@ namespace Game.Main.Shop
                     break;
                 // Same logic as the making slot, applied to face. Both characters are assumed to
                 // have a face item equipped.
-                case (int)MJacketMaterial.MJacketMaterialType.FACE:
+                case (int)MJacketMaterial.JacketMaterialType.FACE:
                     int faceLeftPoint;
                     int faceRightPoint = 0;
                     faceLeftPoint = GlobalData.MasterData.GetMJacketMaterial(leftPerson.face_m_jacket_material_id).jacket_point;
@@ -564,7 +565,7 @@ namespace Game.Main.Shop
                     }
                     break;
                 // Same logic as the making slot, applied to body.
-                case (int)MJacketMaterial.MJacketMaterialType.BODY:
+                case (int)MJacketMaterial.JacketMaterialType.BODY:
                     int bodyLeftPoint;
                     int bodyRightPoint = 0;
                     bodyLeftPoint = GlobalData.MasterData.GetMJacketMaterial(leftPerson.body_m_jacket_material_id).jacket_point;
@@ -686,7 +687,7 @@ namespace Game.Main.Shop
                     }
                     break;
                 // Group slot handled like logo; the character totals are shown unchanged.
-                case (int)MJacketMaterial.MJacketMaterialType.BACKGROUND:
+                case (int)MJacketMaterial.JacketMaterialType.BACKGROUND:
                     backgroundName = GlobalData.MasterData.GetMJacketMaterialImage(jacketBuyInfo.jacketMaterial.id)[0].image_resource_name;
                     int backgroundPoint = currentPlayerCharacterGroup.background_m_jacket_material_id == 0 ? 0 : GlobalData.MasterData.GetMJacketMaterial(currentPlayerCharacterGroup.background_m_jacket_material_id).jacket_point;
                     if (changePoint > backgroundPoint)
@@ -756,7 +757,7 @@ namespace Game.Main.Shop
                 case "PersonA_Btn":
                     switch (jacketBuyInfo.jacketMaterial.type)
                     {
-                        case (int)MJacketMaterial.MJacketMaterialType.MAKING:
+                        case (int)MJacketMaterial.JacketMaterialType.MAKE:
                             leftMakingName = leftName;
                             if (currentPlayerCharacterGroup.player_character_list[rightPersonIndex].making_m_jacket_material_id == 0)
                             {
@@ -767,7 +768,7 @@ namespace Game.Main.Shop
                                 rightMakingName = JacketCharacterData.GetImageName(rightPerson.m_character_id, GlobalData.MasterData.GetMJacketMaterialImage(rightPerson.making_m_jacket_material_id));
                             }
                             break;
-                        case (int)MJacketMaterial.MJacketMaterialType.FACE:
+                        case (int)MJacketMaterial.JacketMaterialType.FACE:
                             leftFaceName = leftName;
                             if (currentPlayerCharacterGroup.player_character_list[rightPersonIndex].face_m_jacket_material_id == 0)
                             {
@@ -778,7 +779,7 @@ namespace Game.Main.Shop
                                 rightFaceName = JacketCharacterData.GetImageName(rightPerson.m_character_id, GlobalData.MasterData.GetMJacketMaterialImage(rightPerson.face_m_jacket_material_id));
                             }
                             break;
-                        case (int)MJacketMaterial.MJacketMaterialType.BODY:
+                        case (int)MJacketMaterial.JacketMaterialType.BODY:
                             leftBodyName = leftName;
                             if (currentPlayerCharacterGroup.player_character_list[rightPersonIndex].body_m_jacket_material_id == 0)
                             {
@@ -799,7 +800,7 @@ namespace Game.Main.Shop
                 case "PersonB_Btn":
                     switch (jacketBuyInfo.jacketMaterial.type)
                     {
-                        case (int)MJacketMaterial.MJacketMaterialType.MAKING:
+                        case (int)MJacketMaterial.JacketMaterialType.MAKE:
                             if (leftPerson.making_m_jacket_material_id == 0)
                             {
                                 leftMakingName = JacketCharacterData.GetImageName(characterLeft.id, GlobalData.MasterData.GetMJacketMaterialImage(characterLeft.making_m_jacket_material_id));
@@ -810,7 +811,7 @@ namespace Game.Main.Shop
                             }
                             rightMakingName = rightName;
                             break;
-                        case (int)MJacketMaterial.MJacketMaterialType.FACE:
+                        case (int)MJacketMaterial.JacketMaterialType.FACE:
                             if (leftPerson.face_m_jacket_material_id == 0)
                             {
                                 leftFaceName = JacketCharacterData.GetImageName(characterLeft.id, GlobalData.MasterData.GetMJacketMaterialImage(characterLeft.face_m_jacket_material_id));
@@ -821,7 +822,7 @@ namespace Game.Main.Shop
                             }
                             rightFaceName = rightName;
                             break;
-                        case (int)MJacketMaterial.MJacketMaterialType.BODY:
+                        case (int)MJacketMaterial.JacketMaterialType.BODY:
                             if (leftPerson.body_m_jacket_material_id == 0)
                             {
                                 leftBodyName = JacketCharacterData.GetImageName(characterLeft.id, GlobalData.MasterData.GetMJacketMaterialImage(characterLeft.body_m_jacket_material_id));
@@ -842,15 +843,15 @@ namespace Game.Main.Shop
                     // affected by any of these tabs.
                     switch (jacketBuyInfo.jacketMaterial.type)
                     {
-                        case (int)MJacketMaterial.MJacketMaterialType.MAKING:
+                        case (int)MJacketMaterial.JacketMaterialType.MAKE:
                             leftMakingName = leftName;
                             rightMakingName = rightName;
                             break;
-                        case (int)MJacketMaterial.MJacketMaterialType.FACE:
+                        case (int)MJacketMaterial.JacketMaterialType.FACE:
                             leftFaceName = leftName;
                             rightFaceName = rightName;
                             break;
-                        case (int)MJacketMaterial.MJacketMaterialType.BODY:
+                        case (int)MJacketMaterial.JacketMaterialType.BODY:
                             leftBodyName = leftName;
                             rightBodyName = rightName;
                             break;

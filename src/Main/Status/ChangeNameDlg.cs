@@ -8,11 +8,11 @@ namespace Game.Main.Status
     using Common.Scene;
     using Common.Sound;
     using DG.Tweening;
-    using Main.StoryPage;
+    using Game.Main.StoryPage;
     using System.Collections.Generic;
-    using UniExtensions;
     using UnityEngine;
     using UnityEngine.UI;
+    using GlobalData = Game.Common.GlobalData;
 
     /// <summary>
     /// Rename dialog: validates the entered first and last names locally, and only sends a change

@@ -14,14 +14,14 @@ namespace Game.Main.Status
     using Common.Sound;
     using Common.View;
     using DG.Tweening;
-    using Main.Jacket;
-    using Main.StoryPage;
+    using Game.Main.Jacket;
+    using Game.Main.StoryPage;
     using System.Collections;
     using System.Collections.Generic;
-    using UniExtensions;
     using UnityEngine;
     using UnityEngine.UI;
     using Util;
+    using GlobalData = Game.Common.GlobalData;
     /// <summary>
     /// Profile page showing the player's name, the pair's cover art, favor hearts and fan counts.
     /// It assumes player_character_list always holds exactly two entries.

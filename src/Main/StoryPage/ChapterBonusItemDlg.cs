@@ -12,6 +12,7 @@ namespace Game.Main.StoryPage
     using UnityEngine;
     using UnityEngine.UI;
     using Util;
+    using GlobalData = Game.Common.GlobalData;
     /// <summary>
     /// Reward dialog for a chapter bonus, a scenario reset, or an event chapter, filled by one of
     /// the three SetData methods.

@@ -2,14 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using Game.Api.Model.PlayerSignIn;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.Factory;
 using Game.Common.Scene;
 using Game.Common.Sound;
-using Game.ConfigData.Data;
-using Game.Scenario.ScenarioData;
+using static Game.Scenario.ScenarioData;
 using UnityEngine.Events;
 using UnityEngine.UI;
 

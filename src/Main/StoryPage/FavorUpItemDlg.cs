@@ -6,7 +6,6 @@ using Game.Common.Factory;
 using Game.Common.GlobalData;
 using Game.Common.Language;
 using Game.Common.MasterEntities;
-using Game.Common.MasterEntities.VO;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Common.Sound;

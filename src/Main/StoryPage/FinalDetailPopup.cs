@@ -2,7 +2,6 @@ using Game.Api.Model.PlayerSignIn;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Common.Assetbundle;
-using Game.Common.Api.Model.MasterResponse;
 using Game.Common.Data;
 using Game.Common.Delegate;
 using Game.Common.Factory;

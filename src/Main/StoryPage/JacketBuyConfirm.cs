@@ -1,6 +1,4 @@
 using Game.Common.Api.Model;
-using Game.Common.Controller;
-using Game.Common.ImageBank;
 using Game.Common.Language;
 using Game.Common.Scene;
 using Game.Common.Util;
@@ -16,15 +14,11 @@ using Game.Common.Api.BusinessEntities;
 using Game.Common.Factory;
 using Game.Api.Model.PlayerSignIn;
 using Game.Main.Gacha;
-using Game.Scenario.ScenarioData;
+using static Game.Scenario.ScenarioData;
 using Game.Common.Assetbundle;
 using Game.Util;
-using Game.Main.Gashapon.Controller;
-using Game.Common.Log;
 using Game.Tutorial;
-using Game.Common.Api.BusinessEntities.UpdateFields;
 using Game.Events.Jacket;
-using Game.Main.Header;
 using Game.Events.StoryPage;
 
 namespace Game.Main.StoryPage

@@ -3,11 +3,10 @@ using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.Factory;
 using Game.Common.GlobalData;
-using Game.Common.ImageBank;
 using Game.Common.Language;
 using Game.Common.MasterEntities;
 using Game.Common.Scene;
-using Game.Scenario.ScenarioData;
+using static Game.Scenario.ScenarioData;
 using Game.Tutorial;
 using Game.Util;
 using System.Collections;
@@ -26,7 +25,7 @@ namespace Game.Main.StoryPage
         public GameObject coinContainer;
         public GameObject freeContainer;
 
-        List<MCheckPointKeyMaterial> checkPointMaterialList;
+        List<Game.Common.Api.Model.MCheckPointKeyMaterial> checkPointMaterialList;
         List<BELJacketCheckMaterial> jacketCheckMaterialList = new List<BELJacketCheckMaterial>();
         public Text messageText;
         /// <summary>
@@ -46,8 +45,8 @@ namespace Game.Main.StoryPage
             Dictionary<int, PlayerItem> playerItem = PlayerDataGetter.GetPlayerItemDictionary();
 
             #region 整理點數資訊
-            checkPointMaterialList = ScenarioCheckPoint.m_check_point_key_material_list;
-            foreach (MCheckPointKeyMaterial checkPoint in checkPointMaterialList)
+            checkPointMaterialList = Game.Scenario.ScenarioData.ScenarioCheckPoint.m_check_point_key_material_list;
+            foreach (Game.Common.Api.Model.MCheckPointKeyMaterial checkPoint in checkPointMaterialList)
             {
                 MJacketMaterial m_jacket_meterial = MasterData.GetMJacketMaterial(checkPoint.m_jacket_material_id);
                 MItemShop m_item_shop = MasterData.GetMItemShopByJacketMaterialId(checkPoint.m_jacket_material_id);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
-using Debuger = XUnity.Common.Debuger;
 
 namespace Game.Main.StoryPage
 {

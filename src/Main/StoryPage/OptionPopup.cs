@@ -1,4 +1,3 @@
-using Debuger = XUnity.Common.Debuger;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Common.Factory;

@@ -6,7 +6,6 @@ using Game.Common.Factory;
 using Game.Common.Scene;
 using Game.Common.View;
 using Game.Tutorial;
-using Debuger = XUnity.Common.Debuger;
 
 
 namespace Game.Main.StoryPage

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Debuger = XUnity.Common.Debuger;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Api.Model;
 using Game.Common.Api.BusinessEntities;
@@ -212,7 +211,7 @@ namespace Game.Main.StoryPage
             // closes the parent.
             foreach (BELPlayerItem item in belPlayerItemList)
             {
-                if (item.item_type == (int)ItemType.FAVOR_ITEM && item.num > 0)
+                if (item.item_type == (int)ItemType.FavorPointUp && item.num > 0)
                 {
                     GameObject favorUpItemDlg = GameObjectFactory.Create("Game/Main/StoryPage/Prefab/FavorUpItemDlg", SceneConstant.UIContainer.transform);
                     FavorUpItemDlg favorUpItem = favorUpItemDlg.GetComponent<FavorUpItemDlg>();
@@ -226,7 +225,7 @@ namespace Game.Main.StoryPage
             }
             // With no such item the shortage dialog opens if master data defines an affection
             // item; the parent closes either way.
-            MItem require = MasterData.GetMItemByType((int)ItemType.FAVOR_ITEM);
+            MItem require = MasterData.GetMItemByType((int)ItemType.FavorPointUp);
             if (require != null)
             {
                 GameObject itemLack = GameObjectFactory.Create("Game/Main/Menu/Prefab/ItemUseLackDlg", SceneConstant.UIContainer.transform);

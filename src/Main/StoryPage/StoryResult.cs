@@ -1,24 +1,20 @@
 using DG.Tweening;
 using Game.Api.Model.PlayerSignIn;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.Factory;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
-using Game.Common.ModelEntities;
 using Game.Common.Scene;
-using Game.Common.Scene.Event;
 using Game.Common.Sound;
-using Game.Common.SocketCore;
 using Game.Common.ConstDef;
-using Game.Core;
 using Game.Util;
-using P31RestKit;
 using System.Collections;
 using System.Collections.Generic;
 using Game.Common.Data;
 using Game.Scenario;
 using UnityEngine;
 using UnityEngine.UI;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.StoryPage
 {

@@ -6,13 +6,12 @@ using UnityEngine.UI;
 using System;
 using Game.Common.Sound;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.SocketCore;
 using Game.Common.Scene;
 using Game.Common.Language;
 using Game.Common.GlobalData;
 using Game.Common.ConstDef;
 using Game.Common.MasterEntities;
-using Game.Common.Delegate.DelegateConstant;
+using static Game.Common.Delegate.DelegateConstant;
 using Game.Common.Data;
 using Game.Main.Gacha;
 using Game.Api.Model.PlayerSignIn;
@@ -21,6 +20,7 @@ using Game.Util;
 using Game.Scenario;
 using Game.Tutorial;
 using Game.Common.Api.Model;
+using GlobalData = Game.Common.GlobalData;
 
 namespace Game.Main.StoryPage
 {
@@ -181,7 +181,7 @@ namespace Game.Main.StoryPage
                 {
                     // Moves the tutorial on at S002, unless a ticket was already added there.
                     if (TutorialController.getInstance().isTutorialUser
-                        && TutorialController.getInstance().currentPageNum == TutorialPageString.S002.ToString()
+                        && TutorialController.getInstance().currentPageNum == TutorialPage.S002.ToString()
                         && !TutorialController.getInstance().scenarioIsAddTicket)
                     {
                         TutorialController.getInstance().ShowTutorialMain().ScenarioStepNext();
@@ -200,7 +200,7 @@ namespace Game.Main.StoryPage
             else
             {
                 if (TutorialController.getInstance().isTutorialUser
-                    && TutorialController.getInstance().currentPageNum == TutorialPageString.S001.ToString())
+                    && TutorialController.getInstance().currentPageNum == TutorialPage.S001.ToString())
                 {
                     TutorialController.getInstance().ShowTutorialMain().ScenarioStepNext();
                 }

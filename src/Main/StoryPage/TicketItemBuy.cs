@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using Game.Common.Sound;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.SocketCore;
 using Game.Common.Scene;
 using Game.Common.Language;
 

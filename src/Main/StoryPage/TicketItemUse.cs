@@ -1,15 +1,12 @@
-using Game.Common.Eventhanlder;
 using UnityEngine;
 using Game.Common.Factory;
 using UnityEngine.UI;
 using System;
 using Game.Common.Sound;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.SocketCore;
 using Game.Common.Scene;
 using Game.Common.GlobalData;
 using Game.Common.Data;
-using Game.Common.Calculator;
 using Game.Main.Shop;
 using Game.Common.Api.Model;
 using Game.Common.Language;

@@ -4,13 +4,10 @@ using UnityEngine.UI;
 using System;
 using Game.Common.Sound;
 using Game.Common.Api.BusinessEntities;
-using Game.Common.SocketCore;
-using Game.Common.Calculator;
 using Game.Common.Data;
 using Game.Common.GlobalData;
 using Game.Common.Api.Model;
 using Game.Common.Language;
-using Game.Common.Api.Model.EventArgs;
 using Game.Tutorial;
 using Game.Common.Scene;
 using Game.Api.Model.PlayerSignIn;
@@ -70,7 +67,7 @@ namespace Game.Main.StoryPage
             RightArrow.onClick.AddListener(RightArrowOnClick);
             Init();
             if (TutorialController.getInstance().isTutorialUser
-                && TutorialController.getInstance().currentPageNum == TutorialPageString.S002.ToString())
+                && TutorialController.getInstance().currentPageNum == TutorialPage.S002.ToString())
             {
                 // During tutorial page S002, the overlay shows and cancel is disabled, so the
                 // player must use an item.
@@ -114,7 +111,7 @@ namespace Game.Main.StoryPage
             // Adding BELRecoverLogic with launch set sends the recover request. The button stays
             // disabled until success, so the request cannot be sent twice.
             BELRecoverLogic bEL = this.gameObject.AddComponent<BELRecoverLogic>();
-            bEL.itemType = (int)BussinessRecoverType.TicketRecover;
+            bEL.itemType = (int)ItemType.TicketRecovery;
             bEL.num = ChoiceNum;
             bEL.functionDel = new BELGeneralAPILogic.FunctionDel(SuccessHandler);
             bEL.launch = true;
@@ -133,7 +130,7 @@ namespace Game.Main.StoryPage
                 }
                 //チュートリアルここから
                 if (TutorialController.getInstance().isTutorialUser
-                    && TutorialController.getInstance().currentPageNum == TutorialPageString.S002.ToString())
+                    && TutorialController.getInstance().currentPageNum == TutorialPage.S002.ToString())
                 {
                     // The tutorial jumps to page S011 after the forced refill.
                     TutorialController.currentPageStr = "S011";

@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using Game.Common;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.MasterEntities;
@@ -8,6 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Game.Common.Model;
 using Game.Common.Util;
+using GlobalData = Game.Common.GlobalData;
 
 namespace SDKTool.Payment
 {

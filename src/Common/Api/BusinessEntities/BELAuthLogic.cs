@@ -1,19 +1,9 @@
 using UnityEngine;
-using Game.Api.Scene.User;
 using UnityEngine.EventSystems;
 
-using Game.Api.Scene.User;
-using P31RestKit.BusinessEntities;
-using P31RestKit.Common.BusinessEntities;
-using P31RestKit.Common.APIException;
-using Newtonsoft.Json;
-using P31RestKit.Core;
-using P31RestKit.Common;
 using LitJson;
 
-using Game.Api.API;
 using Game.Api.Model;
-using Game.Api.Scene.User;
 using Game.Common.Api.Model;
 using Game.DownloadPlugin.Download;
 using Game.DownloadPlugin.Download.Manager;
@@ -38,7 +28,7 @@ namespace Game.Common.Api.BusinessEntities
 		/// </summary>
 		public override void SendAPIRequest ()
 		{
-			string currentDeviceId = Util.AppSystemInfo.GetPlayerDeviceId ();
+			string currentDeviceId = Game.Util.AppSystemInfo.GetPlayerDeviceId ();
 			if (string.IsNullOrEmpty (currentDeviceId)) {
 				isGetAccessToken = false;
 				JsonData jd = new JsonData ();

@@ -1,22 +1,12 @@
 using UnityEngine;
-using Game.Api.Scene.User;
 using UnityEngine.EventSystems;
 
-using P31RestKit.BusinessEntities;
-using P31RestKit.Common.BusinessEntities;
-using P31RestKit.Common.APIException;
-using Newtonsoft.Json;
-using P31RestKit.Core;
-using P31RestKit.Common;
 using LitJson;
 
-using Game.Api.API;
 using Game.Api.Model;
 using Game.Common.Api.Model;
 using Game.Common.Data;
-using Game.Api.Model.MasterTable;
 
-using UnityEngine.Analytics;
 namespace Game.Common.Api.BusinessEntities
 {
 	public class BELDoVoteLogic:BELGeneralAPILogic

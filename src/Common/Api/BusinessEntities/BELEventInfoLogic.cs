@@ -1,22 +1,13 @@
 using UnityEngine;
-using Game.Api.Scene.User;
 using UnityEngine.EventSystems;
 
-using P31RestKit.BusinessEntities;
-using P31RestKit.Common.BusinessEntities;
-using P31RestKit.Common.APIException;
-using Newtonsoft.Json;
-using P31RestKit.Core;
-using P31RestKit.Common;
 using LitJson;
 
-using Game.Api.API;
 using Game.Api.Model;
 using Game.Common.Api.Model;
 using Game.Common.MasterEntities;
 using Game.Common.Data;
 using Game.Common.Scene;
-using Game.Events.BusinessEntities;
 using Game.Events.Jacket;
 
 namespace Game.Common.Api.BusinessEntities

@@ -1,20 +1,12 @@
 using UnityEngine;
 
-using P31RestKit.BusinessEntities;
-using P31RestKit.Common.BusinessEntities;
-using P31RestKit.Common.APIException;
-using Newtonsoft.Json;
-using P31RestKit.Core;
-using P31RestKit.Common;
 using LitJson;
 
-using Game.Api.API;
 using Game.Api.Model;
 using Game.Common.Api.Model;
 using Game.Common.MasterEntities;
 using Game.Common.Sound;
 using Game.Common.Data;
-using Game.Common.Funciton;
 using Game.Util;
 
 namespace Game.Common.Api.BusinessEntities

@@ -1,25 +1,13 @@
 using UnityEngine;
 
-using P31RestKit.BusinessEntities;
-using P31RestKit.Common.BusinessEntities;
-using P31RestKit.Common.APIException;
-using Newtonsoft.Json;
-using P31RestKit.Core;
-using P31RestKit.Common;
 using LitJson;
 
-using Game.Api.API;
 using Game.Api.Model;
 using Game.Common.Api.Model;
 using Game.Common.MasterEntities;
 using Game.Common.Sound;
 using Game.Common.Data;
-using Game.Common.Funciton;
 using Game.Util;
-using UnityEngine.Analytics;
-using Game.Api.Model.MasterTable;
-using Game.Common.Scene.GameUI.GachaScene;
-using Game.Api.Model.Gacha;
 using Game.Common.GlobalData;
 
 namespace Game.Common.Api.BusinessEntities

@@ -248,7 +248,7 @@ namespace Game.Common.Api.BusinessEntities{
 			string content = title;
             string desc = description;
             // OK replays the same request, so the popup repeats for as long as maintenance lasts.
-            List<ConfirmButton> btnsList = new List<ConfirmButton> { new ConfirmButton(ConfirmButtonType.YesBtn, LanguageJP.OK_BTN,new DelegateConstant.VoidDelegate(ReSendRequest),true,true)};
+            List<ConfirmButton> btnsList = new List<ConfirmButton> { new ConfirmButton(ConfirmButtonType.YesBtn, LanguageJP.OK_BTN,new DelegateConstant.VoidDelegate(() => ReSendRequest()),true,true)};
             PopupDlgController.Popup(content, desc, btnsList, false);
         }
 

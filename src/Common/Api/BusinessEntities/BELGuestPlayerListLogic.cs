@@ -7,7 +7,6 @@ using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.GlobalData;
 
-using Game.Main.MainPage;
 
 namespace Game.Common.Api.BusinessEntities
 {

@@ -22,7 +22,7 @@ namespace Game.Common.Api.BusinessEntities
 			JsonData requestJson = new JsonData ();
 			// The checkpoint id comes from the progress already stored locally, so that progress
 			// must be set before this request runs.
-			PlayerCharacterGroupProgress pcg = PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress();
+			var pcg = PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress();
 			requestJson["m_check_point_id"] = pcg.m_check_point_id;
 			requestJson["m_check_point_key_material_id"] = checkPointKeyMaterialId;
 			

@@ -1,7 +1,6 @@
 using Game.Common.Api.Model;
 using Game.Common.Data;
 using LitJson;
-using Game.Shop;
 
 namespace Game.Common.Api.BusinessEntities
 {

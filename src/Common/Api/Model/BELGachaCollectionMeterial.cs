@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Common.Scenario;
 using Game.Common.MasterEntities;
 
 namespace Game.Common.Api.Model

@@ -1,23 +1,13 @@
 using System;
 using Game.Api.Model.PlayerSignIn;
-using Game.Application;
-using Game.Business;
-using Game.Business.Modules;
-using Game.Business.PlayerModel;
 using Game.Common.Data;
 using Game.Common.GlobalData;
-using Game.Common.GlobalData.Constant;
 using Game.Common.MasterEntities;
-using Game.External;
 using Game.Events.Jacket;
 using Game.Util;
-using Game.Business.PlayerEntities;
 using System.Collections;
 using System.Collections.Generic;
-using UniExtensions.Extensions;
-using UniExtensions.Model;
 using UnityEngine;
-using Debuger;
 
 namespace Game.Common.Api.Model
 {

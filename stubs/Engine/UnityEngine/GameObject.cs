@@ -1,0 +1,375 @@
+// Stand-in for the Unity engine's GameObject: a named node with components (its transform, always a
+// RectTransform, first), active flags, component lookup, Find over the live scene and SendMessage.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        private readonly RectTransform rectTransform;
+        private bool active = true;
+
+        // Live objects belong to the running scene; prefab assets (from Resources) are not live.
+        internal bool live;
+        internal bool dontDestroyOnLoad;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, true)
+        {
+        }
+
+        internal GameObject(string name, bool live)
+        {
+            this.name = name;
+            this.live = live;
+            rectTransform = new RectTransform();
+            rectTransform.Attach(this);
+            components.Add(rectTransform);
+            if (live)
+            {
+                EngineHost.RegisterLive(this);
+            }
+        }
+
+        public Transform transform { get { return rectTransform; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public bool activeSelf { get { return active; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = rectTransform; t != null; t = t.parentInternal)
+                {
+                    if (!t.gameObject.active)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+        }
+
+        // Sets the flag without sending messages (used while building clones and prefabs).
+        internal void SetActiveRaw(bool value)
+        {
+            active = value;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (active == value)
+            {
+                return;
+            }
+            active = value;
+            EngineHost.SyncHierarchy(this);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        // Honours [RequireComponent] (adds the required components first); a Transform or
+        // RectTransform request returns the existing transform; messages run if the object is active.
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                return rectTransform;
+            }
+            if (!typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
+            {
+                Debug.LogError("AddComponent asking for invalid type " + componentType + " on " + name);
+                return null;
+            }
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                {
+                    if (t != null && GetComponent(t) == null)
+                    {
+                        AddComponent(t);
+                    }
+                }
+            }
+            Component c = (Component)Serialization.Construct(componentType);
+            c.Attach(this);
+            components.Add(c);
+            if (live)
+            {
+                EngineHost.RegisterComponent(c);
+                if (c is MonoBehaviour mb)
+                {
+                    EngineHost.SyncBehaviour(mb);
+                }
+            }
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in components)
+            {
+                if (c is T t && !c.destroyed)
+                {
+                    return t;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            CollectOwn(list);
+            return list.ToArray();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    list.Add(c);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        // Depth first, self first; inactive objects are skipped unless includeInactive.
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy)
+            {
+                return default(T);
+            }
+            return FindInChildren<T>(this, includeInactive);
+        }
+
+        private static T FindInChildren<T>(GameObject go, bool includeInactive)
+        {
+            T own = go.GetComponent<T>();
+            if (own != null)
+            {
+                return own;
+            }
+            foreach (Transform child in go.transform.children)
+            {
+                if (includeInactive || child.gameObject.activeSelf)
+                {
+                    T found = FindInChildren<T>(child.gameObject, includeInactive);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            if (includeInactive || activeInHierarchy)
+            {
+                CollectInChildren(this, includeInactive, list);
+            }
+            return list.ToArray();
+        }
+
+        private static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            go.CollectOwn(list);
+            foreach (Transform child in go.transform.children)
+            {
+                if (includeInactive || child.gameObject.activeSelf)
+                {
+                    CollectInChildren(child.gameObject, includeInactive, list);
+                }
+            }
+        }
+
+        private void CollectOwn<T>(List<T> list)
+        {
+            foreach (Component c in components)
+            {
+                if (c is T t && !c.destroyed)
+                {
+                    list.Add(t);
+                }
+            }
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = rectTransform; t != null; t = t.parentInternal)
+            {
+                if (!t.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            List<T> list = new List<T>();
+            for (Transform t = rectTransform; t != null; t = t.parentInternal)
+            {
+                if (t.gameObject.activeInHierarchy)
+                {
+                    t.gameObject.CollectOwn(list);
+                }
+            }
+            return list.ToArray();
+        }
+
+        // Finds an active live object by name, or by a "a/b" path (a leading "/" means from a root).
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+            bool fromRoot = name.StartsWith("/", StringComparison.Ordinal);
+            string[] parts = name.Trim('/').Split('/');
+            string last = parts[parts.Length - 1];
+            foreach (GameObject go in EngineHost.LiveObjectsDepthFirst())
+            {
+                if (go.name != last || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                Transform t = go.transform;
+                bool match = true;
+                for (int i = parts.Length - 2; i >= 0 && match; i--)
+                {
+                    t = t.parentInternal;
+                    match = t != null && t.gameObject.name == parts[i];
+                }
+                if (match && (!fromRoot || t.parentInternal == null))
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = Messages.SendToObject(this, methodName, value, true);
+            Messages.CheckReceiver(received, methodName, options);
+        }
+
+        public void SendMessageUpwards(string methodName)
+        {
+            SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessageUpwards(string methodName, object value)
+        {
+            SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessageUpwards(string methodName, SendMessageOptions options)
+        {
+            SendMessageUpwards(methodName, null, options);
+        }
+
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            for (Transform t = rectTransform; t != null; t = t.parentInternal)
+            {
+                received |= Messages.SendToObject(t.gameObject, methodName, value, true);
+            }
+            Messages.CheckReceiver(received, methodName, options);
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object value)
+        {
+            BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = Broadcast(this, methodName, value);
+            Messages.CheckReceiver(received, methodName, options);
+        }
+
+        private static bool Broadcast(GameObject go, string methodName, object value)
+        {
+            bool received = Messages.SendToObject(go, methodName, value, true);
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                received |= Broadcast(child.gameObject, methodName, value);
+            }
+            return received;
+        }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+}

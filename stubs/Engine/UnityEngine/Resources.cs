@@ -1,0 +1,383 @@
+// Stand-in for the Unity engine's Resources. Under EngineHost.ResourcesRoot a file whose name without
+// extension matches the path (.csv .txt .bytes .json) is a TextAsset. Art asked by type (Sprite,
+// Texture, Texture2D, AudioClip, Material) is a blank placeholder. Anything else is a blank placeholder
+// prefab: a GameObject named as the path's last part, carrying the game's MonoBehaviour of that name
+// (if any) with its serialized Unity-object fields filled with blank children. Assets are cached by
+// path; prefabs are not live (Instantiate makes live copies).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private const int FillDepth = 3;
+        private static readonly string[] TextExtensions = { ".csv", ".txt", ".bytes", ".json" };
+        private static readonly Type[] ArtTypes = { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(AudioClip), typeof(Material) };
+
+        private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        private static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type>();
+        private static Dictionary<string, List<Type>> behaviourTypes;
+        private static int scannedAssemblies;
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return null;
+            }
+            Type type = systemTypeInstance ?? typeof(Object);
+            path = path.Replace('\\', '/').Trim('/');
+            string last = path.Substring(path.LastIndexOf('/') + 1);
+            foreach (Type art in ArtTypes)
+            {
+                if (type == art)
+                {
+                    return Cached(art.Name + ":" + path, () => Placeholder(art, last));
+                }
+            }
+            if (type == typeof(TextAsset) || type == typeof(Object))
+            {
+                string file = FindFile(path);
+                if (file != null)
+                {
+                    return Cached("text:" + path, () => new TextAsset(File.ReadAllBytes(file)) { name = last });
+                }
+                if (type == typeof(TextAsset))
+                {
+                    return null;
+                }
+            }
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject prefab = (GameObject)Cached("prefab:" + path, () => Prefab(last));
+                return type == typeof(Component) || !typeof(Component).IsAssignableFrom(type) ? prefab : prefab.GetComponent(type);
+            }
+            return null;
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            lock (cache)
+            {
+                foreach (string key in new List<string>(cache.Keys))
+                {
+                    if (ReferenceEquals(cache[key], assetToUnload))
+                    {
+                        cache.Remove(key);
+                    }
+                }
+            }
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+
+        internal static void ClearCache()
+        {
+            lock (cache)
+            {
+                cache.Clear();
+            }
+        }
+
+        // The first <dir>/src/Resources found walking up from the program's folder, then from the
+        // current directory.
+        internal static string FindDefaultRoot()
+        {
+            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            {
+                for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                {
+                    string candidate = Path.Combine(d.FullName, "src", "Resources");
+                    if (Directory.Exists(candidate))
+                    {
+                        return candidate;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static Object Cached(string key, Func<Object> make)
+        {
+            lock (cache)
+            {
+                Object asset;
+                if (!cache.TryGetValue(key, out asset) || asset == null)
+                {
+                    asset = make();
+                    cache[key] = asset;
+                }
+                return asset;
+            }
+        }
+
+        // The text file for a resource path (the last part has no extension), matched exactly or, failing
+        // that, ignoring case as Unity does.
+        private static string FindFile(string path)
+        {
+            string root = EngineHost.ResourcesRoot;
+            if (root == null || !Directory.Exists(root))
+            {
+                return null;
+            }
+            foreach (string ext in TextExtensions)
+            {
+                string exact = Path.Combine(root, path + ext);
+                if (File.Exists(exact))
+                {
+                    return exact;
+                }
+            }
+            string[] parts = path.Split('/');
+            string dir = root;
+            for (int i = 0; i < parts.Length - 1 && dir != null; i++)
+            {
+                dir = Array.Find(Directory.GetDirectories(dir), d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase));
+            }
+            if (dir == null)
+            {
+                return null;
+            }
+            foreach (string ext in TextExtensions)
+            {
+                string name = parts[parts.Length - 1] + ext;
+                string match = Array.Find(Directory.GetFiles(dir), f => string.Equals(Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase));
+                if (match != null)
+                {
+                    return match;
+                }
+            }
+            return null;
+        }
+
+        // A blank asset of an art type (or any other UnityEngine.Object type), named as given.
+        internal static Object Placeholder(Type type, string name)
+        {
+            Object asset = typeof(ScriptableObject).IsAssignableFrom(type)
+                ? ScriptableObject.CreateInstance(type)
+                : (Object)Serialization.NewInstance(type);
+            asset.name = name;
+            return asset;
+        }
+
+        internal static GameObject Prefab(string name)
+        {
+            GameObject root = new GameObject(name, false);
+            // The game's sound prefabs (Game/Common/Prefab/<name>_sound) are one AudioSource each.
+            if (name.EndsWith("_sound"))
+            {
+                root.AddComponent<AudioSource>();
+            }
+            Type behaviour = FindBehaviourType(name);
+            if (behaviour != null)
+            {
+                // A constructor that throws (e.g. a field initializer reading data not yet loaded)
+                // is reported, and the prefab stays without that component.
+                try
+                {
+                    Fill(root.AddComponent(behaviour), 0);
+                }
+                catch (Exception ex)
+                {
+                    EngineHost.ReportException(ex);
+                }
+            }
+            return root;
+        }
+
+        // Serialized fields of a component: Unity-object fields get blank children (named after the
+        // field) or blank assets; strings, lists, arrays and [Serializable] classes get empty values.
+        private static void Fill(Component component, int depth)
+        {
+            GameObject host = component.gameObject;
+            foreach (FieldInfo f in Serialization.Fields(component.GetType()))
+            {
+                if (f.GetValue(component) != null)
+                {
+                    continue;
+                }
+                // A [HideInInspector] field is set by the game's code, not in the prefab.
+                if (f.IsDefined(typeof(HideInInspector), true))
+                {
+                    continue;
+                }
+                Type ft = f.FieldType;
+                object value = null;
+                if (ft == typeof(GameObject))
+                {
+                    value = Child(host, f.Name);
+                }
+                else if (typeof(Transform).IsAssignableFrom(ft))
+                {
+                    value = Child(host, f.Name).transform;
+                }
+                else if (typeof(Component).IsAssignableFrom(ft))
+                {
+                    Type concrete = Concrete(ft);
+                    if (concrete != null)
+                    {
+                        value = ChildWith(host, f.Name, concrete, depth + 1);
+                    }
+                }
+                else if (typeof(Object).IsAssignableFrom(ft))
+                {
+                    Type concrete = Concrete(ft);
+                    value = concrete == null ? null : Placeholder(concrete, f.Name);
+                }
+                else if (ft == typeof(string))
+                {
+                    value = "";
+                }
+                else if (ft.IsArray)
+                {
+                    value = Array.CreateInstance(ft.GetElementType(), 0);
+                }
+                else if (ft.IsGenericType || Serialization.IsPlainSerializable(ft))
+                {
+                    value = Serialization.NewInstance(ft);
+                }
+                if (value != null)
+                {
+                    f.SetValue(component, value);
+                }
+            }
+        }
+
+        // A child carrying the component; a game behaviour's own fields are filled in turn. A
+        // constructor that throws is reported and leaves the field empty.
+        private static Component ChildWith(GameObject host, string name, Type type, int depth)
+        {
+            try
+            {
+                Component c = Child(host, name).AddComponent(type);
+                if (depth < FillDepth && c is MonoBehaviour && c.GetType().Assembly != typeof(Object).Assembly)
+                {
+                    Fill(c, depth);
+                }
+                return c;
+            }
+            catch (Exception ex)
+            {
+                EngineHost.ReportException(ex);
+                return null;
+            }
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name, false);
+            child.transform.parentInternal = parent.transform;
+            parent.transform.children.Add(child.transform);
+            return child;
+        }
+
+        // The type itself when it can be made, else the first non-abstract subclass (engine types
+        // first, then by full name); null for the bare Component/Behaviour/MonoBehaviour bases.
+        private static Type Concrete(Type type)
+        {
+            if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) || type == typeof(Object))
+            {
+                return null;
+            }
+            if (!type.IsAbstract && !type.IsInterface)
+            {
+                return type;
+            }
+            lock (concreteTypes)
+            {
+                Type found;
+                if (concreteTypes.TryGetValue(type, out found))
+                {
+                    return found;
+                }
+                List<Type> candidates = new List<Type>();
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    foreach (Type t in TypesOf(a))
+                    {
+                        if (type.IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && !t.IsGenericTypeDefinition)
+                        {
+                            candidates.Add(t);
+                        }
+                    }
+                }
+                candidates.Sort((x, y) =>
+                {
+                    int ex = x.Assembly == typeof(Object).Assembly ? 0 : 1;
+                    int ey = y.Assembly == typeof(Object).Assembly ? 0 : 1;
+                    return ex != ey ? ex - ey : string.CompareOrdinal(x.FullName, y.FullName);
+                });
+                found = candidates.Count > 0 ? candidates[0] : null;
+                concreteTypes[type] = found;
+                return found;
+            }
+        }
+
+        // A non-abstract MonoBehaviour type of that name in any loaded assembly, one in a "Game"
+        // namespace first.
+        internal static Type FindBehaviourType(string name)
+        {
+            lock (concreteTypes)
+            {
+                Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+                if (behaviourTypes == null || assemblies.Length != scannedAssemblies)
+                {
+                    behaviourTypes = new Dictionary<string, List<Type>>();
+                    foreach (Assembly a in assemblies)
+                    {
+                        foreach (Type t in TypesOf(a))
+                        {
+                            if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                            {
+                                List<Type> list;
+                                if (!behaviourTypes.TryGetValue(t.Name, out list))
+                                {
+                                    behaviourTypes[t.Name] = list = new List<Type>();
+                                }
+                                list.Add(t);
+                            }
+                        }
+                    }
+                    scannedAssemblies = assemblies.Length;
+                }
+                List<Type> found;
+                if (!behaviourTypes.TryGetValue(name, out found))
+                {
+                    return null;
+                }
+                Type game = found.Find(t => t.Namespace != null && t.Namespace.StartsWith("Game", StringComparison.Ordinal));
+                return game ?? found[0];
+            }
+        }
+
+        private static Type[] TypesOf(Assembly a)
+        {
+            try
+            {
+                return a.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return Array.FindAll(ex.Types, t => t != null);
+            }
+        }
+    }
+}
