@@ -167,6 +167,7 @@ namespace UnityEngine
         private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(source.name, false);
+            copy.placeholder = source.placeholder;
             copy.SetActiveRaw(source.activeSelf);
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -539,6 +539,15 @@ namespace UnityEngine
             {
                 LoadNow(entry.index, entry.additive);
                 entry.op.Complete();
+                // As in Unity, code after `yield return` of the load runs once the new scene is
+                // awake and before its Start calls.
+                foreach (Coroutine co in coroutines.ToArray())
+                {
+                    if (CanResume(co) && co.wait == Coroutine.Wait.Async && co.waitTarget == entry.op)
+                    {
+                        Step(co);
+                    }
+                }
             }
         }
 

@@ -15,6 +15,10 @@ namespace UnityEngine
         internal bool live;
         internal bool dontDestroyOnLoad;
 
+        // Part of a placeholder prefab (or a copy of one): the real prefab is not here, so what the
+        // game asks of it - a component, a child - is made on demand (Resources.OnDemand).
+        internal bool placeholder;
+
         public GameObject() : this("New Game Object")
         {
         }
@@ -117,6 +121,12 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            T own = OwnComponent<T>();
+            return own != null || !placeholder ? own : (T)(object)Resources.OnDemand(this, typeof(T));
+        }
+
+        private T OwnComponent<T>()
+        {
             foreach (Component c in components)
             {
                 if (c is T t && !c.destroyed)
@@ -136,7 +146,7 @@ namespace UnityEngine
                     return c;
                 }
             }
-            return null;
+            return placeholder ? Resources.OnDemand(this, type) : null;
         }
 
         public T[] GetComponents<T>()
@@ -171,12 +181,13 @@ namespace UnityEngine
             {
                 return default(T);
             }
-            return FindInChildren<T>(this, includeInactive);
+            T found = FindInChildren<T>(this, includeInactive);
+            return found != null || !placeholder ? found : GetComponent<T>();
         }
 
         private static T FindInChildren<T>(GameObject go, bool includeInactive)
         {
-            T own = go.GetComponent<T>();
+            T own = go.OwnComponent<T>();
             if (own != null)
             {
                 return own;
@@ -289,6 +300,15 @@ namespace UnityEngine
                 if (match && (!fromRoot || t.parentInternal == null))
                 {
                     return go;
+                }
+            }
+            // A path that goes on inside a placeholder: the rest is made there on demand.
+            for (int k = parts.Length - 1; k > 0; k--)
+            {
+                GameObject head = Find((fromRoot ? "/" : "") + string.Join("/", parts, 0, k));
+                if (head != null)
+                {
+                    return head.placeholder ? head.transform.Find(string.Join("/", parts, k, parts.Length - k)).gameObject : null;
                 }
             }
             return null;

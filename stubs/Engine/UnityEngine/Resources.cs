@@ -181,11 +181,7 @@ namespace UnityEngine
         internal static GameObject Prefab(string name)
         {
             GameObject root = new GameObject(name, false);
-            // The game's sound prefabs (Game/Common/Prefab/<name>_sound) are one AudioSource each.
-            if (name.EndsWith("_sound"))
-            {
-                root.AddComponent<AudioSource>();
-            }
+            root.placeholder = true;
             Type behaviour = FindBehaviourType(name);
             if (behaviour != null)
             {
@@ -284,9 +280,59 @@ namespace UnityEngine
         private static GameObject Child(GameObject parent, string name)
         {
             GameObject child = new GameObject(name, false);
+            child.placeholder = true;
             child.transform.parentInternal = parent.transform;
             parent.transform.children.Add(child.transform);
             return child;
+        }
+
+        // What a placeholder is asked for and lacks: a concrete component type is added (a game
+        // behaviour with its fields filled), a child name gets a blank placeholder child; null for
+        // anything else (Transform, interfaces, abstract bases with no subclass).
+        internal static Component OnDemand(GameObject host, Type type)
+        {
+            Type concrete = typeof(Transform).IsAssignableFrom(type) || !typeof(Component).IsAssignableFrom(type) ? null : Concrete(type);
+            if (concrete == null || host.destroyed)
+            {
+                return null;
+            }
+            // Filled before it wakes, as a prefab's component would be.
+            bool active = host.activeSelf;
+            host.SetActiveRaw(false);
+            Component c = host.AddComponent(concrete);
+            host.SetActiveRaw(active);
+            if (c is MonoBehaviour && concrete.Assembly != typeof(Object).Assembly)
+            {
+                Fill(c, 1);
+            }
+            if (host.live)
+            {
+                // The children just filled in join the running scene, then the component wakes.
+                foreach (GameObject g in EngineHost.Subtree(host))
+                {
+                    if (!g.live)
+                    {
+                        g.live = true;
+                        EngineHost.RegisterLive(g);
+                        g.components.ForEach(EngineHost.RegisterComponent);
+                    }
+                }
+                EngineHost.SyncHierarchy(host);
+            }
+            return c;
+        }
+
+        internal static Transform OnDemandChild(Transform parent, string name)
+        {
+            GameObject child = new GameObject(name, false);
+            child.placeholder = true;
+            child.transform.SetParent(parent, false);
+            if (parent.gameObject.live)
+            {
+                child.live = true;
+                EngineHost.RegisterLive(child);
+            }
+            return child.transform;
         }
 
         // The type itself when it can be made, else the first non-abstract subclass (engine types
@@ -309,7 +355,7 @@ namespace UnityEngine
                     return found;
                 }
                 List<Type> candidates = new List<Type>();
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (Assembly a in OwnAssemblies())
                 {
                     foreach (Type t in TypesOf(a))
                     {
@@ -333,11 +379,18 @@ namespace UnityEngine
 
         // A non-abstract MonoBehaviour type of that name in any loaded assembly, one in a "Game"
         // namespace first.
+        // The assemblies loaded beside this engine (its own load context), so that a process
+        // holding several worlds finds each world's own game types.
+        private static Assembly[] OwnAssemblies()
+        {
+            return new List<Assembly>(System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly).Assemblies).ToArray();
+        }
+
         internal static Type FindBehaviourType(string name)
         {
             lock (concreteTypes)
             {
-                Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+                Assembly[] assemblies = OwnAssemblies();
                 if (behaviourTypes == null || assemblies.Length != scannedAssemblies)
                 {
                     behaviourTypes = new Dictionary<string, List<Type>>();

@@ -125,7 +125,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return null;
+            return from.gameObject.placeholder ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
         }
 
         public Transform FindChild(string n)
