@@ -28,7 +28,8 @@ namespace Game.Main.Prologue
 
         void Start()
         {
-
+            selectBtn.onClick.AddListener(CharacterSelectedClickedHandler);
+            cancleBtn.GetComponent<Button>().onClick.AddListener(CharacterCancleClickedHandler);
         }
 
         /// <summary>

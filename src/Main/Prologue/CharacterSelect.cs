@@ -132,6 +132,11 @@ namespace Game.Main.Prologue
 				shadow.gameObject.SetActive(true);
 		}
 
+		void Start()
+		{
+			okBtn.onClick.AddListener(OkBtnClickedHandler);
+		}
+
 		private void EnableCharacterItem()
 		{
 			Invoke("EnableItemBtn", 1);
