@@ -1,8 +1,18 @@
 // Test helper: the game started from scene 0 as the example builds it, against a server
-// stand-in on loopback, with its own data folder; frames are pumped until a condition holds.
+// stand-in on loopback, with its own data folder; frames are pumped until a condition holds, and
+// a tap is the button's onClick invoked, as the event system would.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using Game.Common.Popup;
 using Game.Common.Scene;
+using Game.Main.Prologue;
+using Game.Prologue;
+using Game.StartSplash;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,12 +50,6 @@ namespace Tests
             Assert.True(EngineHost.RunUntil(condition, maxFrames), "not reached: " + what + "\n" + string.Join("\n", EngineHost.Log));
         }
 
-        public static GameObject Page(string name)
-        {
-            Transform page = SceneConstant.sceneContainer.pageContainer.Find(name);
-            return page == null ? null : page.gameObject;
-        }
-
         public static T Find<T>() where T : UnityEngine.Object
         {
             return UnityEngine.Object.FindObjectOfType<T>();
@@ -54,6 +58,112 @@ namespace Tests
         public static void Tap(Button button)
         {
             button.onClick.Invoke();
+        }
+
+        /// <summary>The title after the 4 s prompt: its StartTop is shown.</summary>
+        public void ToTitle()
+        {
+            Until(() => Find<StartTop>() != null, "title");
+        }
+
+        public int Count(string request)
+        {
+            return Server.Requests.Count(r => r == request);
+        }
+
+        /// <summary>The newest popup dialog, or null.</summary>
+        public static ConfirmDlg Popup()
+        {
+            Transform ui = SceneConstant.UIContainer.transform;
+            for (int i = ui.childCount - 1; i >= 0; i--)
+            {
+                if (ui.GetChild(i).name == "ConfirmDlg" && ui.GetChild(i).gameObject.activeInHierarchy)
+                {
+                    return ui.GetChild(i).GetComponents<ConfirmDlg>().FirstOrDefault();
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Taps the popup's button of that kind once its buttons are wired (next frame).</summary>
+        public static void TapPopup(ConfirmDlg dlg, ConfirmButtonType type)
+        {
+            EngineHost.RunFrames(1);
+            Tap(dlg.GetComponentsInChildren<ConfirmBtn>().First(b => b.confirmButtonType == type).button);
+            EngineHost.RunFrames(1);
+        }
+
+        /// <summary>From the title of a first start to the name entry: start, prologue.</summary>
+        public NameEntry ToNameEntry()
+        {
+            ToTitle();
+            Tap(Find<StartBumper>().startButton);
+            Until(() => Find<ProloguePage>() != null, "prologue");
+            EngineHost.RunFrames(2);
+            Tap(Find<ProloguePage>().prologue);
+            Until(() => Find<NameEntry>() != null, "name entry");
+            // a person takes a moment to type, and the prologue's closing fade ends meanwhile
+            EngineHost.RunFrames(120);
+            return Find<NameEntry>();
+        }
+
+        /// <summary>The whole sign-up of a new player, up to the Main scene.</summary>
+        public void SignUp()
+        {
+            NameEntry entry = ToNameEntry();
+            Tap(entry.SetNameBtn);
+            Tap(entry.EnterBtn);
+            Until(() => Find<CharacterSelect>() != null, "character select");
+            EngineHost.RunFrames(70);
+            CharacterSelect select = Find<CharacterSelect>();
+            foreach (CharacterItem item in select.container.GetComponentsInChildren<CharacterItem>().Take(2))
+            {
+                Pick(item);
+            }
+            Tap(select.okBtn);
+            EngineHost.RunFrames(1);
+            TapPopup(Popup(), ConfirmButtonType.YesBtn);
+            Until(() => Application.loadedLevel == (int)SceneEnum.Main, "main scene");
+        }
+
+        /// <summary>A tap on a character and Yes on its profile.</summary>
+        public static void Pick(CharacterItem item)
+        {
+            Tap(item.selectBtn);
+            EngineHost.RunFrames(1);
+            ConfirmDlg profile = Popup();
+            if (profile != null)
+            {
+                TapPopup(profile, ConfirmButtonType.YesBtn);
+            }
+        }
+
+        /// <summary>
+        /// A player registered from another device, straight through the server's routes; gives
+        /// its device id and migration code.
+        /// </summary>
+        public static (string deviceId, int migrationCode) Register(GameServerStandIn server, string base64Password = null)
+        {
+            JsonNode signup = Post(server, "/api/player/signup", "{\"first_name\":\"sora\",\"last_name\":\"aoi\",\"m_character_id_1\":1,\"m_character_id_2\":2}", null);
+            string deviceId = (string)signup["API_INFO"]["device_id"];
+            if (base64Password != null)
+            {
+                Post(server, "/api/player/updatepw", "{\"password\":\"" + base64Password + "\"}", deviceId);
+            }
+            return (deviceId, (int)signup["UPDATE_INFO"]["player"]["migration_code"]);
+        }
+
+        private static JsonNode Post(GameServerStandIn server, string route, string body, string deviceId)
+        {
+            using (HttpClient client = new HttpClient())
+            {
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + route) { Content = new StringContent(body, Encoding.UTF8, "application/json") };
+                if (deviceId != null)
+                {
+                    request.Headers.Add("Device-ID", deviceId);
+                }
+                return JsonNode.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
+            }
         }
     }
 }

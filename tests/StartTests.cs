@@ -1,58 +1,58 @@
 using System.Linq;
 using Game.Common.Popup;
 using Game.Common.Scene;
-using Game.Main.Prologue;
-using Game.Prologue;
 using Game.StartSplash;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>J1, the start to the title, and the restart that the server codes and migration use.</summary>
     public class StartTests
     {
         [Fact]
-        public void Probe() => Isolated.Run(typeof(StartTests), nameof(ProbeBody));
+        public void Title_follows_the_prompt_and_its_start_button_plays_the_intro_once() => Isolated.Run(typeof(StartTests), nameof(Title));
 
-        private static void ProbeBody()
+        private static void Title()
         {
             GameRun run = GameRun.Start();
-            run.Until(() => GameRun.Find<StartBumper>() != null && GameRun.Find<StartTop>() != null && GameRun.Find<StartTop>().gameObject.activeSelf, "title");
-            EngineHost.RunFrames(260);
-            GameRun.Tap(GameRun.Find<StartBumper>().startButton);
-            run.Until(() => GameRun.Find<ProloguePage>() != null, "prologue");
-            EngineHost.RunFrames(2);
-            GameRun.Tap(GameRun.Find<ProloguePage>().prologue);
-            run.Until(() => GameRun.Find<NameEntry>() != null, "name entry");
-            EngineHost.RunFrames(120);
-            NameEntry entry = GameRun.Find<NameEntry>();
-            GameRun.Tap(entry.SetNameBtn);
-            GameRun.Tap(entry.EnterBtn);
-            run.Until(() => GameRun.Find<CharacterSelect>() != null, "character select");
-            EngineHost.RunFrames(70);
-            CharacterSelect select = GameRun.Find<CharacterSelect>();
-            foreach (CharacterItem item in select.container.GetComponentsInChildren<CharacterItem>().Take(2))
-            {
-                GameRun.Tap(item.selectBtn);
-                EngineHost.RunFrames(2);
-                ConfirmBtn yes = GameRun.Find<ConfirmBtn>();
-                GameRun.Tap(yes.button);
-                EngineHost.RunFrames(2);
-            }
-            GameRun.Tap(select.okBtn);
-            EngineHost.RunFrames(2);
-            GameRun.Tap(GameRun.Find<ConfirmBtn>().button);
-            run.Until(() => Application.loadedLevel == 2, "main scene");
-            EngineHost.RunFrames(10);
-            System.Console.WriteLine(string.Join("\n", run.Server.Requests));
-            foreach (var e in EngineHost.Exceptions) System.Console.WriteLine("EXC " + e);
-            Dump(SceneConstant.canvas.transform, 0);
+            EngineHost.RunFrames(200);
+            StartBumper bumper = GameRun.Find<StartBumper>();
+            Assert.True(bumper.text.activeSelf);
+            Assert.Null(GameRun.Find<StartTop>());
+            run.ToTitle();
+            Assert.False(bumper.text.activeSelf);
+
+            GameRun.Tap(bumper.startButton);
+            Assert.Equal("saved", PlayerPrefs.GetString("cg_key"));
+            Assert.NotNull(GameRun.Find<MedaiPlayerSampleGUI>());
+            run.Until(() => run.Count("POST /api/player/systeminfo") == 1, "the intro's end goes on with the start");
         }
 
-        private static void Dump(Transform t, int depth)
+        [Fact]
+        public void Restart_leaves_none_of_the_old_sessions_objects() => Isolated.Run(typeof(StartTests), nameof(Restart));
+
+        private static void Restart()
         {
-            System.Console.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " [" + string.Join(",", System.Array.ConvertAll(t.GetComponents<Component>(), c => c.GetType().Name)) + "]");
-            for (int i = 0; i < t.childCount; i++) Dump(t.GetChild(i), depth + 1);
+            GameRun run = GameRun.Start();
+            run.ToTitle();
+            StartBumper oldBumper = GameRun.Find<StartBumper>();
+            GameRun.Tap(oldBumper.dataTakeoverBtn);
+            Assert.NotNull(GameRun.Popup());
+
+            SceneConstant.gameStartup.Restart();
+            EngineHost.RunFrames(5);
+            run.ToTitle();
+
+            Assert.Null(GameRun.Popup());
+            Assert.True(oldBumper == null);
+            Assert.Equal(new[] { "SceneContainer", "ScenarioContainer", "AnimeEffectContainer", "Mask" }, Names(SceneConstant.UIContainer.transform));
+            Assert.Equal(new[] { "Bg", "StartBumper" }, Names(SceneConstant.sceneContainer.pageContainer));
+        }
+
+        private static string[] Names(Transform parent)
+        {
+            return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).name).ToArray();
         }
     }
 }

@@ -47,10 +47,11 @@ namespace GameServer
             CsvTable sound = master.Get("m_sound");
             foreach (string[] row in sound.Rows)
             {
-                // m_sound is read by position on the client: column 2 is SoundName, the clip's asset name.
+                // m_sound is read by position on the client: column 2 is SoundName, the clip's asset name
+                // (a .wav entry, so the engine loads it as an AudioClip).
                 if (row.Length > 2 && row[2].Length > 0)
                 {
-                    clips[row[2]] = new byte[0];
+                    clips[row[2] + ".wav"] = new byte[0];
                 }
             }
             // Every clip goes into each audio bundle: the caller, not the table, picks the bundle.
@@ -63,7 +64,7 @@ namespace GameServer
                 string name = albumMusic.Cell(row, "music_resource_name");
                 if (!string.IsNullOrEmpty(name))
                 {
-                    music[name] = new byte[0];
+                    music[name + ".wav"] = new byte[0];
                 }
             }
             Add(list, "music", music, true);

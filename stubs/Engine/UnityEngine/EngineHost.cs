@@ -564,6 +564,7 @@ namespace UnityEngine
                 }
                 Application.loadedLevel = index;
             }
+            Debug.Log("[Engine] " + (additive ? "additive " : "") + "scene " + index);
             Action builder;
             if (!sceneBuilders.TryGetValue(index, out builder))
             {

@@ -62,7 +62,11 @@ namespace UnityEngine
             }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject prefab = (GameObject)Cached("prefab:" + path, () => Prefab(last));
+                GameObject prefab = (GameObject)Cached("prefab:" + path, () =>
+                {
+                    Debug.Log("[Engine] prefab " + path);
+                    return Prefab(last);
+                });
                 return type == typeof(Component) || !typeof(Component).IsAssignableFrom(type) ? prefab : prefab.GetComponent(type);
             }
             return null;
