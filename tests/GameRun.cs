@@ -126,6 +126,14 @@ namespace Tests
             Until(() => Application.loadedLevel == (int)SceneEnum.Main, "main scene");
         }
 
+        /// <summary>A player already registered on this device taps start: download, then sign-in.</summary>
+        public void StartRegistered()
+        {
+            Game.Util.AppSystemInfo.PlayerDeviceOveride(Register(Server).deviceId);
+            ToTitle();
+            Tap(Find<StartBumper>().startButton);
+        }
+
         /// <summary>A tap on a character and Yes on its profile.</summary>
         public static void Pick(CharacterItem item)
         {

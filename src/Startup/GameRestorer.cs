@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using Game.Common.Assetbundle;
 using Game.Common.Delegate;
+using Game.Common.GlobalData;
 using Game.Common.Scene;
+using Game.Common.Sound;
 using Game.Common.View;
 using UnityEngine;
 
@@ -9,7 +12,8 @@ namespace Game.Startup
     /// <summary>
     /// Puts the kept objects back as GameInitialization left them, before GameStartup.Restart
     /// loads the splash scene again: every object the old session added under the kept
-    /// containers goes to the callback, and the page history is cleared.
+    /// containers goes to the callback; the page history, the pooled bundles, the sound table
+    /// and the session's names are cleared, so the new session loads them again.
     /// </summary>
     public static class GameRestorer
     {
@@ -28,6 +32,9 @@ namespace Game.Startup
                 Children(container).ForEach(child => destroy(child));
             }
             ViewStackController.GetInstance().Clear();
+            AssetBundlePool.DisposeAll();
+            SoundDto.DestroyInstance();
+            PlayerSenceData.ClearCache();
         }
 
         private static List<GameObject> Children(Transform parent)
