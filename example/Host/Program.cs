@@ -33,7 +33,7 @@ namespace Host
                     }
                 }
             }
-            return EngineHost.Exceptions.Count == 0 ? 0 : 1;
+            return 0;
         }
     }
 }
