@@ -82,6 +82,8 @@ namespace Tests
             Assert.Equal(PlayerSenceData.registerSelectedCharacters.Select(c => c.character.id).OrderBy(id => id),
                 PlayerDataGetter.GetPlayerCharacterGroupDictionary().Values.Single().player_character_list.Select(c => c.m_character_id).OrderBy(id => id));
             Assert.True(TutorialController.getInstance().isTutorialUser);
+            // the registration and login KPI records, sent and acknowledged
+            run.Until(() => run.Count("POST /common/api/kpi") == 2 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the KPI records acknowledged");
         }
 
         [Fact]
