@@ -182,40 +182,6 @@ namespace UnityEngine
             Interlocked.Decrement(ref pendingIO);
         }
 
-        // A fresh world: every live object destroyed (its OnDisable/OnDestroy run), queues, scene
-        // builders, clock, Resources cache, log and exceptions cleared, PlayerPrefs reloaded.
-        public static void Reset()
-        {
-            foreach (GameObject root in Roots())
-            {
-                DestroyNow(root);
-            }
-            liveObjects.Clear();
-            behaviours.Clear();
-            pendingStart.Clear();
-            foreach (Coroutine c in coroutines)
-            {
-                c.done = true;
-            }
-            coroutines.Clear();
-            invokes.Clear();
-            destroyQueue.Clear();
-            loadQueue.Clear();
-            sceneBuilders.Clear();
-            frameCount = 0;
-            Application.loadedLevel = 0;
-            Resources.ClearCache();
-            PlayerPrefs.Reload();
-            lock (log)
-            {
-                log.Clear();
-            }
-            lock (exceptions)
-            {
-                exceptions.Clear();
-            }
-        }
-
         internal static bool InFrame { get { return inFrame; } }
 
         internal static void AddLog(string line)
