@@ -11,11 +11,6 @@ namespace Tests
 {
     public static class Isolated
     {
-        public static void Run(Type testClass, string body)
-        {
-            Run(testClass, body, new object[0]);
-        }
-
         public static void Run(Type testClass, string body, params object[] args)
         {
             Assembly tests = new FreshContext().LoadFromAssemblyPath(typeof(Isolated).Assembly.Location);
