@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-    internal sealed class PlayerRecord
+    internal sealed partial class PlayerRecord
     {
         public int Id;
         public string DeviceId;
@@ -31,10 +31,77 @@ namespace GameServer
         public List<GroupRecord> Groups = new List<GroupRecord>();
         public List<SaveRecord> Saves = new List<SaveRecord>();
         public ProgressRecord Progress = new ProgressRecord();
+        public List<ItemRecord> Items = new List<ItemRecord>();
+        public List<PresentRecord> Presents = new List<PresentRecord>();
+
+        /// <summary>The player's item of that kind (item_type with m_item_id or m_jacket_material_id), or null.</summary>
+        public ItemRecord Item(int itemType, int mItemId, int mJacketMaterialId = 0)
+        {
+            return Items.Find(i => i.ItemType == itemType && i.MItemId == mItemId && i.MJacketMaterialId == mJacketMaterialId);
+        }
+
+        public void AddItem(int id, int itemType, int mItemId, int mJacketMaterialId, int num)
+        {
+            ItemRecord item = Item(itemType, mItemId, mJacketMaterialId);
+            if (item == null)
+            {
+                Items.Add(new ItemRecord { Id = id, ItemType = itemType, MItemId = mItemId, MJacketMaterialId = mJacketMaterialId, Num = num, CreatedAt = PlayerStore.Now() });
+            }
+            else
+            {
+                item.Num += num;
+            }
+        }
+
+        /// <summary>Takes num of the item; false (and nothing taken) when the player has fewer.</summary>
+        public bool SpendItem(int itemType, int mItemId, int mJacketMaterialId, int num)
+        {
+            ItemRecord item = Item(itemType, mItemId, mJacketMaterialId);
+            if (item == null || item.Num < num)
+            {
+                return false;
+            }
+            item.Num -= num;
+            if (item.Num == 0)
+            {
+                Items.Remove(item);
+            }
+            return true;
+        }
+
+        public GroupRecord CurrentGroup
+        {
+            get { return Groups.Find(g => g.Id == CurrentGroupId); }
+        }
+    }
+
+    /// <summary>A row of the player's item list (player_item_list).</summary>
+    internal sealed class ItemRecord
+    {
+        public int Id;
+        public int ItemType;
+        public int MItemId;
+        public int MJacketMaterialId;
+        public int Num;
+        public int CreatedAt;
+    }
+
+    /// <summary>A present in the player's present box (message_box_list); m_reward_id names what it gives.</summary>
+    internal sealed class PresentRecord
+    {
+        public int Id;
+        public string Title;
+        public string Body;
+        public int CreatedAt;
+        public int EndAt;
+        public int MRewardId;
+        public string ImageResourceName;
+        public string Name;
+        public int Num;
     }
 
     /// <summary>A player's character group (two characters with their jackets).</summary>
-    internal sealed class GroupRecord
+    internal sealed partial class GroupRecord
     {
         public int Id;
         public int MCharacterGroupId;
@@ -43,16 +110,20 @@ namespace GameServer
         public int BackgroundMaterialId;
         public int LogoMaterialId;
         public int EffectMaterialId;
+        public int JacketPoint;
         public List<CharacterRecord> Characters = new List<CharacterRecord>();
     }
 
-    internal sealed class CharacterRecord
+    internal sealed partial class CharacterRecord
     {
         public int Id;
         public int MCharacterId;
         public int BodyMaterialId;
         public int FaceMaterialId;
         public int MakingMaterialId;
+        public int FanNum;
+        public int FavorPoint;
+        public int CharacterJacketPoint;
     }
 
     internal sealed class SaveRecord
@@ -65,7 +136,7 @@ namespace GameServer
     }
 
     /// <summary>Story progress of the current group; a new group has read nothing yet.</summary>
-    internal sealed class ProgressRecord
+    internal sealed partial class ProgressRecord
     {
         public int ChapterGroupId;
         public int ChapterId;
@@ -75,15 +146,28 @@ namespace GameServer
         public int EndingId;
     }
 
-    internal sealed class PlayerStore
+    internal sealed partial class PlayerStore
     {
         private readonly List<PlayerRecord> players = new List<PlayerRecord>();
         private readonly Random random = new Random();
         private int nextId = 1;
 
+        /// <summary>Seconds the stand-in's clock runs ahead of the real one (GameServerStandIn.MoveClock).</summary>
+        public static int ClockOffset;
+
         public static int Now()
         {
-            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ClockOffset;
+        }
+
+        public IEnumerable<PlayerRecord> All
+        {
+            get { return players; }
+        }
+
+        public int NewId()
+        {
+            return nextId++;
         }
 
         public string NewDeviceId()

@@ -8,7 +8,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-    internal static class Replies
+    internal static partial class Replies
     {
         // MParameter's fields: all ints but the two review URLs.
         private static readonly string[] IntParameters =
@@ -132,9 +132,9 @@ namespace GameServer
             JsonObject updateInfo = new JsonObject
             {
                 ["player"] = Player(p),
-                ["message_box_list"] = new JsonArray(),
+                ["message_box_list"] = Presents(p),
                 ["information_list"] = new JsonArray(),
-                ["player_item_list"] = new JsonArray(),
+                ["player_item_list"] = Items(p),
                 ["player_character_group_list"] = groups,
                 ["player_album_music_list"] = new JsonArray(),
                 ["player_album_cg_info_list"] = new JsonArray(),
@@ -168,7 +168,7 @@ namespace GameServer
                 ["current_month_ranking_page"] = 0,
                 ["total_ranking_page"] = 0,
                 ["vote_ranking_total_page"] = 0,
-                ["message_box_count"] = 0,
+                ["message_box_count"] = p.Presents.Count,
                 ["vote_ranking_info"] = new JsonObject
                 {
                     ["m_ranking_id"] = 0,
@@ -208,7 +208,46 @@ namespace GameServer
             return Envelope(master, apiInfo, updateInfo);
         }
 
-        private static JsonObject Group(GroupRecord g)
+        public static JsonArray Items(PlayerRecord p)
+        {
+            JsonArray items = new JsonArray();
+            foreach (ItemRecord i in p.Items)
+            {
+                items.Add(new JsonObject
+                {
+                    ["id"] = i.Id,
+                    ["item_type"] = i.ItemType,
+                    ["m_item_id"] = i.MItemId,
+                    ["m_jacket_material_id"] = i.MJacketMaterialId,
+                    ["num"] = i.Num,
+                    ["created_at"] = i.CreatedAt
+                });
+            }
+            return items;
+        }
+
+        public static JsonArray Presents(PlayerRecord p)
+        {
+            JsonArray presents = new JsonArray();
+            foreach (PresentRecord m in p.Presents)
+            {
+                presents.Add(new JsonObject
+                {
+                    ["id"] = m.Id,
+                    ["title"] = m.Title,
+                    ["body"] = m.Body,
+                    ["created_at"] = m.CreatedAt,
+                    ["end_at"] = m.EndAt,
+                    ["m_reward_id"] = m.MRewardId,
+                    ["image_resource_name"] = m.ImageResourceName,
+                    ["name"] = m.Name,
+                    ["num"] = m.Num
+                });
+            }
+            return presents;
+        }
+
+        public static JsonObject Group(GroupRecord g)
         {
             JsonArray characters = new JsonArray();
             foreach (CharacterRecord c in g.Characters)
@@ -217,14 +256,14 @@ namespace GameServer
                 {
                     ["id"] = c.Id,
                     ["m_character_id"] = c.MCharacterId,
-                    ["fan_num"] = 0,
-                    ["favor_point"] = 0,
+                    ["fan_num"] = c.FanNum,
+                    ["favor_point"] = c.FavorPoint,
                     ["get_fan_from_live"] = 0,
                     ["got_favor_point"] = 0,
                     ["body_m_jacket_material_id"] = c.BodyMaterialId,
                     ["face_m_jacket_material_id"] = c.FaceMaterialId,
                     ["making_m_jacket_material_id"] = c.MakingMaterialId,
-                    ["character_jacket_point"] = 0
+                    ["character_jacket_point"] = c.CharacterJacketPoint
                 });
             }
             return new JsonObject
@@ -239,7 +278,7 @@ namespace GameServer
                 ["background_m_jacket_material_id"] = g.BackgroundMaterialId,
                 ["logo_m_jacket_material_id"] = g.LogoMaterialId,
                 ["effect_m_jacket_material_id"] = g.EffectMaterialId,
-                ["jacket_point"] = 0,
+                ["jacket_point"] = g.JacketPoint,
                 ["player_character_list"] = characters
             };
         }

@@ -19,6 +19,12 @@ namespace UnityEngine
         // game asks of it - a component, a child - is made on demand (Resources.OnDemand).
         internal bool placeholder;
 
+        // A placeholder part (not a prefab's root) that the game has put an object into at run time
+        // is a container it fills (a page container, the UI container, a list's content): it holds
+        // only what the game put there, and a lookup of its children for anything else gives null.
+        internal bool filled;
+        internal bool prefabRoot;
+
         public GameObject() : this("New Game Object")
         {
         }
@@ -182,7 +188,7 @@ namespace UnityEngine
                 return default(T);
             }
             T found = FindInChildren<T>(this, includeInactive);
-            return found != null || !placeholder ? found : GetComponent<T>();
+            return found != null || !placeholder || filled ? found : GetComponent<T>();
         }
 
         private static T FindInChildren<T>(GameObject go, bool includeInactive)
@@ -308,7 +314,7 @@ namespace UnityEngine
                 GameObject head = Find((fromRoot ? "/" : "") + string.Join("/", parts, 0, k));
                 if (head != null)
                 {
-                    return head.placeholder ? head.transform.Find(string.Join("/", parts, k, parts.Length - k)).gameObject : null;
+                    return head.placeholder ? head.transform.Find(string.Join("/", parts, k, parts.Length - k))?.gameObject : null;
                 }
             }
             return null;

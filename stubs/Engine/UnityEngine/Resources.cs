@@ -186,6 +186,7 @@ namespace UnityEngine
         {
             GameObject root = new GameObject(name, false);
             root.placeholder = true;
+            root.prefabRoot = true;
             Type behaviour = FindBehaviourType(name);
             if (behaviour != null)
             {
@@ -330,7 +331,8 @@ namespace UnityEngine
         {
             GameObject child = new GameObject(name, false);
             child.placeholder = true;
-            child.transform.SetParent(parent, false);
+            child.transform.parentInternal = parent;
+            parent.children.Add(child.transform);
             if (parent.gameObject.live)
             {
                 child.live = true;

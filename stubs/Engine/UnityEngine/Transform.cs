@@ -73,6 +73,7 @@ namespace UnityEngine
             if (p != null)
             {
                 p.children.Add(this);
+                p.gameObject.filled = !p.gameObject.prefabRoot;
             }
             if (worldPositionStays)
             {
@@ -125,7 +126,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return from.gameObject.placeholder ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
+            return from.gameObject.placeholder && !from.gameObject.filled ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
         }
 
         public Transform FindChild(string n)
