@@ -69,6 +69,12 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>AP now: the stored AP plus one a minute since it was last used, up to the cap (as the client's GetAp).</summary>
+        public int CurrentAp(int cap)
+        {
+            return Math.Min(cap, Ap + (PlayerStore.Now() - LastUseApAt) / 60);
+        }
+
         public GroupRecord CurrentGroup
         {
             get { return Groups.Find(g => g.Id == CurrentGroupId); }
