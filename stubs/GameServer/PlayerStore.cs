@@ -2,6 +2,7 @@
 // handles API requests one at a time under its own lock.
 using System;
 using System.Collections.Generic;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -33,6 +34,9 @@ namespace GameServer
         public ProgressRecord Progress = new ProgressRecord();
         public List<ItemRecord> Items = new List<ItemRecord>();
         public List<PresentRecord> Presents = new List<PresentRecord>();
+
+        /// <summary>The album's saved jackets, each a player_album_jacket_save_list row (id, save_index, the jacket fields).</summary>
+        public List<JsonObject> Snapshots = new List<JsonObject>();
 
         /// <summary>The player's item of that kind (item_type with m_item_id or m_jacket_material_id), or null.</summary>
         public ItemRecord Item(int itemType, int mItemId, int mJacketMaterialId = 0)

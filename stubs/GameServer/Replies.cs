@@ -161,7 +161,7 @@ namespace GameServer
                     ["month_logined_times"] = 0,
                     ["last_logined_at"] = p.LastLoginAt
                 },
-                ["player_album_jacket_save_list"] = new JsonArray(),
+                ["player_album_jacket_save_list"] = Snapshots(p),
                 ["guest_player_list"] = new JsonArray(),
                 ["player_gacha_history_list"] = new JsonArray(),
                 ["gacha_list"] = new JsonArray(),
@@ -224,6 +224,16 @@ namespace GameServer
                 });
             }
             return items;
+        }
+
+        public static JsonArray Snapshots(PlayerRecord p)
+        {
+            JsonArray list = new JsonArray();
+            foreach (JsonObject save in p.Snapshots)
+            {
+                list.Add(save.DeepClone());
+            }
+            return list;
         }
 
         public static JsonArray Presents(PlayerRecord p)
