@@ -391,6 +391,10 @@ namespace Game.Common.Api.BusinessEntities{
 			{
 				GameObject.Destroy(this);
 			}	
+			if(functionDel != null)
+			{
+				functionDel(false, response);
+			}
 		}
         #endregion
 

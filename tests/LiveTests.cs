@@ -1,0 +1,301 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using Game.Api.Model.PlayerSignIn;
+using Game.Common.Api.Model;
+using Game.Common.Data;
+using Game.Common.Factory;
+using Game.Common.Language;
+using Game.Common.MyJacketImage;
+using Game.Common.Popup;
+using Game.Common.Scene;
+using Game.Main.Live;
+using Game.Main.Menu;
+using Game.Main.MyPage;
+using Game.Main.Present;
+using Game.Main.Ranking;
+using Game.StartSplash;
+using Game.Util;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    /// <summary>J41 to J49: live battles, AP recovery, ranking and votes, presents, serial codes.</summary>
+    public class LiveTests
+    {
+        /// <summary>A player registered elsewhere (after the setup on its device id) signs in to My Page.</summary>
+        private static MyPage ToMyPage(GameRun run, Action<string> setup = null)
+        {
+            string device = GameRun.Register(run.Server).deviceId;
+            setup?.Invoke(device);
+            AppSystemInfo.PlayerDeviceOveride(device);
+            run.ToTitle();
+            GameRun.Tap(GameRun.Find<StartBumper>().startButton);
+            run.Until(() => GameRun.Find<MyPage>() != null, "my page");
+            EngineHost.RunFrames(10);
+            return GameRun.Find<MyPage>();
+        }
+
+        private static JsonNode Post(GameServerStandIn server, string device, string route, string body)
+        {
+            using (HttpClient client = new HttpClient())
+            {
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + route) { Content = new StringContent(body, Encoding.UTF8, "application/json") };
+                request.Headers.Add("Device-ID", device);
+                return JsonNode.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        private static int GuestId(GameServerStandIn server, string device, int index = 0)
+        {
+            return (int)Post(server, device, "/api/live/guest_list", "{}")["UPDATE_INFO"]["guest_player_list"][index]["player_id"];
+        }
+
+        private static JsonNode Battle(GameServerStandIn server, string device, int guestId)
+        {
+            return Post(server, device, "/api/live/pk", "{\"guest_player_id\":" + guestId + "}");
+        }
+
+        /// <summary>Gives the player a present of that reward through a serial code; its message box id.</summary>
+        private static int Present(GameServerStandIn server, string device, int mRewardId)
+        {
+            string code = "CODE" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            server.AddSerialCode(code, mRewardId);
+            JsonArray box = (JsonArray)Post(server, device, "/api/serial_code/receive", "{\"serial_code\":\"" + code + "\"}")["UPDATE_INFO"]["message_box_list"];
+            return (int)box[box.Count - 1]["id"];
+        }
+
+        private static T Wait<T>(GameRun run, string what) where T : Object
+        {
+            run.Until(() => GameRun.Find<T>() != null, what);
+            EngineHost.RunFrames(2);
+            return GameRun.Find<T>();
+        }
+
+        [Fact]
+        public void Live_page_lists_the_guests_and_a_battle_shows_its_result() => Isolated.Run(typeof(LiveTests), nameof(LiveBattle));
+
+        private static void LiveBattle()
+        {
+            GameRun run = GameRun.Start();
+            GameRun.Register(run.Server);
+            GameRun.Register(run.Server);
+            GameRun.Tap(ToMyPage(run).liveButton);
+            run.Until(() => Object.FindObjectsOfType<CustomerJacketImage>().Length == 2, "two guests");
+            EngineHost.RunFrames(2);
+            Assert.All(Object.FindObjectsOfType<CustomerJacketImage>(), guest => Assert.Equal("sora aoi", guest.nameText.text));
+            int ap = PlayerDataGetter.GetPlayer().player_login_info.GetAp();
+
+            GameRun.Tap(Object.FindObjectsOfType<CustomerJacketImage>()[0].button);
+            GameRun.Tap(Wait<LiveVSConfirm>(run, "the battle confirm").startVSBtn);
+            LiveResult result = Wait<LiveResult>(run, "the live result");
+            Assert.True(result.apiInfo.is_win);
+            Assert.Equal("+10", result.characterAFansAdd.text);
+            Assert.Equal("+10", result.characterBFansAdd.text);
+            Assert.Equal("20", result.totalFans.text);
+            Assert.Equal("+100", result.moneyAdd.text);
+            Assert.Equal("100", result.totalMoney.text);
+            Assert.Equal("やったね！", result.description.text);
+            Assert.Equal(ap - 20, PlayerDataGetter.GetPlayer().player_login_info.GetAp());
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void Too_little_AP_offers_the_AP_item_or_the_lack_dialog(bool withItem) => Isolated.Run(typeof(LiveTests), nameof(ApShortage), withItem);
+
+        private static void ApShortage(bool withItem)
+        {
+            GameRun run = GameRun.Start();
+            GameRun.Register(run.Server);
+            MyPage page = ToMyPage(run, device =>
+            {
+                int guest = GuestId(run.Server, device);
+                for (int i = 0; i < 5; i++)
+                {
+                    Battle(run.Server, device, guest);
+                }
+                if (withItem)
+                {
+                    Post(run.Server, device, "/api/mail/receive", "{\"player_mail_ids\":[" + Present(run.Server, device, 2) + "]}");
+                }
+            });
+            Assert.Equal(0, PlayerDataGetter.GetPlayer().player_login_info.GetAp());
+            GameRun.Tap(page.liveButton);
+            run.Until(() => GameRun.Find<CustomerJacketImage>() != null, "the guest");
+            EngineHost.RunFrames(2);
+            GameRun.Tap(GameRun.Find<CustomerJacketImage>().button);
+            EngineHost.RunFrames(2);
+            Assert.Null(GameRun.Find<LiveVSConfirm>());
+            if (!withItem)
+            {
+                Assert.NotNull(GameRun.Find<LPLackDlg>());
+                Assert.Null(GameRun.Find<AddLPDlg>());
+                return;
+            }
+            GameRun.Tap(GameRun.Find<AddLPDlg>().useLPBtn);
+            run.Until(() => GameRun.Popup() != null, "the item used");
+            Assert.Equal(LanguageJP.ITEM_USE_USERSUCCEED_COMMON_TITLE, GameRun.Popup().title.text);
+            Assert.Equal(50, PlayerDataGetter.GetPlayer().player_login_info.GetAp());
+            Assert.Equal("50", GameRun.Find<Live>().ApNum.text);
+            Assert.Null(BELLocalPlayerData.GetPlayerItemByType(8));
+        }
+
+        [Fact]
+        public void Fan_ranking_shows_the_player_and_pages_on() => Isolated.Run(typeof(LiveTests), nameof(FanRanking));
+
+        private static void FanRanking()
+        {
+            GameRun run = GameRun.Start();
+            for (int i = 0; i < 11; i++)
+            {
+                GameRun.Register(run.Server);
+            }
+            MyPage page = ToMyPage(run, device => Battle(run.Server, device, GuestId(run.Server, device)));
+            GameRun.Tap(page.rankingButton);
+            Ranking ranking = Wait<Ranking>(run, "the ranking");
+            run.Until(() => ranking.canClick, "the first page");
+            RankingList own = PlayerDataGetter.GetTotalRankingDictionary().Values.Single(r => r.player_id == PlayerDataGetter.GetPlayer().id);
+            Assert.Equal(1, own.rank);
+            Assert.Equal(20, own.total_fan_num);
+            Assert.Equal(1, PlayerDataGetter.GetCurrentGroupRankingInfo().total_rank);
+            Assert.Equal(10, PlayerDataGetter.GetTotalRankingDictionary().Count);
+            Assert.False(ranking.prevBtn.gameObject.activeSelf);
+
+            GameRun.Tap(ranking.nextBtn);
+            run.Until(() => PlayerDataGetter.GetTotalRankingDictionary().Count == 2, "the second page");
+            EngineHost.RunFrames(2);
+            Assert.Equal(new[] { 11, 12 }, PlayerDataGetter.GetTotalRankingDictionary().Values.Select(r => r.rank).OrderBy(r => r));
+            Assert.True(ranking.prevBtn.gameObject.activeSelf);
+            Assert.False(ranking.nextBtn.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void Vote_ranking_takes_one_entry_and_counts_a_vote() => Isolated.Run(typeof(LiveTests), nameof(VoteAndEntry));
+
+        private static void VoteAndEntry()
+        {
+            GameRun run = GameRun.Start();
+            string guest = GameRun.Register(run.Server).deviceId;
+            Post(run.Server, guest, "/api/ranking/entry", "{\"m_ranking_id\":1100}");
+            GameRun.Tap(ToMyPage(run).rankingButton);
+            Ranking ranking = Wait<Ranking>(run, "the ranking");
+            run.Until(() => ranking.canClick, "the first page");
+            GameRun.Tap(ranking.voteRankingBtn);
+            RankingVoteTop top = Wait<RankingVoteTop>(run, "the vote top");
+            run.Until(() => top.voteEntryBtn.enabled, "the entry open");
+
+            GameRun.Tap(top.voteEntryBtn);
+            GameRun.Tap(Wait<RankingVoteEntryDlg>(run, "the entry dialog").entryConfirmBtn);
+            Wait<VoteJionFinishDlg>(run, "the entry done");
+            Assert.Equal(1, PlayerDataGetter.GetVoteRankingInfo().is_entry);
+            Assert.False(top.voteEntryBtn.enabled);
+            // a second entry (the dialog as the vote top opens it) is refused and the dialog closes
+            RankingVoteEntryDlg again = GameObjectFactory.Create("Game/Main/Ranking/Prefab/RankingVoteEntryDlg", SceneConstant.UIContainer.transform).GetComponent<RankingVoteEntryDlg>();
+            EngineHost.RunFrames(2);
+            GameRun.Tap(again.entryConfirmBtn);
+            run.Until(() => again == null, "the second entry answered");
+            Assert.Single(Object.FindObjectsOfType<VoteJionFinishDlg>());
+
+            GameRun.Tap(top.voteBtn);
+            Wait<RankingVote>(run, "the vote page");
+            RankingVoteThumb thumb = GameRun.Find<RankingVoteThumb>();
+            GameRun.Tap(thumb.jacketContainer.GetComponent<UnityEngine.UI.Button>());
+            GameRun.Tap(Wait<VoteConfirmDlg>(run, "the vote confirm").voteConfirmBtn);
+            Wait<VoteSuccessDlg>(run, "the vote counted");
+            Assert.Equal(10, PlayerDataGetter.GetPlayer().money);
+            Assert.Equal(1, (int)Post(run.Server, guest, "/api/rank/vote_list", "{}")["UPDATE_INFO"]["oneself_vote_ranking_info"]["vote_num"]);
+        }
+
+        [Fact]
+        public void Present_box_receives_up_to_the_storage_limit_and_deletes() => Isolated.Run(typeof(LiveTests), nameof(PresentBox));
+
+        private static void PresentBox()
+        {
+            GameRun run = GameRun.Start();
+            int medal = 0;
+            string player = null;
+            MyPage page = ToMyPage(run, device =>
+            {
+                player = device;
+                foreach (int reward in new[] { 1, 2, 1100, 5 })
+                {
+                    Present(run.Server, device, reward);
+                }
+                medal = Present(run.Server, device, 3);
+            });
+            GameRun.Tap(page.presentButton);
+            PresentBoxTemp box = Wait<PresentBoxTemp>(run, "the present box");
+            Func<string, PresentItemScript> row = title => Object.FindObjectsOfType<PresentItemScript>().First(r => r.title.text == title && r.gameObject.activeInHierarchy);
+
+            GameRun.Tap(row("ストーリーチケット").getPresentBtn);
+            Wait<GetPresentSuccessDlg>(run, "one present received");
+            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemByType(7).num);
+            Assert.Equal(4, PlayerDataGetter.GetMessageBoxCount());
+
+            // the medal is deleted from another device: the box's delete is refused and the box stays usable
+            Post(run.Server, player, "/api/present/del", "{\"id\":\"" + medal + "\"}");
+            GameRun.Tap(row("ガチャメダル").deletePresentBtn);
+            GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
+            run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == 2, "the refused delete answered");
+
+            GameRun.Tap(box.GetAllPresentBtn);
+            Wait<GetPartPresentDlg>(run, "part of the presents received");
+            Assert.Equal(100, BELLocalPlayerData.GetPackageSpace());
+            Assert.NotNull(BELLocalPlayerData.GetPlayerItemByType(8));
+            Assert.Equal(new[] { 5 }, PlayerDataGetter.GetMessageBoxDictionary().Values.Select(m => m.m_reward_id));
+
+            GameRun.Tap(box.GetAllPresentBtn);
+            Wait<PackageFull>(run, "the storage full");
+            Assert.Equal(1, PlayerDataGetter.GetMessageBoxCount());
+
+            GameRun.Tap(row("ハートロゴ").deletePresentBtn);
+            GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
+            run.Until(() => PlayerDataGetter.GetMessageBoxCount() == 0, "the present deleted");
+            Assert.Empty(PlayerDataGetter.GetMessageBoxDictionary());
+        }
+
+        [Fact]
+        public void Serial_code_is_taken_once_and_a_wrong_one_refused() => Isolated.Run(typeof(LiveTests), nameof(SerialCode));
+
+        private static void SerialCode()
+        {
+            GameRun run = GameRun.Start();
+            run.Server.AddSerialCode("SPRING2026GIFT", 1);
+            ToMyPage(run);
+            foreach (var (code, answer) in new[]
+            {
+                ("SPRING2026GIFT", null),
+                ("SPRING2026GIFX", LanguageJP.MENU_BEFORELOGIN_CHECKNUM_FAIL_MAINTEXT_FAIL),
+                ("SPRING2026GIFT", LanguageJP.MENU_BEFORELOGIN_CHECKNUM_FAIL_MAINTEXT_RECEIVED)
+            })
+            {
+                // the dialog as the menu holds it
+                BeforeLoginCheckDlg dialog = GameObjectFactory.Create("Game/Main/Menu/Prefab/BeforeLoginCheckDlg", SceneConstant.UIContainer.transform).GetComponent<BeforeLoginCheckDlg>();
+                EngineHost.RunFrames(1);
+                dialog.numValue.text = code;
+                EngineHost.RunFrames(1);
+                Assert.True(dialog.checkNumBtn.enabled);
+                GameRun.Tap(dialog.checkNumBtn);
+                run.Until(() => dialog == null, "the code answered");
+                EngineHost.RunFrames(1);
+                if (answer == null)
+                {
+                    Assert.NotNull(GameRun.Find<BeforeLoginSuccessDlg>());
+                    Assert.Equal(1, PlayerDataGetter.GetMessageBoxCount());
+                }
+                else
+                {
+                    Assert.Equal(answer, GameRun.Popup().textField.text);
+                    GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+                }
+            }
+            Assert.Single(PlayerDataGetter.GetMessageBoxDictionary());
+        }
+    }
+}
