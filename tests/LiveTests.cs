@@ -286,8 +286,10 @@ namespace Tests
                 EngineHost.RunFrames(1);
                 if (answer == null)
                 {
-                    Assert.NotNull(GameRun.Find<BeforeLoginSuccessDlg>());
                     Assert.Equal(1, PlayerDataGetter.GetMessageBoxCount());
+                    GameRun.Tap(GameRun.Find<BeforeLoginSuccessDlg>().gotoPresentBtn);
+                    Wait<PresentBoxTemp>(run, "the present box");
+                    Assert.Equal("ストーリーチケット", GameRun.Find<PresentItemScript>().title.text);
                 }
                 else
                 {
@@ -296,6 +298,82 @@ namespace Tests
                 }
             }
             Assert.Single(PlayerDataGetter.GetMessageBoxDictionary());
+        }
+        [Fact]
+        public void A_battle_spends_AP_and_adds_fans_and_money_to_the_month_and_total_ranking() => Isolated.Run(typeof(LiveTests), nameof(BattleRules));
+
+        private static void BattleRules()
+        {
+            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
+            {
+                server.Start();
+                string guest = GameRun.Register(server).deviceId;
+                string device = GameRun.Register(server).deviceId;
+                int guestId = GuestId(server, device);
+                Assert.Equal("unknown_guest", (string)Battle(server, device, GuestId(server, guest))["code"]);
+                Assert.Equal("unknown_guest", (string)Battle(server, device, 0)["code"]);
+
+                JsonNode win = Battle(server, device, guestId);
+                Assert.True((bool)win["API_INFO"]["is_win"]);
+                Assert.Equal(10, (int)win["API_INFO"]["left_character_add_fan"]);
+                Assert.Equal(100, (int)win["UPDATE_INFO"]["player"]["money"]);
+                Assert.Equal(new[] { 10, 10 }, win["UPDATE_INFO"]["player_character_group_list"][0]["player_character_list"].AsArray().Select(c => (int)c["fan_num"]));
+                Assert.Equal(80, (int)win["UPDATE_INFO"]["player"]["player_login_info"]["ap"]);
+                for (int i = 0; i < 4; i++)
+                {
+                    Assert.Null((string)Battle(server, device, guestId)["code"]);
+                }
+                JsonNode refused = Battle(server, device, guestId);
+                Assert.Equal("ap_shortage", (string)refused["code"]);
+                server.MoveClock(19 * 60);
+                Assert.Equal("ap_shortage", (string)Battle(server, device, guestId)["code"]);
+                server.MoveClock(60);
+                Assert.Null((string)Battle(server, device, guestId)["code"]);
+
+                JsonNode own = Post(server, device, "/api/rank/list", "{}")["UPDATE_INFO"]["current_group_ranking_info"];
+                Assert.Equal(120, (int)own["month_fan_num"]);
+                Assert.Equal(120, (int)own["total_fan_num"]);
+                Assert.Equal(1, (int)own["total_rank"]);
+                server.MoveClock(32 * 86400);
+                own = Post(server, device, "/api/rank/list", "{\"mode\":1,\"pageNo\":1}")["UPDATE_INFO"]["current_group_ranking_info"];
+                Assert.Equal(0, (int)own["month_fan_num"]);
+                Assert.Equal(120, (int)own["total_fan_num"]);
+                Assert.Equal("invalid_page", (string)Post(server, device, "/api/rank/list", "{\"mode\":2,\"pageNo\":2}")["code"]);
+            }
+        }
+
+        [Fact]
+        public void Votes_go_to_other_entries_three_a_day() => Isolated.Run(typeof(LiveTests), nameof(VoteRules));
+
+        private static void VoteRules()
+        {
+            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
+            {
+                server.Start();
+                string entrant = GameRun.Register(server).deviceId;
+                string voter = GameRun.Register(server).deviceId;
+                Func<string, int, JsonNode> vote = (device, playerId) => Post(server, device, "/api/rank/do_vote", "{\"m_ranking_id\":1100,\"vote_player_id\":" + playerId + "}");
+                int entrantId = GuestId(server, voter);
+                int voterId = GuestId(server, entrant);
+                Assert.Equal("unknown_entry", (string)vote(voter, entrantId)["code"]);
+                Assert.Null((string)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["code"]);
+                Assert.Equal("already_entered", (string)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["code"]);
+                Assert.Equal("unknown_entry", (string)vote(entrant, entrantId)["code"]);
+                Assert.Equal("unknown_entry", (string)vote(entrant, voterId)["code"]);
+
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Equal(10, (int)vote(voter, entrantId)["API_INFO"]["get_money"]);
+                }
+                Assert.Equal("vote_shortage", (string)vote(voter, entrantId)["code"]);
+                server.MoveClock(86400);
+                Assert.Null((string)vote(voter, entrantId)["code"]);
+                JsonNode list = Post(server, entrant, "/api/rank/vote_list", "{}")["UPDATE_INFO"];
+                Assert.Equal(4, (int)list["oneself_vote_ranking_info"]["vote_num"]);
+                Assert.Equal(1, (int)list["oneself_vote_ranking_info"]["rank"]);
+                Assert.Equal(4, (int)list["vote_ranking_list"][0]["vote_num"]);
+                Assert.Equal(entrantId, (int)Post(server, voter, "/api/rank/vote_list", "{}")["UPDATE_INFO"]["entry_player_list"][0]["player_id"]);
+            }
         }
     }
 }

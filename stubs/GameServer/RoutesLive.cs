@@ -65,7 +65,14 @@ namespace GameServer
         private void LiveSignIn(JsonObject reply, PlayerRecord player)
         {
             JsonObject updateInfo = (JsonObject)reply["UPDATE_INFO"];
-            updateInfo["player_character_group_list"] = LiveGroups(player);
+            foreach (JsonNode group in (JsonArray)updateInfo["player_character_group_list"])
+            {
+                GroupRecord g = player.Groups.Find(r => r.Id == (int)group["id"]);
+                if (g != null)
+                {
+                    LiveCounts(group, g);
+                }
+            }
             updateInfo["current_group_ranking_info"] = OwnRanking(player);
             JsonObject info = VoteRankingInfo(player);
             if (info != null)
@@ -88,10 +95,15 @@ namespace GameServer
         private static JsonObject LiveGroup(GroupRecord g)
         {
             JsonObject group = Replies.Group(g);
+            LiveCounts(group, g);
+            return group;
+        }
+
+        private static void LiveCounts(JsonNode group, GroupRecord g)
+        {
             group["live_num"] = g.LiveNum;
             group["successed_live_num"] = g.SuccessedLiveNum;
             group["successive_live_num"] = g.SuccessiveLiveNum;
-            return group;
         }
 
         private static JsonArray LiveGroups(PlayerRecord p)
@@ -370,11 +382,17 @@ namespace GameServer
             }
             if (own == null)
             {
-                own = (JsonObject)Replies.SignIn(master, player)["UPDATE_INFO"]["oneself_vote_ranking_info"].DeepClone();
+                // Not entered: rank and votes 0, no jacket.
+                own = new JsonObject { ["rank"] = 0 };
+                foreach (KeyValuePair<string, JsonNode> field in EntryOf(player))
+                {
+                    own[field.Key] = 0;
+                }
             }
             own.Remove("player_id");
             own.Remove("player_name");
             own.Remove("save_index");
+            own.Remove("entered_at");
             JsonObject updateInfo = new JsonObject
             {
                 ["vote_ranking_total_page"] = VotePages(),
@@ -447,9 +465,17 @@ namespace GameServer
             {
                 return Replies.Error(master, "already_entered", "the player's jacket is already entered");
             }
+            player.RankingEntries[id] = EntryOf(player);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["vote_ranking_info"] = VoteRankingInfo(player) });
+        }
+
+        /// <summary>The player's current jacket as a vote entry (a vote_ranking_list row without rank), no votes yet.</summary>
+        private static JsonObject EntryOf(PlayerRecord player)
+        {
+            GroupRecord g = player.CurrentGroup;
             CharacterRecord left = g.Characters.Find(c => c.MCharacterId == g.LeftCharacterId) ?? g.Characters[0];
             CharacterRecord right = g.Characters.Find(c => c != left);
-            player.RankingEntries[id] = new JsonObject
+            return new JsonObject
             {
                 ["vote_num"] = 0,
                 ["player_id"] = player.Id,
@@ -469,7 +495,6 @@ namespace GameServer
                 ["effect_m_jacket_material_id"] = g.EffectMaterialId,
                 ["entered_at"] = PlayerStore.Now()
             };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["vote_ranking_info"] = VoteRankingInfo(player) });
         }
 
         // ---- presents ----
