@@ -1,13 +1,32 @@
 // Stand-in for the Google in-app billing plug-in (GoogleIAB calls, GoogleIABManager events). It
 // answers as a device where nothing is paid: billing is supported, the inventory is empty, every
-// purchase fails and every consume fails. Each answer comes on a later frame, never inside the call.
+// purchase fails and every consume fails. Only a test's own call (TestPaysNext) makes the store know
+// a product and answer its next purchase as paid: a purchase signed with the store's key, owned
+// (listed by queryInventory) until it is consumed. Each answer comes on a later frame, never inside the call.
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
 using UnityEngine;
 
 public static class GoogleIAB
 {
+    // The signing key the game-server stand-in checks a receipt's signature with.
+    const string StoreKey = "google-billing-stand-in";
+
     static bool logging;
+    static int orders;
+    static readonly Dictionary<string, GoogleSkuInfo> known = new Dictionary<string, GoogleSkuInfo>();
+    static readonly HashSet<string> paidNext = new HashSet<string>();
+    static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
+
+    // Test only: the store knows this product at this price (yen), and answers its next purchase as paid.
+    public static void TestPaysNext(string sku, int priceYen)
+    {
+        known[sku] = new GoogleSkuInfo { productId = sku, title = sku, description = sku, price = "¥" + priceYen, priceCurrencyCode = "JPY", priceAmountMicros = priceYen * 1000000L };
+        paidNext.Add(sku);
+    }
 
     public static void enableLogging(bool shouldEnable)
     {
@@ -28,19 +47,57 @@ public static class GoogleIAB
     public static void queryInventory(string[] skus)
     {
         Log("queryInventory " + string.Join(",", skus ?? new string[0]));
-        GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(), new List<GoogleSkuInfo>()));
+        List<GoogleSkuInfo> details = new List<GoogleSkuInfo>();
+        foreach (string sku in skus ?? new string[0])
+        {
+            if (known.ContainsKey(sku))
+            {
+                details.Add(known[sku]);
+            }
+        }
+        List<GooglePurchase> purchases = new List<GooglePurchase>(owned);
+        GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, details));
     }
 
     public static void purchaseProduct(string sku)
     {
         Log("purchaseProduct " + sku);
-        GoogleIABManager.Post(() => GoogleIABManager.RaisePurchaseFailed("purchase of " + sku + " failed: User canceled (response: 1)"));
+        if (!paidNext.Remove(sku))
+        {
+            GoogleIABManager.Post(() => GoogleIABManager.RaisePurchaseFailed("purchase of " + sku + " failed: User canceled (response: 1)"));
+            return;
+        }
+        string orderId = "GPA.0000-" + (++orders);
+        string originalJson = JsonSerializer.Serialize(new Dictionary<string, object>
+        {
+            { "orderId", orderId },
+            { "productId", sku },
+            { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }
+        });
+        GooglePurchase purchase = new GooglePurchase { orderId = orderId, productId = sku, originalJson = originalJson, signature = Sign(originalJson) };
+        owned.Add(purchase);
+        GoogleIABManager.Post(() => GoogleIABManager.RaisePurchaseSucceeded(purchase));
     }
 
     public static void consumeProduct(string sku)
     {
         Log("consumeProduct " + sku);
-        GoogleIABManager.Post(() => GoogleIABManager.RaiseConsumePurchaseFailed("consume of " + sku + " failed: Item not owned (response: 8)"));
+        GooglePurchase purchase = owned.Find(p => p.productId == sku);
+        if (purchase == null)
+        {
+            GoogleIABManager.Post(() => GoogleIABManager.RaiseConsumePurchaseFailed("consume of " + sku + " failed: Item not owned (response: 8)"));
+            return;
+        }
+        owned.Remove(purchase);
+        GoogleIABManager.Post(() => GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase));
+    }
+
+    static string Sign(string originalJson)
+    {
+        using (SHA256 sha = SHA256.Create())
+        {
+            return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(StoreKey + originalJson)));
+        }
     }
 
     static void Log(string message)
@@ -60,14 +117,14 @@ public class GoogleIABManager : MonoBehaviour
     public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
     public static event Action<string> purchaseFailedEvent;
     public static event Action<string> consumePurchaseFailedEvent;
+    public static event Action<GooglePurchase> purchaseSucceededEvent;
+    public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 
-    // Never raised: billing is supported, and nothing is ever paid or consumed.
+    // Never raised: billing is supported, the inventory query never fails, and no signature is left to the game.
 #pragma warning disable CS0067
     public static event Action<string> billingNotSupportedEvent;
     public static event Action<string> queryInventoryFailedEvent;
     public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
-    public static event Action<GooglePurchase> purchaseSucceededEvent;
-    public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 #pragma warning restore CS0067
 
     static GoogleIABManager instance;
@@ -110,6 +167,22 @@ public class GoogleIABManager : MonoBehaviour
         if (purchaseFailedEvent != null)
         {
             purchaseFailedEvent(error);
+        }
+    }
+
+    internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
+    {
+        if (purchaseSucceededEvent != null)
+        {
+            purchaseSucceededEvent(purchase);
+        }
+    }
+
+    internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase)
+    {
+        if (consumePurchaseSucceededEvent != null)
+        {
+            consumePurchaseSucceededEvent(purchase);
         }
     }
 
