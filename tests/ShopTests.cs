@@ -1,6 +1,9 @@
 using System.Linq;
 using Game.Common.Api.Model;
 using Game.Common.Data;
+using Game.Common.Language;
+using Game.Common.Module;
+using Game.Common.Scene;
 using Game.Main.Gacha;
 using Game.Main.MyPage;
 using Game.Main.Shop;
@@ -58,6 +61,60 @@ namespace Tests
             GameRun.Tap(get.continueGachaBtn);
             Assert.True(Object.FindObjectsOfType<GachaConfirmDlg>().Last().goToShopBtn.gameObject.activeSelf);
             Assert.Equal(1, run.Count("POST /api/gacha/pay"));
+        }
+
+        [Fact]
+        public void Shop_tabs_open_and_an_item_and_a_material_are_bought_with_el_but_not_with_too_little() => Isolated.Run(typeof(ShopTests), nameof(Shop));
+
+        private static void Shop()
+        {
+            GameRun run = ToMyPage(800);
+            ShopTop top = OpenShop(run);
+            GameRun.Tap(top.ticketBuyBtn);
+            run.Until(() => Object.FindObjectsOfType<TicketBuyThumb>().Length == 2, "the ticket tab");
+            GameRun.Tap(top.coinBuyBtn);
+            run.Until(() => Object.FindObjectsOfType<CoinBuyThumb>().Length == 3, "the coin tab");
+            GameRun.Tap(top.itemBuyBtn);
+            run.Until(() => Object.FindObjectsOfType<ItemBuyThumb>().Length == 4, "the item tab");
+            EngineHost.RunFrames(1);
+
+            // two confirm dialogs of a 500 el item opened at 800 el: the first buys, the second is refused
+            ItemBuyThumb slot = Object.FindObjectsOfType<ItemBuyThumb>().First(t => t.decripteTxt.text == "アルバム枠");
+            GameRun.Tap(slot.buyBtn);
+            GameRun.Tap(slot.buyBtn);
+            EngineHost.RunFrames(1);
+            ShopOtherBuyConfirm[] confirms = Object.FindObjectsOfType<ShopOtherBuyConfirm>();
+            Assert.All(confirms, c => Assert.True(c.buyConfirmBtn.enabled));
+            GameRun.Tap(confirms[0].buyConfirmBtn);
+            run.Until(() => GameRun.Find<ShopBuySuccessDlg>() != null, "the item bought");
+            Assert.Equal("300", SceneConstant.sceneContainer.header.money.text);
+            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemByType(10).num);
+            GameRun.Tap(confirms[1].buyConfirmBtn);
+            run.Until(() => GameRun.Popup() != null, "the refusal");
+            Assert.Equal(LanguageJP.SHOP_ITEMBUY_ERROR_MAINTEXT, GameRun.Popup().textField.text);
+            Assert.Equal(300, PlayerDataGetter.GetPlayer().money);
+            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemByType(10).num);
+
+            // a material from the jacket shop's background tab, for 300 el
+            GameRun.Tap(top.jacketBuyBtn);
+            EngineHost.RunFrames(2);
+            GameRun.Find<ShopJacketDlg>().SwitchTabHandler("Background");
+            run.Until(() => GameRun.Find<ShopPersonThumb>() != null, "the background tab");
+            EngineHost.RunFrames(1);
+            GameRun.Tap(GameRun.Find<ShopPersonThumb>().buyBtn);
+            EngineHost.RunFrames(1);
+            GameRun.Tap(GameRun.Find<ShopPersonBuyConfirm>().buyConfirmBtn);
+            run.Until(() => GameRun.Find<ShopJacketGachaBuySuccessDlg>() != null, "the material bought");
+            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemNum(402));
+            Assert.Equal("0", SceneConstant.sceneContainer.header.money.text);
+        }
+
+        private static ShopTop OpenShop(GameRun run)
+        {
+            GameRun.Tap(GameRun.Find<SideMenu>().shopBtn);
+            run.Until(() => GameRun.Find<ShopTop>() != null, "the shop");
+            EngineHost.RunFrames(1);
+            return GameRun.Find<ShopTop>();
         }
 
         /// <summary>A registered player (past the tutorial) with that much el, at My Page.</summary>

@@ -90,6 +90,12 @@ namespace GameServer
             return Replies.Error(master, "unknown_device", "no player has this device id");
         }
 
+        /// <summary>A refusal the draw and purchase screens show (API_INFO.is_error true: the client calls back with failure).</summary>
+        private JsonObject Refused()
+        {
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = true });
+        }
+
         private JsonObject ShopPlayer(PlayerRecord player)
         {
             JsonObject reply = Replies.Player(player);
@@ -154,7 +160,7 @@ namespace GameServer
             string[] gacha = gachas.FindRow("id", gachaId.ToString());
             if (gacha == null)
             {
-                return Replies.Error(master, "unknown_gacha", "no gacha has this id");
+                return Refused();
             }
             List<int> characters = player.CurrentGroup.Characters.ConvertAll(c => c.MCharacterId);
             CsvTable deck = master.Get("m_gacha_deck");
@@ -179,12 +185,12 @@ namespace GameServer
             materials.RemoveAll(m => jacketMaterials.FindRow("id", m.ToString()) == null);
             if (materials.Count == 0)
             {
-                return Replies.Error(master, "empty_deck", "the gacha's deck gives no material");
+                return Refused();
             }
             bool free = FreeDraw(gachas, gacha, player);
             if (!free && !player.SpendItem(9, MedalId(), 0, gachas.CellInt(gacha, "price")))
             {
-                return Replies.Error(master, "medal_shortage", "not enough gacha medals");
+                return Refused();
             }
             int materialId = materials.Find(m => !player.Items.Exists(i => i.MJacketMaterialId == m));
             bool isNew = materialId != 0;
@@ -346,7 +352,7 @@ namespace GameServer
             string[] row = shop.FindRow("id", shopId.ToString());
             if (row == null || num <= 0 || !OnSale(shop.Cell(row, "start_at"), shop.Cell(row, "end_at")))
             {
-                return Replies.Error(master, "not_on_sale", "no m_item_shop row with this id is on sale");
+                return Refused();
             }
             CsvTable items = master.Get("m_item");
             string[] item = items.FindRow("id", shop.Cell(row, "m_item_id"));
@@ -354,14 +360,14 @@ namespace GameServer
             string[] material = materials.FindRow("id", shop.Cell(row, "m_jacket_material_id"));
             if (item == null && material == null)
             {
-                return Replies.Error(master, "not_on_sale", "the m_item_shop row names no item or material");
+                return Refused();
             }
             int price = shop.CellInt(row, "price") * num;
             if (shop.Cell(row, "spend_code") == "coin")
             {
                 if (player.Coin + player.FreeCoin < price)
                 {
-                    return Replies.Error(master, "coin_shortage", "not enough coin");
+                    return Refused();
                 }
                 int fromFree = Math.Min(player.FreeCoin, price);
                 player.FreeCoin -= fromFree;
@@ -371,7 +377,7 @@ namespace GameServer
             {
                 if (player.Money < price)
                 {
-                    return Replies.Error(master, "money_shortage", "not enough money");
+                    return Refused();
                 }
                 player.Money -= price;
             }

@@ -2,7 +2,7 @@
 // extension matches the path (.csv .txt .bytes .json) is a TextAsset. Art asked by type (Sprite,
 // Texture, Texture2D, AudioClip, Material) is a blank placeholder. Anything else is a blank placeholder
 // prefab: a GameObject named as the path's last part, carrying the game's MonoBehaviour of that name
-// (if any) with its serialized Unity-object fields filled with blank children. Assets are cached by
+// (if any; a few prefabs carry one of another name, as the game's code shows) with its serialized Unity-object fields filled with blank children. Assets are cached by
 // path; prefabs are not live (Instantiate makes live copies).
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,10 @@ namespace UnityEngine
         private const int FillDepth = 3;
         private static readonly string[] TextExtensions = { ".csv", ".txt", ".bytes", ".json" };
         private static readonly Type[] ArtTypes = { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(AudioClip), typeof(Material) };
+
+        // Prefabs whose root carries a MonoBehaviour of another name, as the game's code shows:
+        // ShopTop's back button pushes "Game/Main/Shop/Prefab/Shop" as its own page.
+        private static readonly Dictionary<string, string> RootBehaviours = new Dictionary<string, string> { { "Shop", "ShopTop" } };
 
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         private static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type>();
@@ -187,7 +191,8 @@ namespace UnityEngine
             GameObject root = new GameObject(name, false);
             root.placeholder = true;
             root.prefabRoot = true;
-            Type behaviour = FindBehaviourType(name);
+            string behaviourName;
+            Type behaviour = FindBehaviourType(RootBehaviours.TryGetValue(name, out behaviourName) ? behaviourName : name);
             if (behaviour != null)
             {
                 // A constructor that throws (e.g. a field initializer reading data not yet loaded)
