@@ -1,8 +1,10 @@
 using System.Linq;
+using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.Language;
 using Game.Common.Module;
+using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Main.Gacha;
 using Game.Main.MyPage;
@@ -107,6 +109,128 @@ namespace Tests
             run.Until(() => GameRun.Find<ShopJacketGachaBuySuccessDlg>() != null, "the material bought");
             Assert.Equal(1, BELLocalPlayerData.GetPlayerItemNum(402));
             Assert.Equal("0", SceneConstant.sceneContainer.header.money.text);
+        }
+
+        [Fact]
+        public void Coin_purchase_asks_the_age_then_the_limit_and_ends_unpaid_with_nothing_added() => Isolated.Run(typeof(ShopTests), nameof(Unpaid));
+
+        private static void Unpaid()
+        {
+            GameRun run = ToMyPage();
+            BuyCoins(run, "コイン120");
+            AgeConfirmMenu age = GameRun.Find<AgeConfirmMenu>();
+            Assert.NotNull(age);
+            GameRun.Tap(age.youngBtn);
+            run.Until(() => GameRun.Popup() != null, "the notice to minors");
+            Assert.Equal(LanguageJP.SHOP_AGE_CHECK_CONTENT, GameRun.Popup().textField.text);
+            Assert.Equal(1, PlayerDataGetter.GetPlayer().age_range);
+            Assert.Equal(0, run.Count("POST /api/charge/limit"));
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => EngineHost.Log.Any(l => l.Contains("purchaseFailedEvent")), "the store's answer");
+            Assert.Equal(1, run.Count("POST /api/charge/limit"));
+            Assert.Single(EngineHost.Log, l => l == "GoogleIAB: purchaseProduct coin_120");
+            EngineHost.RunFrames(10);
+            Assert.Equal(0, run.Count("POST /common/api/charge/verify"));
+            Assert.Equal(0, PlayerDataGetter.GetPlayer().coin + PlayerDataGetter.GetPlayer().free_coin);
+        }
+
+        [Fact]
+        public void Charge_limit_of_band_2_counts_the_months_purchases() => Isolated.Run(typeof(ShopTests), nameof(Limit));
+
+        private static void Limit()
+        {
+            GameRun run = ToMyPage();
+            GoogleIAB.TestPaysNext("coin_600", 600);
+            BuyCoins(run, "コイン600");
+            GameRun.Tap(GameRun.Find<AgeConfirmMenu>().middleBtn);
+            run.Until(() => GameRun.Popup() != null, "the notice to minors");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => PlayerDataGetter.GetPlayer().coin == 600, "600 coin verified");
+
+            // 600 + 9800 yen is over the 10000 yen of band 2 this month
+            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン9800").buyBtn);
+            run.Until(() => GameRun.Popup() != null, "the limit's answer");
+            Assert.Equal(LanguageJP.SHOP_COIN_OVER_TITLE, GameRun.Popup().title.text);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            Assert.DoesNotContain("GoogleIAB: purchaseProduct coin_9800", EngineHost.Log);
+
+            // next month it is within
+            run.Server.MoveClock(32 * 24 * 3600);
+            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン9800").buyBtn);
+            run.Until(() => EngineHost.Log.Contains("GoogleIAB: purchaseProduct coin_9800"), "the purchase");
+            Assert.Null(GameRun.Popup());
+            Assert.Equal(3, run.Count("POST /api/charge/limit"));
+        }
+
+        [Fact]
+        public void Paid_purchase_is_verified_consumed_and_listed_once_and_its_coin_buys_a_ticket() => Isolated.Run(typeof(ShopTests), nameof(Paid));
+
+        private static void Paid()
+        {
+            GameRun run = ToMyPage();
+            GoogleIAB.TestPaysNext("coin_600", 600);
+            BuyCoins(run, "コイン600");
+            GameRun.Tap(GameRun.Find<AgeConfirmMenu>().olderBtn);
+            run.Until(() => EngineHost.Log.Any(l => l.StartsWith("consumePurchaseSucceededEvent")), "the purchase consumed");
+            Assert.Equal(0, run.Count("POST /api/charge/limit"));
+            Assert.Equal(1, run.Count("POST /common/api/charge/verify"));
+            Assert.Equal(630, PlayerDataGetter.GetPlayer().coin + PlayerDataGetter.GetPlayer().free_coin);
+            Assert.Equal("630", SceneConstant.sceneContainer.header.coin.text);
+
+            BELPurchaseHistoryLogic history = SceneConstant.coroutine.AddComponent<BELPurchaseHistoryLogic>();
+            BELResponse reply = null;
+            history.functionDel = (ok, obj) => reply = (BELResponse)obj;
+            history.launch = true;
+            run.Until(() => reply != null, "the purchase history");
+            Assert.Equal(600, reply.API_INFO.player_purchase_info.Single().py_money);
+            Assert.Equal(630, reply.API_INFO.player_purchase_info.Single().coin);
+
+            // a ticket for 100 coin
+            GameRun.Tap(GameRun.Find<CoinBuy>().closeBtn);
+            GameRun.Tap(OpenShop(run).ticketBuyBtn);
+            run.Until(() => GameRun.Find<TicketBuyThumb>() != null, "the ticket tab");
+            EngineHost.RunFrames(1);
+            GameRun.Tap(Object.FindObjectsOfType<TicketBuyThumb>().First(t => t.decripteTxt.text == "ストーリーチケット").buyBtn);
+            EngineHost.RunFrames(1);
+            GameRun.Tap(GameRun.Find<ShopOtherBuyConfirm>().buyConfirmBtn);
+            run.Until(() => GameRun.Popup() != null, "the ticket bought");
+            Assert.Equal("530", SceneConstant.sceneContainer.header.coin.text);
+            Assert.Equal(1, PlayerDataGetter.GetPlayer().player_login_info.ticket_num);
+        }
+
+        [Fact]
+        public void Unconsumed_purchase_is_replayed_at_my_page_and_its_coin_given_once() => Isolated.Run(typeof(ShopTests), nameof(Pending));
+
+        private static void Pending()
+        {
+            GameRun run = ToMyPage();
+            GoogleIAB.TestPaysNext("coin_600", 600);
+            run.Server.NextHttpStatus(500, "/common/api/charge/verify");
+            BuyCoins(run, "コイン600");
+            GameRun.Tap(GameRun.Find<AgeConfirmMenu>().olderBtn);
+            run.Until(() => run.Count("POST /common/api/charge/verify") == 1, "the failed verify");
+            EngineHost.RunFrames(10);
+            Assert.Equal(0, PlayerDataGetter.GetPlayer().coin);
+
+            GameRun.Tap(GameRun.Find<CoinBuy>().closeBtn);
+            OpenShop(run);
+            GameRun.Tap(GameRun.Find<SideMenu>().myPageBtn);
+            run.Until(() => EngineHost.Log.Any(l => l.StartsWith("consumePurchaseSucceededEvent")), "the purchase replayed and consumed");
+            EngineHost.RunFrames(30);
+            // replayed twice (the pending check and the store's inventory), its coin given once
+            Assert.Equal(3, run.Count("POST /common/api/charge/verify"));
+            Assert.Equal(630, PlayerDataGetter.GetPlayer().coin + PlayerDataGetter.GetPlayer().free_coin);
+            Assert.Equal("630", SceneConstant.sceneContainer.header.coin.text);
+        }
+
+        /// <summary>Opens the coin shop from the header and taps the pack's buy button.</summary>
+        private static void BuyCoins(GameRun run, string pack)
+        {
+            GameRun.Tap(SceneConstant.sceneContainer.header.coinBuy);
+            run.Until(() => Object.FindObjectsOfType<CoinBuyThumb>().Length == 3, "the coin shop");
+            EngineHost.RunFrames(1);
+            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == pack).buyBtn);
+            EngineHost.RunFrames(2);
         }
 
         private static ShopTop OpenShop(GameRun run)
