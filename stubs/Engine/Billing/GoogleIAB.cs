@@ -120,7 +120,7 @@ public class GoogleIABManager : MonoBehaviour
     public static event Action<GooglePurchase> purchaseSucceededEvent;
     public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 
-    // Never raised: billing is supported, the inventory query never fails, and no signature is left to the game.
+    // Never raised: billing is supported, the inventory query never fails, and a paid purchase is answered by purchaseSucceededEvent alone.
 #pragma warning disable CS0067
     public static event Action<string> billingNotSupportedEvent;
     public static event Action<string> queryInventoryFailedEvent;
