@@ -86,7 +86,7 @@ namespace GameServer
                 ["free_coin"] = p.FreeCoin,
                 ["coin"] = p.Coin,
                 ["money"] = p.Money,
-                ["age_range"] = 0,
+                ["age_range"] = p.AgeRange,
                 ["platform"] = 1,
                 ["current_player_character_group_id"] = p.CurrentGroupId,
                 ["device_id"] = p.DeviceId,

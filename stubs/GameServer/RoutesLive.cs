@@ -81,11 +81,6 @@ namespace GameServer
             }
         }
 
-        private JsonObject Unknown()
-        {
-            return Replies.Error(master, "unknown_device", "no player has this device id");
-        }
-
         private static string PlayerName(PlayerRecord p)
         {
             return p.FirstName + " " + p.LastName;

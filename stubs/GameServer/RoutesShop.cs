@@ -79,28 +79,15 @@ namespace GameServer
         /// <summary>What these jobs add to the sign-in reply.</summary>
         private void ShopSignIn(JsonObject reply, PlayerRecord player)
         {
-            reply["UPDATE_INFO"]["player"]["age_range"] = player.AgeRange;
             JsonObject lists = GachaLists(player);
             reply["UPDATE_INFO"]["gacha_list"] = lists["gacha_list"].DeepClone();
             reply["UPDATE_INFO"]["player_gacha_history_list"] = lists["player_gacha_history_list"].DeepClone();
-        }
-
-        private JsonObject Unknown()
-        {
-            return Replies.Error(master, "unknown_device", "no player has this device id");
         }
 
         /// <summary>A refusal the draw and purchase screens show (API_INFO.is_error true: the client calls back with failure).</summary>
         private JsonObject Refused()
         {
             return Replies.Envelope(master, new JsonObject { ["is_error"] = true });
-        }
-
-        private JsonObject ShopPlayer(PlayerRecord player)
-        {
-            JsonObject reply = Replies.Player(player);
-            reply["age_range"] = player.AgeRange;
-            return reply;
         }
 
         /// <summary>The m_gacha rows open now (a time of 0 is no bound), each free while its free draw is unused; and the draw history.</summary>
@@ -236,7 +223,7 @@ namespace GameServer
                 return Replies.Error(master, "invalid_age_range", "age_range must be 1, 2 or 3");
             }
             player.AgeRange = ageRange;
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["player"] = ShopPlayer(player) });
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["player"] = Replies.Player(player) });
         }
 
         /// <summary>
@@ -321,7 +308,7 @@ namespace GameServer
             player.Coin += coin;
             player.FreeCoin += freeCoin;
             player.Purchases.Add(new PurchaseRecord { OrderId = orderId, JpyAmount = products.CellInt(product, "jpy_amount"), Coin = coin + freeCoin, CreatedAt = PlayerStore.Now() });
-            JsonObject reply = Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["player"] = ShopPlayer(player) });
+            JsonObject reply = Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["player"] = Replies.Player(player) });
             return Receipt(reply, 1);
         }
 
@@ -394,7 +381,7 @@ namespace GameServer
             {
                 player.AddItem(players.NewId(), items.CellInt(item, "type"), items.CellInt(item, "id"), 0, count);
             }
-            JsonObject updateInfo = new JsonObject { ["player"] = ShopPlayer(player), ["player_item_list"] = Replies.Items(player) };
+            JsonObject updateInfo = new JsonObject { ["player"] = Replies.Player(player), ["player_item_list"] = Replies.Items(player) };
             return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
         }
 
