@@ -88,13 +88,17 @@ namespace Game.Util
 
         /// <summary>
         /// Whether a stored time (DateTime text as DateTime.Now.ToString() writes it) lies on an
-        /// earlier day than today, so a once-a-day popup may show again; an empty or unreadable
-        /// text (never shown) counts as expired.
+        /// earlier day than today, so a once-a-day popup may show again; an empty text (no time
+        /// stored yet, which the caller then stores) is not expired, an unreadable one is.
         /// </summary>
         public static bool IsMessageExpire(string storedDateTime)
         {
             DateTime stored;
-            if (string.IsNullOrEmpty(storedDateTime) || !DateTime.TryParse(storedDateTime, out stored))
+            if (string.IsNullOrEmpty(storedDateTime))
+            {
+                return false;
+            }
+            if (!DateTime.TryParse(storedDateTime, out stored))
             {
                 return true;
             }

@@ -76,7 +76,7 @@ namespace Game.Main.MyPage
         }
 
         /// <summary>
-        /// Deletes the per-id "news_" key of every stored id that is no longer a popup, then
+        /// Deletes the per-id "news__" key of every stored id that is no longer a popup, then
         /// overwrites the stored id list with the current popup ids.
         /// </summary>
         private void CleanNewsPopHistory()
@@ -86,7 +86,7 @@ namespace Game.Main.MyPage
             {
                 if (!popupIdList.Contains(webId))
                 {
-                    PlayerPrefs.DeleteKey("news_" + webId);
+                    PlayerPrefs.DeleteKey("news__" + webId);
                 }
             }
             RestoreNews();
