@@ -88,7 +88,12 @@ namespace Tests
             Assert.Null(GameRun.Find<WebViewObject>());
 
             GameRun.Tap(GameRun.Find<MyPage>().intoButton);
-            Assert.StartsWith(run.Server.BaseUrl + "/webview/notice.html?random=", LoadedPage(run).Url);
+            WebViewObject notice = LoadedPage(run);
+            Assert.StartsWith(run.Server.BaseUrl + "/webview/notice.html?random=", notice.Url);
+            notice.CallFromJS("loginbonus");
+            EngineHost.RunFrames(2);
+            Assert.Null(GameRun.Find<WebViewObject>());
+            Assert.NotNull(SceneConstant.UIContainer.transform.Find("LoginBonusDlg"));
         }
 
         [Fact]
@@ -350,6 +355,7 @@ namespace Tests
             GameRun run = ToMyPage();
             SystemInfoData system = PlayerDataGetter.GetSystemInfo();
             Player player = PlayerDataGetter.GetPlayer();
+            int signedUp = player.player_login_info.last_get_ticket_at;
             player.player_login_info.free_ticket_num = 0;
             player.player_login_info.last_get_ticket_at = system.current_time;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
@@ -357,6 +363,15 @@ namespace Tests
             player.player_login_info.last_get_ticket_at = system.current_time - 24 * 3600;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
             Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, player.player_login_info.free_ticket_num);
+
+            // the server grants the day's tickets at the first sign-in of a new day only
+            string device = AppSystemInfo.GetPlayerDeviceId();
+            JsonNode sameDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
+            Assert.Equal(signedUp, (int)sameDay["UPDATE_INFO"]["player"]["player_login_info"]["last_get_ticket_at"]);
+            run.Server.MoveClock(24 * 3600);
+            JsonNode nextDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
+            Assert.Equal((int)nextDay["SYSTEM_INFO"]["current_time"], (int)nextDay["UPDATE_INFO"]["player"]["player_login_info"]["last_get_ticket_at"]);
+            Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, (int)nextDay["UPDATE_INFO"]["player"]["player_login_info"]["free_ticket_num"]);
         }
 
         /// <summary>A player registered elsewhere signs in from the title to My Page.</summary>

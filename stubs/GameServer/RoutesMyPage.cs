@@ -16,6 +16,17 @@ namespace GameServer
 
         /// <summary>The information ids whose review reward the player has had.</summary>
         public List<int> ReviewedInformation = new List<int>();
+
+        /// <summary>On a later (server) day than the last grant, the free tickets are the day's number again.</summary>
+        public void GrantDailyFreeTickets(int dayNum)
+        {
+            int now = PlayerStore.Now();
+            if (DateTimeOffset.FromUnixTimeSeconds(now).LocalDateTime.Date > DateTimeOffset.FromUnixTimeSeconds(LastGetTicketAt).LocalDateTime.Date)
+            {
+                FreeTicketNum = dayNum;
+                LastGetTicketAt = now;
+            }
+        }
     }
 
     public sealed partial class GameServerStandIn
@@ -48,9 +59,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>What these jobs add to the sign-in reply: the day's login bonus (a present) and the news in force.</summary>
+        /// <summary>What these jobs add to the sign-in reply: the day's free tickets and login bonus (a present), and the news in force.</summary>
         private void MyPageSignIn(JsonObject reply, PlayerRecord player)
         {
+            player.GrantDailyFreeTickets(master.ParameterInt("DEFAULT_TICKET_NUM", 0));
+            reply["UPDATE_INFO"]["player"] = Replies.Player(player);
             reply["API_INFO"]["login_bonus"] = LoginBonus(player);
             reply["UPDATE_INFO"]["player_login_bonus_info"] = new JsonObject
             {
