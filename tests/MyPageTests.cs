@@ -62,6 +62,8 @@ namespace Tests
             GameRun.Tap(calendar.closeBtn);
             EngineHost.RunFrames(2);
             Assert.Null(GameRun.Find<LoginBonusDlgScript>());
+            ReopenMyPage(run);
+            Assert.Null(GameRun.Find<PlayerLoginBonus>());
 
             // the server counts one bonus a day: none on a second sign-in the same day, day 2 the next day
             string device = AppSystemInfo.GetPlayerDeviceId();
