@@ -32,6 +32,11 @@ namespace Tests
         private static MyPage ToMyPage(GameRun run, Action<string> setup = null)
         {
             string device = GameRun.Register(run.Server).deviceId;
+            // the day's login bonus is taken and its present dropped: the box holds only what a test puts there
+            foreach (JsonNode present in Post(run.Server, device, "/api/player/signin", "{\"device_id\":\"" + device + "\"}")["UPDATE_INFO"]["message_box_list"].AsArray())
+            {
+                Post(run.Server, device, "/api/present/del", "{\"id\":\"" + present["id"] + "\"}");
+            }
             setup?.Invoke(device);
             AppSystemInfo.PlayerDeviceOveride(device);
             run.ToTitle();
@@ -239,10 +244,11 @@ namespace Tests
             Assert.Equal(4, PlayerDataGetter.GetMessageBoxCount());
 
             // the medal is deleted from another device: the box's delete is refused and the box stays usable
+            int deletes = run.Count("POST /api/present/del") + 2;
             Post(run.Server, player, "/api/present/del", "{\"id\":\"" + medal + "\"}");
             GameRun.Tap(row("ガチャメダル").deletePresentBtn);
             GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
-            run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == 2, "the refused delete answered");
+            run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == deletes, "the refused delete answered");
 
             GameRun.Tap(box.GetAllPresentBtn);
             Wait<GetPartPresentDlg>(run, "part of the presents received");

@@ -335,11 +335,11 @@ namespace Tests
             login.ap = 40;
             login.last_use_ap_at = DateTimeUtil.GetServerTimeStamp();
             int refreshes = run.Count("POST /api/player/systeminfo");
-            run.Server.MoveClock(150);
+            run.Server.MoveClock(130);
             Assert.Equal(40, login.GetAp());
             run.Until(() => run.Count("POST /api/player/systeminfo") == refreshes + 1, "the server time refresh", 4000);
             EngineHost.RunFrames(2);
-            Assert.InRange(DateTimeUtil.GetServerTimeStamp() - DateTimeUtil.GetCurrentLocalTimeStamp(), 149, 151);
+            Assert.InRange(DateTimeUtil.GetServerTimeStamp() - DateTimeUtil.GetCurrentLocalTimeStamp(), 129, 131);
             Assert.Equal(42, login.GetAp());
             Assert.Equal("42", ReopenMyPage(run).GetComponentInChildren<LiveAPPosition>().apValue.text);
 
