@@ -69,7 +69,19 @@ namespace GameServer
             }
             Add(list, "music", music, true);
 
-            foreach (string name in ArtBundles)
+            SortedSet<string> art = new SortedSet<string>(ArtBundles, StringComparer.Ordinal);
+            CsvTable images = master.Get("m_jacket_material_image");
+            foreach (string[] row in images.Rows)
+            {
+                // Body sprites come from one bundle per character number, as the client names it:
+                // "body_c01" is in "body01".
+                string[] parts = (images.Cell(row, "image_resource_name") ?? string.Empty).Split('_');
+                if (parts.Length > 1 && parts[0] == "body")
+                {
+                    art.Add("body" + parts[1].ToLowerInvariant().Replace("c", string.Empty));
+                }
+            }
+            foreach (string name in art)
             {
                 Add(list, name, new SortedDictionary<string, byte[]>(), false);
             }

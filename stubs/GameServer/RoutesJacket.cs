@@ -1,19 +1,339 @@
 // Game-server stand-in: the routes of jacket editing, material selling, snapshot deletion, storage expansion.
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
+    internal sealed partial class PlayerRecord
+    {
+        /// <summary>Whether the first sign-in has handed over the new player's materials and items.</summary>
+        public bool StarterGiven;
+    }
+
     public sealed partial class GameServerStandIn
     {
+        // m_jacket_material.type of each slot: character parts, then the group's scene parts.
+        private const int LogoType = 1, EffectType = 2, MakeType = 3, FaceType = 4, BodyType = 5, BackgroundType = 6;
+
         /// <summary>The route's plain effect on the player and its reply; null when the route is not one of these.</summary>
         private JsonObject JacketRoute(string path, JsonObject body, PlayerRecord player)
         {
-            return null;
+            switch (path)
+            {
+                case "/api/jacket/edit":
+                    return player == null ? NoPlayer() : EditJacket(body, player);
+                case "/api/jacketmaterial/sell":
+                    return player == null ? NoPlayer() : SellMaterial(body, player);
+                case "/api/jacketsnap/del":
+                    return player == null ? NoPlayer() : DeleteSnapshot(body, player);
+                case "/api/player/add_space":
+                    return player == null ? NoPlayer() : AddSpace(body, player);
+                default:
+                    return null;
+            }
         }
 
         /// <summary>What these jobs add to the sign-in reply.</summary>
         private void JacketSignIn(JsonObject reply, PlayerRecord player)
         {
+            if (!player.StarterGiven)
+            {
+                GiveStarter(player);
+                reply["UPDATE_INFO"]["player_item_list"] = Replies.Items(player);
+            }
+        }
+
+        private JsonObject NoPlayer()
+        {
+            return Replies.Error(master, "unknown_device", "no player has this device id");
+        }
+
+        /// <summary>
+        /// A new player owns one of each part the new group wears (the m_character and
+        /// m_character_group defaults) and what the m_reward named by m_parameter
+        /// NEW_PLAYER_M_REWARD_ID gives (its m_reward_detail rows).
+        /// </summary>
+        private void GiveStarter(PlayerRecord player)
+        {
+            player.StarterGiven = true;
+            foreach (GroupRecord group in player.Groups)
+            {
+                foreach (int materialId in Worn(group))
+                {
+                    AddMaterial(player, materialId, 1);
+                }
+            }
+            string rewardId = master.Parameter("NEW_PLAYER_M_REWARD_ID");
+            CsvTable details = master.Get("m_reward_detail");
+            foreach (string[] row in details.Rows)
+            {
+                if (rewardId == null || details.Cell(row, "m_reward_id") != rewardId)
+                {
+                    continue;
+                }
+                int num = details.CellInt(row, "num");
+                int itemId = details.CellInt(row, "m_item_id");
+                if (itemId != 0)
+                {
+                    CsvTable items = master.Get("m_item");
+                    player.AddItem(players.NewId(), items.CellInt(items.FindRow("id", itemId.ToString()), "type"), itemId, 0, num);
+                }
+                else
+                {
+                    AddMaterial(player, details.CellInt(row, "m_jacket_material_id"), num);
+                }
+            }
+        }
+
+        private void AddMaterial(PlayerRecord player, int materialId, int num)
+        {
+            string[] row = Material(materialId);
+            if (row != null)
+            {
+                player.AddItem(players.NewId(), master.Get("m_jacket_material").CellInt(row, "type"), 0, materialId, num);
+            }
+        }
+
+        private string[] Material(int materialId)
+        {
+            return materialId == 0 ? null : master.Get("m_jacket_material").FindRow("id", materialId.ToString());
+        }
+
+        /// <summary>Every part the group wears, once per wearer (0 for an empty scene slot left out).</summary>
+        private static List<int> Worn(GroupRecord group)
+        {
+            List<int> worn = new List<int>();
+            foreach (CharacterRecord c in group.Characters)
+            {
+                worn.AddRange(new[] { c.BodyMaterialId, c.FaceMaterialId, c.MakingMaterialId });
+            }
+            worn.AddRange(new[] { group.BackgroundMaterialId, group.LogoMaterialId, group.EffectMaterialId });
+            worn.RemoveAll(id => id == 0);
+            return worn;
+        }
+
+        private static int Owned(PlayerRecord player, int materialId)
+        {
+            int num = 0;
+            player.Items.FindAll(i => i.MItemId == 0 && i.MJacketMaterialId == materialId).ForEach(i => num += i.Num);
+            return num;
+        }
+
+        /// <summary>
+        /// Puts the sent parts on the group's two characters and its scene: each part a material of
+        /// its slot's type, for that character or for anyone, and owned in as many copies as all
+        /// groups wear (a character's own default part, and a face its favor has opened, need none).
+        /// </summary>
+        private JsonObject EditJacket(JsonObject body, PlayerRecord player)
+        {
+            GroupRecord group = player.Groups.Find(g => g.Id == Int(body, "player_character_group_id"));
+            CharacterRecord c1 = group?.Characters.Find(c => c.Id == Int(body, "player_character_id1"));
+            CharacterRecord c2 = group?.Characters.Find(c => c.Id == Int(body, "player_character_id2"));
+            int left = Int(body, "left_m_character_id");
+            int before = Int(body, "before_m_character_id");
+            if (c1 == null || c2 == null || c1 == c2 || left != c1.MCharacterId || (before != c1.MCharacterId && before != c2.MCharacterId))
+            {
+                return Replies.Error(master, "invalid_group", "not this player's group and characters");
+            }
+            int[] parts1 = { Int(body, "character_1_body_m_jacket_material_id"), Int(body, "character_1_face_m_jacket_material_id"), Int(body, "character_1_making_m_jacket_material_id") };
+            int[] parts2 = { Int(body, "character_2_body_m_jacket_material_id"), Int(body, "character_2_face_m_jacket_material_id"), Int(body, "character_2_making_m_jacket_material_id") };
+            int[] scene = { Int(body, "background_m_jacket_material_id"), Int(body, "logo_m_jacket_material_id"), Int(body, "effect_m_jacket_material_id") };
+            int[] partTypes = { BodyType, FaceType, MakeType };
+            int[] sceneTypes = { BackgroundType, LogoType, EffectType };
+
+            // What every group would wear after this edit, less the parts that need no copy.
+            Dictionary<int, int> uses = new Dictionary<int, int>();
+            foreach (GroupRecord other in player.Groups)
+            {
+                if (other != group)
+                {
+                    foreach (CharacterRecord c in other.Characters)
+                    {
+                        Use(uses, c, new[] { c.BodyMaterialId, c.FaceMaterialId, c.MakingMaterialId });
+                    }
+                    Use(uses, null, new[] { other.BackgroundMaterialId, other.LogoMaterialId, other.EffectMaterialId });
+                }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                if (!Fits(parts1[i], partTypes[i], c1.MCharacterId, false) || !Fits(parts2[i], partTypes[i], c2.MCharacterId, false)
+                    || !Fits(scene[i], sceneTypes[i], 0, true))
+                {
+                    return Replies.Error(master, "invalid_material", "a part is not a material of its slot");
+                }
+            }
+            Use(uses, c1, parts1);
+            Use(uses, c2, parts2);
+            Use(uses, null, scene);
+            foreach (KeyValuePair<int, int> use in uses)
+            {
+                if (Owned(player, use.Key) < use.Value)
+                {
+                    return Replies.Error(master, "material_shortage", "material " + use.Key + " is not owned in enough copies");
+                }
+            }
+
+            c1.BodyMaterialId = parts1[0];
+            c1.FaceMaterialId = parts1[1];
+            c1.MakingMaterialId = parts1[2];
+            c2.BodyMaterialId = parts2[0];
+            c2.FaceMaterialId = parts2[1];
+            c2.MakingMaterialId = parts2[2];
+            group.BackgroundMaterialId = scene[0];
+            group.LogoMaterialId = scene[1];
+            group.EffectMaterialId = scene[2];
+            group.LeftCharacterId = left;
+            group.BeforeCharacterId = before;
+            // Jacket points as the client sums them: a character's three parts, the group's all parts.
+            group.JacketPoint = 0;
+            foreach (CharacterRecord c in group.Characters)
+            {
+                c.CharacterJacketPoint = Point(c.BodyMaterialId) + Point(c.FaceMaterialId) + Point(c.MakingMaterialId);
+                group.JacketPoint += c.CharacterJacketPoint;
+            }
+            group.JacketPoint += Point(group.BackgroundMaterialId) + Point(group.LogoMaterialId) + Point(group.EffectMaterialId);
+
+            JsonArray groups = new JsonArray();
+            player.Groups.ForEach(g => groups.Add(Replies.Group(g)));
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["player_character_group_list"] = groups });
+        }
+
+        /// <summary>A material of that type for that character (or for anyone); 0 only where the slot may be empty.</summary>
+        private bool Fits(int materialId, int type, int characterId, bool mayBeEmpty)
+        {
+            if (materialId == 0)
+            {
+                return mayBeEmpty;
+            }
+            string[] row = Material(materialId);
+            CsvTable materials = master.Get("m_jacket_material");
+            int only = row == null ? -1 : materials.CellInt(row, "only_m_character_id");
+            return row != null && materials.CellInt(row, "type") == type && (only == 0 || only == characterId);
+        }
+
+        /// <summary>Counts the parts one wearer puts on, less its default parts and its favor-opened faces.</summary>
+        private void Use(Dictionary<int, int> uses, CharacterRecord wearer, int[] parts)
+        {
+            foreach (int id in parts)
+            {
+                if (id == 0 || (wearer != null && Free(wearer, id)))
+                {
+                    continue;
+                }
+                uses[id] = uses.TryGetValue(id, out int n) ? n + 1 : 1;
+            }
+        }
+
+        private bool Free(CharacterRecord wearer, int materialId)
+        {
+            CsvTable characters = master.Get("m_character");
+            string[] row = characters.FindRow("id", wearer.MCharacterId.ToString());
+            foreach (string slot in new[] { "body_m_jacket_material_id", "face_m_jacket_material_id", "making_m_jacket_material_id" })
+            {
+                if (row != null && characters.CellInt(row, slot) == materialId)
+                {
+                    return true;
+                }
+            }
+            CsvTable favor = master.Get("m_face_favor");
+            foreach (string[] f in favor.Rows)
+            {
+                if (favor.CellInt(f, "m_jacket_material_id") == materialId && favor.CellInt(f, "m_character_id") == wearer.MCharacterId
+                    && favor.CellInt(f, "favor_point") <= wearer.FavorPoint)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private int Point(int materialId)
+        {
+            string[] row = Material(materialId);
+            return row == null ? 0 : master.Get("m_jacket_material").CellInt(row, "jacket_point");
+        }
+
+        /// <summary>
+        /// Sells num of a material for its m_jacket_material.sell_price each; refused when the
+        /// player has fewer, or would keep fewer than the groups wear.
+        /// </summary>
+        private JsonObject SellMaterial(JsonObject body, PlayerRecord player)
+        {
+            int num = Int(body, "num");
+            ItemRecord item = player.Items.Find(i => i.Id == Int(body, "player_item_id"));
+            string[] row = item == null || item.MItemId != 0 ? null : Material(item.MJacketMaterialId);
+            if (row == null || num <= 0 || item.Num < num)
+            {
+                return Replies.Error(master, "item_shortage", "no such material to sell");
+            }
+            int worn = 0;
+            player.Groups.ForEach(g => worn += Worn(g).FindAll(id => id == item.MJacketMaterialId).Count);
+            if (Owned(player, item.MJacketMaterialId) - num < worn)
+            {
+                return Replies.Error(master, "material_in_use", "the material is worn");
+            }
+            player.SpendItem(item.ItemType, 0, item.MJacketMaterialId, num);
+            player.Money += master.Get("m_jacket_material").CellInt(row, "sell_price") * num;
+            JsonObject updateInfo = new JsonObject { ["player"] = Replies.Player(player), ["player_item_list"] = Replies.Items(player) };
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+        }
+
+        /// <summary>Removes the album snapshot with that id; refused for an unknown id.</summary>
+        private JsonObject DeleteSnapshot(JsonObject body, PlayerRecord player)
+        {
+            int id = Int(body, "id");
+            JsonObject snapshot = player.Snapshots.Find(s => Int(s, "id") == id);
+            if (snapshot == null)
+            {
+                return Replies.Error(master, "unknown_snapshot", "no saved jacket has this id");
+            }
+            player.Snapshots.Remove(snapshot);
+            JsonObject updateInfo = new JsonObject { ["player_album_jacket_save_list"] = Replies.Snapshots(player) };
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+        }
+
+        /// <summary>
+        /// Spends num space items: item_type 10 raises the snapshot limit, 11 the material limit,
+        /// each by its m_item value, up to the m_parameter maximum. Refused without the items or
+        /// past the maximum.
+        /// </summary>
+        private JsonObject AddSpace(JsonObject body, PlayerRecord player)
+        {
+            int itemType = Int(body, "item_type");
+            int num = Int(body, "num");
+            ItemRecord item = itemType == 10 || itemType == 11 ? player.Items.Find(i => i.ItemType == itemType) : null;
+            CsvTable items = master.Get("m_item");
+            string[] row = item == null ? null : items.FindRow("id", item.MItemId.ToString());
+            if (row == null || num <= 0 || item.Num < num)
+            {
+                return Replies.Error(master, "item_shortage", "not enough space items");
+            }
+            int added = items.CellInt(row, "value") * num;
+            bool snapshots = itemType == 10;
+            int limit = (snapshots ? player.JacketSaveLimit : player.MaterialLimit) + added;
+            if (limit > master.ParameterInt(snapshots ? "MAX_JACKET_SAVE_LIMIT_NUM" : "MAX_MATERIAL_LIMIT_NUM", int.MaxValue))
+            {
+                return Replies.Error(master, "limit_reached", "the limit would pass its maximum");
+            }
+            player.SpendItem(itemType, item.MItemId, 0, num);
+            if (snapshots)
+            {
+                player.JacketSaveLimit = limit;
+            }
+            else
+            {
+                player.MaterialLimit = limit;
+            }
+            JsonObject updateInfo = new JsonObject
+            {
+                ["player_jacket_limit"] = new JsonObject
+                {
+                    ["jacket_material_limit_num"] = player.MaterialLimit,
+                    ["jacket_save_limit_num"] = player.JacketSaveLimit
+                },
+                ["player_item_list"] = Replies.Items(player)
+            };
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
         }
     }
 }

@@ -252,6 +252,15 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
+            // What self or an ancestor carries comes first; only then is a placeholder asked for it.
+            for (Transform t = rectTransform; t != null; t = t.parentInternal)
+            {
+                T own = t.gameObject.activeInHierarchy ? t.gameObject.OwnComponent<T>() : default(T);
+                if (own != null)
+                {
+                    return own;
+                }
+            }
             for (Transform t = rectTransform; t != null; t = t.parentInternal)
             {
                 if (!t.gameObject.activeInHierarchy)
