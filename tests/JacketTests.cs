@@ -2,10 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Game.Common.Api.Model;
 using Game.Common.Data;
+using Game.Common.GlobalData;
+using Game.Common.MasterEntities;
 using Game.Common.Language;
 using Game.Common.Popup;
 using Game.Common.Scene;
+using Game.Main.Item;
 using Game.Main.Jacket;
+using Game.Main.StoryPage;
 using Game.Main.MyPage;
 using GameServer;
 using UnityEngine;
@@ -59,6 +63,141 @@ namespace Tests
             var group = PlayerDataGetter.GetPlayerCharacterGroupDictionary().Values.Single();
             Assert.All(group.player_character_list, c => Assert.Equal(900 + c.m_character_id, c.body_m_jacket_material_id));
             Assert.Equal(new[] { 402, 502, 602 }, new[] { group.background_m_jacket_material_id, group.logo_m_jacket_material_id, group.effect_m_jacket_material_id });
+        }
+
+        [Fact]
+        public void Leaving_the_jacket_edit_with_unsaved_changes_asks_and_saves() => Isolated.Run(typeof(JacketTests), nameof(LeaveUnsaved));
+
+        private static void LeaveUnsaved()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            JacketEdit edit = OpenJacketEdit();
+            GameRun.Tap(edit.backBtn);
+            EngineHost.RunFrames(2);
+            Assert.Null(GameRun.Find<JacketSavePopup>());
+            Assert.Null(SceneConstant.sceneContainer.pageContainer.FindChild("Jacket"));
+
+            edit = OpenJacketEdit();
+            Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            GameRun.Tap(edit.backBtn);
+            EngineHost.RunFrames(2);
+            GameRun.Find<JacketSavePopup>().ConfirmClickedHandler();
+            run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the save's answer");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            EngineHost.RunFrames(2);
+            Assert.Null(SceneConstant.sceneContainer.pageContainer.FindChild("Jacket"));
+            Assert.Equal(1, run.Count("POST /api/jacket/edit"));
+        }
+
+        [Fact]
+        public void Selling_two_materials_adds_their_prices_to_the_money_and_takes_them_away() => Isolated.Run(typeof(JacketTests), nameof(SellTwo));
+
+        private static void SellTwo()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            JacketEdit edit = OpenJacketEdit();
+            int money = PlayerDataGetter.GetPlayer().money;
+            MJacketMaterial body = Sell(run, Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            Tab(edit, "Scene_Btn");
+            MJacketMaterial background = Sell(run, Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            Assert.Equal(money + body.sell_price + background.sell_price, PlayerDataGetter.GetPlayer().money);
+            Assert.DoesNotContain(PlayerDataGetter.GetPlayerItemDictionary().Values, i => i.m_jacket_material_id == body.id || i.m_jacket_material_id == background.id);
+            Assert.DoesNotContain(Thumbs(edit), t => t.playerItem.jacketMaterial.id == background.id);
+        }
+
+        /// <summary>A long press on the thumbnail, Sell in its popup, Yes in the confirmation; gives the sold material.</summary>
+        private static MJacketMaterial Sell(GameRun run, JacketMakingThumb1 thumb)
+        {
+            MJacketMaterial material = thumb.playerItem.jacketMaterial;
+            thumb.OnPointerDown(new PointerEventData(EventSystem.current));
+            EngineHost.RunFrames(45);
+            GameRun.Popup().GetComponentInChildren<JacketSellPopup>().SellClickHandler();
+            EngineHost.RunFrames(1);
+            GameRun.Find<JacketSaveConfirm>().ConfirmClickeHandler();
+            run.Until(() => GameRun.Find<JacketSellCompletePopup>() != null, "the sale's answer");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            EngineHost.RunFrames(2);
+            return material;
+        }
+
+        [Fact]
+        public void Item_list_routes_each_item_by_its_type() => Isolated.Run(typeof(JacketTests), nameof(ItemRouting));
+
+        private static void ItemRouting()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            OpenItems(run);
+            ItemThumb medal = ItemThumbs().Single(t => t.playerItem.item_type == 9);
+            Assert.True(medal.notActive.activeSelf);
+            Assert.False(medal.detailBtn.enabled);
+
+            // AP is full at the start, so the AP dialog holds its use back
+            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == 8).detailBtn);
+            EngineHost.RunFrames(1);
+            ItemUseCommonDlg apDialog = GameRun.Find<ItemUseCommonDlg>();
+            Assert.False(apDialog.useBtn.enabled);
+            Assert.True(apDialog.notActive.activeSelf);
+            GameRun.Tap(apDialog.closeBtn);
+            EngineHost.RunFrames(1);
+
+            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == 13).detailBtn);
+            Assert.NotNull(GameRun.Find<FavorUpItemDlg>());
+            Assert.Null(GameRun.Find<ItemUseCommonDlg>());
+            UnityEngine.Object.Destroy(GameRun.Find<FavorUpItemDlg>().gameObject);
+
+            // the team slot's own route belongs to the story team job
+            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == 12).detailBtn);
+            EngineHost.RunFrames(1);
+            GameRun.Tap(GameRun.Find<ItemUseCommonDlg>().useBtn);
+            run.Until(() => run.Count("POST /api/charactergroup/add_apace") == 1, "the team slot request");
+        }
+
+        [Fact]
+        public void Space_items_raise_the_material_and_snapshot_limits() => Isolated.Run(typeof(JacketTests), nameof(AddSpace));
+
+        private static void AddSpace()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            var limit = PlayerDataGetter.GetPlayerJacketLimit();
+            int materials = limit.jacket_material_limit_num, snapshots = limit.jacket_save_limit_num;
+            OpenItems(run);
+            Use(run, 11);
+            Use(run, 10);
+            limit = PlayerDataGetter.GetPlayerJacketLimit();
+            Assert.Equal(materials + (int)MasterData.GetMItemByType(11).value, limit.jacket_material_limit_num);
+            Assert.Equal(snapshots + (int)MasterData.GetMItemByType(10).value, limit.jacket_save_limit_num);
+            Assert.DoesNotContain(ItemThumbs(), t => t.playerItem.item_type == 10 || t.playerItem.item_type == 11);
+        }
+
+        /// <summary>The side menu's item button opens the item list over My Page.</summary>
+        private static void OpenItems(GameRun run)
+        {
+            EngineHost.RunFrames(10);
+            GameRun.Tap(SceneConstant.sceneContainer.header.sideMenu.itemBtn);
+            run.Until(() => ItemThumbs().Count > 0, "the item list");
+            EngineHost.RunFrames(1);
+        }
+
+        private static List<ItemThumb> ItemThumbs()
+        {
+            Game.Main.Item.Item page = GameRun.Find<Game.Main.Item.Item>();
+            return page == null ? new List<ItemThumb>() : page.grid.GetComponentsInChildren<ItemThumb>().Where(t => t.gameObject.activeInHierarchy && t.playerItem != null).ToList();
+        }
+
+        /// <summary>Use on the item's thumbnail, then Use in the dialog, then OK on the answer.</summary>
+        private static void Use(GameRun run, int itemType)
+        {
+            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == itemType).detailBtn);
+            EngineHost.RunFrames(1);
+            Assert.True(GameRun.Find<ItemUseCommonDlg>().useBtn.enabled);
+            GameRun.Tap(GameRun.Find<ItemUseCommonDlg>().useBtn);
+            run.Until(() => GameRun.Popup() != null && GameRun.Popup().title.text == LanguageJP.ITEM_USE_USERSUCCEED_COMMON_TITLE, "the use's answer");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            EngineHost.RunFrames(2);
         }
 
         /// <summary>My Page's jacket button opens the Jacket page, whose JacketEdit the real prefab carries.</summary>
