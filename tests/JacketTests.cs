@@ -7,6 +7,7 @@ using Game.Common.MasterEntities;
 using Game.Common.Language;
 using Game.Common.Popup;
 using Game.Common.Scene;
+using Game.Main.Album;
 using Game.Main.Item;
 using Game.Main.Jacket;
 using Game.Main.StoryPage;
@@ -198,6 +199,65 @@ namespace Tests
             run.Until(() => GameRun.Popup() != null && GameRun.Popup().title.text == LanguageJP.ITEM_USE_USERSUCCEED_COMMON_TITLE, "the use's answer");
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             EngineHost.RunFrames(2);
+        }
+
+        [Fact]
+        public void Album_tabs_show_locked_and_opened_rows_and_a_replay_returns_to_the_album() => Isolated.Run(typeof(JacketTests), nameof(BrowseAlbum));
+
+        private static void BrowseAlbum()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            AlbumDetails details = OpenAlbumDetails(run);
+
+            // the CG tab opens first: the prologue's picture is open, the other is locked
+            List<AlbumThumb> cgs = AlbumThumbs(details).OrderBy(t => !t.albumItem.isOpened).ToList();
+            Assert.Equal(new[] { true, false }, cgs.Select(t => t.albumItem.isOpened));
+            Assert.True(cgs[1].lockBg.activeSelf);
+            Assert.False(cgs[1].albumButton.enabled);
+            GameRun.Tap(cgs[0].albumButton);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            Assert.NotNull(GameRun.Find<Game.Common.PhotoMusicView.PhotoView>());
+
+            AlbumTab(details, "Music_Btn");
+            List<AlbumThumb> music = AlbumThumbs(details).OrderBy(t => !t.albumMusic.isOpened).ToList();
+            Assert.Equal(new[] { true, false }, music.Select(t => t.albumMusic.isOpened));
+            GameRun.Tap(music[0].albumButton);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            Assert.NotNull(GameRun.Find<Game.Common.PhotoMusicView.MusicView>());
+
+            AlbumTab(details, "Scenario_Btn");
+            List<AlbumThumb> scenarios = AlbumThumbs(details).OrderBy(t => !t.albumScenario.isOpened).ToList();
+            Assert.Equal(new[] { true, false }, scenarios.Select(t => t.albumScenario.isOpened));
+            GameRun.Tap(scenarios[0].albumButton);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => EngineHost.Log.Any(l => l.Contains("end of scenario \"3\"")), "the replay");
+            run.Until(() => SceneConstant.sceneContainer.pageContainer.FindChild("Album") != null
+                && SceneConstant.sceneContainer.pageContainer.FindChild("AlbumDetail") == null, "back in the album");
+        }
+
+        /// <summary>The side menu's album button, then the album's all-characters item (its last).</summary>
+        private static AlbumDetails OpenAlbumDetails(GameRun run)
+        {
+            EngineHost.RunFrames(10);
+            GameRun.Tap(SceneConstant.sceneContainer.header.sideMenu.albumBtn);
+            run.Until(() => GameRun.Find<Album>() != null, "the album");
+            EngineHost.RunFrames(2);
+            GameRun.Find<Album>().container.GetComponentsInChildren<AlbumCharacterItem>().Last().ItemClicked();
+            EngineHost.RunFrames(5);
+            return SceneConstant.sceneContainer.pageContainer.FindChild("AlbumDetail").GetComponent<AlbumDetails>();
+        }
+
+        /// <summary>The album tab's toggle turned on, as its TabButton hands it to the page.</summary>
+        private static void AlbumTab(AlbumDetails details, string name)
+        {
+            details.transform.FindChild("Content/Middle/TitleContainer/TabButtonGroup/" + name).GetComponent<TabButton>().ToggleOnValueChangedHandler(true);
+            EngineHost.RunFrames(5);
+        }
+
+        private static List<AlbumThumb> AlbumThumbs(AlbumDetails details)
+        {
+            return details.tabContainer.GetComponentsInChildren<AlbumThumb>().Where(t => t.gameObject.activeInHierarchy).ToList();
         }
 
         /// <summary>My Page's jacket button opens the Jacket page, whose JacketEdit the real prefab carries.</summary>

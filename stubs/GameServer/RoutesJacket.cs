@@ -8,12 +8,20 @@ namespace GameServer
     {
         /// <summary>Whether the first sign-in has handed over the new player's materials and items.</summary>
         public bool StarterGiven;
+
+        /// <summary>The album rows the player has opened (player_album_scenario_info_list, _cg_info_list, _music_list rows).</summary>
+        public List<JsonObject> AlbumScenarios = new List<JsonObject>();
+        public List<JsonObject> AlbumCgs = new List<JsonObject>();
+        public List<JsonObject> AlbumMusics = new List<JsonObject>();
     }
 
     public sealed partial class GameServerStandIn
     {
         // m_jacket_material.type of each slot: character parts, then the group's scene parts.
         private const int LogoType = 1, EffectType = 2, MakeType = 3, FaceType = 4, BodyType = 5, BackgroundType = 6;
+
+        // The scenario file the sign-up plays (the client's NameEntry and ProloguePage): every player has read it.
+        private const string PrologueFile = "ut_c00_prlg";
 
         /// <summary>The route's plain effect on the player and its reply; null when the route is not one of these.</summary>
         private JsonObject JacketRoute(string path, JsonObject body, PlayerRecord player)
@@ -39,7 +47,74 @@ namespace GameServer
             if (!player.StarterGiven)
             {
                 GiveStarter(player);
+                OpenPrologueAlbum(player);
                 reply["UPDATE_INFO"]["player_item_list"] = Replies.Items(player);
+            }
+            JsonObject updateInfo = (JsonObject)reply["UPDATE_INFO"];
+            AddRows(updateInfo, "player_album_scenario_info_list", player.AlbumScenarios);
+            AddRows(updateInfo, "player_album_cg_info_list", player.AlbumCgs);
+            AddRows(updateInfo, "player_album_music_list", player.AlbumMusics);
+        }
+
+        private static void AddRows(JsonObject updateInfo, string list, List<JsonObject> rows)
+        {
+            JsonArray array = updateInfo[list] as JsonArray;
+            if (array == null)
+            {
+                updateInfo[list] = array = new JsonArray();
+            }
+            rows.ForEach(r => array.Add(r.DeepClone()));
+        }
+
+        /// <summary>
+        /// The album rows of the prologue, which the sign-up plays: the m_scenario rows of that
+        /// file open their album scenario detail, CG and music.
+        /// </summary>
+        private void OpenPrologueAlbum(PlayerRecord player)
+        {
+            int characterId = player.CurrentGroup == null ? 0 : player.CurrentGroup.LeftCharacterId;
+            CsvTable scenarios = master.Get("m_scenario");
+            CsvTable details = master.Get("m_album_scenario_detail");
+            CsvTable cgs = master.Get("m_cg");
+            foreach (string[] row in scenarios.Rows)
+            {
+                if (scenarios.Cell(row, "utage_file_path") != PrologueFile)
+                {
+                    continue;
+                }
+                string[] detail = details.FindRow("id", scenarios.Cell(row, "m_album_scenario_detail_id"));
+                if (detail != null)
+                {
+                    player.AlbumScenarios.Add(new JsonObject
+                    {
+                        ["id"] = players.NewId(),
+                        ["m_character_id"] = characterId,
+                        ["m_album_scenario_id"] = details.CellInt(detail, "m_album_scenario_id"),
+                        ["m_album_scenario_detail_id"] = details.CellInt(detail, "id"),
+                        ["get_at"] = player.CreatedAt
+                    });
+                }
+                string[] cg = cgs.FindRow("id", scenarios.Cell(row, "m_cg_id"));
+                if (cg != null)
+                {
+                    player.AlbumCgs.Add(new JsonObject
+                    {
+                        ["id"] = players.NewId(),
+                        ["m_character_id"] = cgs.CellInt(cg, "m_character_id"),
+                        ["m_cg_id"] = cgs.CellInt(cg, "id"),
+                        ["get_at"] = player.CreatedAt
+                    });
+                }
+                int musicId = scenarios.CellInt(row, "m_album_music_id");
+                if (master.Get("m_album_music").FindRow("id", musicId.ToString()) != null)
+                {
+                    player.AlbumMusics.Add(new JsonObject
+                    {
+                        ["id"] = players.NewId(),
+                        ["m_character_id"] = characterId,
+                        ["m_album_music_id"] = musicId
+                    });
+                }
             }
         }
 
