@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.GlobalData;
@@ -100,12 +101,44 @@ namespace Tests
             run.SignUp();
             JacketEdit edit = OpenJacketEdit();
             int money = PlayerDataGetter.GetPlayer().money;
+            Tab(edit, "Storage_Btn");
             MJacketMaterial body = Sell(run, Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
             Tab(edit, "Scene_Btn");
             MJacketMaterial background = Sell(run, Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
             Assert.Equal(money + body.sell_price + background.sell_price, PlayerDataGetter.GetPlayer().money);
             Assert.DoesNotContain(PlayerDataGetter.GetPlayerItemDictionary().Values, i => i.m_jacket_material_id == body.id || i.m_jacket_material_id == background.id);
             Assert.DoesNotContain(Thumbs(edit), t => t.playerItem.jacketMaterial.id == background.id);
+        }
+
+        [Fact]
+        public void A_worn_material_is_not_for_sale_and_the_server_refuses_to_buy_it() => Isolated.Run(typeof(JacketTests), nameof(SellWorn));
+
+        private static void SellWorn()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            JacketEdit edit = OpenJacketEdit();
+            JacketMakingThumb1 stage = Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0);
+            Wear(stage);
+            GameRun.Tap(edit.saveBtn);
+            run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the save's answer");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+
+            stage = Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0);
+            stage.OnPointerDown(new PointerEventData(EventSystem.current));
+            EngineHost.RunFrames(45);
+            Assert.True(GameRun.Find<JacketSellPopup>().diableBtn.activeSelf);
+
+            // the sale sent all the same, as the popup's sell would
+            int money = PlayerDataGetter.GetPlayer().money;
+            BELJacketMaterialSellLogic sale = edit.gameObject.AddComponent<BELJacketMaterialSellLogic>();
+            sale.playerItem = stage.playerItem;
+            sale.num = 1;
+            sale.launch = true;
+            run.Until(() => run.Count("POST /api/jacketmaterial/sell") == 1, "the sale");
+            EngineHost.RunFrames(10);
+            Assert.Equal(money, PlayerDataGetter.GetPlayer().money);
+            Assert.Contains(PlayerDataGetter.GetPlayerItemDictionary().Values, i => i.m_jacket_material_id == stage.playerItem.jacketMaterial.id);
         }
 
         /// <summary>A long press on the thumbnail, Sell in its popup, Yes in the confirmation; gives the sold material.</summary>
@@ -172,6 +205,35 @@ namespace Tests
             Assert.Equal(materials + (int)MasterData.GetMItemByType(11).value, limit.jacket_material_limit_num);
             Assert.Equal(snapshots + (int)MasterData.GetMItemByType(10).value, limit.jacket_save_limit_num);
             Assert.DoesNotContain(ItemThumbs(), t => t.playerItem.item_type == 10 || t.playerItem.item_type == 11);
+        }
+
+        [Fact]
+        public void Without_a_space_item_left_the_use_is_refused() => Isolated.Run(typeof(JacketTests), nameof(NoSpaceItem));
+
+        private static void NoSpaceItem()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            OpenItems(run);
+            // a second dialog for the same item, opened before the first one uses it
+            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == 10).detailBtn);
+            EngineHost.RunFrames(1);
+            ItemUseCommonDlg stale = GameRun.Find<ItemUseCommonDlg>();
+            stale.gameObject.SetActive(false);
+            Use(run, 10);
+            int snapshots = PlayerDataGetter.GetPlayerJacketLimit().jacket_save_limit_num;
+            stale.gameObject.SetActive(true);
+            GameRun.Tap(stale.useBtn);
+            run.Until(() => run.Count("POST /api/player/add_space") == 2, "the second use");
+            EngineHost.RunFrames(10);
+            Assert.Equal(snapshots, PlayerDataGetter.GetPlayerJacketLimit().jacket_save_limit_num);
+            GameRun.Tap(GameRun.Find<Game.Main.Item.Item>().closeBtn);
+
+            // the album's spread button now offers the shop instead
+            AlbumDetails details = OpenAlbumDetails(run);
+            AlbumTab(details, "Jacket_Btn");
+            GameRun.Tap(details.tabContainer.GetComponentInChildren<JacketPage>().SpreadBtn);
+            Assert.NotNull(GameRun.Find<Game.Main.Menu.ItemUseLackDlg>());
         }
 
         /// <summary>The side menu's item button opens the item list over My Page.</summary>
