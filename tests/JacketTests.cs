@@ -52,6 +52,8 @@ namespace Tests
                 EngineHost.RunFrames(2);
                 Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
             }
+            Tab(edit, "Setting_Btn");
+            Assert.NotNull(edit.tabContainer.GetComponentInChildren<SetPage>());
             GameRun.Tap(edit.saveBtn);
             run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the save's answer");
         }
@@ -65,6 +67,44 @@ namespace Tests
             var group = PlayerDataGetter.GetPlayerCharacterGroupDictionary().Values.Single();
             Assert.All(group.player_character_list, c => Assert.Equal(900 + c.m_character_id, c.body_m_jacket_material_id));
             Assert.Equal(new[] { 402, 502, 602 }, new[] { group.background_m_jacket_material_id, group.logo_m_jacket_material_id, group.effect_m_jacket_material_id });
+        }
+
+        [Fact]
+        public void A_jacket_save_with_another_characters_part_or_a_face_not_yet_opened_is_refused() => Isolated.Run(typeof(JacketTests), nameof(SaveRules));
+
+        private static void SaveRules()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            JacketEdit edit = OpenJacketEdit();
+            BELPlayerCharacterGroup group = BELLocalPlayerData.currentBELPlayerCharacter;
+            BELPlayerCharacter left = JacketCharacterData.GetPlayerCharacter(group, true);
+            BELPlayerCharacter right = JacketCharacterData.GetPlayerCharacter(group, false);
+            MJacketMaterial leftStage = Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0).playerItem.jacketMaterial;
+            MFaceFavor shy = MasterData.faceFavorHb.Values.Cast<MFaceFavor>().First(f => f.m_character_id == left.character.id);
+            Assert.True(shy.favor_point > left.favor_point);
+
+            int sent = 0;
+            foreach (System.Action wrong in new System.Action[]
+            {
+                () => right.bodyJacketMaterial = leftStage,
+                () => left.faceJacketMaterial = MasterData.GetMJacketMaterial(shy.m_jacket_material_id)
+            })
+            {
+                MJacketMaterial body = right.bodyJacketMaterial, face = left.faceJacketMaterial;
+                wrong();
+                BELJacketEditLogic save = edit.gameObject.AddComponent<BELJacketEditLogic>();
+                save.playerCharacterGroup = group;
+                save.launch = true;
+                sent++;
+                run.Until(() => run.Count("POST /api/jacket/edit") == sent, "the save");
+                EngineHost.RunFrames(10);
+                UnityEngine.Object.Destroy(save);
+                right.bodyJacketMaterial = body;
+                left.faceJacketMaterial = face;
+            }
+            var stored = PlayerDataGetter.GetPlayerCharacterGroupDictionary().Values.Single().player_character_list;
+            Assert.DoesNotContain(stored, c => c.body_m_jacket_material_id == leftStage.id || c.face_m_jacket_material_id == shy.m_jacket_material_id);
         }
 
         [Fact]
