@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J31 jacket edit, J32 material selling, J33 snapshot deletion, J34 storage, J50 album, J56 items.</summary>
+    /// <summary>J31 jacket edit, J32 material selling, J34 storage expansion, J50 album, J56 item list.</summary>
     public class JacketTests
     {
         [Fact]
@@ -40,17 +40,17 @@ namespace Tests
             GameRun run = GameRun.Start(server, dataDir);
             run.SignUp();
             JacketEdit edit = OpenJacketEdit();
-            Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            Wear(ForSale(edit));
             Tab(edit, "CardB_Btn");
-            Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            Wear(ForSale(edit));
             Tab(edit, "Scene_Btn");
-            Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            Wear(ForSale(edit));
             ScenePage scene = edit.tabContainer.GetComponentInChildren<ScenePage>();
             foreach (UnityEngine.UI.Toggle toggle in new[] { scene.logoToggle, scene.effectToggle })
             {
                 toggle.isOn = true;
                 EngineHost.RunFrames(2);
-                Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+                Wear(ForSale(edit));
             }
             Tab(edit, "Setting_Btn");
             Assert.NotNull(edit.tabContainer.GetComponentInChildren<SetPage>());
@@ -80,7 +80,7 @@ namespace Tests
             BELPlayerCharacterGroup group = BELLocalPlayerData.currentBELPlayerCharacter;
             BELPlayerCharacter left = JacketCharacterData.GetPlayerCharacter(group, true);
             BELPlayerCharacter right = JacketCharacterData.GetPlayerCharacter(group, false);
-            MJacketMaterial leftStage = Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0).playerItem.jacketMaterial;
+            MJacketMaterial leftStage = ForSale(edit).playerItem.jacketMaterial;
             MFaceFavor shy = MasterData.faceFavorHb.Values.Cast<MFaceFavor>().First(f => f.m_character_id == left.character.id);
             Assert.True(shy.favor_point > left.favor_point);
 
@@ -121,7 +121,7 @@ namespace Tests
             Assert.Null(SceneConstant.sceneContainer.pageContainer.FindChild("Jacket"));
 
             edit = OpenJacketEdit();
-            Wear(Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            Wear(ForSale(edit));
             GameRun.Tap(edit.backBtn);
             EngineHost.RunFrames(2);
             GameRun.Find<JacketSavePopup>().ConfirmClickedHandler();
@@ -142,9 +142,9 @@ namespace Tests
             JacketEdit edit = OpenJacketEdit();
             int money = PlayerDataGetter.GetPlayer().money;
             Tab(edit, "Storage_Btn");
-            MJacketMaterial body = Sell(run, Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            MJacketMaterial body = Sell(run, ForSale(edit));
             Tab(edit, "Scene_Btn");
-            MJacketMaterial background = Sell(run, Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0));
+            MJacketMaterial background = Sell(run, ForSale(edit));
             Assert.Equal(money + body.sell_price + background.sell_price, PlayerDataGetter.GetPlayer().money);
             Assert.DoesNotContain(PlayerDataGetter.GetPlayerItemDictionary().Values, i => i.m_jacket_material_id == body.id || i.m_jacket_material_id == background.id);
             Assert.DoesNotContain(Thumbs(edit), t => t.playerItem.jacketMaterial.id == background.id);
@@ -158,13 +158,13 @@ namespace Tests
             GameRun run = GameRun.Start();
             run.SignUp();
             JacketEdit edit = OpenJacketEdit();
-            JacketMakingThumb1 stage = Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0);
+            JacketMakingThumb1 stage = ForSale(edit);
             Wear(stage);
             GameRun.Tap(edit.saveBtn);
             run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the save's answer");
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
 
-            stage = Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0);
+            stage = ForSale(edit);
             stage.OnPointerDown(new PointerEventData(EventSystem.current));
             EngineHost.RunFrames(45);
             Assert.True(GameRun.Find<JacketSellPopup>().diableBtn.activeSelf);
@@ -383,6 +383,12 @@ namespace Tests
         private static List<JacketMakingThumb1> Thumbs(JacketEdit edit)
         {
             return edit.tabContainer.GetComponentsInChildren<JacketMakingThumb1>().Where(t => t.gameObject.activeInHierarchy).ToList();
+        }
+
+        /// <summary>The first thumbnail of a material with a price (the starting set's, not a default part).</summary>
+        private static JacketMakingThumb1 ForSale(JacketEdit edit)
+        {
+            return Thumbs(edit).First(t => t.playerItem.jacketMaterial.sell_price > 0);
         }
 
         private static void Wear(JacketMakingThumb1 thumb)

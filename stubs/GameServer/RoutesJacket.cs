@@ -1,4 +1,5 @@
-// Game-server stand-in: the routes of jacket editing, material selling, snapshot deletion, storage expansion.
+// Game-server stand-in: the routes of jacket editing, material selling, snapshot deletion, storage expansion,
+// and what a new player starts with: the worn parts, the starting materials and items, the prologue's album rows.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
