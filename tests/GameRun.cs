@@ -161,7 +161,7 @@ namespace Tests
             return (deviceId, (int)signup["UPDATE_INFO"]["player"]["migration_code"]);
         }
 
-        private static JsonNode Post(GameServerStandIn server, string route, string body, string deviceId)
+        public static JsonNode Post(GameServerStandIn server, string route, string body, string deviceId)
         {
             using (HttpClient client = new HttpClient())
             {
