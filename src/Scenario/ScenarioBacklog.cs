@@ -60,10 +60,8 @@ namespace Game.Scenario
         }
         public static void LoadText(string fileName, AdvEngine advEngine)
         {
-            if (FileManager.Exists(fileName))
+            if (FileManager.Exists(FileManager.PathFormat(fileName)))
             {
-                // Existence is checked on fileName as given, but the read uses
-                // PathFormat(fileName), so callers pass both raw and formatted paths.
                 System.Collections.Generic.List<string> backlogs = FileManager.ReadLines(FileManager.PathFormat(fileName));
                 foreach (string s in backlogs)
                 {

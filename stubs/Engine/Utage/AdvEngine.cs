@@ -1,6 +1,7 @@
-// Stand-in for Utage's AdvEngine, the visual-novel engine component: it loads nothing, so it is
-// never loading or waiting for boot, and a started scenario label plays to its end within a few
-// frames. There is no script engine; its managers hold the values the game sets.
+// Stand-in for Utage's AdvEngine, the visual-novel engine component: it loads nothing but takes its
+// first frames for its boot load (IsLoading and IsWaitBootLoading true), and a started scenario label
+// plays to its end within a few frames. There is no script engine; its managers hold the values the
+// game sets.
 using System.IO;
 using UnityEngine;
 
@@ -10,6 +11,8 @@ namespace Utage
     {
         // Frames a started label takes to play to its end.
         const int PlayFrames = 3;
+        // Frames the engine's boot load takes after it starts.
+        const int BootFrames = 2;
         const string QuickSaveFile = "utage_quicksave.txt";
 
         AdvConfig config = new AdvConfig();
@@ -22,6 +25,7 @@ namespace Utage
 
         string scenarioLabel;
         int framesLeft;
+        int bootFramesLeft = BootFrames;
         bool isPlaying;
         bool isEndScenario;
 
@@ -60,15 +64,15 @@ namespace Utage
             get { return page; }
         }
 
-        // Nothing is loaded here, so the engine never waits for files.
+        // Nothing is loaded here; only the boot load takes its frames.
         public bool IsLoading
         {
-            get { return false; }
+            get { return bootFramesLeft > 0; }
         }
 
         public bool IsWaitBootLoading
         {
-            get { return false; }
+            get { return bootFramesLeft > 0; }
         }
 
         public bool IsEndScenario
@@ -118,6 +122,11 @@ namespace Utage
 
         void Update()
         {
+            if (bootFramesLeft > 0)
+            {
+                bootFramesLeft--;
+                return;
+            }
             if (!isPlaying || --framesLeft > 0)
             {
                 return;
