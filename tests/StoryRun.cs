@@ -1,6 +1,13 @@
 // Test helper for the story: My Page's story button, the ticket page's use button, a scenario
 // played to its SendMessage command as the engine would send it, and the choice buttons.
+using System;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using Game.StartSplash;
+using Game.Util;
+using GameServer;
 using Game.Common.Data;
 using Game.Common.Popup;
 using Game.Common.Scene;
@@ -9,7 +16,6 @@ using Game.Main.StoryPage;
 using Game.Scenario;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Game.Common.Popup;
 using UnityEngine.UI;
 using Utage;
 
@@ -17,13 +23,55 @@ namespace Tests
 {
     public static class StoryRun
     {
-        /// <summary>A player (characters 1 and 2, past the tutorial) signed in on My Page, its story button enabled.</summary>
-        public static GameRun NewPlayer()
+        /// <summary>
+        /// A player of characters 1 and 2 registered on another device (past the tutorial), set up
+        /// through the server first, then signed in on this one up to My Page.
+        /// </summary>
+        public static GameRun NewPlayer(Action<GameServerStandIn, string> setup = null)
         {
             GameRun run = GameRun.Start();
-            run.StartRegistered();
+            string device = GameRun.Register(run.Server).deviceId;
+            setup?.Invoke(run.Server, device);
+            AppSystemInfo.PlayerDeviceOveride(device);
+            run.ToTitle();
+            GameRun.Tap(GameRun.Find<StartBumper>().startButton);
             run.Until(() => GameRun.Find<MyPage>() != null, "my page");
             return run;
+        }
+
+        /// <summary>A route posted as the device's client would, its reply.</summary>
+        public static JsonNode Post(GameServerStandIn server, string device, string route, string body = "{}")
+        {
+            using (HttpClient client = new HttpClient())
+            {
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + route) { Content = new StringContent(body, Encoding.UTF8, "application/json") };
+                request.Headers.Add("Device-ID", device);
+                return JsonNode.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        /// <summary>The first chapter read (its first choice) through the routes, up to its fan checkpoint.</summary>
+        public static void ToFanCheckPoint(GameServerStandIn server, string device)
+        {
+            Post(server, device, "/api/scenario/start");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":801}");
+            Post(server, device, "/api/scenario/choice", "{\"m_scenario_choice_detail_id\":801}");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":802}");
+        }
+
+        /// <summary>On from the fan checkpoint (fans given) through the jacket checkpoint (key material worn) to the final one.</summary>
+        public static void ToFinalCheckPoint(GameServerStandIn server, string device)
+        {
+            ToFanCheckPoint(server, device);
+            server.AddFans(100);
+            Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}");
+            Post(server, device, "/api/scenario/start");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
+            server.GiveItem(4, 0, 811, 1);
+            server.Wear(811);
+            Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":802,\"m_check_point_key_material_id\":801}");
+            Post(server, device, "/api/scenario/start");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":805}");
         }
 
         public static void TapStory(GameRun run)
@@ -68,7 +116,7 @@ namespace Tests
         {
             run.Until(() => GameRun.Find<ScenarioSelectionBtn>() != null, "the choice cards");
             EngineHost.RunFrames(2);
-            ScenarioSelectionBtn card = Object.FindObjectsOfType<ScenarioSelectionBtn>().First(b => b.scenarioChoice.message == message);
+            ScenarioSelectionBtn card = UnityEngine.Object.FindObjectsOfType<ScenarioSelectionBtn>().First(b => b.scenarioChoice.message == message);
             PointerEventData pointer = new PointerEventData(EventSystem.current);
             card.OnPointerDown(pointer);
             ((RectTransform)card.transform).anchoredPosition = new Vector2(0, -600);

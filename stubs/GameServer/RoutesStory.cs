@@ -82,6 +82,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>Test setup: the newest player's free tickets (the stand-in has no daily refill).</summary>
+        public void SetFreeTickets(int num)
+        {
+            lock (apiLock)
+            {
+                players.All.Last().FreeTicketNum = num;
+            }
+        }
+
         /// <summary>Test setup: each character of the newest player's current group gains that many fans.</summary>
         public void AddFans(int fans)
         {
