@@ -101,6 +101,32 @@ namespace Tests
             JsonNode reply = StoryRun.Post(server, device, "/api/player/signin", "{\"device_id\":\"" + device + "\"}");
             return (int)reply["UPDATE_INFO"]["player_character_group_list"][0]["player_character_list"].AsArray().First(c => (int)c["m_character_id"] == mCharacterId)["id"];
         }
+
+        [Fact]
+        public void Without_free_tickets_a_ticket_item_is_used_from_the_recover_popup_and_the_chapter_starts() => Isolated.Run(typeof(StoryTests), nameof(RecoverTickets));
+
+        private static void RecoverTickets()
+        {
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                server.SetFreeTickets(0);
+                server.GiveItem(7, 1, 0, 1);
+            });
+            StoryRun.TapStory(run);
+            Assert.Null(StoryRun.UseButton(run));
+            GameRun.Tap(GameRun.Find<TicketItemUse>().UseBtn);
+            EngineHost.RunFrames(1);
+            TicketRecoverPopup popup = GameRun.Find<TicketRecoverPopup>();
+            Assert.Equal("⇒ 1", popup.SpreadLabel.text);
+            GameRun.Tap(popup.ticketUseBtn);
+            run.Until(() => GameRun.Find<TicketRecoverPopup>() == null, "the tickets recovered");
+            Assert.Equal(1, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
+            GameRun.Tap(StoryRun.UseButton(run));
+            StoryRun.PlayToEnd(run, "ut_c801_001");
+            Assert.Equal(new[] { 0, 0 }, new[] { PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num, PlayerDataGetter.GetPlayer().player_login_info.ticket_num });
+            Assert.Equal(1, run.Count("POST /api/player/recover"));
+        }
     }
 }
+
 

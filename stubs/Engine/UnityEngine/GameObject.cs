@@ -250,8 +250,17 @@ namespace UnityEngine
             }
         }
 
+        // A component up the chain is found where it is before a placeholder makes one on demand.
         public T GetComponentInParent<T>()
         {
+            for (Transform t = rectTransform; t != null; t = t.parentInternal)
+            {
+                T own = t.gameObject.activeInHierarchy ? t.gameObject.OwnComponent<T>() : default(T);
+                if (own != null)
+                {
+                    return own;
+                }
+            }
             for (Transform t = rectTransform; t != null; t = t.parentInternal)
             {
                 if (!t.gameObject.activeInHierarchy)
