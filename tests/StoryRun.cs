@@ -123,5 +123,21 @@ namespace Tests
             card.OnEndDrag(pointer);
             EngineHost.RunFrames(2);
         }
+
+        /// <summary>The mission-clear animation's end event, as its animation sends it.</summary>
+        public static void EndAnimation(GameRun run)
+        {
+            run.Until(() => GameRun.Find<MissionClearAnim>() != null, "the mission-clear animation");
+            GameRun.Find<MissionClearAnim>().End();
+            EngineHost.RunFrames(1);
+        }
+
+        /// <summary>The page or part once it is there and started.</summary>
+        public static T Page<T>(GameRun run, string what) where T : UnityEngine.Object
+        {
+            run.Until(() => GameRun.Find<T>() != null, what);
+            EngineHost.RunFrames(2);
+            return GameRun.Find<T>();
+        }
     }
 }

@@ -8,6 +8,7 @@ using Game.Main.MyPage;
 using Game.Main.StoryPage;
 using Game.Scenario;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -125,6 +126,53 @@ namespace Tests
             StoryRun.PlayToEnd(run, "ut_c801_001");
             Assert.Equal(new[] { 0, 0 }, new[] { PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num, PlayerDataGetter.GetPlayer().player_login_info.ticket_num });
             Assert.Equal(1, run.Count("POST /api/player/recover"));
+        }
+
+        [Fact]
+        public void Fan_checkpoint_passes_with_enough_fans_to_the_ticket_page() => Isolated.Run(typeof(StoryTests), nameof(FanCheck));
+
+        private static void FanCheck()
+        {
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                StoryRun.ToFanCheckPoint(server, device);
+                server.AddFans(50);
+            });
+            StoryRun.TapStory(run);
+            FanCheckPoint page = StoryRun.Page<FanCheckPoint>(run, "the fan checkpoint");
+            Assert.Equal("100", page.currentFan.text);
+            Assert.True(page.checkButton.gameObject.activeSelf);
+            GameRun.Tap(page.checkButton);
+            StoryRun.EndAnimation(run);
+            run.Until(() => GameRun.Find<TicketCheck>() != null, "the ticket page after the checkpoint");
+            Assert.Equal(new[] { 0, 802 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_check_point_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id });
+        }
+
+        [Fact]
+        public void Jacket_checkpoint_passes_with_the_key_material_worn_and_plays_its_bonus_scenario() => Isolated.Run(typeof(StoryTests), nameof(JacketCheck));
+
+        private static void JacketCheck()
+        {
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                StoryRun.ToFanCheckPoint(server, device);
+                server.AddFans(50);
+                StoryRun.Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}");
+                StoryRun.Post(server, device, "/api/scenario/start");
+                StoryRun.Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
+                server.GiveItem(4, 0, 811, 1);
+                server.Wear(811);
+            });
+            StoryRun.TapStory(run);
+            StoryRun.Page<JacketCheckMaterialThumb>(run, "the jacket checkpoint's key material").OnPointerClick(new PointerEventData(EventSystem.current));
+            JacketAchieveCheckPoint page = StoryRun.Page<JacketAchieveCheckPoint>(run, "the key material worn");
+            Assert.True(page.checkPanel.activeSelf);
+            GameRun.Tap(page.checkBtn);
+            StoryRun.EndAnimation(run);
+            GameRun.Tap(StoryRun.Page<BonusScenario>(run, "the bonus scenario page").playScenarioBtn);
+            run.Until(() => GameRun.Find<StoryResult>() != null, "the favor result after the bonus scenario");
+            Assert.Contains(EngineHost.Log, l => l == "AdvEngine: end of scenario \"ut_b801_001\"");
+            Assert.Equal(new[] { 10, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
         }
     }
 }
