@@ -172,7 +172,8 @@ namespace Tests
             GameRun.Tap(StoryRun.Page<BonusScenario>(run, "the bonus scenario page").playScenarioBtn);
             run.Until(() => GameRun.Find<StoryResult>() != null, "the favor result after the bonus scenario");
             Assert.Contains(EngineHost.Log, l => l == "AdvEngine: end of scenario \"ut_b801_001\"");
-            Assert.Equal(new[] { 10, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
+            // the first choice's 10 and the key material's 10
+            Assert.Equal(new[] { 20, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
         }
     }
 }
