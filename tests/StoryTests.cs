@@ -175,6 +175,53 @@ namespace Tests
             // the first choice's 10 and the key material's 10
             Assert.Equal(new[] { 20, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
         }
+
+        [Fact]
+        public void Favor_items_at_the_final_checkpoint_reach_the_true_end_which_opens_a_secret_scenario() => Isolated.Run(typeof(StoryTests), nameof(TrueEndAndSecret));
+
+        private static void TrueEndAndSecret()
+        {
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                StoryRun.ToFinalCheckPoint(server, device);
+                server.AddFans(9900);
+                server.GiveItem(13, 7, 0, 8);
+            });
+            StoryRun.TapStory(run);
+            FinalCheckPoint final = StoryRun.Page<FinalCheckPoint>(run, "the final checkpoint");
+            Assert.Equal("20%", final.favorValueText_left.text);
+            GameRun.Tap(final.favorUpBtn);
+            FavorUpItemDlg favor = StoryRun.Page<FavorUpItemDlg>(run, "the favor item dialog");
+            for (int i = 0; i < 7; i++)
+            {
+                GameRun.Tap(favor.RightArrow);
+            }
+            GameRun.Tap(favor.useBtn);
+            run.Until(() => GameRun.Popup() != null, "the favor item used");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            EngineHost.RunFrames(2);
+            Assert.Equal("100%", final.favorValueText_left.text);
+
+            GameRun.Tap(final.endingBtn);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            ScenarioEndPage end = StoryRun.Page<ScenarioEndPage>(run, "the true end's page");
+            Assert.Contains(EngineHost.Log, l => l == "AdvEngine: end of scenario \"ut_e801_001\"");
+            Assert.Equal(999999, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_ending_id);
+            EngineHost.RunFrames(30);
+            end.OnPointerClick(null);
+            end.OnPointerClick(null);
+
+            GameRun.Tap(StoryRun.Page<MyPage>(run, "my page after the true end").scenarioButton);
+            SecretScenarioThumb thumb = StoryRun.Page<SecretScenarioThumb>(run, "the secrets");
+            GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "ファンと好感度で開く").secretImageInfo.GetComponent<Button>());
+            SecretDetailFanFavorSecret detail = StoryRun.Page<SecretDetailFanFavorSecret>(run, "the secret's detail");
+            Assert.True(detail.clearPanel.activeSelf);
+            GameRun.Tap(detail.viewBtn);
+            run.Until(() => run.Count("POST /api/scenario/secret") == 1, "the secret opened");
+            EngineHost.RunFrames(5);
+            GameRun.Tap(detail.viewBtn);
+            run.Until(() => EngineHost.Log.Contains("AdvEngine: end of scenario \"ut_s801_001\""), "the secret scenario");
+        }
     }
 }
 

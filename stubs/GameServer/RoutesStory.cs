@@ -1,6 +1,7 @@
 // Game-server stand-in: the routes of the story: scenario start, choice, end, checkpoints, endings, secrets, teams, favor and ticket recovery.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -461,7 +462,7 @@ namespace GameServer
             return StoryReply(player, new JsonObject(), true);
         }
 
-        /// <summary>Favor items (item_type 13): each adds its m_item value to the character's favor, up to MAX_FAVOR_POINT.</summary>
+        /// <summary>Favor items (item_type 13): each adds its m_item value as a share of 100 (0.1: 10 points, as the client shows it) to the character's favor, up to MAX_FAVOR_POINT.</summary>
         private JsonObject AddFavor(JsonObject body, PlayerRecord player)
         {
             int num = Int(body, "num");
@@ -471,7 +472,9 @@ namespace GameServer
             {
                 return Replies.Error(master, "item_shortage", "no favor item or no such character");
             }
-            AddFavorPoint(character, Int(Row("m_item", item.MItemId), "m_item", "value") * num);
+            double value;
+            double.TryParse(Cell(Row("m_item", item.MItemId), "m_item", "value"), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            AddFavorPoint(character, (int)Math.Round(value * 100) * num);
             JsonObject updateInfo = new JsonObject { ["player_character_group_list"] = Groups(player), ["player_item_list"] = Replies.Items(player) };
             return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
         }
