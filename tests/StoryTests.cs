@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Text.Json.Nodes;
 using GameServer;
+using Game.Common.Language;
+using Utage;
 using Game.Common.Data;
 using Game.Common.Popup;
 using Game.Common.Scene;
@@ -221,6 +223,66 @@ namespace Tests
             EngineHost.RunFrames(5);
             GameRun.Tap(detail.viewBtn);
             run.Until(() => EngineHost.Log.Contains("AdvEngine: end of scenario \"ut_s801_001\""), "the secret scenario");
+        }
+
+        [Fact]
+        public void Options_are_saved_and_applied_and_a_chapter_left_at_its_choice_resumes_there() => Isolated.Run(typeof(StoryTests), nameof(OptionsAndResume));
+
+        private static void OptionsAndResume()
+        {
+            GameRun run = StoryRun.NewPlayer();
+            StoryRun.TapStory(run);
+            GameRun.Tap(StoryRun.UseButton(run));
+            StoryRun.PlayToEnd(run, "ut_c801_001");
+            run.Until(() => GameRun.Find<ScenarioSelectionBtn>() != null, "the choice cards");
+            MenuItem(run, LanguageJP.OPTION);
+            OptionPopup options = GameRun.Find<OptionPopup>();
+            // the prefab's sliders run from 0 to 100
+            options.SpeedSlider.maxValue = options.DepthSlider.maxValue = 100;
+            EngineHost.RunFrames(2);
+            Assert.Equal(50f, options.SpeedSlider.value);
+            options.SpeedSlider.value = 80;
+            options.DepthSlider.value = 40;
+            Assert.Equal(new[] { 80, 40 }, new[] { PlayerPrefs.GetInt(OptionPopup.SPEED_VALUE), PlayerPrefs.GetInt(OptionPopup.DEPTH_VALUE) });
+            AdvConfig config = ScenarioController.GetInstance().scenario.advEngine.Config;
+            Assert.Equal(new[] { 0.8f, 0.6f }, new[] { config.MessageSpeed, config.MessageWindowTransparency });
+            GameRun.Tap(options.cancelBtn);
+
+            MenuItem(run, LanguageJP.MY_PAGE);
+            StoryRun.TapStory(run);
+            StoryRun.PlayToEnd(run, "ut_c801_001");
+            StoryRun.Choose(run, "ひとりで帰る");
+            StoryRun.PlayToEnd(run, "ut_c801_003");
+            Assert.Equal(1, run.Count("POST /api/scenario/choice"));
+            Assert.Equal(2, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
+        }
+
+        /// <summary>Opens the scenario's menu and taps its item of that text.</summary>
+        private static void MenuItem(GameRun run, string text)
+        {
+            GameRun.Tap(SceneConstant.scenarioContainer.menuButton);
+            EngineHost.RunFrames(2);
+            GameRun.Tap(UnityEngine.Object.FindObjectsOfType<ConfirmBtn>().Last(b => b.text.text == text).button);
+        }
+
+        [Fact]
+        public void A_chapter_backlog_saved_to_its_file_is_read_back_by_either_path() => Isolated.Run(typeof(StoryTests), nameof(BacklogFile));
+
+        private static void BacklogFile()
+        {
+            EngineHost.DataDir = GameRun.NewDataDir();
+            ScenarioData.CurrentChapterGroupID = 801;
+            ScenarioData.UtageFileName = "ut_c801_001";
+            ScenarioBacklog.AppendText("アオイ", "また明日");
+            ScenarioBacklog.SaveText(ScenarioBacklog.Text);
+            ScenarioBacklog.SaveChoice("Your choice is", "一緒に歌おう");
+            string file = Game.Scenario.Scenario.SCENARIO_TEXT_PATH + "801_ut_c801_001";
+            foreach (string path in new[] { file, Game.FileManager.PathFormat(file) })
+            {
+                AdvEngine engine = new GameObject("Scenario").AddComponent<AdvEngine>();
+                ScenarioBacklog.LoadText(path, engine);
+                Assert.Equal(new[] { "また明日", "一緒に歌おう" }, engine.BacklogManager.Backlogs.Select(b => b.Text));
+            }
         }
     }
 }
