@@ -1,6 +1,13 @@
 using System.Linq;
 using System.Text.Json.Nodes;
 using GameServer;
+using Game.Api.Model.PlayerSignIn;
+using Game.Common.Factory;
+using Game.Common.View;
+using Game.Main.Menu;
+using Game.Main.Item;
+using Game.Main.Prologue;
+using Game.Prologue;
 using Game.Common.Language;
 using Utage;
 using Game.Common.Data;
@@ -219,8 +226,8 @@ namespace Tests
             SecretDetailFanFavorSecret detail = StoryRun.Page<SecretDetailFanFavorSecret>(run, "the secret's detail");
             Assert.True(detail.clearPanel.activeSelf);
             GameRun.Tap(detail.viewBtn);
-            run.Until(() => run.Count("POST /api/scenario/secret") == 1, "the secret opened");
-            EngineHost.RunFrames(5);
+            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.Any(i => i.has_read == 1), "the secret opened");
+            EngineHost.RunFrames(2);
             GameRun.Tap(detail.viewBtn);
             run.Until(() => EngineHost.Log.Contains("AdvEngine: end of scenario \"ut_s801_001\""), "the secret scenario");
         }
@@ -284,7 +291,80 @@ namespace Tests
                 Assert.Equal(new[] { "また明日", "一緒に歌おう" }, engine.BacklogManager.Backlogs.Select(b => b.Text));
             }
         }
+
+        [Fact]
+        public void A_team_at_its_true_end_is_reset_and_switched_to_from_the_team_switch_page() => Isolated.Run(typeof(StoryTests), nameof(ResetAndSwitch));
+
+        private static void ResetAndSwitch()
+        {
+            int firstGroup = 0;
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                StoryRun.ToTrueEnd(server, device);
+                server.GiveItem(12, 6, 0, 1);
+                JsonNode saves = StoryRun.Post(server, device, "/api/charactergroup/add_apace", "{\"item_type\":12,\"num\":1}")["UPDATE_INFO"]["player_save_list"];
+                firstGroup = (int)saves[0]["player_character_group_id"];
+                int emptySave = (int)saves.AsArray().Last(v => (int)v["player_character_group_id"] == 0)["id"];
+                StoryRun.Post(server, device, "/api/charactergroup/create", "{\"player_save_id\":" + emptySave + ",\"m_character_id_1\":4,\"m_character_id_2\":8}");
+            });
+            Assert.NotEqual(firstGroup, PlayerDataGetter.GetPlayer().current_player_character_group_id);
+            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", SceneConstant.sceneContainer.pageContainer);
+            StoryRun.Page<ScenarioSwitchItem>(run, "the team switch page");
+            ScenarioSwitchItem first = UnityEngine.Object.FindObjectsOfType<ScenarioSwitchItem>().Single(i => !i.selectImage.gameObject.activeSelf);
+            Assert.True(first.resetBtn.gameObject.activeSelf);
+
+            GameRun.Tap(first.resetBtn);
+            GameRun.Tap(StoryRun.Page<ResetScenarioConfirm>(run, "the reset confirmation").resetScenarioBtn);
+            run.Until(() => PlayerDataGetter.GetPlayerSaveDictionary().Values.All(v => v.m_ending_id == 0), "the reset");
+            StoryRun.Page<ScenarioSwitchItem>(run, "the refreshed team list");
+            first = UnityEngine.Object.FindObjectsOfType<ScenarioSwitchItem>().Single(i => !i.selectImage.gameObject.activeSelf);
+            Assert.False(first.resetBtn.gameObject.activeSelf);
+
+            GameRun.Tap(first.changeBtn);
+            GameRun.Tap(StoryRun.Page<ChangeScenarioConfirm>(run, "the switch confirmation").changeScenarioBtn);
+            run.Until(() => PlayerDataGetter.GetPlayer().current_player_character_group_id == firstGroup, "the switch");
+            CurrentPlayerCharacterGroupProgress progress = PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress();
+            Assert.Equal(new[] { 0, 0, 801 }, new[] { progress.m_ending_id, progress.m_chapter_id, progress.m_chapter_group_id });
+            EngineHost.RunFrames(5);
+            Assert.False(UnityEngine.Object.FindObjectsOfType<ScenarioSwitchItem>().Single(i => i.selectImage.gameObject.activeSelf).changeBtn.gameObject.activeSelf);
+            ViewController.GetInstance().Back();
+            run.Until(() => SceneConstant.sceneContainer.pageContainer.FindChild("Menu") != null, "back to the menu");
+        }
+
+        [Fact]
+        public void A_team_slot_item_and_two_characters_add_a_new_team() => Isolated.Run(typeof(StoryTests), nameof(AddTeam));
+
+        private static void AddTeam()
+        {
+            GameRun run = StoryRun.NewPlayer((server, device) => server.GiveItem(12, 6, 0, 1));
+            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", SceneConstant.sceneContainer.pageContainer);
+            GameRun.Tap(StoryRun.Page<ScenarioAddItem>(run, "the add-team slot").addScenarioBtn);
+            GameRun.Tap(StoryRun.Page<ItemUseCommonDlg>(run, "the team-slot item").useBtn);
+            run.Until(() => GameRun.Popup() != null, "the team-slot item used");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            EngineHost.RunFrames(5);
+            Assert.Equal(2, PlayerDataGetter.GetPlayerSaveDictionary().Count);
+            GameRun.Tap(UnityEngine.Object.FindObjectsOfType<ScenarioAddItem>().Single(i => i.addGroup.activeSelf).chooseCharacterBtn);
+            GameRun.Tap(StoryRun.Page<ProloguePage>(run, "the team's prologue").prologue);
+            CharacterSelect select = StoryRun.Page<CharacterSelect>(run, "the character select");
+            EngineHost.RunFrames(70);
+            foreach (CharacterItem item in select.container.GetComponentsInChildren<CharacterItem>().Where(i => i.character.id == 4 || i.character.id == 8))
+            {
+                GameRun.Pick(item);
+            }
+            GameRun.Tap(select.okBtn);
+            EngineHost.RunFrames(1);
+            if (GameRun.Popup() != null)
+            {
+                GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            }
+            run.Until(() => run.Count("POST /api/charactergroup/create") == 1, "the new team");
+            run.Until(() => SceneConstant.sceneContainer.pageContainer.FindChild("ScenarioSwitch") != null && GameRun.Find<CharacterSelect>() == null, "back to the team switch page");
+            Assert.Equal(2, PlayerDataGetter.GetPlayerCharacterGroupDictionary().Count);
+            Assert.Equal(new[] { 4, 8 }, PlayerDataGetter.GetPlayerCharacterList().Select(c => c.m_character_id).OrderBy(i => i));
+        }
     }
 }
+
 
 
