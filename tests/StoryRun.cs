@@ -59,17 +59,29 @@ namespace Tests
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":802}");
         }
 
-        /// <summary>On from the fan checkpoint (fans given) through the jacket checkpoint (key material worn) to the final one.</summary>
-        public static void ToFinalCheckPoint(GameServerStandIn server, string device)
+        /// <summary>On from the fan checkpoint (100 fans each given) to the end of the first chapter: the second is next.</summary>
+        public static void PastFanCheckPoint(GameServerStandIn server, string device)
         {
             ToFanCheckPoint(server, device);
             server.AddFans(100);
             Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}");
+        }
+
+        /// <summary>On through the second chapter and its jacket checkpoint (key material given and worn): the third is next.</summary>
+        public static void PastJacketCheckPoint(GameServerStandIn server, string device)
+        {
+            PastFanCheckPoint(server, device);
             Post(server, device, "/api/scenario/start");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
             server.GiveItem(4, 0, 811, 1);
             server.Wear(811);
             Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":802,\"m_check_point_key_material_id\":801}");
+        }
+
+        /// <summary>On through the third chapter to the final checkpoint.</summary>
+        public static void ToFinalCheckPoint(GameServerStandIn server, string device)
+        {
+            PastJacketCheckPoint(server, device);
             Post(server, device, "/api/scenario/start");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":805}");
         }
@@ -87,7 +99,7 @@ namespace Tests
         /// <summary>The ticket page's use button, once it is enabled.</summary>
         public static Button UseButton(GameRun run)
         {
-            run.Until(() => GameRun.Find<TicketCheck>() != null && GameRun.Find<TicketCheck>().container.GetComponentInChildren<Button>() != null, "the ticket page's panel");
+            run.Until(() => GameRun.Find<TicketCheck>() != null && GameRun.Find<TicketCheck>().container.childCount > 0, "the ticket page's panel");
             TicketCheck check = GameRun.Find<TicketCheck>();
             Transform use = check.container.Cast<Transform>().LastOrDefault(t => t.name == "TicketUseBtn");
             if (use == null)

@@ -164,15 +164,16 @@ namespace Tests
         {
             GameRun run = StoryRun.NewPlayer((server, device) =>
             {
-                StoryRun.ToFanCheckPoint(server, device);
-                server.AddFans(50);
-                StoryRun.Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}");
-                StoryRun.Post(server, device, "/api/scenario/start");
-                StoryRun.Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
+                StoryRun.PastFanCheckPoint(server, device);
                 server.GiveItem(4, 0, 811, 1);
                 server.Wear(811);
             });
             StoryRun.TapStory(run);
+            GameRun.Tap(StoryRun.UseButton(run));
+            StoryRun.PlayToEnd(run, "ut_c801_004");
+            Assert.Equal("ストーリーチケット", StoryRun.Page<ChapterBonusItemDlg>(run, "the second chapter's bonus").name.text);
+            // a person reads the page a moment, while the chapter's scenario fades out
+            EngineHost.RunFrames(90);
             StoryRun.Page<JacketCheckMaterialThumb>(run, "the jacket checkpoint's key material").OnPointerClick(new PointerEventData(EventSystem.current));
             JacketAchieveCheckPoint page = StoryRun.Page<JacketAchieveCheckPoint>(run, "the key material worn");
             Assert.True(page.checkPanel.activeSelf);
@@ -192,13 +193,29 @@ namespace Tests
         {
             GameRun run = StoryRun.NewPlayer((server, device) =>
             {
-                StoryRun.ToFinalCheckPoint(server, device);
+                StoryRun.PastJacketCheckPoint(server, device);
+                server.SetFreeTickets(2);
                 server.AddFans(9900);
                 server.GiveItem(13, 7, 0, 8);
             });
             StoryRun.TapStory(run);
+            GameRun.Tap(StoryRun.UseButton(run));
+            StoryRun.PlayToEnd(run, "ut_c801_005");
+            // the story's last chapter: its page, then the final checkpoint
+            ScenarioContinuePage last = StoryRun.Page<ScenarioContinuePage>(run, "the last chapter's page");
+            last.OnPointerClick(null);
+            last.OnPointerClick(null);
             FinalCheckPoint final = StoryRun.Page<FinalCheckPoint>(run, "the final checkpoint");
             Assert.Equal("20%", final.favorValueText_left.text);
+            EngineHost.RunFrames(90);
+
+            // favor 20 of the 50 for a good ending: the bad ending, then the final checkpoint again
+            GameRun.Tap(final.endingBtn);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            GameRun.Tap(StoryRun.UseButton(run));
+            Assert.Contains(EngineHost.Log, l => l == "AdvEngine: end of scenario \"ut_e801_005\"");
+            final = StoryRun.Page<FinalCheckPoint>(run, "the final checkpoint after the ending");
+            EngineHost.RunFrames(90);
             GameRun.Tap(final.favorUpBtn);
             FavorUpItemDlg favor = StoryRun.Page<FavorUpItemDlg>(run, "the favor item dialog");
             for (int i = 0; i < 7; i++)
