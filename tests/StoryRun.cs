@@ -50,16 +50,18 @@ namespace Tests
             }
         }
 
-        /// <summary>The first chapter read (its first choice) through the routes, up to its fan checkpoint.</summary>
+        /// <summary>The first chapter read (its first choice) and the second through the routes, up to its fan checkpoint.</summary>
         public static void ToFanCheckPoint(GameServerStandIn server, string device)
         {
             Post(server, device, "/api/scenario/start");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":801}");
             Post(server, device, "/api/scenario/choice", "{\"m_scenario_choice_detail_id\":801}");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":802}");
+            Post(server, device, "/api/scenario/start");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
         }
 
-        /// <summary>On from the fan checkpoint (100 fans each given) to the end of the first chapter: the second is next.</summary>
+        /// <summary>On from the fan checkpoint (100 fans each given): the third chapter is next.</summary>
         public static void PastFanCheckPoint(GameServerStandIn server, string device)
         {
             ToFanCheckPoint(server, device);
@@ -67,23 +69,24 @@ namespace Tests
             Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}");
         }
 
-        /// <summary>On through the second chapter and its jacket checkpoint (key material given and worn): the third is next.</summary>
+        /// <summary>On through the third chapter and its jacket checkpoint (key material given and worn): the last is next.</summary>
         public static void PastJacketCheckPoint(GameServerStandIn server, string device)
         {
             PastFanCheckPoint(server, device);
             Post(server, device, "/api/scenario/start");
-            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":805}");
             server.GiveItem(4, 0, 811, 1);
             server.Wear(811);
             Post(server, device, "/api/scenario/checkpoint", "{\"m_check_point_id\":802,\"m_check_point_key_material_id\":801}");
         }
 
-        /// <summary>On through the third chapter to the final checkpoint.</summary>
+        /// <summary>On through the last chapter (a free ticket given for it) to the final checkpoint.</summary>
         public static void ToFinalCheckPoint(GameServerStandIn server, string device)
         {
             PastJacketCheckPoint(server, device);
+            server.SetFreeTickets(1);
             Post(server, device, "/api/scenario/start");
-            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":805}");
+            Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":806}");
         }
 
         public static void TapStory(GameRun run)

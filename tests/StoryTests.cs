@@ -27,7 +27,7 @@ namespace Tests
     public class StoryTests
     {
         [Fact]
-        public void Free_ticket_starts_the_chapter_and_a_choice_moves_favor() => Isolated.Run(typeof(StoryTests), nameof(PlayAndChoose));
+        public void Free_ticket_starts_the_chapter_a_choice_moves_favor_and_its_end_shows_the_favor() => Isolated.Run(typeof(StoryTests), nameof(PlayAndChoose));
 
         private static void PlayAndChoose()
         {
@@ -38,9 +38,10 @@ namespace Tests
             Assert.Equal(2, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
             StoryRun.Choose(run, "一緒に歌おう");
             StoryRun.PlayToEnd(run, "ut_c801_002");
-            run.Until(() => GameRun.Find<FanCheckPoint>() != null, "the fan checkpoint after the chapter");
+            GameRun.Tap(StoryRun.Page<StoryResult>(run, "the chapter's favor result").okButton);
             Assert.Equal(new[] { 10, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
-            Assert.Equal(801, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_check_point_id);
+            Assert.NotNull(StoryRun.UseButton(run));
+            Assert.Equal(new[] { 802, 0 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().chapter_status });
         }
 
         [Fact]
@@ -55,14 +56,17 @@ namespace Tests
                 server.SetFreeTickets(1);
                 server.GiveItem(7, 1, 0, 1);
                 StoryRun.ToFanCheckPoint(server, device);
+                JsonNode tickets = StoryRun.Post(server, device, "/api/player/signin", "{\"device_id\":\"" + device + "\"}")["UPDATE_INFO"]["player"]["player_login_info"];
+                Assert.Equal(new[] { 0, 0 }, new[] { (int)tickets["free_ticket_num"], (int)tickets["ticket_num"] });
                 string checkFans = "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}";
                 Assert.Equal("fan_shortage", (string)StoryRun.Post(server, device, "/api/scenario/checkpoint", checkFans)["code"]);
                 server.AddFans(50);
                 Assert.Null(StoryRun.Post(server, device, "/api/scenario/checkpoint", checkFans)["code"]);
 
-                JsonNode start = StoryRun.Post(server, device, "/api/scenario/start")["UPDATE_INFO"]["player"]["player_login_info"];
-                Assert.Equal(new[] { 0, 0 }, new[] { (int)start["free_ticket_num"], (int)start["ticket_num"] });
-                JsonNode end = StoryRun.Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
+                Assert.Equal("ticket_shortage", (string)StoryRun.Post(server, device, "/api/scenario/start")["code"]);
+                server.SetFreeTickets(1);
+                StoryRun.Post(server, device, "/api/scenario/start");
+                JsonNode end = StoryRun.Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":805}");
                 Assert.Equal(811, (int)end["API_INFO"]["scenario_check_point"]["m_check_point_key_material_list"][0]["m_jacket_material_id"]);
                 string checkKey = "{\"m_check_point_id\":802,\"m_check_point_key_material_id\":801}";
                 Assert.Equal("key_material", (string)StoryRun.Post(server, device, "/api/scenario/checkpoint", checkKey)["code"]);
@@ -71,7 +75,6 @@ namespace Tests
                 JsonNode passed = StoryRun.Post(server, device, "/api/scenario/checkpoint", checkKey)["API_INFO"];
                 Assert.Equal("ut_b801_001", (string)passed["bonus_utage_file_name"]);
                 Assert.True((bool)passed["is_favor_up"]);
-                Assert.Equal("ticket_shortage", (string)StoryRun.Post(server, device, "/api/scenario/start")["code"]);
             }
         }
 
@@ -154,7 +157,7 @@ namespace Tests
             GameRun.Tap(page.checkButton);
             StoryRun.EndAnimation(run);
             run.Until(() => GameRun.Find<TicketCheck>() != null, "the ticket page after the checkpoint");
-            Assert.Equal(new[] { 0, 802 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_check_point_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id });
+            Assert.Equal(new[] { 0, 803 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_check_point_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id });
         }
 
         [Fact]
@@ -170,8 +173,8 @@ namespace Tests
             });
             StoryRun.TapStory(run);
             GameRun.Tap(StoryRun.UseButton(run));
-            StoryRun.PlayToEnd(run, "ut_c801_004");
-            Assert.Equal("ストーリーチケット", StoryRun.Page<ChapterBonusItemDlg>(run, "the second chapter's bonus").name.text);
+            StoryRun.PlayToEnd(run, "ut_c801_005");
+            Assert.Equal("ストーリーチケット", StoryRun.Page<ChapterBonusItemDlg>(run, "the third chapter's bonus").name.text);
             // a person reads the page a moment, while the chapter's scenario fades out
             EngineHost.RunFrames(90);
             StoryRun.Page<JacketCheckMaterialThumb>(run, "the jacket checkpoint's key material").OnPointerClick(new PointerEventData(EventSystem.current));
@@ -200,7 +203,7 @@ namespace Tests
             });
             StoryRun.TapStory(run);
             GameRun.Tap(StoryRun.UseButton(run));
-            StoryRun.PlayToEnd(run, "ut_c801_005");
+            StoryRun.PlayToEnd(run, "ut_c801_006");
             // the story's last chapter: its page, then the final checkpoint
             ScenarioContinuePage last = StoryRun.Page<ScenarioContinuePage>(run, "the last chapter's page");
             last.OnPointerClick(null);

@@ -63,7 +63,7 @@ namespace GameServer
         {
             SyncTickets(player);
             JsonObject updateInfo = (JsonObject)reply["UPDATE_INFO"];
-            updateInfo["player"] = Replies.Player(player);
+            updateInfo["player"]["player_login_info"]["ticket_num"] = player.TicketNum;
             updateInfo["player_save_list"] = SaveList(player);
             updateInfo["player_ending_list"] = EndingList(player);
             updateInfo["m_character_secret_info_list"] = SecretList(player);
