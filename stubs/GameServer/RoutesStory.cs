@@ -546,14 +546,14 @@ namespace GameServer
             return new ProgressRecord { ChapterGroupId = Int(first, "m_chapter_group", "id") };
         }
 
-        /// <summary>The chapter after that one (0: the first) in the chapter group by chapter_index, or 0.</summary>
+        /// <summary>The chapter after that one (0: the first) in the chapter group by chapter_index; -1 after its last (nothing more to read).</summary>
         private int NextChapter(int chapterGroupId, int chapterId)
         {
             CsvTable chapters = master.Get("m_chapter");
             int index = Int(Row("m_chapter", chapterId), "m_chapter", "chapter_index");
             string[] next = chapters.Rows.Where(r => chapters.CellInt(r, "m_chapter_group_id") == chapterGroupId && chapters.CellInt(r, "chapter_index") > index)
                 .OrderBy(r => chapters.CellInt(r, "chapter_index")).FirstOrDefault();
-            return Int(next, "m_chapter", "id");
+            return next == null && chapterId != 0 ? -1 : Int(next, "m_chapter", "id");
         }
 
         private List<string[]> EndingChapters(int endingId)
