@@ -9,6 +9,7 @@ using Game.Main.Item;
 using Game.Main.Prologue;
 using Game.Prologue;
 using Game.Common.Language;
+using Game.Common.Module;
 using Utage;
 using Game.Common.Data;
 using Game.Common.Popup;
@@ -212,7 +213,8 @@ namespace Tests
             Assert.Equal("20%", final.favorValueText_left.text);
             EngineHost.RunFrames(90);
 
-            // favor 20 of the 50 for a good ending: the bad ending, then the final checkpoint again
+            // favor 20 of the 50 for a good ending: the bad ending, then the ticket page, whose
+            // button leads to the final checkpoint again
             GameRun.Tap(final.endingBtn);
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             GameRun.Tap(StoryRun.UseButton(run));
@@ -328,6 +330,9 @@ namespace Tests
                 StoryRun.Post(server, device, "/api/charactergroup/create", "{\"player_save_id\":" + emptySave + ",\"m_character_id_1\":4,\"m_character_id_2\":8}");
             });
             Assert.NotEqual(firstGroup, PlayerDataGetter.GetPlayer().current_player_character_group_id);
+            // the side menu's menu page, whose prefab's button opens the team switch page
+            GameRun.Tap(StoryRun.Page<SideMenu>(run, "the side menu").menuBtn);
+            run.Until(() => SceneConstant.sceneContainer.pageContainer.FindChild("Menu") != null, "the menu");
             StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", SceneConstant.sceneContainer.pageContainer);
             StoryRun.Page<ScenarioSwitchItem>(run, "the team switch page");
             ScenarioSwitchItem first = UnityEngine.Object.FindObjectsOfType<ScenarioSwitchItem>().Single(i => !i.selectImage.gameObject.activeSelf);
@@ -385,6 +390,7 @@ namespace Tests
         }
     }
 }
+
 
 
 
