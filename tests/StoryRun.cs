@@ -1,19 +1,20 @@
-// Test helper for the story: My Page's story button, the ticket page's use button, a scenario
-// played to its SendMessage command as the engine would send it, and the choice buttons.
+// Test helper for the story: a player brought on through the story routes before signing in, My
+// Page's story button, the ticket page's use button, a scenario played to its SendMessage command
+// and the mission-clear animation's end, as the engine would send them, and the choice cards.
 using System;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
-using Game.StartSplash;
-using Game.Util;
-using GameServer;
 using Game.Common.Data;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Main.MyPage;
 using Game.Main.StoryPage;
 using Game.Scenario;
+using Game.StartSplash;
+using Game.Util;
+using GameServer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,25 +1,25 @@
 using System.Linq;
 using System.Text.Json.Nodes;
-using GameServer;
 using Game.Api.Model.PlayerSignIn;
+using Game.Common.Data;
 using Game.Common.Factory;
-using Game.Common.View;
-using Game.Main.Menu;
-using Game.Main.Item;
-using Game.Main.Prologue;
-using Game.Prologue;
 using Game.Common.Language;
 using Game.Common.Module;
-using Utage;
-using Game.Common.Data;
 using Game.Common.Popup;
 using Game.Common.Scene;
+using Game.Common.View;
+using Game.Main.Item;
+using Game.Main.Menu;
 using Game.Main.MyPage;
+using Game.Main.Prologue;
 using Game.Main.StoryPage;
+using Game.Prologue;
 using Game.Scenario;
+using GameServer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Utage;
 using Xunit;
 
 namespace Tests
@@ -243,7 +243,7 @@ namespace Tests
             end.OnPointerClick(null);
 
             GameRun.Tap(StoryRun.Page<MyPage>(run, "my page after the true end").scenarioButton);
-            SecretScenarioThumb thumb = StoryRun.Page<SecretScenarioThumb>(run, "the secrets");
+            StoryRun.Page<SecretScenarioThumb>(run, "the secrets");
             GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "ファンと好感度で開く").secretImageInfo.GetComponent<Button>());
             SecretDetailFanFavorSecret detail = StoryRun.Page<SecretDetailFanFavorSecret>(run, "the secret's detail");
             Assert.True(detail.clearPanel.activeSelf);
