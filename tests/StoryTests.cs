@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Without_free_tickets_a_ticket_item_is_used_from_the_recover_popup_and_the_chapter_starts() => Isolated.Run(typeof(StoryTests), nameof(RecoverTickets));
+        public void Without_free_tickets_a_ticket_item_is_used_from_the_recover_popup_and_without_any_a_ticket_is_offered() => Isolated.Run(typeof(StoryTests), nameof(RecoverTickets));
 
         private static void RecoverTickets()
         {
@@ -139,6 +139,13 @@ namespace Tests
             StoryRun.PlayToEnd(run, "ut_c801_001");
             Assert.Equal(new[] { 0, 0 }, new[] { PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num, PlayerDataGetter.GetPlayer().player_login_info.ticket_num });
             Assert.Equal(1, run.Count("POST /api/player/recover"));
+
+            // the chapter read to its end: with no ticket left the ticket page offers to buy one
+            StoryRun.Choose(run, "一緒に歌おう");
+            StoryRun.PlayToEnd(run, "ut_c801_002");
+            GameRun.Tap(StoryRun.Page<StoryResult>(run, "the chapter's favor result").okButton);
+            Assert.Null(StoryRun.UseButton(run));
+            Assert.NotNull(GameRun.Find<TicketItemBuy>());
         }
 
         [Fact]
