@@ -193,7 +193,7 @@ namespace Tests
             run.Until(() => ranking.canClick, "the first page");
             GameRun.Tap(ranking.voteRankingBtn);
             RankingVoteTop top = Wait<RankingVoteTop>(run, "the vote top");
-            run.Until(() => top.voteEntryBtn.enabled, "the entry open");
+            run.Until(() => top.voteTimeValue.text.Length > 0 && top.voteEntryBtn.enabled, "the entry open");
 
             GameRun.Tap(top.voteEntryBtn);
             GameRun.Tap(Wait<RankingVoteEntryDlg>(run, "the entry dialog").entryConfirmBtn);

@@ -47,13 +47,13 @@ namespace GameServer
             switch (path)
             {
                 case "/api/status/fans":
-                    return player == null ? Replies.Error(master, "unknown_device", "no player has this device id") : Fans(player);
+                    return player == null ? Unknown() : Fans(player);
                 case "/api/player/updatename":
-                    return player == null ? Replies.Error(master, "unknown_device", "no player has this device id") : UpdateName(body, player);
+                    return player == null ? Unknown() : UpdateName(body, player);
                 case "/api/jacketsnap/add":
-                    return player == null ? Replies.Error(master, "unknown_device", "no player has this device id") : AddSnapshot(body, player);
+                    return player == null ? Unknown() : AddSnapshot(body, player);
                 case "/api/player/review_reward":
-                    return player == null ? Replies.Error(master, "unknown_device", "no player has this device id") : ReviewReward(body, player);
+                    return player == null ? Unknown() : ReviewReward(body, player);
                 default:
                     return null;
             }

@@ -373,13 +373,10 @@ namespace GameServer
             {
                 player.AddItem(players.NewId(), materials.CellInt(material, "type"), 0, materials.CellInt(material, "id"), count);
             }
-            else if (shop.CellInt(row, "category") == 3 && items.CellInt(item, "type") == 7)
-            {
-                player.TicketNum += items.CellInt(item, "value") * count;
-            }
             else
             {
                 player.AddItem(players.NewId(), items.CellInt(item, "type"), items.CellInt(item, "id"), 0, count);
+                SyncTickets(player);
             }
             JsonObject updateInfo = new JsonObject { ["player"] = Replies.Player(player), ["player_item_list"] = Replies.Items(player) };
             return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
