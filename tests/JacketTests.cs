@@ -6,6 +6,7 @@ using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
+using Game.Common.MyJacketImage;
 using Game.Common.Language;
 using Game.Common.Popup;
 using Game.Common.Scene;
@@ -408,6 +409,35 @@ namespace Tests
         {
             thumb.OnPointerClick(new PointerEventData(EventSystem.current));
             EngineHost.RunFrames(2);
+        }
+
+        [Fact]
+        public void A_snapshot_from_the_camera_is_deleted_from_the_albums_jacket_tab() => Isolated.Run(typeof(JacketTests), nameof(DeleteSnapshot));
+
+        private static void DeleteSnapshot()
+        {
+            GameRun run = SignedIn(GameRun.Start());
+            EngineHost.RunFrames(10);
+            MyPage page = GameRun.Find<MyPage>();
+            // the jacket image is a part of the My Page prefab, which carries its PlayerJacketImage
+            page.jacketImageGameObject.AddComponent<PlayerJacketImage>();
+            EngineHost.RunFrames(2);
+            GameRun.Tap(page.cameraButton);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the snapshot");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            Assert.Single(PlayerDataGetter.GetPlayerAlbumJacketSaveDictionary());
+
+            AlbumDetails details = OpenAlbumDetails(run);
+            AlbumTab(details, "Jacket_Btn");
+            GameRun.Tap(details.tabContainer.GetComponentInChildren<JacketPicture>().pictureBtn);
+            EngineHost.RunFrames(1);
+            GameRun.Tap(GameRun.Find<JacketDlg>().DeleteBtn);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.DELETE_CONFIRM_COMPLETE_DLG, "the deletion's answer");
+            Assert.Empty(PlayerDataGetter.GetPlayerAlbumJacketSaveDictionary());
+            EngineHost.RunFrames(5);
+            Assert.Empty(details.tabContainer.GetComponentsInChildren<JacketPicture>().Where(p => p.gameObject.activeInHierarchy));
         }
     }
 }
