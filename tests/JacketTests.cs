@@ -219,11 +219,9 @@ namespace Tests
             Assert.Null(GameRun.Find<ItemUseCommonDlg>());
             UnityEngine.Object.Destroy(GameRun.Find<FavorUpItemDlg>().gameObject);
 
-            // the team slot's own route belongs to the story team job
-            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == 12).detailBtn);
-            EngineHost.RunFrames(1);
-            GameRun.Tap(GameRun.Find<ItemUseCommonDlg>().useBtn);
-            run.Until(() => run.Count("POST /api/charactergroup/add_apace") == 1, "the team slot request");
+            Use(run, 12);
+            Assert.Equal(1, run.Count("POST /api/charactergroup/add_apace"));
+            Assert.DoesNotContain(ItemThumbs(), t => t.playerItem.item_type == 12);
         }
 
         [Fact]
