@@ -207,6 +207,33 @@ namespace GameServer
                 JacketSaveLimit = master.ParameterInt("DEFAULT_JACKET_SAVE_LIMIT_NUM", 0)
             };
 
+            GroupRecord group = NewGroup(master, characterId1, characterId2);
+            player.Groups.Add(group);
+            player.CurrentGroupId = group.Id;
+
+            // The group starts at its first chapter group (lowest chapter_group_index), chapter not begun.
+            SaveRecord save = new SaveRecord { Id = nextId++, GroupId = group.Id, SaveIndex = 1 };
+            CsvTable chapterGroups = master.Get("m_chapter_group");
+            foreach (string[] row in chapterGroups.Rows)
+            {
+                int index = chapterGroups.CellInt(row, "chapter_group_index");
+                if (chapterGroups.CellInt(row, "m_character_group_id") == group.MCharacterGroupId
+                    && (save.ChapterGroupId == 0 || index < save.ChapterGroupIndex))
+                {
+                    save.ChapterGroupId = chapterGroups.CellInt(row, "id");
+                    save.ChapterGroupIndex = index;
+                }
+            }
+            player.Saves.Add(save);
+            player.Progress.ChapterGroupId = save.ChapterGroupId;
+
+            players.Add(player);
+            return player;
+        }
+
+        /// <summary>A group of the two characters in their m_character and m_character_group default parts.</summary>
+        public GroupRecord NewGroup(MasterTables master, int characterId1, int characterId2)
+        {
             // Character ids are bit values (1, 2, 4, 8); a pair's m_character_group id is their sum.
             CsvTable groups = master.Get("m_character_group");
             string[] groupRow = groups.FindRow("id", (characterId1 + characterId2).ToString());
@@ -236,27 +263,7 @@ namespace GameServer
                     MakingMaterialId = characters.CellInt(row, "making_m_jacket_material_id")
                 });
             }
-            player.Groups.Add(group);
-            player.CurrentGroupId = group.Id;
-
-            // The group starts at its first chapter group (lowest chapter_group_index), chapter not begun.
-            SaveRecord save = new SaveRecord { Id = nextId++, GroupId = group.Id, SaveIndex = 1 };
-            CsvTable chapterGroups = master.Get("m_chapter_group");
-            foreach (string[] row in chapterGroups.Rows)
-            {
-                int index = chapterGroups.CellInt(row, "chapter_group_index");
-                if (chapterGroups.CellInt(row, "m_character_group_id") == group.MCharacterGroupId
-                    && (save.ChapterGroupId == 0 || index < save.ChapterGroupIndex))
-                {
-                    save.ChapterGroupId = chapterGroups.CellInt(row, "id");
-                    save.ChapterGroupIndex = index;
-                }
-            }
-            player.Saves.Add(save);
-            player.Progress.ChapterGroupId = save.ChapterGroupId;
-
-            players.Add(player);
-            return player;
+            return group;
         }
 
         public PlayerRecord ByDeviceId(string deviceId)

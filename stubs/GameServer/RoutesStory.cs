@@ -439,23 +439,7 @@ namespace GameServer
             {
                 return Replies.Error(master, "invalid_group", "an empty save slot and two different characters are needed");
             }
-            GroupRecord group = new GroupRecord { Id = players.NewId(), MCharacterGroupId = id1 + id2, LeftCharacterId = id1, BeforeCharacterId = id1 };
-            string[] groupRow = master.Get("m_character_group").FindRow("id", group.MCharacterGroupId.ToString());
-            group.BackgroundMaterialId = Int(groupRow, "m_character_group", "background_m_jacket_material_id");
-            group.LogoMaterialId = Int(groupRow, "m_character_group", "logo_m_jacket_material_id");
-            group.EffectMaterialId = Int(groupRow, "m_character_group", "effect_m_jacket_material_id");
-            foreach (int characterId in new[] { id1, id2 })
-            {
-                string[] row = characters.FindRow("id", characterId.ToString());
-                group.Characters.Add(new CharacterRecord
-                {
-                    Id = players.NewId(),
-                    MCharacterId = characterId,
-                    BodyMaterialId = characters.CellInt(row, "body_m_jacket_material_id"),
-                    FaceMaterialId = characters.CellInt(row, "face_m_jacket_material_id"),
-                    MakingMaterialId = characters.CellInt(row, "making_m_jacket_material_id")
-                });
-            }
+            GroupRecord group = players.NewGroup(master, id1, id2);
             player.Groups.Add(group);
             save.GroupId = group.Id;
             MakeCurrent(player, group);
