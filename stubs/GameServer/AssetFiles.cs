@@ -71,9 +71,56 @@ namespace GameServer
 
             foreach (string name in ArtBundles)
             {
-                Add(list, name, new SortedDictionary<string, byte[]>(), false);
+                Add(list, name, EventArt(master, name), false);
+            }
+            foreach (KeyValuePair<string, SortedDictionary<string, byte[]>> body in BodyBundles(master))
+            {
+                Add(list, body.Key, body.Value, false);
             }
             VersionList = Encoding.UTF8.GetBytes(list.ToString());
+        }
+
+        /// <summary>
+        /// The event art the client asks these bundles for by name: newsEvent the events' banners, eventCharacter
+        /// their backgrounds; blank images (.png entries, so the engine loads them as textures).
+        /// </summary>
+        private static SortedDictionary<string, byte[]> EventArt(MasterTables master, string bundle)
+        {
+            SortedDictionary<string, byte[]> art = new SortedDictionary<string, byte[]>(StringComparer.Ordinal);
+            string column = bundle == "newsEvent" ? "image_resource_name" : bundle == "eventCharacter" ? "backgroud_image_resource_name" : null;
+            CsvTable events = master.Get("m_event");
+            foreach (string[] row in column == null ? new List<string[]>() : events.Rows)
+            {
+                art[events.Cell(row, column) + ".png"] = new byte[0];
+            }
+            return art;
+        }
+
+        /// <summary>
+        /// Body images live in one bundle per character code, as the client's AssetBundleSpriteSetter names them
+        /// ("body_c01" in "body01"): the m_jacket_material_image rows of the body materials (type 5), blank images.
+        /// </summary>
+        private static SortedDictionary<string, SortedDictionary<string, byte[]>> BodyBundles(MasterTables master)
+        {
+            SortedDictionary<string, SortedDictionary<string, byte[]>> bodies = new SortedDictionary<string, SortedDictionary<string, byte[]>>(StringComparer.Ordinal);
+            CsvTable materials = master.Get("m_jacket_material");
+            CsvTable images = master.Get("m_jacket_material_image");
+            foreach (string[] row in images.Rows)
+            {
+                string[] material = materials.FindRow("id", images.Cell(row, "m_jacket_material_id"));
+                string[] parts = (images.Cell(row, "image_resource_name") ?? string.Empty).Split('_');
+                if (material == null || materials.CellInt(material, "type") != 5 || parts.Length < 2)
+                {
+                    continue;
+                }
+                string bundle = "body" + parts[1].ToLowerInvariant().Replace("c", string.Empty);
+                if (!bodies.ContainsKey(bundle))
+                {
+                    bodies[bundle] = new SortedDictionary<string, byte[]>(StringComparer.Ordinal);
+                }
+                bodies[bundle][images.Cell(row, "image_resource_name") + ".png"] = new byte[0];
+            }
+            return bodies;
         }
 
         /// <summary>The bundle bytes by file name (without ".assetbundle"), or null.</summary>

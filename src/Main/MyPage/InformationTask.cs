@@ -177,6 +177,7 @@ namespace Game.Main.MyPage
 
         private IEnumerator CreateEvents()
         {
+            eventsContainer.GetComponent<InformationUnit>().SetData(eventInformations, eventsContainer, eventsWidth, eventsHeight, displayLimit, InformationType.events);
             yield return 1;
         }
 
