@@ -1,6 +1,14 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using Game;
+using Game.Common.Factory;
+using Game.Main.Menu;
+using Game.Scenario;
+using Game.StartSplash;
+using Game.Util;
+using UnityEngine.UI;
 using Game.Common.Assetbundle;
 using Game.Common.Scene;
 using Game.Events.Jacket;
@@ -102,6 +110,97 @@ namespace Tests
             GameRun.Pick(item);
             run.Until(() => GameRun.Find<EventMyPage>() != null, "the event My Page");
             EngineHost.RunFrames(5);
+        }
+    }
+}
+
+namespace Tests
+{
+    /// <summary>The jobs without a screen: J60 bundles on demand, J62 KPI, J63 FOX, J64 notifications, J69 debug-player tools.</summary>
+    public class ScreenlessTests
+    {
+        [Fact]
+        public void A_banner_sprite_comes_from_its_bundle_and_then_from_the_pool() => Isolated.Run(typeof(ScreenlessTests), nameof(Bundles));
+
+        private static void Bundles()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            InformationThumb banner = null;
+            run.Until(() => (banner = EventTests.Banner()) != null && banner.image.sprite != null, "the banner's sprite");
+            Assert.NotNull(AssetBundlePool.Get("newsEvent"));
+
+            // once pooled, the bundle no longer needs its file
+            File.Delete(Path.Combine(EngineHost.DataDir, "Resources", "Data", "newsEvent.assetbundle"));
+            Image image = new GameObject("image").AddComponent<Image>();
+            new GameObject("setter").AddComponent<AssetBundleSpriteSetter>().CreateSprite("newsEvent", "event_1202", image);
+            Assert.NotNull(image.sprite);
+        }
+
+        [Fact]
+        public void Sign_in_queues_one_notification_and_tracks_the_session() => Isolated.Run(typeof(ScreenlessTests), nameof(SignIn));
+
+        private static void SignIn()
+        {
+            GameRun run = GameRun.Start();
+            run.StartRegistered();
+            run.Until(() => Application.loadedLevel == (int)SceneEnum.Main, "main scene");
+            Assert.Single(EngineHost.Log, line => line.StartsWith("LocalNotification scheduled at"));
+            Assert.Contains("FoxPlugin: sendStartSession", EngineHost.Log);
+            Assert.Contains("FoxPlugin: registerForRemoteNotifications YOUR_PUSH_SENDER_ID", EngineHost.Log);
+        }
+
+        [Fact]
+        public void Kpi_login_a_day_after_the_last_continues_the_run_and_pay_is_sent() => Isolated.Run(typeof(ScreenlessTests), nameof(Kpi));
+
+        private static void Kpi()
+        {
+            GameRun run = GameRun.Start();
+            PlayerPrefs.SetString("kpi_last_login", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
+            PlayerPrefs.SetString("kpi_continuity", "3");
+            run.StartRegistered();
+            run.Until(() => run.Count("POST /common/api/kpi") == 1 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the login records acknowledged");
+            Assert.Equal("4", PlayerPrefs.GetString("kpi_continuity"));
+            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), PlayerPrefs.GetString("kpi_last_login"));
+
+            // a gap of two days starts the run again; the same day sends nothing more
+            PlayerPrefs.SetString("kpi_last_login", DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
+            KPICustomManager.GetInstance(null).login();
+            KPICustomManager.GetInstance(null).login();
+            run.Until(() => run.Count("POST /common/api/kpi") == 2 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the new run acknowledged");
+            Assert.Equal("1", PlayerPrefs.GetString("kpi_continuity"));
+
+            // the pay record, as PaymentCallBackManager sends it after a verified purchase
+            KPICustomManager.GetInstance(null).pay("cmVjZWlwdA==", "120");
+            Assert.Contains("receipt_no", PlayerPrefs.GetString("kpi_pending"));
+            run.Until(() => run.Count("POST /common/api/kpi") == 3 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the pay record acknowledged");
+        }
+
+        [Fact]
+        public void A_debug_players_sign_in_shows_the_tools_and_scenario_test_plays_a_scenario() => Isolated.Run(typeof(ScreenlessTests), nameof(DebugPlayer));
+
+        private static void DebugPlayer()
+        {
+            GameRun run = GameRun.Start();
+            var (device, _) = GameRun.Register(run.Server);
+            run.Server.MarkDebugPlayer(device);
+            AppSystemInfo.PlayerDeviceOveride(device);
+            run.ToTitle();
+            GameRun.Tap(GameRun.Find<StartBumper>().startButton);
+            run.Until(() => Application.loadedLevel == (int)SceneEnum.Main, "main scene");
+            Assert.True(GameConstant.IS_DEBUGPLAYER);
+            Assert.NotNull(SceneConstant.debuger.transform.FindChild("FPS"));
+            Assert.NotNull(SceneConstant.debuger.transform.FindChild("ExceptionCatcher"));
+
+            EngineHost.RunFrames(5);
+            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioTest", SceneConstant.sceneContainer.pageContainer);
+            EngineHost.RunFrames(2);
+            ScenarioTest page = GameRun.Find<ScenarioTest>();
+            page.type.text = ((int)ScenarioFunctionType.album).ToString();
+            page.path.text = "c01";
+            page.name.text = "ut_c01_001";
+            GameRun.Tap(page.playBtn);
+            run.Until(() => EngineHost.Log.Contains("AdvEngine: end of scenario \"ut_c01_001\""), "the scenario played");
         }
     }
 }
