@@ -204,3 +204,67 @@ namespace Tests
         }
     }
 }
+namespace Tests
+{
+    public class EventStoryTests
+    {
+        [Fact]
+        public void Event_story_starts_with_a_ticket_plays_and_ends_at_its_checkpoint() => Isolated.Run(typeof(EventStoryTests), nameof(Story));
+
+        private static void Story()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            EventTests.Enter(run, 1201);
+            GameRun.Tap(GameRun.Find<Game.Events.MyPage.EventMyPage>().scenarioButton);
+            run.Until(() => GameRun.Find<Game.Events.StoryPage.EventTicketCheck>() != null, "the event ticket page");
+            EngineHost.RunFrames(200);
+            GameRun.Tap(GameRun.Find<Game.Events.StoryPage.EventTicketCheck>().container.GetComponentInChildren<UnityEngine.UI.Button>());
+            run.Until(() => GameRun.Find<Game.Events.StoryPage.EventNormalCheckPoint>() != null, "the event checkpoint");
+            EngineHost.RunFrames(5);
+            Assert.Contains("AdvEngine: end of scenario \"ut_e1202_1201_01\"", EngineHost.Log);
+            Assert.Equal(1, run.Count("POST /api/scenario/event_end"));
+            // no event points yet: the checkpoint's goal (10) is not met
+            Assert.False(GameRun.Find<Game.Events.StoryPage.EventNormalCheckPoint>().checkButton.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void Event_live_against_an_entered_player_counts_points_into_the_ranking() => Isolated.Run(typeof(EventStoryTests), nameof(Live));
+
+        private static void Live()
+        {
+            GameRun run = GameRun.Start();
+            var (rival, _) = GameRun.Register(run.Server);
+            Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
+            run.SignUp();
+            EventTests.Enter(run, 1201);
+            GameRun.Tap(GameRun.Find<Game.Events.MyPage.EventMyPage>().liveButton);
+            run.Until(() => GameRun.Find<Game.Events.Live.EventLive>() != null, "the event live page");
+            EngineHost.RunFrames(5);
+            GameRun.Tap(GameRun.Find<Game.Events.Live.EventLive>().customerJacketImageParent.GetComponentInChildren<Game.Common.MyJacketImage.CustomerJacketImage>().button);
+            EngineHost.RunFrames(2);
+            GameRun.Tap(GameRun.Find<Game.Main.Live.LiveVSConfirm>().startVSBtn);
+            run.Until(() => GameRun.Find<Game.Events.Live.EventLiveResult>() != null, "the event live result");
+            Assert.Equal(10, EventInstance.GetInstance().GetCurrentEventCharacter().point);
+            Assert.Equal(80, Game.Common.Data.PlayerDataGetter.GetPlayer().player_login_info.ap);
+
+            StackViewFactory.Create("Game/Events/Ranking/Prefab/EventRanking", SceneConstant.sceneContainer.pageContainer);
+            run.Until(() => run.Count("POST /api/rank/event") == 1 && Game.Common.Data.PlayerDataGetter.GetEventRankingDictionary() != null, "the event ranking");
+            EngineHost.RunFrames(5);
+            var ranking = Game.Common.Data.PlayerDataGetter.GetEventRankingDictionary().Values.OrderBy(r => r.rank).ToList();
+            Assert.Equal(new[] { 10, 0 }, ranking.Select(r => r.total_point));
+            Assert.Equal(Game.Common.Data.PlayerDataGetter.GetPlayer().id, ranking[0].player_id);
+            Assert.Equal(1, Game.Common.Data.PlayerDataGetter.GetOneselfEventRankingInfo().rank);
+        }
+
+        private static void Post(GameServerStandIn server, string route, string body, string deviceId)
+        {
+            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+            {
+                var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, server.BaseUrl + route) { Content = new System.Net.Http.StringContent(body) };
+                request.Headers.Add("Device-ID", deviceId);
+                Assert.Contains("\"code\":null", client.Send(request).Content.ReadAsStringAsync().Result);
+            }
+        }
+    }
+}
