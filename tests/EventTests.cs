@@ -8,7 +8,14 @@ using Game.Main.Menu;
 using Game.Scenario;
 using Game.StartSplash;
 using Game.Util;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Game.Common.Data;
+using Game.Common.MyJacketImage;
+using Game.Events.Live;
+using Game.Events.StoryPage;
+using Game.Main.Live;
+using Game.Main.Ranking;
 using Game.Common.Assetbundle;
 using Game.Common.Scene;
 using Game.Events.Jacket;
@@ -209,23 +216,45 @@ namespace Tests
     public class EventStoryTests
     {
         [Fact]
-        public void Event_story_starts_with_a_ticket_plays_and_ends_at_its_checkpoint() => Isolated.Run(typeof(EventStoryTests), nameof(Story));
+        public void Event_story_reaches_its_checkpoint_passes_it_with_live_points_and_ends() => Isolated.Run(typeof(EventStoryTests), nameof(Story));
 
         private static void Story()
         {
             GameRun run = GameRun.Start();
+            var (rival, _) = GameRun.Register(run.Server);
+            Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
             run.SignUp();
             EventTests.Enter(run, 1201);
-            GameRun.Tap(GameRun.Find<Game.Events.MyPage.EventMyPage>().scenarioButton);
-            run.Until(() => GameRun.Find<Game.Events.StoryPage.EventTicketCheck>() != null, "the event ticket page");
-            EngineHost.RunFrames(200);
-            GameRun.Tap(GameRun.Find<Game.Events.StoryPage.EventTicketCheck>().container.GetComponentInChildren<UnityEngine.UI.Button>());
-            run.Until(() => GameRun.Find<Game.Events.StoryPage.EventNormalCheckPoint>() != null, "the event checkpoint");
+            ReadChapter(run);
+            run.Until(() => GameRun.Find<EventNormalCheckPoint>() != null, "the event checkpoint");
             EngineHost.RunFrames(5);
             Assert.Contains("AdvEngine: end of scenario \"ut_e1202_1201_01\"", EngineHost.Log);
-            Assert.Equal(1, run.Count("POST /api/scenario/event_end"));
             // no event points yet: the checkpoint's goal (10) is not met
-            Assert.False(GameRun.Find<Game.Events.StoryPage.EventNormalCheckPoint>().checkButton.gameObject.activeSelf);
+            Assert.False(GameRun.Find<EventNormalCheckPoint>().checkButton.gameObject.activeSelf);
+
+            GameRun.Tap(GameRun.Find<EventNormalCheckPoint>().liveBtn);
+            Battle(run);
+            ToEventMyPage(run);
+            // at a checkpoint the story button goes straight to it
+            GameRun.Tap(GameRun.Find<EventMyPage>().scenarioButton);
+            run.Until(() => GameRun.Find<EventNormalCheckPoint>() != null, "the event checkpoint again");
+            EngineHost.RunFrames(5);
+            EventNormalCheckPoint checkPoint = GameRun.Find<EventNormalCheckPoint>();
+            Assert.True(checkPoint.checkButton.gameObject.activeSelf);
+            GameRun.Tap(checkPoint.checkButton);
+            // the clear animation's end event
+            GameRun.Find<MissionClearAnim>().End();
+            run.Until(() => run.Count("POST /api/scenario/event_checkpoint") == 1 && GameRun.Find<EventTicketCheck>() != null, "the next chapter's ticket page");
+            EngineHost.RunFrames(5);
+            Assert.Equal(2, PlayerDataGetter.GetCurrentEventCharacterProgress().m_event_chapter_index);
+
+            ReadChapter(run);
+            run.Until(() => run.Count("POST /api/scenario/event_end") == 2 && GameRun.Find<EventScenarioEndPage>() != null, "the story's end page");
+            GameRun.Find<EventScenarioEndPage>().OnPointerClick(new PointerEventData(EventSystem.current));
+            run.Until(() => GameRun.Find<EventMyPage>() != null, "the event My Page after the last chapter");
+            EngineHost.RunFrames(5);
+            Assert.Equal(1, EventInstance.GetInstance().GetCurrentEventCharacter().has_finished);
+            Assert.True(GameRun.Find<EventMyPage>().scenarioClearButton.gameObject.activeSelf);
         }
 
         [Fact]
@@ -238,23 +267,56 @@ namespace Tests
             Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
             run.SignUp();
             EventTests.Enter(run, 1201);
-            GameRun.Tap(GameRun.Find<Game.Events.MyPage.EventMyPage>().liveButton);
-            run.Until(() => GameRun.Find<Game.Events.Live.EventLive>() != null, "the event live page");
-            EngineHost.RunFrames(5);
-            GameRun.Tap(GameRun.Find<Game.Events.Live.EventLive>().customerJacketImageParent.GetComponentInChildren<Game.Common.MyJacketImage.CustomerJacketImage>().button);
-            EngineHost.RunFrames(2);
-            GameRun.Tap(GameRun.Find<Game.Main.Live.LiveVSConfirm>().startVSBtn);
-            run.Until(() => GameRun.Find<Game.Events.Live.EventLiveResult>() != null, "the event live result");
+            GameRun.Tap(GameRun.Find<EventMyPage>().liveButton);
+            Battle(run);
             Assert.Equal(10, EventInstance.GetInstance().GetCurrentEventCharacter().point);
-            Assert.Equal(80, Game.Common.Data.PlayerDataGetter.GetPlayer().player_login_info.ap);
+            Assert.Equal(80, PlayerDataGetter.GetPlayer().player_login_info.ap);
 
-            StackViewFactory.Create("Game/Events/Ranking/Prefab/EventRanking", SceneConstant.sceneContainer.pageContainer);
-            run.Until(() => run.Count("POST /api/rank/event") == 1 && Game.Common.Data.PlayerDataGetter.GetEventRankingDictionary() != null, "the event ranking");
+            ToEventMyPage(run);
+            GameRun.Tap(GameRun.Find<EventMyPage>().rankingButton);
+            run.Until(() => run.Count("POST /api/rank/event") == 1 && PlayerDataGetter.GetEventRankingDictionary() != null, "the event ranking");
             EngineHost.RunFrames(5);
-            var ranking = Game.Common.Data.PlayerDataGetter.GetEventRankingDictionary().Values.OrderBy(r => r.rank).ToList();
+            var ranking = PlayerDataGetter.GetEventRankingDictionary().Values.OrderBy(r => r.rank).ToList();
             Assert.Equal(new[] { 10, 0 }, ranking.Select(r => r.total_point));
-            Assert.Equal(Game.Common.Data.PlayerDataGetter.GetPlayer().id, ranking[0].player_id);
-            Assert.Equal(1, Game.Common.Data.PlayerDataGetter.GetOneselfEventRankingInfo().rank);
+            Assert.Equal(PlayerDataGetter.GetPlayer().id, ranking[0].player_id);
+            Assert.Equal(1, PlayerDataGetter.GetOneselfEventRankingInfo().rank);
+            GameRun.Tap(GameRun.Find<EventRanking>().oneSelfRankingBtn);
+            Assert.NotNull(GameRun.Find<EventRankingOwnDetail>());
+        }
+
+        /// <summary>
+        /// Back to the event My Page as the checkpoint pages open it (the side menu's button does nothing here: its
+        /// current page is still the event My Page that the live page replaced).
+        /// </summary>
+        private static void ToEventMyPage(GameRun run)
+        {
+            StackViewFactory.Create("Game/Events/MyPage/Prefab/EventMyPage", SceneConstant.sceneContainer.pageContainer, true);
+            run.Until(() => GameRun.Find<EventMyPage>() != null, "the event My Page");
+            EngineHost.RunFrames(5);
+        }
+
+        /// <summary>From the event live page (its guest list asked): a battle against the first guest, up to its result.</summary>
+        private static void Battle(GameRun run)
+        {
+            run.Until(() => GameRun.Find<EventLive>() != null, "the event live page");
+            EngineHost.RunFrames(5);
+            GameRun.Tap(GameRun.Find<EventLive>().customerJacketImageParent.GetComponentInChildren<CustomerJacketImage>().button);
+            EngineHost.RunFrames(2);
+            GameRun.Tap(GameRun.Find<LiveVSConfirm>().startVSBtn);
+            run.Until(() => GameRun.Find<EventLiveResult>() != null, "the event live result");
+            EngineHost.RunFrames(5);
+        }
+
+        /// <summary>From the event My Page or the ticket page: use a ticket and read the chapter's scenario.</summary>
+        private static void ReadChapter(GameRun run)
+        {
+            if (GameRun.Find<Game.Events.StoryPage.EventTicketCheck>() == null)
+            {
+                GameRun.Tap(GameRun.Find<EventMyPage>().scenarioButton);
+                run.Until(() => GameRun.Find<Game.Events.StoryPage.EventTicketCheck>() != null, "the event ticket page");
+            }
+            EngineHost.RunFrames(200);
+            GameRun.Tap(GameRun.Find<Game.Events.StoryPage.EventTicketCheck>().container.GetComponentInChildren<UnityEngine.UI.Button>());
         }
 
         private static void Post(GameServerStandIn server, string route, string body, string deviceId)
