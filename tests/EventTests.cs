@@ -284,6 +284,23 @@ namespace Tests
             Assert.NotNull(GameRun.Find<EventRankingOwnDetail>());
         }
 
+        [Fact]
+        public void Event_jacket_edit_saves_the_event_characters_parts() => Isolated.Run(typeof(EventStoryTests), nameof(Jacket));
+
+        private static void Jacket()
+        {
+            GameRun run = GameRun.Start();
+            run.SignUp();
+            EventTests.Enter(run, 1202);
+            GameRun.Tap(GameRun.Find<EventMyPage>().jacketButton);
+            run.Until(() => GameRun.Find<EventJacketEdit>() != null, "the event jacket edit");
+            EngineHost.RunFrames(5);
+            GameRun.Tap(GameRun.Find<EventJacketEdit>().saveBtn);
+            run.Until(() => GameRun.Popup() != null, "the save's answer");
+            Assert.Equal(1, run.Count("POST /api/jacket/event_edit"));
+            Assert.Equal(Game.Common.Language.LanguageJP.SAVE_COMPLETE, GameRun.Popup().textField.text);
+        }
+
         /// <summary>
         /// Back to the event My Page as the checkpoint pages open it (the side menu's button does nothing here: its
         /// current page is still the event My Page that the live page replaced).

@@ -295,7 +295,8 @@ namespace GameServer
         /// <summary>Stores the event character's six parts; each must be a material of its slot's type the character has or the player holds.</summary>
         private JsonObject EventJacketEdit(int eventId, JsonObject body, PlayerRecord player)
         {
-            EventCharacterRecord character = player.EventCharacters.Find(c => c.EventId == eventId && c.MEventCharacterId == Int(body, "event_character_id"));
+            // event_character_id is the id of the player's event character record (the client's EventCharacter.id).
+            EventCharacterRecord character = player.EventCharacters.Find(c => c.EventId == eventId && c.Id == Int(body, "event_character_id"));
             if (character == null)
             {
                 return Replies.Error(master, "invalid_event_character", "the player has not entered with this event character");

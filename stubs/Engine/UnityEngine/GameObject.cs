@@ -252,6 +252,15 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
+            // A component already on this object or a parent comes first; only then may a placeholder make one on demand.
+            for (Transform t = rectTransform; t != null; t = t.parentInternal)
+            {
+                T own = t.gameObject.activeInHierarchy ? t.gameObject.OwnComponent<T>() : default(T);
+                if (own != null)
+                {
+                    return own;
+                }
+            }
             for (Transform t = rectTransform; t != null; t = t.parentInternal)
             {
                 if (!t.gameObject.activeInHierarchy)
