@@ -83,9 +83,25 @@ namespace GameServer
             }
             foreach (string name in art)
             {
-                Add(list, name, new SortedDictionary<string, byte[]>(), false);
+                Add(list, name, EventArt(master, name), false);
             }
             VersionList = Encoding.UTF8.GetBytes(list.ToString());
+        }
+
+        /// <summary>
+        /// The event art the client asks these bundles for by name: newsEvent the events' banners, eventCharacter
+        /// their backgrounds; blank images (.png entries, so the engine loads them as textures).
+        /// </summary>
+        private static SortedDictionary<string, byte[]> EventArt(MasterTables master, string bundle)
+        {
+            SortedDictionary<string, byte[]> art = new SortedDictionary<string, byte[]>(StringComparer.Ordinal);
+            string column = bundle == "newsEvent" ? "image_resource_name" : bundle == "eventCharacter" ? "backgroud_image_resource_name" : null;
+            CsvTable events = master.Get("m_event");
+            foreach (string[] row in column == null ? new List<string[]>() : events.Rows)
+            {
+                art[events.Cell(row, column) + ".png"] = new byte[0];
+            }
+            return art;
         }
 
         /// <summary>The bundle bytes by file name (without ".assetbundle"), or null.</summary>
