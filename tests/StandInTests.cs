@@ -29,15 +29,15 @@ namespace Tests
         }
 
         [Fact]
-        public void A_route_without_its_effect_is_refused() => Isolated.Run(typeof(StandInTests), nameof(Unserved));
+        public void A_route_the_server_does_not_have_is_refused() => Isolated.Run(typeof(StandInTests), nameof(Unserved));
 
         private static void Unserved()
         {
             GameRun run = GameRun.Start();
             using (HttpClient client = new HttpClient())
             {
-                HttpResponseMessage reply = client.PostAsync(run.Server.BaseUrl + "/api/live/event_pk", new StringContent("{}", Encoding.UTF8, "application/json")).Result;
-                Assert.Equal(HttpStatusCode.NotImplemented, reply.StatusCode);
+                HttpResponseMessage reply = client.PostAsync(run.Server.BaseUrl + "/api/player/no_such_route", new StringContent("{}", Encoding.UTF8, "application/json")).Result;
+                Assert.Equal(HttpStatusCode.NotFound, reply.StatusCode);
             }
         }
     }

@@ -46,8 +46,7 @@ namespace GameServer
             }
             if (player == null)
             {
-                // Without a player these routes have nothing to act on.
-                return null;
+                return Unknown();
             }
             int eventId = Int(body, "m_event_id");
             CsvTable events = master.Get("m_event");
