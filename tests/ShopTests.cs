@@ -169,6 +169,7 @@ namespace Tests
         {
             GameRun run = ToMyPage();
             GoogleIAB.TestPaysNext("coin_600", 600);
+            int kpis = run.Count("POST /common/api/kpi");
             BuyCoins(run, "コイン600");
             GameRun.Tap(GameRun.Find<AgeConfirmMenu>().olderBtn);
             run.Until(() => EngineHost.Log.Any(l => l.StartsWith("consumePurchaseSucceededEvent")), "the purchase consumed");
@@ -176,6 +177,9 @@ namespace Tests
             Assert.Equal(1, run.Count("POST /common/api/charge/verify"));
             Assert.Equal(630, PlayerDataGetter.GetPlayer().coin + PlayerDataGetter.GetPlayer().free_coin);
             Assert.Equal("630", SceneConstant.sceneContainer.header.coin.text);
+            // the verified purchase is tracked (FOX) and sent to KPI as a pay record
+            run.Until(() => EngineHost.Log.Any(l => l.Contains("sendLtv 6187")), "the purchase tracked");
+            run.Until(() => run.Count("POST /common/api/kpi") == kpis + 1, "the KPI pay record");
 
             BELPurchaseHistoryLogic history = SceneConstant.coroutine.AddComponent<BELPurchaseHistoryLogic>();
             BELResponse reply = null;
