@@ -338,12 +338,7 @@ namespace Tests
 
         private static void Post(GameServerStandIn server, string route, string body, string deviceId)
         {
-            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
-            {
-                var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, server.BaseUrl + route) { Content = new System.Net.Http.StringContent(body) };
-                request.Headers.Add("Device-ID", deviceId);
-                Assert.Contains("\"code\":null", client.Send(request).Content.ReadAsStringAsync().Result);
-            }
+            Assert.Null(GameRun.Post(server, route, body, deviceId)["code"]);
         }
     }
 }

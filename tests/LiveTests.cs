@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Api.Model;
@@ -48,12 +46,7 @@ namespace Tests
 
         private static JsonNode Post(GameServerStandIn server, string device, string route, string body)
         {
-            using (HttpClient client = new HttpClient())
-            {
-                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + route) { Content = new StringContent(body, Encoding.UTF8, "application/json") };
-                request.Headers.Add("Device-ID", device);
-                return JsonNode.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
-            }
+            return GameRun.Post(server, route, body, device);
         }
 
         private static int GuestId(GameServerStandIn server, string device, int index = 0)

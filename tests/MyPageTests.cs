@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
@@ -407,15 +406,7 @@ namespace Tests
 
         private static JsonNode Post(GameServerStandIn server, string route, JsonObject body, string deviceId = null)
         {
-            using (HttpClient client = new HttpClient())
-            {
-                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + route) { Content = new StringContent(body.ToJsonString(), Encoding.UTF8, "application/json") };
-                if (deviceId != null)
-                {
-                    request.Headers.Add("Device-ID", deviceId);
-                }
-                return JsonNode.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
-            }
+            return GameRun.Post(server, route, body.ToJsonString(), deviceId);
         }
     }
 }

@@ -3,8 +3,6 @@
 // and the mission-clear animation's end, as the engine would send them, and the choice cards.
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Text.Json.Nodes;
 using Game.Common.Data;
 using Game.Common.Popup;
@@ -43,12 +41,7 @@ namespace Tests
         /// <summary>A route posted as the device's client would, its reply.</summary>
         public static JsonNode Post(GameServerStandIn server, string device, string route, string body = "{}")
         {
-            using (HttpClient client = new HttpClient())
-            {
-                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + route) { Content = new StringContent(body, Encoding.UTF8, "application/json") };
-                request.Headers.Add("Device-ID", device);
-                return JsonNode.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
-            }
+            return GameRun.Post(server, route, body, device);
         }
 
         /// <summary>The first chapter read (its first choice) and the second through the routes, up to its fan checkpoint.</summary>
