@@ -202,15 +202,7 @@ namespace GameServer
             }
             if (character.ChapterStatus == 0)
             {
-                if (player.FreeTicketNum > 0)
-                {
-                    player.FreeTicketNum--;
-                }
-                else if (player.TicketNum > 0)
-                {
-                    player.TicketNum--;
-                }
-                else
+                if (!SpendTicket(player))
                 {
                     return Replies.Error(master, "ticket_shortage", "no scenario ticket left");
                 }

@@ -147,11 +147,7 @@ namespace GameServer
                 {
                     return Replies.Error(master, "no_chapter", "the group has no chapter to read");
                 }
-                if (player.FreeTicketNum > 0)
-                {
-                    player.FreeTicketNum--;
-                }
-                else if (!SpendTicketItem(player, 1))
+                if (!SpendTicket(player))
                 {
                     return Replies.Error(master, "ticket_shortage", "no ticket left");
                 }
@@ -474,6 +470,17 @@ namespace GameServer
             player.FreeTicketNum += Int(Row("m_item", item.MItemId), "m_item", "value") * num;
             JsonObject updateInfo = new JsonObject { ["player"] = Replies.Player(player), ["player_item_list"] = Replies.Items(player) };
             return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+        }
+
+        /// <summary>Spends one scenario ticket, the free ticket first, then a ticket item; false when none is left.</summary>
+        private bool SpendTicket(PlayerRecord player)
+        {
+            if (player.FreeTicketNum > 0)
+            {
+                player.FreeTicketNum--;
+                return true;
+            }
+            return SpendTicketItem(player, 1);
         }
 
         private bool SpendTicketItem(PlayerRecord player, int num)
