@@ -79,6 +79,19 @@ namespace GameServer
             return Math.Min(cap, Ap + (PlayerStore.Now() - LastUseApAt) / 60);
         }
 
+        /// <summary>Spends cost AP from the AP now (the regain clock restarts, as the client's does); false when short.</summary>
+        public bool SpendAp(int cost, int cap)
+        {
+            int ap = CurrentAp(cap);
+            if (ap < cost)
+            {
+                return false;
+            }
+            Ap = ap - cost;
+            LastUseApAt = PlayerStore.Now();
+            return true;
+        }
+
         public GroupRecord CurrentGroup
         {
             get { return Groups.Find(g => g.Id == CurrentGroupId); }

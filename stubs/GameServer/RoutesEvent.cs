@@ -339,16 +339,10 @@ namespace GameServer
             {
                 return Replies.Error(master, "unknown_guest", "no other player entered in this event has this id");
             }
-            int cap = master.ParameterInt("MAX_AP_VALUE", 100);
-            int ap = player.CurrentAp(cap);
-            if (ap < EventBattleAp)
+            if (!player.SpendAp(EventBattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
             {
                 return Replies.Error(master, "ap_shortage", "not enough AP for an event live");
             }
-            int now = PlayerStore.Now();
-            // The AP still regains from its last use: the whole minutes since then are kept.
-            player.Ap = ap - EventBattleAp;
-            player.LastUseApAt = ap >= cap ? now : now - (now - player.LastUseApAt) % 60;
             bool win = JacketPoint(character) >= JacketPoint(rival);
             int points = win ? 10 : 5;
             int money = win ? 100 : 50;

@@ -144,13 +144,10 @@ namespace GameServer
             {
                 return Replies.Error(master, "unknown_guest", "no such guest player");
             }
-            int ap = player.CurrentAp(master.ParameterInt("MAX_AP_VALUE", 100));
-            if (ap < BattleAp)
+            if (!player.SpendAp(BattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
             {
                 return Replies.Error(master, "ap_shortage", "not enough AP for a live");
             }
-            player.Ap = ap - BattleAp;
-            player.LastUseApAt = PlayerStore.Now();
 
             bool win = own.JacketPoint >= guest.CurrentGroup.JacketPoint;
             int fans = win ? WinFans + guest.CurrentGroup.JacketPoint / 10 : LoseFans;
