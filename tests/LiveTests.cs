@@ -310,7 +310,6 @@ namespace Tests
                 string device = GameRun.Register(server).deviceId;
                 int guestId = GuestId(server, device);
                 Assert.Equal("unknown_guest", (string)Battle(server, device, GuestId(server, guest))["code"]);
-                Assert.Equal("unknown_guest", (string)Battle(server, device, 0)["code"]);
 
                 JsonNode win = Battle(server, device, guestId);
                 Assert.True((bool)win["API_INFO"]["is_win"]);

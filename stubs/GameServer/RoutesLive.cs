@@ -133,14 +133,16 @@ namespace GameServer
 
         /// <summary>
         /// A battle with a guest: spends BattleAp, wins when the player's jacket points are not below
-        /// the guest's, and adds fans to each of the player's two characters and money.
+        /// the guest's, and adds fans to each of the player's two characters and money. Guest 0 (the
+        /// tutorial's battle) is a plain opponent: a group of no jacket points.
         /// </summary>
         private JsonObject LivePk(JsonObject body, PlayerRecord player)
         {
             int guestId = Int(body, "guest_player_id");
             PlayerRecord guest = players.All.FirstOrDefault(p => p.Id == guestId && p != player);
+            GroupRecord opponent = guestId == 0 ? new GroupRecord() : guest?.CurrentGroup;
             GroupRecord own = player.CurrentGroup;
-            if (guest == null || guest.CurrentGroup == null || own == null || own.Characters.Count < 2)
+            if (opponent == null || own == null || own.Characters.Count < 2)
             {
                 return Replies.Error(master, "unknown_guest", "no such guest player");
             }
@@ -149,8 +151,8 @@ namespace GameServer
                 return Replies.Error(master, "ap_shortage", "not enough AP for a live");
             }
 
-            bool win = own.JacketPoint >= guest.CurrentGroup.JacketPoint;
-            int fans = win ? WinFans + guest.CurrentGroup.JacketPoint / 10 : LoseFans;
+            bool win = own.JacketPoint >= opponent.JacketPoint;
+            int fans = win ? WinFans + opponent.JacketPoint / 10 : LoseFans;
             int money = win ? WinMoney : LoseMoney;
             CharacterRecord left = own.Characters.Find(c => c.MCharacterId == own.LeftCharacterId) ?? own.Characters[0];
             CharacterRecord right = own.Characters.Find(c => c != left);
