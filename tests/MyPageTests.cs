@@ -364,6 +364,15 @@ namespace Tests
             player.player_login_info.last_get_ticket_at = system.current_time - 24 * 3600;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
             Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, player.player_login_info.free_ticket_num);
+            // the tickets' day begins at 4:00: at 3:59 the next morning it is still the day of the grant
+            player.player_login_info.free_ticket_num = 0;
+            player.player_login_info.last_get_ticket_at = (int)new DateTimeOffset(new DateTime(2026, 6, 1, 4, 0, 0)).ToUnixTimeSeconds();
+            system.current_time = player.player_login_info.last_get_ticket_at + 24 * 3600 - 60;
+            new FreeTicketNum().CheckFreeTicketNum(player, system);
+            Assert.Equal(0, player.player_login_info.free_ticket_num);
+            system.current_time += 60;
+            new FreeTicketNum().CheckFreeTicketNum(player, system);
+            Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, player.player_login_info.free_ticket_num);
 
             // the server grants the day's tickets at the first sign-in of a new day only
             string device = AppSystemInfo.GetPlayerDeviceId();

@@ -79,11 +79,12 @@ namespace Game.Util
         }
 
         /// <summary>
-        /// True when now falls on a later calendar day than before.
+        /// True when now falls on a later game day than before; a game day begins at 4:00, when
+        /// the free tickets recover (LanguageJP.STORY_TICKET_RECOVER_TIP).
         /// </summary>
         public static bool IsNewDay(DateTime now, DateTime before)
         {
-            return now.Date > before.Date;
+            return now.AddHours(-4).Date > before.AddHours(-4).Date;
         }
 
         /// <summary>

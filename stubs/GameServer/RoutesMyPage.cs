@@ -17,11 +17,14 @@ namespace GameServer
         /// <summary>The information ids whose review reward the player has had.</summary>
         public List<int> ReviewedInformation = new List<int>();
 
-        /// <summary>On a later (server) day than the last grant, the free tickets are the day's number again.</summary>
+        /// <summary>
+        /// On a later (server) day than the last grant, the free tickets are the day's number again;
+        /// the tickets' day begins at 4:00, as the client's texts say.
+        /// </summary>
         public void GrantDailyFreeTickets(int dayNum)
         {
             int now = PlayerStore.Now();
-            if (DateTimeOffset.FromUnixTimeSeconds(now).LocalDateTime.Date > DateTimeOffset.FromUnixTimeSeconds(LastGetTicketAt).LocalDateTime.Date)
+            if (DateTimeOffset.FromUnixTimeSeconds(now).LocalDateTime.AddHours(-4).Date > DateTimeOffset.FromUnixTimeSeconds(LastGetTicketAt).LocalDateTime.AddHours(-4).Date)
             {
                 FreeTicketNum = dayNum;
                 LastGetTicketAt = now;
