@@ -40,7 +40,7 @@ namespace Tests
 
         private static void EditAndSave(GameServerStandIn server, string dataDir)
         {
-            GameRun run = SignedIn(GameRun.Start(server, dataDir), Materials);
+            GameRun run = SignedIn(GameRun.Start(server, dataDir));
             JacketEdit edit = OpenJacketEdit();
             Wear(ForSale(edit));
             Tab(edit, "CardB_Btn");
@@ -76,7 +76,7 @@ namespace Tests
 
         private static void SaveRules()
         {
-            GameRun run = SignedIn(GameRun.Start(), Materials);
+            GameRun run = SignedIn(GameRun.Start());
             JacketEdit edit = OpenJacketEdit();
             BELPlayerCharacterGroup group = BELLocalPlayerData.currentBELPlayerCharacter;
             BELPlayerCharacter left = JacketCharacterData.GetPlayerCharacter(group, true);
@@ -113,7 +113,7 @@ namespace Tests
 
         private static void LeaveUnsaved()
         {
-            GameRun run = SignedIn(GameRun.Start(), Materials);
+            GameRun run = SignedIn(GameRun.Start());
             JacketEdit edit = OpenJacketEdit();
             GameRun.Tap(edit.backBtn);
             EngineHost.RunFrames(2);
@@ -137,7 +137,7 @@ namespace Tests
 
         private static void SellTwo()
         {
-            GameRun run = SignedIn(GameRun.Start(), Materials);
+            GameRun run = SignedIn(GameRun.Start());
             JacketEdit edit = OpenJacketEdit();
             int money = PlayerDataGetter.GetPlayer().money;
             Tab(edit, "Storage_Btn");
@@ -154,7 +154,7 @@ namespace Tests
 
         private static void SellWorn()
         {
-            GameRun run = SignedIn(GameRun.Start(), Materials);
+            GameRun run = SignedIn(GameRun.Start());
             JacketEdit edit = OpenJacketEdit();
             JacketMakingThumb1 stage = ForSale(edit);
             Wear(stage);
@@ -269,8 +269,9 @@ namespace Tests
             Assert.NotNull(GameRun.Find<Game.Main.Menu.ItemUseLackDlg>());
         }
 
-        // m_reward rows of the shipped data: a set of materials, one of each usable item
-        private const int Materials = 900, Items = 901;
+        // the m_reward row of the shipped data with one of each usable item (a new player has the
+        // materials of NEW_PLAYER_M_REWARD_ID's row already)
+        private const int Items = 901;
 
         /// <summary>A player registered on the server, who receives the rewards as presents (a serial code each), then signs in to My Page.</summary>
         private static GameRun SignedIn(GameRun run, params int[] rewards)
@@ -321,7 +322,7 @@ namespace Tests
 
         private static void BrowseAlbum()
         {
-            GameRun run = SignedIn(GameRun.Start(), Materials);
+            GameRun run = SignedIn(GameRun.Start());
             AlbumDetails details = OpenAlbumDetails(run);
 
             // the CG tab opens first: the prologue's picture is open, the other is locked

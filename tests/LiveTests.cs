@@ -233,7 +233,8 @@ namespace Tests
 
             GameRun.Tap(row("ストーリーチケット").getPresentBtn);
             Wait<GetPresentSuccessDlg>(run, "one present received");
-            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemByType(7).num);
+            // the ticket comes on top of the five trial tickets of a new player
+            Assert.Equal(6, BELLocalPlayerData.GetPlayerItemByType(7).num);
             Assert.Equal(4, PlayerDataGetter.GetMessageBoxCount());
 
             // the medal is deleted from another device: the box's delete is refused and the box stays usable
@@ -243,17 +244,18 @@ namespace Tests
             GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
             run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == deletes, "the refused delete answered");
 
+            // the 100 stars do not fit beside the new player's seven materials
             GameRun.Tap(box.GetAllPresentBtn);
             Wait<GetPartPresentDlg>(run, "part of the presents received");
-            Assert.Equal(100, BELLocalPlayerData.GetPackageSpace());
+            Assert.Equal(8, BELLocalPlayerData.GetPackageSpace());
             Assert.NotNull(BELLocalPlayerData.GetPlayerItemByType(8));
-            Assert.Equal(new[] { 5 }, PlayerDataGetter.GetMessageBoxDictionary().Values.Select(m => m.m_reward_id));
+            Assert.Equal(new[] { 1100 }, PlayerDataGetter.GetMessageBoxDictionary().Values.Select(m => m.m_reward_id));
 
             GameRun.Tap(box.GetAllPresentBtn);
             Wait<PackageFull>(run, "the storage full");
             Assert.Equal(1, PlayerDataGetter.GetMessageBoxCount());
 
-            GameRun.Tap(row("ハートロゴ").deletePresentBtn);
+            GameRun.Tap(row("星空セット").deletePresentBtn);
             GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
             run.Until(() => PlayerDataGetter.GetMessageBoxCount() == 0, "the present deleted");
             Assert.Empty(PlayerDataGetter.GetMessageBoxDictionary());

@@ -42,7 +42,7 @@ namespace Tests
             Assert.Equal("sora aoi", header.userName.text);
             Assert.Equal((player.coin + player.free_coin).ToString("#,0"), header.coin.text);
             Assert.Equal(player.money.ToString("#,0"), header.money.text);
-            Assert.Equal("3/3(0)", header.ticket.text);
+            Assert.Equal("5/5(5)", header.ticket.text);
             Assert.Equal("100", page.GetComponentInChildren<LiveAPPosition>().apValue.text);
             Assert.Equal("1", page.messageBox.text);
             Assert.True(page.presentBadge.activeSelf);

@@ -55,7 +55,8 @@ namespace Tests
             GameRun.Tap(GameRun.Find<GachaAnim>().button);
             GachaGet get = GameRun.Find<GachaGet>();
             Assert.Equal("星空", get.itemTitle.text);
-            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemNum(402));
+            // the new player's own and the one drawn
+            Assert.Equal(2, BELLocalPlayerData.GetPlayerItemNum(402));
             Assert.Null(BELLocalPlayerData.GetPlayerItemByType(9));
 
             // draw again with no medal left: the lack dialog, and nothing is sent
@@ -107,7 +108,7 @@ namespace Tests
             EngineHost.RunFrames(1);
             GameRun.Tap(GameRun.Find<ShopPersonBuyConfirm>().buyConfirmBtn);
             run.Until(() => GameRun.Find<ShopJacketGachaBuySuccessDlg>() != null, "the material bought");
-            Assert.Equal(1, BELLocalPlayerData.GetPlayerItemNum(402));
+            Assert.Equal(2, BELLocalPlayerData.GetPlayerItemNum(402));
             Assert.Equal("0", SceneConstant.sceneContainer.header.money.text);
         }
 
@@ -199,7 +200,7 @@ namespace Tests
             GameRun.Tap(GameRun.Find<ShopOtherBuyConfirm>().buyConfirmBtn);
             run.Until(() => GameRun.Popup() != null, "the ticket bought");
             Assert.Equal("530", SceneConstant.sceneContainer.header.coin.text);
-            Assert.Equal(1, PlayerDataGetter.GetPlayer().player_login_info.ticket_num);
+            Assert.Equal(6, PlayerDataGetter.GetPlayer().player_login_info.ticket_num);
         }
 
         [Fact]

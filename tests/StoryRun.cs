@@ -44,13 +44,21 @@ namespace Tests
             return GameRun.Post(server, route, body, device);
         }
 
-        /// <summary>The first chapter read (its first choice) and the second through the routes, up to its fan checkpoint.</summary>
+        /// <summary>
+        /// The first part read through the routes (its first choice taken, on the free and the trial
+        /// tickets), then the second part's first chapter, up to its fan checkpoint.
+        /// </summary>
         public static void ToFanCheckPoint(GameServerStandIn server, string device)
         {
             Post(server, device, "/api/scenario/start");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":801}");
             Post(server, device, "/api/scenario/choice", "{\"m_scenario_choice_detail_id\":801}");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":802}");
+            for (int scenario = 841; scenario <= 845; scenario++)
+            {
+                Post(server, device, "/api/scenario/start");
+                Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":" + scenario + "}");
+            }
             Post(server, device, "/api/scenario/start");
             Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":804}");
         }

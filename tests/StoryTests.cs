@@ -36,13 +36,13 @@ namespace Tests
             StoryRun.TapStory(run);
             GameRun.Tap(StoryRun.UseButton(run));
             StoryRun.PlayToEnd(run, "ut_c801_001");
-            Assert.Equal(2, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
+            Assert.Equal(4, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
             StoryRun.Choose(run, "一緒に歌おう");
             StoryRun.PlayToEnd(run, "ut_c801_002");
             GameRun.Tap(StoryRun.Page<StoryResult>(run, "the chapter's favor result").okButton);
             Assert.Equal(new[] { 10, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
             Assert.NotNull(StoryRun.UseButton(run));
-            Assert.Equal(new[] { 802, 0 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().chapter_status });
+            Assert.Equal(new[] { 805, 0 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().chapter_status });
         }
 
         [Fact]
@@ -123,8 +123,9 @@ namespace Tests
         {
             GameRun run = StoryRun.NewPlayer((server, device) =>
             {
+                // four of the five trial tickets used: one ticket item left
+                StoryRun.Post(server, device, "/api/player/recover", "{\"item_type\":7,\"num\":4}");
                 server.SetFreeTickets(0);
-                server.GiveItem(7, 1, 0, 1);
             });
             StoryRun.TapStory(run);
             Assert.Null(StoryRun.UseButton(run));
@@ -138,7 +139,8 @@ namespace Tests
             GameRun.Tap(StoryRun.UseButton(run));
             StoryRun.PlayToEnd(run, "ut_c801_001");
             Assert.Equal(new[] { 0, 0 }, new[] { PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num, PlayerDataGetter.GetPlayer().player_login_info.ticket_num });
-            Assert.Equal(1, run.Count("POST /api/player/recover"));
+            // the setup's and the popup's
+            Assert.Equal(2, run.Count("POST /api/player/recover"));
 
             // the chapter read to its end: with no ticket left the ticket page offers to buy one
             StoryRun.Choose(run, "一緒に歌おう");
@@ -176,6 +178,7 @@ namespace Tests
             GameRun run = StoryRun.NewPlayer((server, device) =>
             {
                 StoryRun.PastFanCheckPoint(server, device);
+                server.SetFreeTickets(1);
                 server.GiveItem(4, 0, 811, 1);
                 server.Wear(811);
             });
@@ -290,7 +293,7 @@ namespace Tests
             StoryRun.Choose(run, "ひとりで帰る");
             StoryRun.PlayToEnd(run, "ut_c801_003");
             Assert.Equal(1, run.Count("POST /api/scenario/choice"));
-            Assert.Equal(2, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
+            Assert.Equal(4, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
         }
 
         /// <summary>Opens the scenario's menu and taps its item of that text.</summary>

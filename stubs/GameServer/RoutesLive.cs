@@ -524,7 +524,6 @@ namespace GameServer
                 return Replies.Error(master, "unknown_present", "none of these presents is in the box");
             }
             CsvTable details = master.Get("m_reward_detail");
-            CsvTable items = master.Get("m_item");
             CsvTable materials = master.Get("m_jacket_material");
             int ok = 0;
             int ng = 0;
@@ -544,17 +543,7 @@ namespace GameServer
                 }
                 foreach (string[] r in rows)
                 {
-                    int num = details.CellInt(r, "num") * present.Num;
-                    string[] item = items.FindRow("id", details.Cell(r, "m_item_id"));
-                    string[] material = materials.FindRow("id", details.Cell(r, "m_jacket_material_id"));
-                    if (item != null)
-                    {
-                        player.AddItem(players.NewId(), items.CellInt(item, "type"), items.CellInt(item, "id"), 0, num);
-                    }
-                    else if (material != null)
-                    {
-                        player.AddItem(players.NewId(), materials.CellInt(material, "type"), 0, materials.CellInt(material, "id"), num);
-                    }
+                    AddRewardRow(player, r, details.CellInt(r, "num") * present.Num);
                 }
                 player.Presents.Remove(present);
                 ok++;
@@ -568,6 +557,38 @@ namespace GameServer
                 ["message_box_count"] = player.Presents.Count
             };
             return Replies.Envelope(master, apiInfo, updateInfo);
+        }
+
+        /// <summary>num of what an m_reward_detail row gives (its item, else its jacket material) goes to the items.</summary>
+        private void AddRewardRow(PlayerRecord player, string[] detail, int num)
+        {
+            CsvTable details = master.Get("m_reward_detail");
+            CsvTable items = master.Get("m_item");
+            CsvTable materials = master.Get("m_jacket_material");
+            string[] item = items.FindRow("id", details.Cell(detail, "m_item_id"));
+            string[] material = materials.FindRow("id", details.Cell(detail, "m_jacket_material_id"));
+            if (item != null)
+            {
+                player.AddItem(players.NewId(), items.CellInt(item, "type"), items.CellInt(item, "id"), 0, num);
+            }
+            else if (material != null)
+            {
+                player.AddItem(players.NewId(), materials.CellInt(material, "type"), 0, materials.CellInt(material, "id"), num);
+            }
+        }
+
+        /// <summary>
+        /// A new player has what the m_reward named by NEW_PLAYER_M_REWARD_ID gives: the materials
+        /// the jacket tutorial has the player wear and the trial tickets the scenario tutorial tells of.
+        /// </summary>
+        private void GiveNewPlayerReward(PlayerRecord player)
+        {
+            CsvTable details = master.Get("m_reward_detail");
+            foreach (string[] r in details.Rows.Where(r => details.CellInt(r, "m_reward_id") == master.ParameterInt("NEW_PLAYER_M_REWARD_ID", 0)))
+            {
+                AddRewardRow(player, r, details.CellInt(r, "num"));
+            }
+            SyncTickets(player);
         }
 
         private JsonObject PresentDel(JsonObject body, PlayerRecord player)

@@ -227,7 +227,7 @@ namespace GameServer
                 }
                 else
                 {
-                    progress.ChapterId = NextChapter(progress.ChapterGroupId, progress.ChapterId);
+                    ToNextChapter(progress);
                 }
             }
             return StoryReply(player, apiInfo, true);
@@ -273,7 +273,7 @@ namespace GameServer
                 }
             }
             progress.CheckPointId = 0;
-            progress.ChapterId = NextChapter(progress.ChapterGroupId, progress.ChapterId);
+            ToNextChapter(progress);
             return StoryReply(player, apiInfo, true);
         }
 
@@ -545,6 +545,24 @@ namespace GameServer
             string[] next = chapters.Rows.Where(r => chapters.CellInt(r, "m_chapter_group_id") == chapterGroupId && chapters.CellInt(r, "chapter_index") > index)
                 .OrderBy(r => chapters.CellInt(r, "chapter_index")).FirstOrDefault();
             return next == null && chapterId != 0 ? -1 : Int(next, "m_chapter", "id");
+        }
+
+        /// <summary>
+        /// On to the chapter after the current one; after a chapter group's last chapter, to the
+        /// first chapter of the team's next chapter group (chapter_group_index one up), if any.
+        /// </summary>
+        private void ToNextChapter(ProgressRecord progress)
+        {
+            progress.ChapterId = NextChapter(progress.ChapterGroupId, progress.ChapterId);
+            CsvTable groups = master.Get("m_chapter_group");
+            string[] current = Row("m_chapter_group", progress.ChapterGroupId);
+            string[] next = groups.Rows.FirstOrDefault(r => groups.CellInt(r, "m_character_group_id") == Int(current, "m_chapter_group", "m_character_group_id")
+                && groups.CellInt(r, "chapter_group_index") == Int(current, "m_chapter_group", "chapter_group_index") + 1);
+            if (progress.ChapterId == -1 && next != null)
+            {
+                progress.ChapterGroupId = groups.CellInt(next, "id");
+                progress.ChapterId = NextChapter(progress.ChapterGroupId, 0);
+            }
         }
 
         private List<string[]> EndingChapters(int endingId)
