@@ -2,7 +2,8 @@
 // extension matches the path (.csv .txt .bytes .json) is a TextAsset. Art asked by type (Sprite,
 // Texture, Texture2D, AudioClip, Material) is a blank placeholder. Anything else is a blank placeholder
 // prefab: a GameObject named as the path's last part, carrying the game's MonoBehaviour of that name
-// (if any; a few prefabs carry one of another name, as the game's code shows) with its serialized Unity-object fields filled with blank children. Assets are cached by
+// (if any; a few prefabs carry one of another name, as the game's code shows) with its serialized Unity-object fields filled with blank children
+// (a few of them named, hidden or carrying a behaviour as the game's code shows). Assets are cached by
 // path; prefabs are not live (Instantiate makes live copies).
 using System;
 using System.Collections.Generic;
@@ -17,9 +18,36 @@ namespace UnityEngine
         private static readonly string[] TextExtensions = { ".csv", ".txt", ".bytes", ".json" };
         private static readonly Type[] ArtTypes = { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(AudioClip), typeof(Material) };
 
-        // Prefabs whose root carries a MonoBehaviour of another name, as the game's code shows:
-        // ShopTop's back button pushes "Game/Main/Shop/Prefab/Shop" as its own page.
-        private static readonly Dictionary<string, string> RootBehaviours = new Dictionary<string, string> { { "Shop", "ShopTop" } };
+        // Prefabs whose root carries a MonoBehaviour of another name, as the game's code shows (where).
+        private static readonly Dictionary<string, string> RootBehaviours = new Dictionary<string, string>
+        {
+            { "Shop", "ShopTop" }, // ShopTop's back button pushes "Game/Main/Shop/Prefab/Shop" as its own page
+            { "Jacket", "JacketEdit" }, { "CardA_Page", "CardPage" }, { "CardB_Page", "CardPage" }, // TutorialMain.cs:895, JacketEdit.cs:253
+            { "Scene_Page", "ScenePage" }, { "Logo_Page", "ScenePage" }, { "Effect_Page", "ScenePage" }, // JacketEdit.cs:274
+            { "Setting_Page", "SetPage" }, { "Storage_Page", "StoragePage" }, { "JacketSaveDlg", "JacketSaveConfirm" }, // JacketEdit.cs:281, 287, CardPage.cs:582
+            { "Event_Card_Page", "EventCardPage" }, { "Event_Scene_Page", "EventScenePage" }, { "Event_Storage_Page", "EventStoragePage" }, // EventJacketEdit.cs:146-166
+            { "AlbumDetail", "AlbumDetails" }, { "Jacket_Page", "JacketPage" }, // Album.cs:82, AlbumDetails.cs:131
+            { "Music_Page", "MusicPage" }, { "Scenario_Page", "ScenarioPage" }, { "Jacket_SpreadPopup", "JacketSpreadPopup" }, // AlbumDetails.cs:123-127, MyPage.cs:472
+            { "LoginBonus", "PlayerLoginBonus" }, { "LoginBonusDlg", "LoginBonusDlgScript" }, { "LoginBonusItem", "LoginBonusItemScript" }, // MyPage.cs:269, 280, LoginBonusDlgScript.cs:75
+            { "PresentThumb", "PresentItemScript" }, { "Prologue", "ProloguePage" }, { "LongLoading", "LongDownload" }, // Present.cs:70, StartSplash.cs:135, 274
+            { "Movie", "MedaiPlayerSampleGUI" }, { "LivePK", "LiveAnim" }, { "Shop_Person", "ShopPerson" }, { "Shop_Make", "ShopMake" }, // StartBumper.cs:192, LivePK.cs:25, ShopJacketDlg.cs:99-103
+            { "Shop_Logo", "ShopLogo" }, { "Shop_Background", "ShopBackground" }, { "Shop_Effect", "ShopEffect" }, // ShopJacketDlg.cs:107-115
+            { "SecretDetail_FanFavorSecret", "SecretDetailFanFavorSecret" }, { "SecretDetail_JacketCleard", "SecretDetailJacketCleard" }, // SecretDetailDlg.cs:62, 104
+            { "SecretDetail_NoWearJacketSecret", "SecretDetailNoWearJacketSecret" }, { "SecretDetail_NoJacketSecret", "SecretDetailNoJacketSecret" } // SecretDetailDlg.cs:111, 119
+        };
+
+        // Parts (a behaviour's serialized field) as the game's code shows them: the behaviour a part
+        // carries, the parts kept hidden until the game shows them, and a part's name in the real prefab.
+        private static readonly Dictionary<string, string> PartBehaviours = new Dictionary<string, string>
+        {
+            { "MyPage.jacketImageGameObject", "PlayerJacketImage" } // MyPage.cs:416 copies the jacket that PlayerJacketImage draws there
+        };
+        private static readonly string[] HiddenParts = { "ScenarioContainer.scenarioSelection" }; // ScenarioContainer.cs:191 shows it in Choose
+        private static readonly Dictionary<string, string> PartNames = new Dictionary<string, string>
+        {
+            { "JacketEdit.tabContainer", "TabContainer" }, { "AlbumDetails.tabContainer", "TabContainer" }, // TutorialMain.cs:727, ItemUseCommonDlg.cs:312
+            { "CardPage.grid", "LayoutGroup" } // TutorialMain.cs:727 takes a thumb from ".../LayoutGroup", CardPage.cs:437 from grid
+        };
 
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         private static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type>();
@@ -192,30 +220,38 @@ namespace UnityEngine
             root.placeholder = true;
             root.prefabRoot = true;
             string behaviourName;
-            Type behaviour = FindBehaviourType(RootBehaviours.TryGetValue(name, out behaviourName) ? behaviourName : name);
+            Carry(root, RootBehaviours.TryGetValue(name, out behaviourName) ? behaviourName : name, 0);
+            return root;
+        }
+
+        // The game's behaviour of that name (if any) on a prefab's part, its fields filled. A constructor
+        // that throws (e.g. a field initializer reading data not yet loaded) is reported, and the part
+        // stays without that component.
+        private static void Carry(GameObject part, string behaviourName, int depth)
+        {
+            Type behaviour = FindBehaviourType(behaviourName);
             if (behaviour != null)
             {
-                // A constructor that throws (e.g. a field initializer reading data not yet loaded)
-                // is reported, and the prefab stays without that component.
                 try
                 {
-                    Fill(root.AddComponent(behaviour), 0);
+                    Fill(part.AddComponent(behaviour), depth);
                 }
                 catch (Exception ex)
                 {
                     EngineHost.ReportException(ex);
                 }
             }
-            return root;
         }
 
         // Serialized fields of a component: Unity-object fields get blank children (named after the
-        // field) or blank assets; strings, lists, arrays and [Serializable] classes get empty values.
+        // field, or as PartNames says) or blank assets; strings, lists, arrays and [Serializable] classes get empty values.
         private static void Fill(Component component, int depth)
         {
             GameObject host = component.gameObject;
             foreach (FieldInfo f in Serialization.Fields(component.GetType()))
             {
+                string part = component.GetType().Name + "." + f.Name;
+                string name = PartNames.TryGetValue(part, out string named) ? named : f.Name;
                 if (f.GetValue(component) != null)
                 {
                     continue;
@@ -229,18 +265,18 @@ namespace UnityEngine
                 object value = null;
                 if (ft == typeof(GameObject))
                 {
-                    value = Child(host, f.Name);
+                    value = Child(host, name);
                 }
                 else if (typeof(Transform).IsAssignableFrom(ft))
                 {
-                    value = Child(host, f.Name).transform;
+                    value = Child(host, name).transform;
                 }
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
                     Type concrete = Concrete(ft);
                     if (concrete != null)
                     {
-                        value = ChildWith(host, f.Name, concrete, depth + 1);
+                        value = ChildWith(host, name, concrete, depth + 1);
                     }
                 }
                 else if (typeof(Object).IsAssignableFrom(ft))
@@ -263,6 +299,18 @@ namespace UnityEngine
                 if (value != null)
                 {
                     f.SetValue(component, value);
+                }
+                GameObject partObject = value is Component pc ? pc.gameObject : value as GameObject;
+                if (partObject != null)
+                {
+                    if (PartBehaviours.TryGetValue(part, out string behaviourName))
+                    {
+                        Carry(partObject, behaviourName, depth + 1);
+                    }
+                    if (Array.IndexOf(HiddenParts, part) >= 0)
+                    {
+                        partObject.SetActiveRaw(false);
+                    }
                 }
             }
         }

@@ -126,7 +126,44 @@ namespace UnityEngine
                     }
                 }
             }
-            return from.gameObject.placeholder && !from.gameObject.filled ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
+            if (!from.gameObject.placeholder || from.gameObject.filled)
+            {
+                return null;
+            }
+            // A placeholder lacks the real prefab's layout parts: where a part that the game filled
+            // inside it is named as a later step, the walk goes on there, whatever it finds; else the
+            // step is made on demand.
+            for (int j = index; j < parts.Length; j++)
+            {
+                Transform through = FilledPart(from, parts[j]);
+                if (through != null)
+                {
+                    return FindPath(through, parts, j + 1);
+                }
+            }
+            return FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1);
+        }
+
+        // A filled part of that name among a placeholder's parts, not looking inside filled parts.
+        private static Transform FilledPart(Transform from, string name)
+        {
+            foreach (Transform child in from.children)
+            {
+                if (child.gameObject.filled)
+                {
+                    if (child.name == name)
+                    {
+                        return child;
+                    }
+                    continue;
+                }
+                Transform found = FilledPart(child, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         public Transform FindChild(string n)

@@ -151,12 +151,20 @@ namespace UnityEngine.UI
             set { m_OnClick = value; }
         }
 
-        // What the event system does on a tap: onClick, if the button is active and interactable.
+        // What the event system does on a tap: onClick, if the button is active and interactable; an
+        // exception thrown by a listener is logged and the frame goes on.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (IsActive() && IsInteractable())
             {
-                m_OnClick.Invoke();
+                try
+                {
+                    m_OnClick.Invoke();
+                }
+                catch (Exception ex)
+                {
+                    EngineHost.ReportException(ex);
+                }
             }
         }
     }
@@ -188,11 +196,19 @@ namespace UnityEngine.UI
             }
         }
 
+        // A tap flips isOn; an exception thrown by a listener is logged and the frame goes on.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (IsActive() && IsInteractable())
             {
-                isOn = !isOn;
+                try
+                {
+                    isOn = !isOn;
+                }
+                catch (Exception ex)
+                {
+                    EngineHost.ReportException(ex);
+                }
             }
         }
     }
