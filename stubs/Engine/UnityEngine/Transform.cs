@@ -115,6 +115,18 @@ namespace UnityEngine
             {
                 return from.parentInternal == null ? null : FindPath(from.parentInternal, parts, index + 1);
             }
+            // A placeholder lacks the real prefab's layout parts: where a part that the game filled
+            // inside it is named as a step, the walk goes on there, whatever it finds; a step it
+            // lacks is made on demand.
+            bool open = from.gameObject.placeholder && !from.gameObject.filled;
+            for (int j = index; open && j < parts.Length; j++)
+            {
+                Transform through = FilledPart(from, parts[j]);
+                if (through != null)
+                {
+                    return FindPath(through, parts, j + 1);
+                }
+            }
             foreach (Transform child in from.children)
             {
                 if (child.gameObject.name == parts[index])
@@ -126,22 +138,7 @@ namespace UnityEngine
                     }
                 }
             }
-            if (!from.gameObject.placeholder || from.gameObject.filled)
-            {
-                return null;
-            }
-            // A placeholder lacks the real prefab's layout parts: where a part that the game filled
-            // inside it is named as a later step, the walk goes on there, whatever it finds; else the
-            // step is made on demand.
-            for (int j = index; j < parts.Length; j++)
-            {
-                Transform through = FilledPart(from, parts[j]);
-                if (through != null)
-                {
-                    return FindPath(through, parts, j + 1);
-                }
-            }
-            return FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1);
+            return open ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
         }
 
         // A filled part of that name among a placeholder's parts, not looking inside filled parts.
