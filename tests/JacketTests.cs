@@ -6,7 +6,6 @@ using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.GlobalData;
 using Game.Common.MasterEntities;
-using Game.Common.MyJacketImage;
 using Game.Common.Language;
 using Game.Common.Popup;
 using Game.Common.Scene;
@@ -417,8 +416,6 @@ namespace Tests
             GameRun run = SignedIn(GameRun.Start());
             EngineHost.RunFrames(10);
             MyPage page = GameRun.Find<MyPage>();
-            // the jacket image is a part of the My Page prefab, which carries its PlayerJacketImage
-            page.jacketImageGameObject.AddComponent<PlayerJacketImage>();
             EngineHost.RunFrames(2);
             GameRun.Tap(page.cameraButton);
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);

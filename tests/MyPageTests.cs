@@ -7,7 +7,6 @@ using Game.Common.Data;
 using Game.Common.Factory;
 using Game.Common.Language;
 using Game.Common.Module;
-using Game.Common.MyJacketImage;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Main.Bonus;
@@ -94,7 +93,9 @@ namespace Tests
             notice.CallFromJS("loginbonus");
             EngineHost.RunFrames(2);
             Assert.Null(GameRun.Find<WebViewObject>());
-            Assert.NotNull(SceneConstant.UIContainer.transform.Find("LoginBonusDlg"));
+            LoginBonusDlgScript bonus = SceneConstant.UIContainer.transform.Find("LoginBonusDlg").GetComponents<LoginBonusDlgScript>().Single();
+            run.Until(() => bonus.isCanClick, "the bonus dialog's days");
+            Assert.Equal(7, bonus.grid.transform.childCount);
         }
 
         [Fact]
@@ -181,8 +182,6 @@ namespace Tests
         {
             GameRun run = ToMyPage();
             MyPage page = GameRun.Find<MyPage>();
-            // the jacket image is a part of the My Page prefab, which carries its PlayerJacketImage
-            page.jacketImageGameObject.AddComponent<PlayerJacketImage>();
             EngineHost.RunFrames(2);
             int limit = PlayerDataGetter.GetPlayerJacketLimit().jacket_save_limit_num;
             for (int saved = 1; saved <= limit; saved++)
