@@ -46,7 +46,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, string> PartNames = new Dictionary<string, string>
         {
             { "JacketEdit.tabContainer", "TabContainer" }, { "AlbumDetails.tabContainer", "TabContainer" }, // TutorialMain.cs:727, ItemUseCommonDlg.cs:312
-            { "CardPage.grid", "LayoutGroup" } // TutorialMain.cs:727 takes a thumb from ".../LayoutGroup", CardPage.cs:437 from grid
+            { "CardPage.grid", "LayoutGroup" }, // TutorialMain.cs:727 takes a thumb from ".../LayoutGroup", CardPage.cs:437 from grid
+            { "Live.customerJacketImageParent", "LayOut" } // TutorialMain.cs:1022 takes a guest's jacket from "Live/Bottom/LayOut", Live.cs:279 puts them there
         };
 
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
