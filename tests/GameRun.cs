@@ -107,8 +107,8 @@ namespace Tests
             return Find<NameEntry>();
         }
 
-        /// <summary>The whole sign-up of a new player, up to the Main scene.</summary>
-        public void SignUp()
+        /// <summary>The whole sign-up of a new player (of those characters, else the first two), up to the Main scene.</summary>
+        public void SignUp(params int[] characterIds)
         {
             NameEntry entry = ToNameEntry();
             Tap(entry.SetNameBtn);
@@ -116,7 +116,7 @@ namespace Tests
             Until(() => Find<CharacterSelect>() != null, "character select");
             EngineHost.RunFrames(70);
             CharacterSelect select = Find<CharacterSelect>();
-            foreach (CharacterItem item in select.container.GetComponentsInChildren<CharacterItem>().Take(2))
+            foreach (CharacterItem item in select.container.GetComponentsInChildren<CharacterItem>().Where(i => characterIds.Length == 0 || characterIds.Contains(i.character.id)).Take(2))
             {
                 Pick(item);
             }
