@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Game.Common.Data;
-using Game.Common.Factory;
 using Game.Common.Language;
 using Game.Common.Popup;
 using Game.Common.Scene;
@@ -68,7 +67,8 @@ namespace Tests
             GameRun.Tap(GameRun.Find<StartBumper>().startButton);
             run.Until(() => Application.loadedLevel == (int)SceneEnum.Main, "main scene");
             EngineHost.RunFrames(5);
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ChangeDevice", SceneConstant.sceneContainer.pageContainer);
+            GameRun.Tap(run.ToMenu().changeDeviceBtn);
+            run.Until(() => GameRun.Find<ChangeDevice>() != null, "the device change page");
             EngineHost.RunFrames(2);
             ChangeDevice page = GameRun.Find<ChangeDevice>();
 

@@ -200,7 +200,10 @@ namespace Tests
             Assert.NotNull(SceneConstant.debuger.transform.FindChild("ExceptionCatcher"));
 
             EngineHost.RunFrames(5);
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioTest", SceneConstant.sceneContainer.pageContainer);
+            Menu menu = run.ToMenu();
+            Assert.True(menu.scenarioTestBtn.gameObject.activeSelf);
+            GameRun.Tap(menu.scenarioTestBtn);
+            run.Until(() => GameRun.Find<ScenarioTest>() != null, "the scenario test page");
             EngineHost.RunFrames(2);
             ScenarioTest page = GameRun.Find<ScenarioTest>();
             page.type.text = ((int)ScenarioFunctionType.album).ToString();

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
+using Game.Common.Module;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Main.Prologue;
@@ -64,6 +65,18 @@ namespace Tests
         public void ToTitle()
         {
             Until(() => Find<StartTop>() != null, "title");
+        }
+
+        /// <summary>The Menu page, opened from the side menu as a user does.</summary>
+        public Game.Main.Menu.Menu ToMenu()
+        {
+            EngineHost.RunFrames(2);
+            SideMenu side = SceneConstant.sceneContainer.header.sideMenu;
+            Tap(side.handcaffs);
+            Tap(side.menuBtn);
+            Until(() => Find<Game.Main.Menu.Menu>() != null, "the menu");
+            EngineHost.RunFrames(2);
+            return Find<Game.Main.Menu.Menu>();
         }
 
         public int Count(string request)

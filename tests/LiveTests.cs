@@ -267,6 +267,7 @@ namespace Tests
             GameRun run = GameRun.Start();
             run.Server.AddSerialCode("SPRING2026GIFT", 1);
             ToMyPage(run);
+            Menu menu = run.ToMenu();
             foreach (var (code, answer) in new[]
             {
                 ("SPRING2026GIFT", null),
@@ -274,9 +275,8 @@ namespace Tests
                 ("SPRING2026GIFT", LanguageJP.MENU_BEFORELOGIN_CHECKNUM_FAIL_MAINTEXT_RECEIVED)
             })
             {
-                // the dialog as the menu holds it
-                BeforeLoginCheckDlg dialog = GameObjectFactory.Create("Game/Main/Menu/Prefab/BeforeLoginCheckDlg", SceneConstant.UIContainer.transform).GetComponent<BeforeLoginCheckDlg>();
-                EngineHost.RunFrames(1);
+                GameRun.Tap(menu.serialCodeBtn);
+                BeforeLoginCheckDlg dialog = Wait<BeforeLoginCheckDlg>(run, "the serial code dialog");
                 dialog.numValue.text = code;
                 EngineHost.RunFrames(1);
                 Assert.True(dialog.checkNumBtn.enabled);
@@ -289,6 +289,8 @@ namespace Tests
                     GameRun.Tap(GameRun.Find<BeforeLoginSuccessDlg>().gotoPresentBtn);
                     Wait<PresentBoxTemp>(run, "the present box");
                     Assert.Equal("ストーリーチケット", GameRun.Find<PresentItemScript>().title.text);
+                    GameRun.Tap(GameRun.Find<PresentBoxTemp>().BackBtn);
+                    menu = Wait<Menu>(run, "back to the menu");
                 }
                 else
                 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Data;
-using Game.Common.Factory;
 using Game.Common.Language;
 using Game.Common.Module;
 using Game.Common.MyJacketImage;
@@ -242,14 +241,14 @@ namespace Tests
         }
 
         [Fact]
-        public void The_side_menu_reaches_its_pages_and_the_menu_panels_open() => Isolated.Run(typeof(MyPageTests), nameof(SideMenuPages));
+        public void The_side_menu_reaches_its_pages_and_my_page_again_after_the_menu() => Isolated.Run(typeof(MyPageTests), nameof(SideMenuPages));
 
         private static void SideMenuPages()
         {
             GameRun run = ToMyPage();
             SideMenu menu = SceneConstant.sceneContainer.header.sideMenu;
             Transform pages = SceneConstant.sceneContainer.pageContainer;
-            foreach (var (button, page) in new[] { (menu.albumBtn, "Album"), (menu.shopBtn, "Shop"), (menu.menuBtn, "Menu"), (menu.myPageBtn, "MyPage") })
+            foreach (var (button, page) in new[] { (menu.menuBtn, "Menu"), (menu.myPageBtn, "MyPage"), (menu.albumBtn, "Album"), (menu.shopBtn, "Shop") })
             {
                 GameRun.Tap(menu.handcaffs);
                 GameRun.Tap(button);
@@ -257,24 +256,8 @@ namespace Tests
             }
             GameRun.Tap(menu.itemBtn);
             Assert.NotNull(SceneConstant.UIContainer.transform.Find("Item"));
-
-            GameRun.Tap(menu.menuBtn);
-            run.Until(() => pages.GetChild(pages.childCount - 1).name == "Menu", "the menu");
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ChangeDevice", pages);
-            EngineHost.RunFrames(2);
-            Assert.NotNull(GameRun.Find<ChangeDevice>());
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", pages);
-            EngineHost.RunFrames(2);
-            Assert.NotNull(GameRun.Find<ScenarioSwitch>());
-            StackViewFactory.Create("Game/Main/Menu/Prefab/TermOfService", pages);
-            EngineHost.RunFrames(2);
-            Assert.NotNull(GameRun.Find<TermOfService>());
-            GameObjectFactory.Create("Game/Main/Menu/Prefab/BeforeLoginCheckDlg", SceneConstant.UIContainer.transform);
-            EngineHost.RunFrames(2);
-            BeforeLoginCheckDlg serial = GameRun.Find<BeforeLoginCheckDlg>();
-            serial.numValue.text = "ABCDE12345";
-            EngineHost.RunFrames(2);
-            Assert.True(serial.checkNumBtn.enabled);
+            // the scenario test is a debug player's only
+            Assert.False(run.ToMenu().scenarioTestBtn.gameObject.activeSelf);
         }
 
         [Fact]
@@ -283,7 +266,8 @@ namespace Tests
         private static void Terms()
         {
             GameRun run = ToMyPage();
-            StackViewFactory.Create("Game/Main/Menu/Prefab/TermOfService", SceneConstant.sceneContainer.pageContainer);
+            GameRun.Tap(run.ToMenu().termOfServiceBtn);
+            run.Until(() => GameRun.Find<TermOfService>() != null, "the terms page");
             EngineHost.RunFrames(2);
             TermOfService terms = GameRun.Find<TermOfService>();
             foreach (var (button, html) in new[]

@@ -2,9 +2,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Data;
-using Game.Common.Factory;
 using Game.Common.Language;
-using Game.Common.Module;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Common.View;
@@ -337,10 +335,7 @@ namespace Tests
                 StoryRun.Post(server, device, "/api/charactergroup/create", "{\"player_save_id\":" + emptySave + ",\"m_character_id_1\":4,\"m_character_id_2\":8}");
             });
             Assert.NotEqual(firstGroup, PlayerDataGetter.GetPlayer().current_player_character_group_id);
-            // the side menu's menu page, whose prefab's button opens the team switch page
-            GameRun.Tap(StoryRun.Page<SideMenu>(run, "the side menu").menuBtn);
-            run.Until(() => SceneConstant.sceneContainer.pageContainer.FindChild("Menu") != null, "the menu");
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", SceneConstant.sceneContainer.pageContainer);
+            GameRun.Tap(run.ToMenu().scenarioSwitchBtn);
             StoryRun.Page<ScenarioSwitchItem>(run, "the team switch page");
             ScenarioSwitchItem first = UnityEngine.Object.FindObjectsOfType<ScenarioSwitchItem>().Single(i => !i.selectImage.gameObject.activeSelf);
             Assert.True(first.resetBtn.gameObject.activeSelf);
@@ -369,7 +364,7 @@ namespace Tests
         private static void AddTeam()
         {
             GameRun run = StoryRun.NewPlayer((server, device) => server.GiveItem(12, 6, 0, 1));
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", SceneConstant.sceneContainer.pageContainer);
+            GameRun.Tap(run.ToMenu().scenarioSwitchBtn);
             GameRun.Tap(StoryRun.Page<ScenarioAddItem>(run, "the add-team slot").addScenarioBtn);
             GameRun.Tap(StoryRun.Page<ItemUseCommonDlg>(run, "the team-slot item").useBtn);
             run.Until(() => GameRun.Popup() != null, "the team-slot item used");
