@@ -4,6 +4,7 @@ using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Api.Model;
 using Game.Common.Data;
+using Game.Common.GlobalData;
 using Game.Common.Factory;
 using Game.Common.Language;
 using Game.Common.MyJacketImage;
@@ -171,6 +172,29 @@ namespace Tests
             Assert.Equal(new[] { 11, 12 }, PlayerDataGetter.GetTotalRankingDictionary().Values.Select(r => r.rank).OrderBy(r => r));
             Assert.True(ranking.prevBtn.gameObject.activeSelf);
             Assert.False(ranking.nextBtn.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void The_month_tab_orders_players_by_this_months_fans() => Isolated.Run(typeof(LiveTests), nameof(MonthTab));
+
+        private static void MonthTab()
+        {
+            // a rival with 100 fans from before this month; the player wins a battle against it: 20 fans this month
+            GameRun run = GameRun.Start();
+            Post(run.Server, GameRun.Register(run.Server).deviceId, "/api/player/updatename", "{\"first_name\":\"rin\",\"last_name\":\"aoi\"}");
+            run.Server.AddFans(50);
+            GameRun.Tap(ToMyPage(run, device => Battle(run.Server, device, GuestId(run.Server, device))).rankingButton);
+            Ranking ranking = Wait<Ranking>(run, "the ranking");
+            run.Until(() => ranking.canClick, "the first page");
+            // as a tab button's SendMessageUpwards calls it
+            foreach (var (tab, type, names) in new[] { ("RankingCurrentMonth", RankingDataType.monthlyRankingData, "sora aoi,rin aoi"), ("RankingTotal", RankingDataType.totalRankingData, "rin aoi,sora aoi") })
+            {
+                ranking.SwitchTabHandler(tab);
+                EngineHost.RunFrames(2);
+                Assert.Equal(type, ranking.currentRankingDataType);
+                Assert.Equal(tab, ranking.tabContainer.GetChild(0).name);
+                Assert.Equal(names, string.Join(",", ranking.tabContainer.GetComponentsInChildren<RankingThumb>().Select(t => t.palyerName.text)));
+            }
         }
 
         [Fact]

@@ -202,6 +202,12 @@ namespace Game.Main.Ranking
 		#endregion
 
 		public void SwitchTabHandler(string tabName){
+			Destroy (currentTab);
+			// The text before the first underscore names the tab's prefab, e.g. "RankingCurrentMonth".
+			string str = tabName.Split ('_') [0];
+			currentTab = GameObjectFactory.Create ("Game/Main/Ranking/Prefab/" + str, tabContainer);
+			currentRankingDataType = str == "RankingCurrentMonth" ? RankingDataType.monthlyRankingData : RankingDataType.totalRankingData;
+			currentTab.SendMessage ("LoadData", this);
 		}
 
 		private void SetPrevNextBtnActive(){
