@@ -115,6 +115,18 @@ namespace UnityEngine
             {
                 return from.parentInternal == null ? null : FindPath(from.parentInternal, parts, index + 1);
             }
+            // A placeholder lacks the real prefab's layout parts: where a part that the game filled
+            // inside it is named as a step, the walk goes on there, whatever it finds; a step it
+            // lacks is made on demand.
+            bool open = from.gameObject.placeholder && !from.gameObject.filled;
+            for (int j = index; open && j < parts.Length; j++)
+            {
+                Transform through = FilledPart(from, parts[j]);
+                if (through != null)
+                {
+                    return FindPath(through, parts, j + 1);
+                }
+            }
             foreach (Transform child in from.children)
             {
                 if (child.gameObject.name == parts[index])
@@ -126,7 +138,29 @@ namespace UnityEngine
                     }
                 }
             }
-            return from.gameObject.placeholder && !from.gameObject.filled ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
+            return open ? FindPath(Resources.OnDemandChild(from, parts[index]), parts, index + 1) : null;
+        }
+
+        // A filled part of that name among a placeholder's parts, not looking inside filled parts.
+        private static Transform FilledPart(Transform from, string name)
+        {
+            foreach (Transform child in from.children)
+            {
+                if (child.gameObject.filled)
+                {
+                    if (child.name == name)
+                    {
+                        return child;
+                    }
+                    continue;
+                }
+                Transform found = FilledPart(child, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         public Transform FindChild(string n)
