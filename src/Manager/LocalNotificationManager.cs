@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using Game.Common.Data;
 using UnityEngine;
@@ -33,15 +34,17 @@ namespace Game
         }
 
         /// <summary>
-        /// Schedules the reminder that the action points are full again, from the stored
-        /// player's AP state (nothing before the first sign-in).
+        /// Schedules the reminder that the action points are full again. The sign-in calls it
+        /// before it stores the player, so the player's AP state is read on the next frame.
         /// </summary>
         public void SendMessageBatch()
         {
-            if (PlayerDataGetter.GetPlayer() == null)
-            {
-                return;
-            }
+            Game.Manager.SDKTool.Instance().StartCoroutine(Schedule());
+        }
+
+        private IEnumerator Schedule()
+        {
+            yield return null;
             DateTime fullAt = DateTime.Now.AddMinutes(PlayerDataGetter.GetPlayer().player_login_info.GetSliderAp());
             scheduled.Add(fullAt);
             Debug.Log("LocalNotification scheduled at " + fullAt);

@@ -32,11 +32,11 @@ namespace Game.Common.Api.BusinessEntities
         public override void UpdateLocalDataAndCallDelegateFunction(object obj)
         {
             Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+            LocalNotificationManager.Instance().CancleMessageBatch();
+            LocalNotificationManager.Instance().SendMessageBatch();
 
             PlayerData.Init(obj as PlayerSignInResponse);
             PlayerLoginInfo.local_last_use_ap_at = (obj as PlayerSignInResponse).UPDATE_INFO.player.player_login_info.last_use_ap_at;
-            LocalNotificationManager.Instance().CancleMessageBatch();
-            LocalNotificationManager.Instance().SendMessageBatch();
             GameConstant.IS_DEBUGPLAYER = Convert.ToBoolean((obj as PlayerSignInResponse).UPDATE_INFO.player.debug_player);
             KPICustomManager.GetInstance(null).login();
             functionDel(true, obj);
