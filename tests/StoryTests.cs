@@ -273,12 +273,12 @@ namespace Tests
             run.Until(() => GameRun.Find<ScenarioSelectionBtn>() != null, "the choice cards");
             MenuItem(run, LanguageJP.OPTION);
             OptionPopup options = GameRun.Find<OptionPopup>();
-            // the prefab's sliders run from 0 to 100
+            // the prefab's sliders run from 0 to 100, and their change events call the popup's handlers
             options.SpeedSlider.maxValue = options.DepthSlider.maxValue = 100;
             EngineHost.RunFrames(2);
             Assert.Equal(50f, options.SpeedSlider.value);
-            options.SpeedSlider.value = 80;
-            options.DepthSlider.value = 40;
+            options.SpeedValueChange(options.SpeedSlider.value = 80);
+            options.DepthValueChange(options.DepthSlider.value = 40);
             Assert.Equal(new[] { 80, 40 }, new[] { PlayerPrefs.GetInt(OptionPopup.SPEED_VALUE), PlayerPrefs.GetInt(OptionPopup.DEPTH_VALUE) });
             AdvConfig config = ScenarioController.GetInstance().scenario.advEngine.Config;
             Assert.Equal(new[] { 0.8f, 0.6f }, new[] { config.MessageSpeed, config.MessageWindowTransparency });

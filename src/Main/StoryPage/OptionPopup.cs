@@ -21,8 +21,6 @@ namespace Game.Main.StoryPage
 
         void Start()
         {
-            SpeedSlider.onValueChanged.AddListener(SpeedValueChange);
-            DepthSlider.onValueChanged.AddListener(DepthValueChange);
             // Defaults of 50 and 100 apply on first launch; setting value here can fire the change
             // handlers, which writes the same value back.
             SpeedSlider.value = PlayerPrefs.GetInt(SPEED_VALUE, 50); 
