@@ -1,6 +1,6 @@
 // Test helper: the game started from scene 0 as the example builds it, against a server
 // stand-in on loopback, with its own data folder; frames are pumped until a condition holds, and
-// a tap is the button's onClick invoked, as the event system would.
+// a tap is the event system's: onClick only on an active, enabled and interactable button.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,7 @@ using Game.Prologue;
 using Game.StartSplash;
 using GameServer;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -55,9 +56,10 @@ namespace Tests
             return UnityEngine.Object.FindObjectOfType<T>();
         }
 
+        /// <summary>A tap as the event system makes it: nothing on an inactive, disabled or non-interactable button.</summary>
         public static void Tap(Button button)
         {
-            button.onClick.Invoke();
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
         }
 
         /// <summary>The title after the 4 s prompt: its StartTop is shown.</summary>

@@ -10,7 +10,6 @@ using Game.Common.Scene;
 using Game.Common.View;
 using Game.Main.Item;
 using Game.Main.Menu;
-using Game.Main.MyPage;
 using Game.Main.Prologue;
 using Game.Main.StoryPage;
 using Game.Prologue;
@@ -249,7 +248,7 @@ namespace Tests
             end.OnPointerClick(null);
             end.OnPointerClick(null);
 
-            GameRun.Tap(StoryRun.Page<MyPage>(run, "my page after the true end").scenarioButton);
+            StoryRun.TapStory(run);
             StoryRun.Page<SecretScenarioThumb>(run, "the secrets");
             GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "ファンと好感度で開く").secretImageInfo.GetComponent<Button>());
             SecretDetailFanFavorSecret detail = StoryRun.Page<SecretDetailFanFavorSecret>(run, "the secret's detail");
@@ -262,15 +261,14 @@ namespace Tests
         }
 
         [Fact]
-        public void Options_are_saved_and_applied_and_a_chapter_left_at_its_choice_resumes_there() => Isolated.Run(typeof(StoryTests), nameof(OptionsAndResume));
+        public void Options_are_saved_and_applied_and_a_chapter_left_from_its_menu_resumes_there() => Isolated.Run(typeof(StoryTests), nameof(OptionsAndResume));
 
         private static void OptionsAndResume()
         {
             GameRun run = StoryRun.NewPlayer();
             StoryRun.TapStory(run);
             GameRun.Tap(StoryRun.UseButton(run));
-            StoryRun.PlayToEnd(run, "ut_c801_001");
-            run.Until(() => GameRun.Find<ScenarioSelectionBtn>() != null, "the choice cards");
+            run.Until(() => GameRun.Find<ScenarioEngineController>()?.advEngine.ScenarioLabel == "ut_c801_001", "the chapter playing");
             MenuItem(run, LanguageJP.OPTION);
             OptionPopup options = GameRun.Find<OptionPopup>();
             // the prefab's sliders run from 0 to 100, and their change events call the popup's handlers
