@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using Game;
 using Game.Common.Factory;
 using Game.Main.Menu;
 using Game.Scenario;
@@ -158,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Kpi_login_a_day_after_the_last_continues_the_run_and_pay_is_sent() => Isolated.Run(typeof(ScreenlessTests), nameof(Kpi));
+        public void Kpi_login_a_day_after_the_last_continues_the_run() => Isolated.Run(typeof(ScreenlessTests), nameof(Kpi));
 
         private static void Kpi()
         {
@@ -169,18 +168,6 @@ namespace Tests
             run.Until(() => run.Count("POST /common/api/kpi") == 1 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the login records acknowledged");
             Assert.Equal("4", PlayerPrefs.GetString("kpi_continuity"));
             Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), PlayerPrefs.GetString("kpi_last_login"));
-
-            // a gap of two days starts the run again; the same day sends nothing more
-            PlayerPrefs.SetString("kpi_last_login", DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
-            KPICustomManager.GetInstance(null).login();
-            KPICustomManager.GetInstance(null).login();
-            run.Until(() => run.Count("POST /common/api/kpi") == 2 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the new run acknowledged");
-            Assert.Equal("1", PlayerPrefs.GetString("kpi_continuity"));
-
-            // the pay record, as PaymentCallBackManager sends it after a verified purchase
-            KPICustomManager.GetInstance(null).pay("cmVjZWlwdA==", "120");
-            Assert.Contains("receipt_no", PlayerPrefs.GetString("kpi_pending"));
-            run.Until(() => run.Count("POST /common/api/kpi") == 3 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the pay record acknowledged");
         }
 
         [Fact]

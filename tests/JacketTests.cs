@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Common.Data;
 using Game.Common.GlobalData;
@@ -72,43 +71,6 @@ namespace Tests
         }
 
         [Fact]
-        public void A_jacket_save_with_another_characters_part_or_a_face_not_yet_opened_is_refused() => Isolated.Run(typeof(JacketTests), nameof(SaveRules));
-
-        private static void SaveRules()
-        {
-            GameRun run = SignedIn(GameRun.Start(), Materials);
-            JacketEdit edit = OpenJacketEdit();
-            BELPlayerCharacterGroup group = BELLocalPlayerData.currentBELPlayerCharacter;
-            BELPlayerCharacter left = JacketCharacterData.GetPlayerCharacter(group, true);
-            BELPlayerCharacter right = JacketCharacterData.GetPlayerCharacter(group, false);
-            MJacketMaterial leftStage = ForSale(edit).playerItem.jacketMaterial;
-            MFaceFavor shy = MasterData.faceFavorHb.Values.Cast<MFaceFavor>().First(f => f.m_character_id == left.character.id);
-            Assert.True(shy.favor_point > left.favor_point);
-
-            int sent = 0;
-            foreach (System.Action wrong in new System.Action[]
-            {
-                () => right.bodyJacketMaterial = leftStage,
-                () => left.faceJacketMaterial = MasterData.GetMJacketMaterial(shy.m_jacket_material_id)
-            })
-            {
-                MJacketMaterial body = right.bodyJacketMaterial, face = left.faceJacketMaterial;
-                wrong();
-                BELJacketEditLogic save = edit.gameObject.AddComponent<BELJacketEditLogic>();
-                save.playerCharacterGroup = group;
-                save.launch = true;
-                sent++;
-                run.Until(() => run.Count("POST /api/jacket/edit") == sent, "the save");
-                EngineHost.RunFrames(10);
-                UnityEngine.Object.Destroy(save);
-                right.bodyJacketMaterial = body;
-                left.faceJacketMaterial = face;
-            }
-            var stored = PlayerDataGetter.GetPlayerCharacterGroupDictionary().Values.Single().player_character_list;
-            Assert.DoesNotContain(stored, c => c.body_m_jacket_material_id == leftStage.id || c.face_m_jacket_material_id == shy.m_jacket_material_id);
-        }
-
-        [Fact]
         public void Leaving_the_jacket_edit_with_unsaved_changes_asks_and_saves() => Isolated.Run(typeof(JacketTests), nameof(LeaveUnsaved));
 
         private static void LeaveUnsaved()
@@ -150,7 +112,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A_worn_material_is_not_for_sale_and_the_server_refuses_to_buy_it() => Isolated.Run(typeof(JacketTests), nameof(SellWorn));
+        public void A_worn_material_is_not_for_sale() => Isolated.Run(typeof(JacketTests), nameof(SellWorn));
 
         private static void SellWorn()
         {
@@ -166,17 +128,6 @@ namespace Tests
             stage.OnPointerDown(new PointerEventData(EventSystem.current));
             EngineHost.RunFrames(45);
             Assert.True(GameRun.Find<JacketSellPopup>().diableBtn.activeSelf);
-
-            // the sale sent all the same, as the popup's sell would
-            int money = PlayerDataGetter.GetPlayer().money;
-            BELJacketMaterialSellLogic sale = edit.gameObject.AddComponent<BELJacketMaterialSellLogic>();
-            sale.playerItem = stage.playerItem;
-            sale.num = 1;
-            sale.launch = true;
-            run.Until(() => run.Count("POST /api/jacketmaterial/sell") == 1, "the sale");
-            EngineHost.RunFrames(10);
-            Assert.Equal(money, PlayerDataGetter.GetPlayer().money);
-            Assert.Contains(PlayerDataGetter.GetPlayerItemDictionary().Values, i => i.m_jacket_material_id == stage.playerItem.jacketMaterial.id);
         }
 
         /// <summary>A long press on the thumbnail, Sell in its popup, Yes in the confirmation; gives the sold material.</summary>

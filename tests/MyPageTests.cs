@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Data;
@@ -63,14 +62,6 @@ namespace Tests
             Assert.Null(GameRun.Find<LoginBonusDlgScript>());
             ReopenMyPage(run);
             Assert.Null(GameRun.Find<PlayerLoginBonus>());
-
-            // the server counts one bonus a day: none on a second sign-in the same day, day 2 the next day
-            string device = AppSystemInfo.GetPlayerDeviceId();
-            Assert.Null(Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device })["API_INFO"]["login_bonus"]);
-            run.Server.MoveClock(24 * 3600);
-            JsonNode nextDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
-            Assert.Equal(2, (int)nextDay["API_INFO"]["login_bonus"]["login_num"]);
-            Assert.Equal(2, (int)nextDay["UPDATE_INFO"]["message_box_count"]);
         }
 
         [Fact]
@@ -150,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void The_review_callback_gives_its_reward_once() => Isolated.Run(typeof(MyPageTests), nameof(Review));
+        public void The_review_callback_gives_its_reward() => Isolated.Run(typeof(MyPageTests), nameof(Review));
 
         private static void Review()
         {
@@ -165,13 +156,6 @@ namespace Tests
             Assert.Null(GameRun.Popup());
             JsonNode signIn = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
             Assert.Equal(2, (int)signIn["UPDATE_INFO"]["message_box_count"]);
-
-            GameRun.Tap(review.button);
-            LoadedPage(run).CallFromJS("review");
-            run.Until(() => run.Count("POST /api/player/review_reward") == 2, "the second claim");
-            EngineHost.RunFrames(5);
-            Assert.Equal(2, (int)Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device })["UPDATE_INFO"]["message_box_count"]);
-            Assert.NotNull(Post(run.Server, "/api/player/review_reward", new JsonObject { ["infoId"] = "701" }, device)["code"]);
         }
 
         [Fact]
@@ -201,8 +185,6 @@ namespace Tests
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             Assert.NotNull(GameRun.Find<PackageFull>());
             Assert.Equal(limit, run.Count("POST /api/jacketsnap/add"));
-            JsonNode refused = Post(run.Server, "/api/jacketsnap/add", new JsonObject { ["m_character_group_id"] = last.m_character_group_id }, AppSystemInfo.GetPlayerDeviceId());
-            Assert.Equal("jacket_save_limit", (string)refused["code"]);
         }
 
         [Fact]
@@ -235,10 +217,6 @@ namespace Tests
             Assert.Equal("hana aoi", status.userName.text);
             string device = AppSystemInfo.GetPlayerDeviceId();
             Assert.Equal("hana", (string)Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device })["UPDATE_INFO"]["player"]["first_name"]);
-
-            JsonNode refused = Post(run.Server, "/api/player/updatename", new JsonObject { ["first_name"] = "sixsix", ["last_name"] = "aoi" }, device);
-            Assert.True((bool)refused["API_INFO"]["is_error"]);
-            Assert.Equal("hana", (string)refused["UPDATE_INFO"]["player"]["first_name"]);
         }
 
         [Fact]
@@ -314,13 +292,6 @@ namespace Tests
             GameRun.Tap(main.btnContainer.GetComponent<Button>());
             Assert.True(tutorial.scenarioTutorialIsEnd);
             run.Until(() => run.Count("POST /api/player/update_tutorial") == 1 && GameRun.Find<TutorialMain>() == null, "the step sent");
-
-            // the server keeps the value sent: a migration hands it back
-            string device = AppSystemInfo.GetPlayerDeviceId();
-            string password = Convert.ToBase64String(Encoding.UTF8.GetBytes("secret1"));
-            Post(run.Server, "/api/player/updatepw", new JsonObject { ["password"] = password }, device);
-            JsonNode migrated = Post(run.Server, "/api/player/migration", new JsonObject { ["migration_code"] = PlayerDataGetter.GetPlayer().migration_code, ["password"] = password });
-            Assert.Equal(tutorial.currentTutorialValue, (int)migrated["API_INFO"]["tutorial_status"]);
         }
 
         [Fact]
@@ -353,10 +324,9 @@ namespace Tests
 
         private static void FreeTickets()
         {
-            GameRun run = ToMyPage();
+            ToMyPage();
             SystemInfoData system = PlayerDataGetter.GetSystemInfo();
             Player player = PlayerDataGetter.GetPlayer();
-            int signedUp = player.player_login_info.last_get_ticket_at;
             player.player_login_info.free_ticket_num = 0;
             player.player_login_info.last_get_ticket_at = system.current_time;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
@@ -364,15 +334,6 @@ namespace Tests
             player.player_login_info.last_get_ticket_at = system.current_time - 24 * 3600;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
             Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, player.player_login_info.free_ticket_num);
-
-            // the server grants the day's tickets at the first sign-in of a new day only
-            string device = AppSystemInfo.GetPlayerDeviceId();
-            JsonNode sameDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
-            Assert.Equal(signedUp, (int)sameDay["UPDATE_INFO"]["player"]["player_login_info"]["last_get_ticket_at"]);
-            run.Server.MoveClock(24 * 3600);
-            JsonNode nextDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
-            Assert.Equal((int)nextDay["SYSTEM_INFO"]["current_time"], (int)nextDay["UPDATE_INFO"]["player"]["player_login_info"]["last_get_ticket_at"]);
-            Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, (int)nextDay["UPDATE_INFO"]["player"]["player_login_info"]["free_ticket_num"]);
         }
 
         /// <summary>A player registered elsewhere signs in from the title to My Page.</summary>

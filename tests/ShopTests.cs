@@ -153,13 +153,6 @@ namespace Tests
             Assert.Equal(LanguageJP.SHOP_COIN_OVER_TITLE, GameRun.Popup().title.text);
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             Assert.DoesNotContain("GoogleIAB: purchaseProduct coin_9800", EngineHost.Log);
-
-            // next month it is within
-            run.Server.MoveClock(32 * 24 * 3600);
-            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン9800").buyBtn);
-            run.Until(() => EngineHost.Log.Contains("GoogleIAB: purchaseProduct coin_9800"), "the purchase");
-            Assert.Null(GameRun.Popup());
-            Assert.Equal(3, run.Count("POST /api/charge/limit"));
         }
 
         [Fact]

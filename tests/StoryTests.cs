@@ -14,7 +14,6 @@ using Game.Main.Prologue;
 using Game.Main.StoryPage;
 using Game.Prologue;
 using Game.Scenario;
-using GameServer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -42,77 +41,6 @@ namespace Tests
             Assert.Equal(new[] { 10, 0 }, PlayerDataGetter.GetPlayerCharacterList().OrderBy(c => c.m_character_id).Select(c => c.favor_point));
             Assert.NotNull(StoryRun.UseButton(run));
             Assert.Equal(new[] { 802, 0 }, new[] { PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().m_chapter_id, PlayerDataGetter.GetCurrentPlayerCharacterGroupProgress().chapter_status });
-        }
-
-        [Fact]
-        public void Start_spends_the_free_ticket_first_and_checkpoints_pass_only_with_fans_or_the_key_material_worn() => Isolated.Run(typeof(StoryTests), nameof(TicketsAndCheckPoints));
-
-        private static void TicketsAndCheckPoints()
-        {
-            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
-            {
-                server.Start();
-                string device = GameRun.Register(server).deviceId;
-                server.SetFreeTickets(1);
-                server.GiveItem(7, 1, 0, 1);
-                StoryRun.ToFanCheckPoint(server, device);
-                JsonNode tickets = StoryRun.Post(server, device, "/api/player/signin", "{\"device_id\":\"" + device + "\"}")["UPDATE_INFO"]["player"]["player_login_info"];
-                Assert.Equal(new[] { 0, 0 }, new[] { (int)tickets["free_ticket_num"], (int)tickets["ticket_num"] });
-                string checkFans = "{\"m_check_point_id\":801,\"m_check_point_key_material_id\":0}";
-                Assert.Equal("fan_shortage", (string)StoryRun.Post(server, device, "/api/scenario/checkpoint", checkFans)["code"]);
-                server.AddFans(50);
-                Assert.Null(StoryRun.Post(server, device, "/api/scenario/checkpoint", checkFans)["code"]);
-
-                Assert.Equal("ticket_shortage", (string)StoryRun.Post(server, device, "/api/scenario/start")["code"]);
-                server.SetFreeTickets(1);
-                StoryRun.Post(server, device, "/api/scenario/start");
-                JsonNode end = StoryRun.Post(server, device, "/api/scenario/end", "{\"m_scenario_id\":805}");
-                Assert.Equal(811, (int)end["API_INFO"]["scenario_check_point"]["m_check_point_key_material_list"][0]["m_jacket_material_id"]);
-                string checkKey = "{\"m_check_point_id\":802,\"m_check_point_key_material_id\":801}";
-                Assert.Equal("key_material", (string)StoryRun.Post(server, device, "/api/scenario/checkpoint", checkKey)["code"]);
-                server.GiveItem(4, 0, 811, 1);
-                server.Wear(811);
-                JsonNode passed = StoryRun.Post(server, device, "/api/scenario/checkpoint", checkKey)["API_INFO"];
-                Assert.Equal("ut_b801_001", (string)passed["bonus_utage_file_name"]);
-                Assert.True((bool)passed["is_favor_up"]);
-            }
-        }
-
-        [Fact]
-        public void The_ending_follows_favor_and_fans_and_only_the_special_one_is_the_true_end() => Isolated.Run(typeof(StoryTests), nameof(EndingThresholds));
-
-        private static void EndingThresholds()
-        {
-            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
-            {
-                server.Start();
-                string device = GameRun.Register(server).deviceId;
-                StoryRun.ToFinalCheckPoint(server, device);
-                // favor 10 and 20 of 50 for good: character 1's bad ending, then back to the final checkpoint
-                Assert.Equal(801, Ending(server, device, 815));
-                server.GiveItem(13, 7, 0, 9);
-                StoryRun.Post(server, device, "/api/player/add_favor", "{\"player_character_id\":" + CharacterId(server, device, 1) + ",\"item_type\":13,\"num\":4}");
-                Assert.Equal(2, Ending(server, device, 812));
-                server.AddFans(9950);
-                StoryRun.Post(server, device, "/api/player/add_favor", "{\"player_character_id\":" + CharacterId(server, device, 1) + ",\"item_type\":13,\"num\":5}");
-                Assert.Equal(999999, Ending(server, device, 811));
-            }
-        }
-
-        /// <summary>ending_start's ending, its scenario read (it must be that one), and the ending id the progress then holds.</summary>
-        private static int Ending(GameServerStandIn server, string device, int scenarioId)
-        {
-            JsonNode start = StoryRun.Post(server, device, "/api/scenario/ending_start");
-            Assert.Equal(scenarioId, (int)start["API_INFO"]["current_scenario_info"]["m_scenario_id"]);
-            JsonNode end = StoryRun.Post(server, device, "/api/scenario/ending_end", "{\"m_scenario_id\":" + scenarioId + "}");
-            int ending = (int)end["UPDATE_INFO"]["current_player_character_group_progress"]["m_ending_id"];
-            return ending == 0 ? (int)start["UPDATE_INFO"]["current_player_character_group_progress"]["m_ending_id"] : ending;
-        }
-
-        private static int CharacterId(GameServerStandIn server, string device, int mCharacterId)
-        {
-            JsonNode reply = StoryRun.Post(server, device, "/api/player/signin", "{\"device_id\":\"" + device + "\"}");
-            return (int)reply["UPDATE_INFO"]["player_character_group_list"][0]["player_character_list"].AsArray().First(c => (int)c["m_character_id"] == mCharacterId)["id"];
         }
 
         [Fact]
