@@ -304,18 +304,17 @@ namespace Tests
             PlayerLoginInfo login = PlayerDataGetter.GetPlayer().player_login_info;
             login.ap = 40;
             login.last_use_ap_at = DateTimeUtil.GetServerTimeStamp();
-            int refreshes = run.Count("POST /api/player/systeminfo");
+            // the server's time as the client takes it: ahead of the device by the time moved
+            Func<int> ahead = () => DateTimeUtil.GetServerTimeStamp() - DateTimeUtil.GetCurrentLocalTimeStamp();
             run.Server.MoveClock(130);
             Assert.Equal(40, login.GetAp());
-            run.Until(() => run.Count("POST /api/player/systeminfo") == refreshes + 1, "the server time refresh", 4000);
-            EngineHost.RunFrames(2);
-            Assert.InRange(DateTimeUtil.GetServerTimeStamp() - DateTimeUtil.GetCurrentLocalTimeStamp(), 129, 131);
+            run.Until(() => ahead() >= 129, "the server time refresh", 4000);
+            Assert.InRange(ahead(), 129, 131);
             Assert.Equal(42, login.GetAp());
             Assert.Equal("42", ReopenMyPage(run).GetComponentInChildren<LiveAPPosition>().apValue.text);
 
             run.Server.MoveClock(3600);
-            run.Until(() => run.Count("POST /api/player/systeminfo") == refreshes + 2, "the next refresh", 4000);
-            EngineHost.RunFrames(2);
+            run.Until(() => ahead() >= 3729, "the next refresh", 4000);
             Assert.Equal("100", ReopenMyPage(run).GetComponentInChildren<LiveAPPosition>().apValue.text);
         }
 
