@@ -65,6 +65,7 @@ namespace Tests
         private static void During()
         {
             GameRun run = GameRun.Start();
+            ClockTo(run.Server, "2027-06-15 12:00:00");
             run.SignUp();
             Enter(run, 1202);
             Assert.Equal(1202, EventInstance.GetInstance().GetCurrentEventCharacter().m_event_character_id);
@@ -77,9 +78,10 @@ namespace Tests
         private static void Expiry()
         {
             GameRun run = GameRun.Start();
+            ClockTo(run.Server, "2036-12-31 12:00:00");
             run.SignUp();
             Enter(run, 1201);
-            ClockTo(run.Server, "2037-01-01 00:00:00");
+            run.Server.MoveClock(24 * 3600);
             GameRun.Tap(GameRun.Find<EventMyPage>().liveButton);
             run.Until(() => GameRun.Find<EventMyPage>() == null && GameRun.Find<MyPage>() != null, "My Page again");
             Assert.False(EventInstance.GetInstance().isEvent);
@@ -131,6 +133,7 @@ namespace Tests
         private static void Bundles()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             run.SignUp();
             InformationThumb banner = null;
             run.Until(() => (banner = EventTests.Banner()) != null && banner.image.sprite != null, "the banner's sprite");
@@ -208,6 +211,7 @@ namespace Tests
         private static void Story()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             var (rival, _) = GameRun.Register(run.Server);
             Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
             run.SignUp();
@@ -250,6 +254,7 @@ namespace Tests
         private static void Live()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             var (rival, _) = GameRun.Register(run.Server);
             Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
             run.SignUp();
@@ -277,6 +282,7 @@ namespace Tests
         private static void Jacket()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             run.SignUp();
             EventTests.Enter(run, 1202);
             GameRun.Tap(GameRun.Find<EventMyPage>().jacketButton);

@@ -179,6 +179,8 @@ namespace Tests
         private static void VoteAndEntry()
         {
             GameRun run = GameRun.Start();
+            // within m_ranking 1100's entry and vote dates
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             string guest = GameRun.Register(run.Server).deviceId;
             Post(run.Server, guest, "/api/ranking/entry", "{\"m_ranking_id\":1100}");
             GameRun.Tap(ToMyPage(run).rankingButton);
