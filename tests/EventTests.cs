@@ -13,6 +13,7 @@ using Game.Common.Data;
 using Game.Common.MyJacketImage;
 using Game.Events.Live;
 using Game.Events.StoryPage;
+using Game.Main.Jacket;
 using Game.Main.Live;
 using Game.Main.Ranking;
 using Game.Common.Assetbundle;
@@ -281,17 +282,26 @@ namespace Tests
 
         private static void Jacket()
         {
-            GameRun run = GameRun.Start();
-            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
-            run.SignUp();
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                EventTests.ClockTo(server, "2027-06-15 12:00:00");
+                server.GiveItem(2, 0, 602, 1);
+            });
             EventTests.Enter(run, 1202);
             GameRun.Tap(GameRun.Find<EventMyPage>().jacketButton);
             run.Until(() => GameRun.Find<EventJacketEdit>() != null, "the event jacket edit");
             EngineHost.RunFrames(5);
-            GameRun.Tap(GameRun.Find<EventJacketEdit>().saveBtn);
+            EventJacketEdit edit = GameRun.Find<EventJacketEdit>();
+            // the scene tab's toggle turned on, as its TabButton hands it to the page; its first kind, the sparkle effect (602), put on
+            edit.transform.Find("Event_Scene_Btn").GetComponent<TabButton>().ToggleOnValueChangedHandler(true);
+            EngineHost.RunFrames(5);
+            edit.tabContainer.GetComponentsInChildren<JacketMakingThumb1>().First(t => t.playerItem.jacketMaterial.id == 602).OnPointerClick(new PointerEventData(EventSystem.current));
+            EngineHost.RunFrames(2);
+            GameRun.Tap(edit.saveBtn);
             run.Until(() => GameRun.Popup() != null, "the save's answer");
             Assert.Equal(1, run.Count("POST /api/jacket/event_edit"));
             Assert.Equal(Game.Common.Language.LanguageJP.SAVE_COMPLETE, GameRun.Popup().textField.text);
+            Assert.Equal(602, EventInstance.GetInstance().GetCurrentEventCharacter().effect_m_jacket_material_id);
         }
 
         /// <summary>
