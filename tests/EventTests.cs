@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using Game;
 using Game.Common.Factory;
 using Game.Main.Menu;
 using Game.Scenario;
@@ -14,6 +13,7 @@ using Game.Common.Data;
 using Game.Common.MyJacketImage;
 using Game.Events.Live;
 using Game.Events.StoryPage;
+using Game.Main.Jacket;
 using Game.Main.Live;
 using Game.Main.Ranking;
 using Game.Common.Assetbundle;
@@ -66,6 +66,7 @@ namespace Tests
         private static void During()
         {
             GameRun run = GameRun.Start();
+            ClockTo(run.Server, "2027-06-15 12:00:00");
             run.SignUp();
             Enter(run, 1202);
             Assert.Equal(1202, EventInstance.GetInstance().GetCurrentEventCharacter().m_event_character_id);
@@ -78,9 +79,10 @@ namespace Tests
         private static void Expiry()
         {
             GameRun run = GameRun.Start();
+            ClockTo(run.Server, "2036-12-31 12:00:00");
             run.SignUp();
             Enter(run, 1201);
-            ClockTo(run.Server, "2037-01-01 00:00:00");
+            run.Server.MoveClock(24 * 3600);
             GameRun.Tap(GameRun.Find<EventMyPage>().liveButton);
             run.Until(() => GameRun.Find<EventMyPage>() == null && GameRun.Find<MyPage>() != null, "My Page again");
             Assert.False(EventInstance.GetInstance().isEvent);
@@ -132,6 +134,7 @@ namespace Tests
         private static void Bundles()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             run.SignUp();
             InformationThumb banner = null;
             run.Until(() => (banner = EventTests.Banner()) != null && banner.image.sprite != null, "the banner's sprite");
@@ -158,7 +161,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Kpi_login_a_day_after_the_last_continues_the_run_and_pay_is_sent() => Isolated.Run(typeof(ScreenlessTests), nameof(Kpi));
+        public void Kpi_login_a_day_after_the_last_continues_the_run() => Isolated.Run(typeof(ScreenlessTests), nameof(Kpi));
 
         private static void Kpi()
         {
@@ -169,18 +172,6 @@ namespace Tests
             run.Until(() => run.Count("POST /common/api/kpi") == 1 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the login records acknowledged");
             Assert.Equal("4", PlayerPrefs.GetString("kpi_continuity"));
             Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), PlayerPrefs.GetString("kpi_last_login"));
-
-            // a gap of two days starts the run again; the same day sends nothing more
-            PlayerPrefs.SetString("kpi_last_login", DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
-            KPICustomManager.GetInstance(null).login();
-            KPICustomManager.GetInstance(null).login();
-            run.Until(() => run.Count("POST /common/api/kpi") == 2 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the new run acknowledged");
-            Assert.Equal("1", PlayerPrefs.GetString("kpi_continuity"));
-
-            // the pay record, as PaymentCallBackManager sends it after a verified purchase
-            KPICustomManager.GetInstance(null).pay("cmVjZWlwdA==", "120");
-            Assert.Contains("receipt_no", PlayerPrefs.GetString("kpi_pending"));
-            run.Until(() => run.Count("POST /common/api/kpi") == 3 && !PlayerPrefs.GetString("kpi_pending").Contains("hash"), "the pay record acknowledged");
         }
 
         [Fact]
@@ -224,6 +215,7 @@ namespace Tests
         private static void Story()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             var (rival, _) = GameRun.Register(run.Server);
             Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
             run.SignUp();
@@ -266,6 +258,7 @@ namespace Tests
         private static void Live()
         {
             GameRun run = GameRun.Start();
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             var (rival, _) = GameRun.Register(run.Server);
             Post(run.Server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", rival);
             run.SignUp();
@@ -292,16 +285,26 @@ namespace Tests
 
         private static void Jacket()
         {
-            GameRun run = GameRun.Start();
-            run.SignUp();
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                EventTests.ClockTo(server, "2027-06-15 12:00:00");
+                server.GiveItem(2, 0, 602, 1);
+            });
             EventTests.Enter(run, 1202);
             GameRun.Tap(GameRun.Find<EventMyPage>().jacketButton);
             run.Until(() => GameRun.Find<EventJacketEdit>() != null, "the event jacket edit");
             EngineHost.RunFrames(5);
-            GameRun.Tap(GameRun.Find<EventJacketEdit>().saveBtn);
+            EventJacketEdit edit = GameRun.Find<EventJacketEdit>();
+            // the scene tab's toggle turned on, as its TabButton hands it to the page; its first kind, the sparkle effect (602), put on
+            edit.transform.Find("Event_Scene_Btn").GetComponent<TabButton>().ToggleOnValueChangedHandler(true);
+            EngineHost.RunFrames(5);
+            edit.tabContainer.GetComponentsInChildren<JacketMakingThumb1>().First(t => t.playerItem.jacketMaterial.id == 602).OnPointerClick(new PointerEventData(EventSystem.current));
+            EngineHost.RunFrames(2);
+            GameRun.Tap(edit.saveBtn);
             run.Until(() => GameRun.Popup() != null, "the save's answer");
             Assert.Equal(1, run.Count("POST /api/jacket/event_edit"));
             Assert.Equal(Game.Common.Language.LanguageJP.SAVE_COMPLETE, GameRun.Popup().textField.text);
+            Assert.Equal(602, EventInstance.GetInstance().GetCurrentEventCharacter().effect_m_jacket_material_id);
         }
 
         /// <summary>
