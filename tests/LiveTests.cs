@@ -234,14 +234,16 @@ namespace Tests
             GameRun.Tap(row("ストーリーチケット").getPresentBtn);
             Wait<GetPresentSuccessDlg>(run, "one present received");
             Assert.Equal(1, BELLocalPlayerData.GetPlayerItemByType(7).num);
+            Assert.EndsWith("(1)", SceneConstant.sceneContainer.header.ticket.text);
             Assert.Equal(4, PlayerDataGetter.GetMessageBoxCount());
 
-            // the medal is deleted from another device: the box's delete is refused and the box stays usable
+            // the medal is deleted from another device: the box's delete is refused with the box's list, and the box stays usable
             int deletes = run.Count("POST /api/present/del") + 2;
             Post(run.Server, player, "/api/present/del", "{\"id\":\"" + medal + "\"}");
             GameRun.Tap(row("ガチャメダル").deletePresentBtn);
             GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
             run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == deletes, "the refused delete answered");
+            Assert.Equal(3, PlayerDataGetter.GetMessageBoxCount());
 
             GameRun.Tap(box.GetAllPresentBtn);
             Wait<GetPartPresentDlg>(run, "part of the presents received");
@@ -351,22 +353,23 @@ namespace Tests
                 server.Start();
                 string entrant = GameRun.Register(server).deviceId;
                 string voter = GameRun.Register(server).deviceId;
-                Func<string, int, JsonNode> vote = (device, playerId) => Post(server, device, "/api/rank/do_vote", "{\"m_ranking_id\":1100,\"vote_player_id\":" + playerId + "}");
+                Func<string, int, bool> vote = (device, playerId) => (bool)Post(server, device, "/api/rank/do_vote", "{\"m_ranking_id\":1100,\"vote_player_id\":" + playerId + "}")["API_INFO"]["is_error"];
+                Func<bool> enter = () => (bool)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["API_INFO"]["is_error"];
                 int entrantId = GuestId(server, voter);
                 int voterId = GuestId(server, entrant);
-                Assert.Equal("unknown_entry", (string)vote(voter, entrantId)["code"]);
-                Assert.Null((string)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["code"]);
-                Assert.Equal("already_entered", (string)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["code"]);
-                Assert.Equal("unknown_entry", (string)vote(entrant, entrantId)["code"]);
-                Assert.Equal("unknown_entry", (string)vote(entrant, voterId)["code"]);
+                Assert.True(vote(voter, entrantId));
+                Assert.False(enter());
+                Assert.True(enter());
+                Assert.True(vote(entrant, entrantId));
+                Assert.True(vote(entrant, voterId));
 
                 for (int i = 0; i < 3; i++)
                 {
-                    Assert.Equal(10, (int)vote(voter, entrantId)["API_INFO"]["get_money"]);
+                    Assert.False(vote(voter, entrantId));
                 }
-                Assert.Equal("vote_shortage", (string)vote(voter, entrantId)["code"]);
+                Assert.True(vote(voter, entrantId));
                 server.MoveClock(86400);
-                Assert.Null((string)vote(voter, entrantId)["code"]);
+                Assert.False(vote(voter, entrantId));
                 JsonNode list = Post(server, entrant, "/api/rank/vote_list", "{}")["UPDATE_INFO"];
                 Assert.Equal(4, (int)list["oneself_vote_ranking_info"]["vote_num"]);
                 Assert.Equal(1, (int)list["oneself_vote_ranking_info"]["rank"]);

@@ -35,6 +35,14 @@ namespace GameServer
             };
         }
 
+        /// <summary>That reply as a refusal the client's logic reads: API_INFO.is_error and the top-level is_error true, its data kept.</summary>
+        public static JsonObject Refusal(JsonObject reply)
+        {
+            reply["API_INFO"]["is_error"] = true;
+            reply["is_error"] = true;
+            return reply;
+        }
+
         /// <summary>An API-level error: code and reason set (the client then calls nobody back).</summary>
         public static JsonObject Error(MasterTables master, string code, string reason)
         {

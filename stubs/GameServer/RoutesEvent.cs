@@ -181,7 +181,7 @@ namespace GameServer
 
         /// <summary>
         /// Starts the current chapter (one ticket, free ones first, when it is not begun yet) and answers its scenario;
-        /// at a checkpoint answers the checkpoint instead.
+        /// at a checkpoint answers the checkpoint instead. A refusal holds the progress, as a reply does.
         /// </summary>
         private JsonObject EventScenarioStart(int eventId, PlayerRecord player, EventCharacterRecord character)
         {
@@ -198,13 +198,13 @@ namespace GameServer
             string[] chapter = EventChapter(eventId, character.MEventCharacterId, character.ChapterIndex);
             if (chapter == null)
             {
-                return Replies.Error(master, "no_event_chapter", "the event character has no such chapter");
+                return Replies.Refusal(EventReply(eventId, player, apiInfo));
             }
             if (character.ChapterStatus == 0)
             {
                 if (!SpendTicket(player))
                 {
-                    return Replies.Error(master, "ticket_shortage", "no scenario ticket left");
+                    return Replies.Refusal(EventReply(eventId, player, apiInfo));
                 }
                 character.ChapterStatus = 1;
                 character.ScenarioId = master.Get("m_event_chapter").CellInt(chapter, "m_scenario_id");
@@ -283,14 +283,17 @@ namespace GameServer
             }
         }
 
-        /// <summary>Stores the event character's six parts; each must be a material of its slot's type the character has or the player holds.</summary>
+        /// <summary>
+        /// Stores the event character's six parts; each must be a material of its slot's type the character has or the player holds.
+        /// A refusal (the top-level is_error, which the client reads) holds the event characters, as a reply does.
+        /// </summary>
         private JsonObject EventJacketEdit(int eventId, JsonObject body, PlayerRecord player)
         {
             // event_character_id is the id of the player's event character record (the client's EventCharacter.id).
             EventCharacterRecord character = player.EventCharacters.Find(c => c.EventId == eventId && c.Id == Int(body, "event_character_id"));
             if (character == null)
             {
-                return Replies.Error(master, "invalid_event_character", "the player has not entered with this event character");
+                return Replies.Refusal(EventReply(eventId, player, new JsonObject()));
             }
             string[] slots = { "body", "face", "making", "background", "logo", "effect" };
             int[] types = { 5, 4, 3, 6, 1, 2 };
@@ -305,7 +308,7 @@ namespace GameServer
                 bool held = parts[i] == worn[i] || player.Items.Exists(item => item.MJacketMaterialId == parts[i] && item.Num > 0);
                 if (!optional && (row == null || materials.CellInt(row, "type") != types[i] || !held))
                 {
-                    return Replies.Error(master, "invalid_material", "the " + slots[i] + " material is not one the player can wear there");
+                    return Replies.Refusal(EventReply(eventId, player, new JsonObject()));
                 }
             }
             character.SetParts(parts);

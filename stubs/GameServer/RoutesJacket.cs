@@ -331,7 +331,7 @@ namespace GameServer
         /// <summary>
         /// Spends num space items: item_type 10 raises the snapshot limit, 11 the material limit,
         /// each by its m_item value, up to the m_parameter maximum. Refused without the items or
-        /// past the maximum.
+        /// past the maximum; either way the reply holds the limits and the items.
         /// </summary>
         private JsonObject AddSpace(JsonObject body, PlayerRecord player)
         {
@@ -340,25 +340,21 @@ namespace GameServer
             ItemRecord item = itemType == 10 || itemType == 11 ? player.Items.Find(i => i.ItemType == itemType) : null;
             CsvTable items = master.Get("m_item");
             string[] row = item == null ? null : items.FindRow("id", item.MItemId.ToString());
-            if (row == null || num <= 0 || item.Num < num)
-            {
-                return Replies.Error(master, "item_shortage", "not enough space items");
-            }
-            int added = items.CellInt(row, "value") * num;
             bool snapshots = itemType == 10;
-            int limit = (snapshots ? player.JacketSaveLimit : player.MaterialLimit) + added;
-            if (limit > master.ParameterInt(snapshots ? "MAX_JACKET_SAVE_LIMIT_NUM" : "MAX_MATERIAL_LIMIT_NUM", int.MaxValue))
+            int limit = (snapshots ? player.JacketSaveLimit : player.MaterialLimit) + items.CellInt(row ?? new string[0], "value") * num;
+            bool refused = row == null || num <= 0 || item.Num < num
+                || limit > master.ParameterInt(snapshots ? "MAX_JACKET_SAVE_LIMIT_NUM" : "MAX_MATERIAL_LIMIT_NUM", int.MaxValue);
+            if (!refused)
             {
-                return Replies.Error(master, "limit_reached", "the limit would pass its maximum");
-            }
-            player.SpendItem(itemType, item.MItemId, 0, num);
-            if (snapshots)
-            {
-                player.JacketSaveLimit = limit;
-            }
-            else
-            {
-                player.MaterialLimit = limit;
+                player.SpendItem(itemType, item.MItemId, 0, num);
+                if (snapshots)
+                {
+                    player.JacketSaveLimit = limit;
+                }
+                else
+                {
+                    player.MaterialLimit = limit;
+                }
             }
             JsonObject updateInfo = new JsonObject
             {
@@ -369,7 +365,7 @@ namespace GameServer
                 },
                 ["player_item_list"] = Replies.Items(player)
             };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = refused }, updateInfo);
         }
     }
 }

@@ -347,12 +347,12 @@ namespace GameServer
         {
             if (CurrentRanking() == null)
             {
-                return Replies.Error(master, "no_ranking", "no vote ranking is running");
+                return Refused();
             }
             int page = Int(body, "mode") == 3 ? Int(body, "pageNo") : 1;
             if (page < 1 || page > VotePages())
             {
-                return Replies.Error(master, "invalid_page", "no such ranking page");
+                return Refused();
             }
             List<(PlayerRecord player, JsonObject entry)> ranked = VoteRanked();
             JsonArray entries = new JsonArray();
@@ -408,13 +408,13 @@ namespace GameServer
             if (row == null || table.CellInt(row, "id") != Int(body, "m_ranking_id")
                 || now < table.CellInt(row, "vote_start_at") || now > table.CellInt(row, "vote_end_at"))
             {
-                return Replies.Error(master, "not_voting", "this ranking does not take votes now");
+                return Refused();
             }
             int id = table.CellInt(row, "id");
             PlayerRecord voted = players.All.FirstOrDefault(p => p.Id == Int(body, "vote_player_id"));
             if (voted == null || voted == player || !voted.RankingEntries.ContainsKey(id))
             {
-                return Replies.Error(master, "unknown_entry", "that player has no entry to vote for");
+                return Refused();
             }
             int perDay = table.CellInt(row, "vote_num_a_day");
             int today = now / 86400;
@@ -425,7 +425,7 @@ namespace GameServer
             }
             if (player.VotesToday >= perDay)
             {
-                return Replies.Error(master, "vote_shortage", "no votes left today");
+                return Refused();
             }
             player.VotesToday++;
             JsonObject entry = voted.RankingEntries[id];
@@ -450,12 +450,12 @@ namespace GameServer
             if (row == null || table.CellInt(row, "id") != Int(body, "m_ranking_id") || PlayerStore.Now() > table.CellInt(row, "vote_end_at")
                 || g == null || g.Characters.Count < 2)
             {
-                return Replies.Error(master, "not_entering", "this ranking takes no entries now");
+                return Refused();
             }
             int id = table.CellInt(row, "id");
             if (player.RankingEntries.ContainsKey(id))
             {
-                return Replies.Error(master, "already_entered", "the player's jacket is already entered");
+                return Refused();
             }
             player.RankingEntries[id] = EntryOf(player);
             return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["vote_ranking_info"] = VoteRankingInfo(player) });
@@ -502,7 +502,8 @@ namespace GameServer
         /// <summary>
         /// Moves the named presents into the items through m_reward_detail, in order; a present whose
         /// jacket materials would pass the storage limit stays in the box (ng). Ids no longer in the box
-        /// are passed over; refused when none is.
+        /// are passed over; refused when none is. Refused or not, the reply holds the player (its
+        /// tickets counted), the box and the items.
         /// </summary>
         private JsonObject MailReceive(JsonObject body, PlayerRecord player)
         {
@@ -519,7 +520,7 @@ namespace GameServer
             }
             if (presents.Count == 0)
             {
-                return Replies.Error(master, "unknown_present", "none of these presents is in the box");
+                return MailReply(player, new JsonObject { ["is_error"] = true });
             }
             CsvTable details = master.Get("m_reward_detail");
             CsvTable items = master.Get("m_item");
@@ -557,7 +558,12 @@ namespace GameServer
                 player.Presents.Remove(present);
                 ok++;
             }
-            JsonObject apiInfo = new JsonObject { ["is_error"] = false, ["ok_count"] = ok, ["ng_count"] = ng };
+            return MailReply(player, new JsonObject { ["is_error"] = false, ["ok_count"] = ok, ["ng_count"] = ng });
+        }
+
+        private JsonObject MailReply(PlayerRecord player, JsonObject apiInfo)
+        {
+            SyncTickets(player);
             JsonObject updateInfo = new JsonObject
             {
                 ["player"] = Replies.Player(player),
@@ -568,21 +574,18 @@ namespace GameServer
             return Replies.Envelope(master, apiInfo, updateInfo);
         }
 
+        /// <summary>Deletes a present in the box; refused when it is not there. Either way the reply holds the box.</summary>
         private JsonObject PresentDel(JsonObject body, PlayerRecord player)
         {
             int id;
             PresentRecord present = int.TryParse(Text(body, "id"), out id) ? player.Presents.Find(m => m.Id == id) : null;
-            if (present == null)
-            {
-                return Replies.Error(master, "unknown_present", "no such present in the box");
-            }
             player.Presents.Remove(present);
             JsonObject updateInfo = new JsonObject
             {
                 ["message_box_list"] = Replies.Presents(player),
                 ["message_box_count"] = player.Presents.Count
             };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = present == null }, updateInfo);
         }
 
         // ---- serial codes ----

@@ -84,7 +84,7 @@ namespace GameServer
             reply["UPDATE_INFO"]["player_gacha_history_list"] = lists["player_gacha_history_list"].DeepClone();
         }
 
-        /// <summary>A refusal the draw and purchase screens show (API_INFO.is_error true: the client calls back with failure).</summary>
+        /// <summary>A refusal the client's logic reads (API_INFO.is_error true: it calls back with failure).</summary>
         private JsonObject Refused()
         {
             return Replies.Envelope(master, new JsonObject { ["is_error"] = true });

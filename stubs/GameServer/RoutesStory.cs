@@ -294,7 +294,7 @@ namespace GameServer
             {
                 if (progress.CheckPointId != -1)
                 {
-                    return Replies.Error(master, "not_final", "the story is not at its final checkpoint");
+                    return Replies.Refusal(StoryReply(player, apiInfo));
                 }
                 List<CharacterRecord> pair = player.CurrentGroup.Characters;
                 CharacterRecord main = pair.OrderByDescending(c => c.FavorPoint).ThenByDescending(c => c.FanNum).ThenBy(c => c.MCharacterId).First();

@@ -391,10 +391,6 @@ namespace Game.Common.Api.BusinessEntities{
 			{
 				GameObject.Destroy(this);
 			}	
-			if(functionDel != null)
-			{
-				functionDel(false, response);
-			}
 		}
         #endregion
 
