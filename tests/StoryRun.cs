@@ -149,7 +149,7 @@ namespace Tests
             return GameRun.Find<T>();
         }
 
-        /// <summary>On from the final checkpoint to the true end: character 1's favor to 100 with favor items, 10000 fans each.</summary>
+        /// <summary>On from the final checkpoint to the true end (a free ticket given for it): character 1's favor to 100 with favor items, 10000 fans each.</summary>
         public static void ToTrueEnd(GameServerStandIn server, string device)
         {
             ToFinalCheckPoint(server, device);
@@ -158,6 +158,7 @@ namespace Tests
             JsonNode group = Post(server, device, "/api/player/signin", "{\"device_id\":\"" + device + "\"}")["UPDATE_INFO"]["player_character_group_list"][0];
             int characterId = (int)group["player_character_list"].AsArray().First(c => (int)c["m_character_id"] == 1)["id"];
             Post(server, device, "/api/player/add_favor", "{\"player_character_id\":" + characterId + ",\"item_type\":13,\"num\":8}");
+            server.SetFreeTickets(1);
             Post(server, device, "/api/scenario/ending_start");
             Post(server, device, "/api/scenario/ending_end", "{\"m_scenario_id\":811}");
         }

@@ -89,6 +89,7 @@ namespace Tests
                 server.Start();
                 string device = GameRun.Register(server).deviceId;
                 StoryRun.ToFinalCheckPoint(server, device);
+                server.SetFreeTickets(3);
                 // favor 10 and 20 of 50 for good: character 1's bad ending, then back to the final checkpoint
                 Assert.Equal(801, Ending(server, device, 815));
                 server.GiveItem(13, 7, 0, 9);
@@ -205,7 +206,7 @@ namespace Tests
             GameRun run = StoryRun.NewPlayer((server, device) =>
             {
                 StoryRun.PastJacketCheckPoint(server, device);
-                server.SetFreeTickets(2);
+                server.SetFreeTickets(3);
                 server.AddFans(9900);
                 server.GiveItem(13, 7, 0, 8);
             });
@@ -220,12 +221,13 @@ namespace Tests
             Assert.Equal("20%", final.favorValueText_left.text);
             EngineHost.RunFrames(90);
 
-            // favor 20 of the 50 for a good ending: the bad ending, then the ticket page, whose
-            // button leads to the final checkpoint again
+            // favor 20 of the 50 for a good ending: the bad ending (for a ticket), then the ticket
+            // page, whose button leads to the final checkpoint again
             GameRun.Tap(final.endingBtn);
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             GameRun.Tap(StoryRun.UseButton(run));
             Assert.Contains(EngineHost.Log, l => l == "AdvEngine: end of scenario \"ut_e801_005\"");
+            Assert.Equal(1, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
             final = StoryRun.Page<FinalCheckPoint>(run, "the final checkpoint after the ending");
             EngineHost.RunFrames(90);
             GameRun.Tap(final.favorUpBtn);

@@ -121,7 +121,8 @@ namespace GameServer
 
         /// <summary>
         /// Starts (one ticket: the free ticket first, else a ticket item) or continues the current
-        /// chapter; at a checkpoint it answers the checkpoint and spends nothing.
+        /// chapter; at a checkpoint it answers the checkpoint and spends nothing. Refused for a team
+        /// without a chapter group or chapter.
         /// </summary>
         private JsonObject ScenarioStart(JsonObject body, PlayerRecord player)
         {
@@ -133,7 +134,7 @@ namespace GameServer
             }
             if (progress.CheckPointId != 0)
             {
-                apiInfo["scenario_check_point"] = CheckPoint(progress.CheckPointId);
+                apiInfo["scenario_check_point"] = CheckPoint(progress.CheckPointId, player);
                 return StoryReply(player, apiInfo);
             }
             if (progress.ChapterStatus == 0)
@@ -142,7 +143,7 @@ namespace GameServer
                 {
                     progress.ChapterId = NextChapter(progress.ChapterGroupId, 0);
                 }
-                string[] first = Rows("m_scenario", "m_chapter_id", progress.ChapterId).OrderBy(r => master.Get("m_scenario").CellInt(r, "scenario_index")).FirstOrDefault();
+                string[] first = progress.ChapterGroupId == 0 || progress.ChapterId == 0 ? null : Rows("m_scenario", "m_chapter_id", progress.ChapterId).OrderBy(r => master.Get("m_scenario").CellInt(r, "scenario_index")).FirstOrDefault();
                 if (first == null)
                 {
                     return Replies.Error(master, "no_chapter", "the group has no chapter to read");
@@ -223,7 +224,7 @@ namespace GameServer
                 if (checkPointId != 0)
                 {
                     progress.CheckPointId = checkPointId;
-                    apiInfo["scenario_check_point"] = CheckPoint(checkPointId);
+                    apiInfo["scenario_check_point"] = CheckPoint(checkPointId, player);
                 }
                 else
                 {
@@ -280,7 +281,8 @@ namespace GameServer
         /// <summary>
         /// At the final checkpoint: the ending the main character's favor and the fans reach
         /// (m_ending_condition; the main character as the final checkpoint shows it) and its first
-        /// scenario; during an ending its current scenario; after the true end the secrets.
+        /// scenario, for one ticket as a story start; during an ending its current scenario; after
+        /// the true end the secrets. A refusal holds the player and progress, as a reply does.
         /// </summary>
         private JsonObject EndingStart(JsonObject body, PlayerRecord player)
         {
@@ -305,9 +307,9 @@ namespace GameServer
                 CsvTable endings = master.Get("m_ending");
                 string[] ending = endings.Rows.FirstOrDefault(r => endings.CellInt(r, "m_character_id") == main.MCharacterId && endings.CellInt(r, "result_type") == resultType);
                 string[] first = EndingChapters(Int(ending, "m_ending", "id")).FirstOrDefault();
-                if (first == null)
+                if (first == null || !SpendTicket(player))
                 {
-                    return Replies.Error(master, "no_ending", "no ending for this result");
+                    return Replies.Refusal(StoryReply(player, apiInfo));
                 }
                 progress.EndingId = Int(ending, "m_ending", "id");
                 progress.CheckPointId = 0;
@@ -634,13 +636,16 @@ namespace GameServer
             return list;
         }
 
-        /// <summary>The checkpoint as the client reads it; -1 (the final one) has no row.</summary>
-        private JsonObject CheckPoint(int checkPointId)
+        /// <summary>The checkpoint as the client reads it, its success text once the player passes it; -1 (the final one) has no row.</summary>
+        private JsonObject CheckPoint(int checkPointId, PlayerRecord player)
         {
             string[] row = Row("m_check_point", checkPointId);
+            int fanNum = Int(row, "m_check_point", "fan_num");
+            bool passed = fanNum > 0 && player.CurrentGroup.Characters.Sum(c => c.FanNum) >= fanNum;
             JsonArray keys = new JsonArray();
             foreach (string[] key in Rows("m_check_point_key_material", "m_check_point_id", checkPointId))
             {
+                passed |= fanNum == 0 && player.CurrentGroup.Characters.Exists(c => Wears(c, Int(key, "m_check_point_key_material", "m_jacket_material_id")));
                 keys.Add(new JsonObject
                 {
                     ["m_check_point_key_material_id"] = Int(key, "m_check_point_key_material", "id"),
@@ -652,8 +657,8 @@ namespace GameServer
             return new JsonObject
             {
                 ["m_check_point_id"] = checkPointId,
-                ["fan_num"] = Int(row, "m_check_point", "fan_num"),
-                ["description"] = Cell(row, "m_check_point", "description_fail") ?? string.Empty,
+                ["fan_num"] = fanNum,
+                ["description"] = Cell(row, "m_check_point", passed ? "description_success" : "description_fail") ?? string.Empty,
                 ["m_check_point_key_material_list"] = keys,
                 ["point"] = 0,
                 ["m_event_check_point_id"] = 0
