@@ -81,25 +81,10 @@ namespace GameServer
             reply["UPDATE_INFO"]["information_list"] = information;
         }
 
-        /// <summary>The current group's month fans (its characters' fans) and its rank among all players' current groups.</summary>
+        /// <summary>The current group's fans of this month and in total, and their ranks, as the fan ranking keeps them.</summary>
         private JsonObject Fans(PlayerRecord player)
         {
-            int fans = GroupFans(player);
-            int rank = 1 + players.All.Count(p => GroupFans(p) > fans);
-            JsonObject ranking = new JsonObject
-            {
-                ["month_fan_num"] = fans,
-                ["month_rank"] = rank,
-                ["total_fan_num"] = fans,
-                ["total_rank"] = rank
-            };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["current_group_ranking_info"] = ranking });
-        }
-
-        private static int GroupFans(PlayerRecord player)
-        {
-            GroupRecord group = player.CurrentGroup;
-            return group == null ? 0 : group.Characters.Sum(c => c.FanNum);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, new JsonObject { ["current_group_ranking_info"] = OwnRanking(player) });
         }
 
         /// <summary>Both names, each 1 to 5 characters and together free of NG words; a refusal keeps the old names (is_error true).</summary>
