@@ -121,7 +121,8 @@ namespace GameServer
                 }
                 informations.Add(new JsonObject
                 {
-                    ["id"] = players.NewId(),
+                    // The same id at every sign-in (the client keys PlayerPrefs by it): the m_event id.
+                    ["id"] = events.CellInt(row, "id"),
                     ["title"] = events.Cell(row, "title"),
                     ["url"] = string.Empty,
                     ["start_at"] = start - EventBannerMargin,
