@@ -11,6 +11,7 @@ using Game.Main.MyPage;
 using Game.Main.Shop;
 using Game.StartSplash;
 using Game.Util;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -203,11 +204,20 @@ namespace Tests
         }
 
         [Fact]
-        public void Unconsumed_purchase_is_replayed_at_my_page_and_its_coin_given_once() => Isolated.Run(typeof(ShopTests), nameof(Pending));
-
-        private static void Pending()
+        public void Unconsumed_purchase_is_replayed_at_my_page_after_a_restart_and_its_coin_given_once()
         {
-            GameRun run = ToMyPage();
+            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
+            {
+                server.Start();
+                string dataDir = GameRun.NewDataDir();
+                Isolated.Run(typeof(ShopTests), nameof(Pending), server, dataDir);
+                Isolated.Run(typeof(ShopTests), nameof(Restarted), server, dataDir);
+            }
+        }
+
+        private static void Pending(GameServerStandIn server, string dataDir)
+        {
+            GameRun run = ToMyPage(0, server, dataDir);
             GoogleIAB.TestPaysNext("coin_600", 600);
             run.Server.NextHttpStatus(500, "/common/api/charge/verify");
             BuyCoins(run, "コイン600");
@@ -215,14 +225,18 @@ namespace Tests
             run.Until(() => run.Count("POST /common/api/charge/verify") == 1, "the failed verify");
             EngineHost.RunFrames(10);
             Assert.Equal(0, PlayerDataGetter.GetPlayer().coin);
+        }
 
-            GameRun.Tap(GameRun.Find<CoinBuy>().closeBtn);
-            OpenShop(run);
-            GameRun.Tap(GameRun.Find<SideMenu>().myPageBtn);
+        /// <summary>The app started again on the same device: My Page replays the store's owned purchase.</summary>
+        private static void Restarted(GameServerStandIn server, string dataDir)
+        {
+            GameRun run = GameRun.Start(server, dataDir);
+            run.ToTitle();
+            GameRun.Tap(GameRun.Find<StartBumper>().startButton);
             run.Until(() => EngineHost.Log.Any(l => l.StartsWith("consumePurchaseSucceededEvent")), "the purchase replayed and consumed");
             EngineHost.RunFrames(30);
-            // replayed twice (the pending check and the store's inventory), its coin given once
-            Assert.Equal(3, run.Count("POST /common/api/charge/verify"));
+            // verified once more, its coin given once
+            Assert.Equal(2, run.Count("POST /common/api/charge/verify"));
             Assert.Equal(630, PlayerDataGetter.GetPlayer().coin + PlayerDataGetter.GetPlayer().free_coin);
             Assert.Equal("630", SceneConstant.sceneContainer.header.coin.text);
         }
@@ -246,9 +260,9 @@ namespace Tests
         }
 
         /// <summary>A registered player (past the tutorial) with that much el, at My Page.</summary>
-        private static GameRun ToMyPage(int money = 0)
+        private static GameRun ToMyPage(int money = 0, GameServerStandIn server = null, string dataDir = null)
         {
-            GameRun run = GameRun.Start();
+            GameRun run = GameRun.Start(server, dataDir);
             string device = GameRun.Register(run.Server).deviceId;
             run.Server.GiveMoney(device, money);
             AppSystemInfo.PlayerDeviceOveride(device);

@@ -3,8 +3,11 @@
 // purchase fails and every consume fails. Only a test's own call (TestPaysNext) makes the store know
 // a product and answer its next purchase as paid: a purchase signed with the store's key, owned
 // (listed by queryInventory) until it is consumed. Each answer comes on a later frame, never inside the call.
+// As the store keeps them across starts of the app, the products it knows, the owned purchases and the
+// order counter are kept in GoogleIAB.json in the data folder (Application.persistentDataPath), read on first use.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -15,16 +18,44 @@ public static class GoogleIAB
     // The signing key the game-server stand-in checks a receipt's signature with.
     const string StoreKey = "google-billing-stand-in";
 
+    sealed class Kept
+    {
+        public int orders { get; set; }
+        public Dictionary<string, GoogleSkuInfo> known { get; set; } = new Dictionary<string, GoogleSkuInfo>();
+        public List<GooglePurchase> owned { get; set; } = new List<GooglePurchase>();
+    }
+
     static bool logging;
-    static int orders;
-    static readonly Dictionary<string, GoogleSkuInfo> known = new Dictionary<string, GoogleSkuInfo>();
+    static Kept kept;
     static readonly HashSet<string> paidNext = new HashSet<string>();
-    static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
+
+    static string KeptPath
+    {
+        get { return Path.Combine(Application.persistentDataPath, "GoogleIAB.json"); }
+    }
+
+    static Kept Store
+    {
+        get
+        {
+            if (kept == null)
+            {
+                kept = File.Exists(KeptPath) ? JsonSerializer.Deserialize<Kept>(File.ReadAllText(KeptPath)) : new Kept();
+            }
+            return kept;
+        }
+    }
+
+    static void Save()
+    {
+        File.WriteAllText(KeptPath, JsonSerializer.Serialize(Store));
+    }
 
     // Test only: the store knows this product at this price (yen), and answers its next purchase as paid.
     public static void TestPaysNext(string sku, int priceYen)
     {
-        known[sku] = new GoogleSkuInfo { productId = sku, title = sku, description = sku, price = "¥" + priceYen, priceCurrencyCode = "JPY", priceAmountMicros = priceYen * 1000000L };
+        Store.known[sku] = new GoogleSkuInfo { productId = sku, title = sku, description = sku, price = "¥" + priceYen, priceCurrencyCode = "JPY", priceAmountMicros = priceYen * 1000000L };
+        Save();
         paidNext.Add(sku);
     }
 
@@ -50,12 +81,12 @@ public static class GoogleIAB
         List<GoogleSkuInfo> details = new List<GoogleSkuInfo>();
         foreach (string sku in skus ?? new string[0])
         {
-            if (known.ContainsKey(sku))
+            if (Store.known.ContainsKey(sku))
             {
-                details.Add(known[sku]);
+                details.Add(Store.known[sku]);
             }
         }
-        List<GooglePurchase> purchases = new List<GooglePurchase>(owned);
+        List<GooglePurchase> purchases = new List<GooglePurchase>(Store.owned);
         GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, details));
     }
 
@@ -67,7 +98,7 @@ public static class GoogleIAB
             GoogleIABManager.Post(() => GoogleIABManager.RaisePurchaseFailed("purchase of " + sku + " failed: User canceled (response: 1)"));
             return;
         }
-        string orderId = "GPA.0000-" + (++orders);
+        string orderId = "GPA.0000-" + (++Store.orders);
         string originalJson = JsonSerializer.Serialize(new Dictionary<string, object>
         {
             { "orderId", orderId },
@@ -75,20 +106,22 @@ public static class GoogleIAB
             { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }
         });
         GooglePurchase purchase = new GooglePurchase { orderId = orderId, productId = sku, originalJson = originalJson, signature = Sign(originalJson) };
-        owned.Add(purchase);
+        Store.owned.Add(purchase);
+        Save();
         GoogleIABManager.Post(() => GoogleIABManager.RaisePurchaseSucceeded(purchase));
     }
 
     public static void consumeProduct(string sku)
     {
         Log("consumeProduct " + sku);
-        GooglePurchase purchase = owned.Find(p => p.productId == sku);
+        GooglePurchase purchase = Store.owned.Find(p => p.productId == sku);
         if (purchase == null)
         {
             GoogleIABManager.Post(() => GoogleIABManager.RaiseConsumePurchaseFailed("consume of " + sku + " failed: Item not owned (response: 8)"));
             return;
         }
-        owned.Remove(purchase);
+        Store.owned.Remove(purchase);
+        Save();
         GoogleIABManager.Post(() => GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase));
     }
 
