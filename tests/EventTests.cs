@@ -23,6 +23,7 @@ using Game.Events.MyPage;
 using Game.Events.Prologue;
 using Game.Events.Ranking;
 using Game.Main.MyPage;
+using Game.Main.StoryPage;
 using Game.Main.Prologue;
 using GameServer;
 using UnityEngine;
@@ -299,6 +300,31 @@ namespace Tests
             run.Until(() => GameRun.Popup() != null, "the save's answer");
             Assert.Equal(1, run.Count("POST /api/jacket/event_edit"));
             Assert.Equal(Game.Common.Language.LanguageJP.SAVE_COMPLETE, GameRun.Popup().textField.text);
+        }
+
+        [Fact]
+        public void Event_jacket_checkpoint_passes_with_its_material_worn() => Isolated.Run(typeof(EventStoryTests), nameof(JacketCheckPoint));
+
+        private static void JacketCheckPoint()
+        {
+            // カナ's first chapter read to its jacket checkpoint, its making material held and worn
+            GameRun run = StoryRun.NewPlayer((server, device) =>
+            {
+                int id = (int)GameRun.Post(server, "/api/event/entry", "{\"m_event_id\":1202,\"m_event_character_id\":1202}", device)["UPDATE_INFO"]["event_character_list"][0]["id"];
+                server.GiveItem(3, 0, 1240, 1);
+                Post(server, "/api/jacket/event_edit", "{\"m_event_id\":1202,\"event_character_id\":" + id + ",\"body_m_jacket_material_id\":1211,\"face_m_jacket_material_id\":1212,\"making_m_jacket_material_id\":1240}", device);
+                Post(server, "/api/scenario/event_start", "{\"m_event_id\":1202}", device);
+                Post(server, "/api/scenario/event_end", "{\"m_event_id\":1202,\"m_scenario_id\":1203}", device);
+            });
+            EventTests.TapBanner(run);
+            GameRun.Tap(StoryRun.Page<EventMyPage>(run, "the event My Page").scenarioButton);
+            StoryRun.Page<JacketCheckMaterialThumb>(run, "the checkpoint's material").OnPointerClick(new PointerEventData(EventSystem.current));
+            JacketAchieveCheckPoint page = StoryRun.Page<JacketAchieveCheckPoint>(run, "the material worn");
+            Assert.True(page.checkPanel.activeSelf);
+            GameRun.Tap(page.checkBtn);
+            StoryRun.EndAnimation(run);
+            run.Until(() => run.Count("POST /api/scenario/event_checkpoint") == 1 && GameRun.Find<EventTicketCheck>() != null, "the next chapter's ticket page");
+            Assert.Equal(2, PlayerDataGetter.GetCurrentEventCharacterProgress().m_event_chapter_index);
         }
 
         /// <summary>

@@ -141,26 +141,29 @@ namespace Tests
         private static void Limit()
         {
             GameRun run = ToMyPage();
-            GoogleIAB.TestPaysNext("coin_600", 600);
-            BuyCoins(run, "コイン600");
+            GoogleIAB.TestPaysNext("coin_9800", 9800);
+            BuyCoins(run, "コイン9800");
             GameRun.Tap(GameRun.Find<AgeConfirmMenu>().middleBtn);
             run.Until(() => GameRun.Popup() != null, "the notice to minors");
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
-            run.Until(() => PlayerDataGetter.GetPlayer().coin == 600, "600 coin verified");
-
-            // 600 + 9800 yen is over the 10000 yen of band 2 this month
+            run.Until(() => PlayerDataGetter.GetPlayer().coin == 9800, "9800 coin verified");
+            GoogleIAB.TestPaysNext("coin_9800", 9800);
             GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン9800").buyBtn);
+            run.Until(() => PlayerDataGetter.GetPlayer().coin == 19600, "19600 coin verified");
+
+            // 19600 + 600 yen is over the 20000 yen of band 2 this month
+            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン600").buyBtn);
             run.Until(() => GameRun.Popup() != null, "the limit's answer");
             Assert.Equal(LanguageJP.SHOP_COIN_OVER_TITLE, GameRun.Popup().title.text);
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
-            Assert.DoesNotContain("GoogleIAB: purchaseProduct coin_9800", EngineHost.Log);
+            Assert.DoesNotContain("GoogleIAB: purchaseProduct coin_600", EngineHost.Log);
 
             // next month it is within
             run.Server.MoveClock(32 * 24 * 3600);
-            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン9800").buyBtn);
-            run.Until(() => EngineHost.Log.Contains("GoogleIAB: purchaseProduct coin_9800"), "the purchase");
+            GameRun.Tap(Object.FindObjectsOfType<CoinBuyThumb>().First(t => t.costTitle.text == "コイン600").buyBtn);
+            run.Until(() => EngineHost.Log.Contains("GoogleIAB: purchaseProduct coin_600"), "the purchase");
             Assert.Null(GameRun.Popup());
-            Assert.Equal(3, run.Count("POST /api/charge/limit"));
+            Assert.Equal(4, run.Count("POST /api/charge/limit"));
         }
 
         [Fact]

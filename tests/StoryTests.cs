@@ -209,6 +209,7 @@ namespace Tests
                 server.SetFreeTickets(3);
                 server.AddFans(9900);
                 server.GiveItem(13, 7, 0, 8);
+                server.GiveItem(4, 0, 202, 1);
             });
             StoryRun.TapStory(run);
             GameRun.Tap(StoryRun.UseButton(run));
@@ -253,11 +254,17 @@ namespace Tests
 
             GameRun.Tap(StoryRun.Page<MyPage>(run, "my page after the true end").scenarioButton);
             StoryRun.Page<SecretScenarioThumb>(run, "the secrets");
+            // the secret of character 2's usual face, held and worn
+            GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "いつもの顔で開く").secretImageInfo.GetComponent<Button>());
+            GameRun.Tap(StoryRun.Page<SecretDetailJacketCleard>(run, "the jacket secret's detail").viewBtn);
+            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.Any(i => i.m_character_secret_id == 802 && i.has_read == 1), "secret 802 opened");
+            GameRun.Tap(GameRun.Find<SecretDetailDlg>().closeBtn);
+            StoryRun.Page<SecretScenarioThumb>(run, "the secrets refreshed");
             GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "ファンと好感度で開く").secretImageInfo.GetComponent<Button>());
             SecretDetailFanFavorSecret detail = StoryRun.Page<SecretDetailFanFavorSecret>(run, "the secret's detail");
             Assert.True(detail.clearPanel.activeSelf);
             GameRun.Tap(detail.viewBtn);
-            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.Any(i => i.has_read == 1), "the secret opened");
+            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.All(i => i.has_read == 1), "the secret opened");
             EngineHost.RunFrames(2);
             GameRun.Tap(detail.viewBtn);
             run.Until(() => EngineHost.Log.Contains("AdvEngine: end of scenario \"ut_s801_001\""), "the secret scenario");
