@@ -1,5 +1,5 @@
 // Game-server stand-in: the routes of jacket editing, material selling, snapshot deletion, storage expansion,
-// and what a new player starts with: the worn parts, the starting materials and items, the prologue's album rows.
+// and the prologue's album rows a new player starts with.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -116,15 +116,6 @@ namespace GameServer
                         ["m_album_music_id"] = musicId
                     });
                 }
-            }
-        }
-
-        private void AddMaterial(PlayerRecord player, int materialId, int num)
-        {
-            string[] row = Material(materialId);
-            if (row != null)
-            {
-                player.AddItem(players.NewId(), master.Get("m_jacket_material").CellInt(row, "type"), 0, materialId, num);
             }
         }
 

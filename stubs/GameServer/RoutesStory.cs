@@ -83,7 +83,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Test setup: the newest player's free tickets (the stand-in has no daily refill).</summary>
+        /// <summary>Test setup: the newest player's free tickets.</summary>
         public void SetFreeTickets(int num)
         {
             lock (apiLock)
