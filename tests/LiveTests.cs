@@ -260,14 +260,16 @@ namespace Tests
             GameRun.Tap(row("ストーリーチケット").getPresentBtn);
             Wait<GetPresentSuccessDlg>(run, "one present received");
             Assert.Equal(1, BELLocalPlayerData.GetPlayerItemByType(7).num);
+            Assert.EndsWith("(1)", SceneConstant.sceneContainer.header.ticket.text);
             Assert.Equal(4, PlayerDataGetter.GetMessageBoxCount());
 
-            // the medal is deleted from another device: the box's delete is refused and the box stays usable
+            // the medal is deleted from another device: the box's delete is refused with the box's list, and the box stays usable
             int deletes = run.Count("POST /api/present/del") + 2;
             Post(run.Server, player, "/api/present/del", "{\"id\":\"" + medal + "\"}");
             GameRun.Tap(row("ガチャメダル").deletePresentBtn);
             GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
             run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == deletes, "the refused delete answered");
+            Assert.Equal(3, PlayerDataGetter.GetMessageBoxCount());
 
             GameRun.Tap(box.GetAllPresentBtn);
             Wait<GetPartPresentDlg>(run, "part of the presents received");

@@ -130,9 +130,10 @@ namespace Tests
             GameRun run = StoryRun.NewPlayer((server, device) =>
             {
                 StoryRun.PastJacketCheckPoint(server, device);
-                server.SetFreeTickets(2);
+                server.SetFreeTickets(3);
                 server.AddFans(9900);
                 server.GiveItem(13, 7, 0, 8);
+                server.GiveItem(4, 0, 202, 1);
             });
             StoryRun.TapStory(run);
             GameRun.Tap(StoryRun.UseButton(run));
@@ -145,12 +146,13 @@ namespace Tests
             Assert.Equal("20%", final.favorValueText_left.text);
             EngineHost.RunFrames(90);
 
-            // favor 20 of the 50 for a good ending: the bad ending, then the ticket page, whose
-            // button leads to the final checkpoint again
+            // favor 20 of the 50 for a good ending: the bad ending (for a ticket), then the ticket
+            // page, whose button leads to the final checkpoint again
             GameRun.Tap(final.endingBtn);
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             GameRun.Tap(StoryRun.UseButton(run));
             Assert.Contains(EngineHost.Log, l => l == "AdvEngine: end of scenario \"ut_e801_005\"");
+            Assert.Equal(1, PlayerDataGetter.GetPlayer().player_login_info.free_ticket_num);
             final = StoryRun.Page<FinalCheckPoint>(run, "the final checkpoint after the ending");
             EngineHost.RunFrames(90);
             GameRun.Tap(final.favorUpBtn);
@@ -176,11 +178,17 @@ namespace Tests
 
             StoryRun.TapStory(run);
             StoryRun.Page<SecretScenarioThumb>(run, "the secrets");
+            // the secret of character 2's usual face, held and worn
+            GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "いつもの顔で開く").secretImageInfo.GetComponent<Button>());
+            GameRun.Tap(StoryRun.Page<SecretDetailJacketCleard>(run, "the jacket secret's detail").viewBtn);
+            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.Any(i => i.m_character_secret_id == 802 && i.has_read == 1), "secret 802 opened");
+            GameRun.Tap(GameRun.Find<SecretDetailDlg>().closeBtn);
+            StoryRun.Page<SecretScenarioThumb>(run, "the secrets refreshed");
             GameRun.Tap(UnityEngine.Object.FindObjectsOfType<SecretScenarioThumb>().First(t => t.description.text == "ファンと好感度で開く").secretImageInfo.GetComponent<Button>());
             SecretDetailFanFavorSecret detail = StoryRun.Page<SecretDetailFanFavorSecret>(run, "the secret's detail");
             Assert.True(detail.clearPanel.activeSelf);
             GameRun.Tap(detail.viewBtn);
-            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.Any(i => i.has_read == 1), "the secret opened");
+            run.Until(() => PlayerDataGetter.GetMCharacterSecretDictionary().Values.All(i => i.has_read == 1), "the secret opened");
             EngineHost.RunFrames(2);
             GameRun.Tap(detail.viewBtn);
             run.Until(() => EngineHost.Log.Contains("AdvEngine: end of scenario \"ut_s801_001\""), "the secret scenario");
