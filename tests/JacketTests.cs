@@ -210,6 +210,17 @@ namespace Tests
             run.Until(() => run.Count("POST /api/player/add_space") == 2, "the second use");
             EngineHost.RunFrames(10);
             Assert.Equal(snapshots, PlayerDataGetter.GetPlayerJacketLimit().jacket_save_limit_num);
+
+            // the same for the team-slot item: the refused use closes its dialog, as the failure branch does
+            GameRun.Tap(ItemThumbs().Single(t => t.playerItem.item_type == 12).detailBtn);
+            EngineHost.RunFrames(1);
+            stale = GameRun.Find<ItemUseCommonDlg>();
+            stale.gameObject.SetActive(false);
+            Use(run, 12);
+            stale.gameObject.SetActive(true);
+            GameRun.Tap(stale.useBtn);
+            run.Until(() => GameRun.Find<ItemUseCommonDlg>() == null, "the refused team-slot use answered");
+            Assert.Equal(2, PlayerDataGetter.GetPlayerSaveDictionary().Count);
             GameRun.Tap(GameRun.Find<Game.Main.Item.Item>().closeBtn);
 
             // the album's spread button now offers the shop instead

@@ -53,7 +53,7 @@ namespace GameServer
             string[] eventRow = events.FindRow("id", eventId.ToString());
             if (eventRow == null)
             {
-                return Replies.Error(master, "unknown_event", "no m_event row has this id");
+                return EventRefusal(path, body, eventId, player, "unknown_event", "no m_event row has this id");
             }
             if (path == "/api/rank/event")
             {
@@ -78,7 +78,7 @@ namespace GameServer
             }
             if (current == null)
             {
-                return Replies.Error(master, "not_entered", "the player has not entered this event");
+                return EventRefusal(path, body, eventId, player, "not_entered", "the player has not entered this event");
             }
             switch (path)
             {
@@ -94,6 +94,26 @@ namespace GameServer
                     return EventGuestList(eventId, player);
                 default:
                     return EventBattle(eventId, Int(body, "guest_player_id"), player, current);
+            }
+        }
+
+        /// <summary>
+        /// The refusal of a shared check (no such event, not entered): in is_error, with what the route's logic reads either way,
+        /// where that logic reads it (event start, jacket edit, live battle, ranking); a fault for the others, whose logic reads none.
+        /// </summary>
+        private JsonObject EventRefusal(string path, JsonObject body, int eventId, PlayerRecord player, string code, string reason)
+        {
+            switch (path)
+            {
+                case "/api/rank/event":
+                    return Replies.Refusal(EventRanking(eventId, Int(body, "pageNo"), player));
+                case "/api/live/event_pk":
+                    return BattleRefusal(eventId, player);
+                case "/api/scenario/event_start":
+                case "/api/jacket/event_edit":
+                    return Replies.Refusal(EventReply(eventId, player, new JsonObject()));
+                default:
+                    return Replies.Error(master, code, reason);
             }
         }
 
@@ -339,13 +359,9 @@ namespace GameServer
         {
             PlayerRecord guest = players.All.FirstOrDefault(p => p.Id == guestId && p != player);
             EventCharacterRecord rival = guest == null ? null : guest.EventCharacters.Find(c => c.EventId == eventId && c.IsCurrent);
-            if (rival == null)
+            if (rival == null || !player.SpendAp(EventBattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
             {
-                return Replies.Error(master, "unknown_guest", "no other player entered in this event has this id");
-            }
-            if (!player.SpendAp(EventBattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
-            {
-                return Replies.Error(master, "ap_shortage", "not enough AP for an event live");
+                return BattleRefusal(eventId, player);
             }
             bool win = JacketPoint(character) >= JacketPoint(rival);
             int points = win ? 10 : 5;
@@ -365,6 +381,12 @@ namespace GameServer
                 ["get_money"] = money
             };
             return EventReply(eventId, player, apiInfo, new JsonObject { ["player"] = Replies.Player(player) });
+        }
+
+        /// <summary>A refused battle: API_INFO.is_error with the player, the event characters and own ranking, which the client's logic reads either way.</summary>
+        private JsonObject BattleRefusal(int eventId, PlayerRecord player)
+        {
+            return Replies.Refusal(EventReply(eventId, player, new JsonObject(), new JsonObject { ["player"] = Replies.Player(player) }));
         }
 
         /// <summary>The players entered in the event by their event points, in pages of EventRankingPageSize (pageNo from 1).</summary>

@@ -133,20 +133,18 @@ namespace GameServer
 
         /// <summary>
         /// A battle with a guest: spends BattleAp, wins when the player's jacket points are not below
-        /// the guest's, and adds fans to each of the player's two characters and money.
+        /// the guest's, and adds fans to each of the player's two characters and money. A refusal (the
+        /// top-level is_error, which the client reads) holds the player and groups, as a reply does.
         /// </summary>
         private JsonObject LivePk(JsonObject body, PlayerRecord player)
         {
             int guestId = Int(body, "guest_player_id");
             PlayerRecord guest = players.All.FirstOrDefault(p => p.Id == guestId && p != player);
             GroupRecord own = player.CurrentGroup;
-            if (guest == null || guest.CurrentGroup == null || own == null || own.Characters.Count < 2)
+            if (guest == null || guest.CurrentGroup == null || own == null || own.Characters.Count < 2
+                || !player.SpendAp(BattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
             {
-                return Replies.Error(master, "unknown_guest", "no such guest player");
-            }
-            if (!player.SpendAp(BattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
-            {
-                return Replies.Error(master, "ap_shortage", "not enough AP for a live");
+                return Replies.Refusal(Replies.Envelope(master, new JsonObject(), new JsonObject { ["player"] = Replies.Player(player), ["player_character_group_list"] = LiveGroups(player) }));
             }
 
             bool win = own.JacketPoint >= guest.CurrentGroup.JacketPoint;
@@ -261,7 +259,7 @@ namespace GameServer
             }
             if (mode != 0 && (mode > 3 || page < 1 || page > (mode == 1 ? Pages(month.Count) : mode == 2 ? Pages(total.Count) : VotePages())))
             {
-                return Replies.Error(master, "invalid_page", "no such ranking page");
+                return Refused();
             }
             string[] ranking = CurrentRanking();
             if (ranking != null)

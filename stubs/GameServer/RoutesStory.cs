@@ -358,7 +358,7 @@ namespace GameServer
             return reply;
         }
 
-        /// <summary>Opens a secret of the group's characters after the true end, when its fans and favor or its worn material are there.</summary>
+        /// <summary>Opens a secret of the group's characters after the true end, when its fans and favor or its worn material are there; else refused (API_INFO.is_error).</summary>
         private JsonObject OpenSecret(JsonObject body, PlayerRecord player)
         {
             string[] secret = Row("m_character_secret", Int(body, "m_character_secret_id"));
@@ -369,20 +369,20 @@ namespace GameServer
                     : Wears(character, Int(secret, "m_character_secret", "m_jacket_material_id")));
             if (!open)
             {
-                return Replies.Error(master, "secret_locked", "the secret's condition is not met");
+                return Refused();
             }
             player.OpenedSecrets.Add(Int(secret, "m_character_secret", "id"));
             return StoryReply(player, new JsonObject());
         }
 
-        /// <summary>A group whose story reached the true end starts it again from its first chapter group.</summary>
+        /// <summary>A group whose story reached the true end starts it again from its first chapter group. A refusal holds the player, groups, progress and saves, as a reply does.</summary>
         private JsonObject ResetProgress(JsonObject body, PlayerRecord player)
         {
             int groupId = Int(body, "player_character_group_id");
             GroupRecord group = player.Groups.Find(g => g.Id == groupId);
             if (group == null || ProgressOf(player, groupId).EndingId != TrueEnd)
             {
-                return Replies.Error(master, "invalid_group", "only a group at its true end is reset");
+                return Replies.Refusal(StoryReply(player, new JsonObject(), true));
             }
             ProgressRecord fresh = FreshProgress(group);
             if (groupId == player.CurrentGroupId)
@@ -397,36 +397,37 @@ namespace GameServer
             return StoryReply(player, new JsonObject(), true);
         }
 
+        /// <summary>Another group of the player becomes the current one. A refusal holds the player and progress, as a reply does.</summary>
         private JsonObject SwitchGroup(JsonObject body, PlayerRecord player)
         {
             GroupRecord group = player.Groups.Find(g => g.Id == Int(body, "player_character_group_id"));
             if (group == null || group.Id == player.CurrentGroupId)
             {
-                return Replies.Error(master, "invalid_group", "not another group of the player");
+                return Replies.Refusal(StoryReply(player, new JsonObject()));
             }
             MakeCurrent(player, group);
             return StoryReply(player, new JsonObject());
         }
 
-        /// <summary>Team-slot items (item_type 12) give as many empty save slots, up to MAX_CHARACTER_GROUP_NUM.</summary>
+        /// <summary>
+        /// Team-slot items (item_type 12) give as many empty save slots, up to MAX_CHARACTER_GROUP_NUM.
+        /// Refused or not, the reply holds the items and the save slots.
+        /// </summary>
         private JsonObject AddGroupSpace(JsonObject body, PlayerRecord player)
         {
             int num = Int(body, "num");
             ItemRecord item = player.Items.Find(i => i.ItemType == TeamSlotItem);
-            if (Int(body, "item_type") != TeamSlotItem || num <= 0 || item == null || player.Saves.Count + num > master.ParameterInt("MAX_CHARACTER_GROUP_NUM", 0)
-                || !player.SpendItem(TeamSlotItem, item.MItemId, 0, num))
-            {
-                return Replies.Error(master, "item_shortage", "no team-slot item or no room for another team");
-            }
-            for (int i = 0; i < num; i++)
+            bool refused = Int(body, "item_type") != TeamSlotItem || num <= 0 || item == null || player.Saves.Count + num > master.ParameterInt("MAX_CHARACTER_GROUP_NUM", 0)
+                || !player.SpendItem(TeamSlotItem, item.MItemId, 0, num);
+            for (int i = 0; !refused && i < num; i++)
             {
                 player.Saves.Add(new SaveRecord { Id = players.NewId(), SaveIndex = player.Saves.Max(s => s.SaveIndex) + 1 });
             }
             JsonObject updateInfo = new JsonObject { ["player_item_list"] = Replies.Items(player), ["player_save_list"] = SaveList(player) };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = refused }, updateInfo);
         }
 
-        /// <summary>A new group of two characters in an empty save slot; it becomes the current group.</summary>
+        /// <summary>A new group of two characters in an empty save slot; it becomes the current group. A refusal holds the player, groups, progress and saves, as a reply does.</summary>
         private JsonObject CreateGroup(JsonObject body, PlayerRecord player)
         {
             SaveRecord save = player.Saves.Find(s => s.Id == Int(body, "player_save_id"));
@@ -435,7 +436,7 @@ namespace GameServer
             CsvTable characters = master.Get("m_character");
             if (save == null || save.GroupId != 0 || id1 == id2 || characters.FindRow("id", id1.ToString()) == null || characters.FindRow("id", id2.ToString()) == null)
             {
-                return Replies.Error(master, "invalid_group", "an empty save slot and two different characters are needed");
+                return Replies.Refusal(StoryReply(player, new JsonObject(), true));
             }
             GroupRecord group = players.NewGroup(master, id1, id2);
             player.Groups.Add(group);
@@ -444,21 +445,24 @@ namespace GameServer
             return StoryReply(player, new JsonObject(), true);
         }
 
-        /// <summary>Favor items (item_type 13): each adds its m_item value as a share of 100 (0.1: 10 points, as the client shows it) to the character's favor, up to MAX_FAVOR_POINT.</summary>
+        /// <summary>
+        /// Favor items (item_type 13): each adds its m_item value as a share of 100 (0.1: 10 points, as the client shows it) to the character's favor, up to MAX_FAVOR_POINT.
+        /// Refused or not, the reply holds the groups and the items.
+        /// </summary>
         private JsonObject AddFavor(JsonObject body, PlayerRecord player)
         {
             int num = Int(body, "num");
             CharacterRecord character = player.CurrentGroup.Characters.Find(c => c.Id == Int(body, "player_character_id"));
             ItemRecord item = player.Items.Find(i => i.ItemType == FavorItem);
-            if (Int(body, "item_type") != FavorItem || num <= 0 || character == null || item == null || !player.SpendItem(FavorItem, item.MItemId, 0, num))
+            bool refused = Int(body, "item_type") != FavorItem || num <= 0 || character == null || item == null || !player.SpendItem(FavorItem, item.MItemId, 0, num);
+            if (!refused)
             {
-                return Replies.Error(master, "item_shortage", "no favor item or no such character");
+                double value;
+                double.TryParse(Cell(Row("m_item", item.MItemId), "m_item", "value"), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+                AddFavorPoint(character, (int)Math.Round(value * 100) * num);
             }
-            double value;
-            double.TryParse(Cell(Row("m_item", item.MItemId), "m_item", "value"), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-            AddFavorPoint(character, (int)Math.Round(value * 100) * num);
             JsonObject updateInfo = new JsonObject { ["player_character_group_list"] = Groups(player), ["player_item_list"] = Replies.Items(player) };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = refused }, updateInfo);
         }
 
         /// <summary>Ticket items (item_type 7, counted in ticket_num): num of them add their m_item value each to the free tickets.</summary>
@@ -467,11 +471,10 @@ namespace GameServer
             ItemRecord item = player.Items.Find(i => i.ItemType == TicketItem);
             if (item == null || num <= 0 || !SpendTicketItem(player, num))
             {
-                return Replies.Error(master, "item_shortage", "not enough recovery items");
+                return RecoverReply(player, true);
             }
             player.FreeTicketNum += Int(Row("m_item", item.MItemId), "m_item", "value") * num;
-            JsonObject updateInfo = new JsonObject { ["player"] = Replies.Player(player), ["player_item_list"] = Replies.Items(player) };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return RecoverReply(player, false);
         }
 
         /// <summary>Spends one scenario ticket, the free ticket first, then a ticket item; false when none is left.</summary>
