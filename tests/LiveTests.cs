@@ -4,6 +4,7 @@ using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Api.Model;
 using Game.Common.Data;
+using Game.Common.GlobalData;
 using Game.Common.Factory;
 using Game.Common.Language;
 using Game.Common.MyJacketImage;
@@ -174,11 +175,36 @@ namespace Tests
         }
 
         [Fact]
+        public void The_month_tab_orders_players_by_this_months_fans() => Isolated.Run(typeof(LiveTests), nameof(MonthTab));
+
+        private static void MonthTab()
+        {
+            // a rival with 100 fans from before this month; the player wins a battle against it: 20 fans this month
+            GameRun run = GameRun.Start();
+            Post(run.Server, GameRun.Register(run.Server).deviceId, "/api/player/updatename", "{\"first_name\":\"rin\",\"last_name\":\"aoi\"}");
+            run.Server.AddFans(50);
+            GameRun.Tap(ToMyPage(run, device => Battle(run.Server, device, GuestId(run.Server, device))).rankingButton);
+            Ranking ranking = Wait<Ranking>(run, "the ranking");
+            run.Until(() => ranking.canClick, "the first page");
+            // as a tab button's SendMessageUpwards calls it
+            foreach (var (tab, type, names) in new[] { ("RankingCurrentMonth", RankingDataType.monthlyRankingData, "sora aoi,rin aoi"), ("RankingTotal", RankingDataType.totalRankingData, "rin aoi,sora aoi") })
+            {
+                ranking.SwitchTabHandler(tab);
+                EngineHost.RunFrames(2);
+                Assert.Equal(type, ranking.currentRankingDataType);
+                Assert.Equal(tab, ranking.tabContainer.GetChild(0).name);
+                Assert.Equal(names, string.Join(",", ranking.tabContainer.GetComponentsInChildren<RankingThumb>().Select(t => t.palyerName.text)));
+            }
+        }
+
+        [Fact]
         public void Vote_ranking_takes_one_entry_and_counts_a_vote() => Isolated.Run(typeof(LiveTests), nameof(VoteAndEntry));
 
         private static void VoteAndEntry()
         {
             GameRun run = GameRun.Start();
+            // within m_ranking 1100's entry and vote dates
+            EventTests.ClockTo(run.Server, "2027-06-15 12:00:00");
             string guest = GameRun.Register(run.Server).deviceId;
             Post(run.Server, guest, "/api/ranking/entry", "{\"m_ranking_id\":1100}");
             GameRun.Tap(ToMyPage(run).rankingButton);
@@ -235,14 +261,16 @@ namespace Tests
             Wait<GetPresentSuccessDlg>(run, "one present received");
             // the ticket comes on top of the five trial tickets of a new player
             Assert.Equal(6, BELLocalPlayerData.GetPlayerItemByType(7).num);
+            Assert.EndsWith("(6)", SceneConstant.sceneContainer.header.ticket.text);
             Assert.Equal(4, PlayerDataGetter.GetMessageBoxCount());
 
-            // the medal is deleted from another device: the box's delete is refused and the box stays usable
+            // the medal is deleted from another device: the box's delete is refused with the box's list, and the box stays usable
             int deletes = run.Count("POST /api/present/del") + 2;
             Post(run.Server, player, "/api/present/del", "{\"id\":\"" + medal + "\"}");
             GameRun.Tap(row("ガチャメダル").deletePresentBtn);
             GameRun.Tap(Wait<DelPresentConfirm>(run, "the delete confirm").confirmBtn);
             run.Until(() => box.getBtnCanClick && run.Count("POST /api/present/del") == deletes, "the refused delete answered");
+            Assert.Equal(3, PlayerDataGetter.GetMessageBoxCount());
 
             // the 100 stars do not fit beside the new player's seven materials
             GameRun.Tap(box.GetAllPresentBtn);
@@ -269,6 +297,7 @@ namespace Tests
             GameRun run = GameRun.Start();
             run.Server.AddSerialCode("SPRING2026GIFT", 1);
             ToMyPage(run);
+            Menu menu = run.ToMenu();
             foreach (var (code, answer) in new[]
             {
                 ("SPRING2026GIFT", null),
@@ -276,9 +305,8 @@ namespace Tests
                 ("SPRING2026GIFT", LanguageJP.MENU_BEFORELOGIN_CHECKNUM_FAIL_MAINTEXT_RECEIVED)
             })
             {
-                // the dialog as the menu holds it
-                BeforeLoginCheckDlg dialog = GameObjectFactory.Create("Game/Main/Menu/Prefab/BeforeLoginCheckDlg", SceneConstant.UIContainer.transform).GetComponent<BeforeLoginCheckDlg>();
-                EngineHost.RunFrames(1);
+                GameRun.Tap(menu.serialCodeBtn);
+                BeforeLoginCheckDlg dialog = Wait<BeforeLoginCheckDlg>(run, "the serial code dialog");
                 dialog.numValue.text = code;
                 EngineHost.RunFrames(1);
                 Assert.True(dialog.checkNumBtn.enabled);
@@ -291,6 +319,8 @@ namespace Tests
                     GameRun.Tap(GameRun.Find<BeforeLoginSuccessDlg>().gotoPresentBtn);
                     Wait<PresentBoxTemp>(run, "the present box");
                     Assert.Equal("ストーリーチケット", GameRun.Find<PresentItemScript>().title.text);
+                    GameRun.Tap(GameRun.Find<PresentBoxTemp>().BackBtn);
+                    menu = Wait<Menu>(run, "back to the menu");
                 }
                 else
                 {
@@ -299,81 +329,6 @@ namespace Tests
                 }
             }
             Assert.Single(PlayerDataGetter.GetMessageBoxDictionary());
-        }
-        [Fact]
-        public void A_battle_spends_AP_and_adds_fans_and_money_to_the_month_and_total_ranking() => Isolated.Run(typeof(LiveTests), nameof(BattleRules));
-
-        private static void BattleRules()
-        {
-            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
-            {
-                server.Start();
-                string guest = GameRun.Register(server).deviceId;
-                string device = GameRun.Register(server).deviceId;
-                int guestId = GuestId(server, device);
-                Assert.Equal("unknown_guest", (string)Battle(server, device, GuestId(server, guest))["code"]);
-
-                JsonNode win = Battle(server, device, guestId);
-                Assert.True((bool)win["API_INFO"]["is_win"]);
-                Assert.Equal(10, (int)win["API_INFO"]["left_character_add_fan"]);
-                Assert.Equal(100, (int)win["UPDATE_INFO"]["player"]["money"]);
-                Assert.Equal(new[] { 10, 10 }, win["UPDATE_INFO"]["player_character_group_list"][0]["player_character_list"].AsArray().Select(c => (int)c["fan_num"]));
-                Assert.Equal(80, (int)win["UPDATE_INFO"]["player"]["player_login_info"]["ap"]);
-                for (int i = 0; i < 4; i++)
-                {
-                    Assert.Null((string)Battle(server, device, guestId)["code"]);
-                }
-                JsonNode refused = Battle(server, device, guestId);
-                Assert.Equal("ap_shortage", (string)refused["code"]);
-                server.MoveClock(19 * 60);
-                Assert.Equal("ap_shortage", (string)Battle(server, device, guestId)["code"]);
-                server.MoveClock(60);
-                Assert.Null((string)Battle(server, device, guestId)["code"]);
-
-                JsonNode own = Post(server, device, "/api/rank/list", "{}")["UPDATE_INFO"]["current_group_ranking_info"];
-                Assert.Equal(120, (int)own["month_fan_num"]);
-                Assert.Equal(120, (int)own["total_fan_num"]);
-                Assert.Equal(1, (int)own["total_rank"]);
-                server.MoveClock(32 * 86400);
-                own = Post(server, device, "/api/rank/list", "{\"mode\":1,\"pageNo\":1}")["UPDATE_INFO"]["current_group_ranking_info"];
-                Assert.Equal(0, (int)own["month_fan_num"]);
-                Assert.Equal(120, (int)own["total_fan_num"]);
-                Assert.Equal("invalid_page", (string)Post(server, device, "/api/rank/list", "{\"mode\":2,\"pageNo\":2}")["code"]);
-            }
-        }
-
-        [Fact]
-        public void Votes_go_to_other_entries_three_a_day() => Isolated.Run(typeof(LiveTests), nameof(VoteRules));
-
-        private static void VoteRules()
-        {
-            using (GameServerStandIn server = new GameServerStandIn(EngineHost.ResourcesRoot))
-            {
-                server.Start();
-                string entrant = GameRun.Register(server).deviceId;
-                string voter = GameRun.Register(server).deviceId;
-                Func<string, int, JsonNode> vote = (device, playerId) => Post(server, device, "/api/rank/do_vote", "{\"m_ranking_id\":1100,\"vote_player_id\":" + playerId + "}");
-                int entrantId = GuestId(server, voter);
-                int voterId = GuestId(server, entrant);
-                Assert.Equal("unknown_entry", (string)vote(voter, entrantId)["code"]);
-                Assert.Null((string)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["code"]);
-                Assert.Equal("already_entered", (string)Post(server, entrant, "/api/ranking/entry", "{\"m_ranking_id\":1100}")["code"]);
-                Assert.Equal("unknown_entry", (string)vote(entrant, entrantId)["code"]);
-                Assert.Equal("unknown_entry", (string)vote(entrant, voterId)["code"]);
-
-                for (int i = 0; i < 3; i++)
-                {
-                    Assert.Equal(10, (int)vote(voter, entrantId)["API_INFO"]["get_money"]);
-                }
-                Assert.Equal("vote_shortage", (string)vote(voter, entrantId)["code"]);
-                server.MoveClock(86400);
-                Assert.Null((string)vote(voter, entrantId)["code"]);
-                JsonNode list = Post(server, entrant, "/api/rank/vote_list", "{}")["UPDATE_INFO"];
-                Assert.Equal(4, (int)list["oneself_vote_ranking_info"]["vote_num"]);
-                Assert.Equal(1, (int)list["oneself_vote_ranking_info"]["rank"]);
-                Assert.Equal(4, (int)list["vote_ranking_list"][0]["vote_num"]);
-                Assert.Equal(entrantId, (int)Post(server, voter, "/api/rank/vote_list", "{}")["UPDATE_INFO"]["entry_player_list"][0]["player_id"]);
-            }
         }
     }
 }

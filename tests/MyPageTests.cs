@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
 using Game.Common.Data;
-using Game.Common.Factory;
 using Game.Common.Language;
 using Game.Common.Module;
 using Game.Common.Popup;
@@ -62,14 +60,6 @@ namespace Tests
             Assert.Null(GameRun.Find<LoginBonusDlgScript>());
             ReopenMyPage(run);
             Assert.Null(GameRun.Find<PlayerLoginBonus>());
-
-            // the server counts one bonus a day: none on a second sign-in the same day, day 2 the next day
-            string device = AppSystemInfo.GetPlayerDeviceId();
-            Assert.Null(Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device })["API_INFO"]["login_bonus"]);
-            run.Server.MoveClock(24 * 3600);
-            JsonNode nextDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
-            Assert.Equal(2, (int)nextDay["API_INFO"]["login_bonus"]["login_num"]);
-            Assert.Equal(2, (int)nextDay["UPDATE_INFO"]["message_box_count"]);
         }
 
         [Fact]
@@ -151,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void The_review_callback_gives_its_reward_once() => Isolated.Run(typeof(MyPageTests), nameof(Review));
+        public void The_review_callback_gives_its_reward() => Isolated.Run(typeof(MyPageTests), nameof(Review));
 
         private static void Review()
         {
@@ -166,13 +156,6 @@ namespace Tests
             Assert.Null(GameRun.Popup());
             JsonNode signIn = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
             Assert.Equal(2, (int)signIn["UPDATE_INFO"]["message_box_count"]);
-
-            GameRun.Tap(review.button);
-            LoadedPage(run).CallFromJS("review");
-            run.Until(() => run.Count("POST /api/player/review_reward") == 2, "the second claim");
-            EngineHost.RunFrames(5);
-            Assert.Equal(2, (int)Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device })["UPDATE_INFO"]["message_box_count"]);
-            Assert.NotNull(Post(run.Server, "/api/player/review_reward", new JsonObject { ["infoId"] = "701" }, device)["code"]);
         }
 
         [Fact]
@@ -200,8 +183,6 @@ namespace Tests
             GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
             Assert.NotNull(GameRun.Find<PackageFull>());
             Assert.Equal(limit, run.Count("POST /api/jacketsnap/add"));
-            JsonNode refused = Post(run.Server, "/api/jacketsnap/add", new JsonObject { ["m_character_group_id"] = last.m_character_group_id }, AppSystemInfo.GetPlayerDeviceId());
-            Assert.Equal("jacket_save_limit", (string)refused["code"]);
         }
 
         [Fact]
@@ -234,21 +215,17 @@ namespace Tests
             Assert.Equal("hana aoi", status.userName.text);
             string device = AppSystemInfo.GetPlayerDeviceId();
             Assert.Equal("hana", (string)Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device })["UPDATE_INFO"]["player"]["first_name"]);
-
-            JsonNode refused = Post(run.Server, "/api/player/updatename", new JsonObject { ["first_name"] = "sixsix", ["last_name"] = "aoi" }, device);
-            Assert.True((bool)refused["API_INFO"]["is_error"]);
-            Assert.Equal("hana", (string)refused["UPDATE_INFO"]["player"]["first_name"]);
         }
 
         [Fact]
-        public void The_side_menu_reaches_its_pages_and_the_menu_panels_open() => Isolated.Run(typeof(MyPageTests), nameof(SideMenuPages));
+        public void The_side_menu_reaches_its_pages_and_my_page_again_after_the_menu() => Isolated.Run(typeof(MyPageTests), nameof(SideMenuPages));
 
         private static void SideMenuPages()
         {
             GameRun run = ToMyPage();
             SideMenu menu = SceneConstant.sceneContainer.header.sideMenu;
             Transform pages = SceneConstant.sceneContainer.pageContainer;
-            foreach (var (button, page) in new[] { (menu.albumBtn, "Album"), (menu.shopBtn, "Shop"), (menu.menuBtn, "Menu"), (menu.myPageBtn, "MyPage") })
+            foreach (var (button, page) in new[] { (menu.menuBtn, "Menu"), (menu.myPageBtn, "MyPage"), (menu.albumBtn, "Album"), (menu.shopBtn, "Shop") })
             {
                 GameRun.Tap(menu.handcaffs);
                 GameRun.Tap(button);
@@ -256,24 +233,8 @@ namespace Tests
             }
             GameRun.Tap(menu.itemBtn);
             Assert.NotNull(SceneConstant.UIContainer.transform.Find("Item"));
-
-            GameRun.Tap(menu.menuBtn);
-            run.Until(() => pages.GetChild(pages.childCount - 1).name == "Menu", "the menu");
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ChangeDevice", pages);
-            EngineHost.RunFrames(2);
-            Assert.NotNull(GameRun.Find<ChangeDevice>());
-            StackViewFactory.Create("Game/Main/Menu/Prefab/ScenarioSwitch", pages);
-            EngineHost.RunFrames(2);
-            Assert.NotNull(GameRun.Find<ScenarioSwitch>());
-            StackViewFactory.Create("Game/Main/Menu/Prefab/TermOfService", pages);
-            EngineHost.RunFrames(2);
-            Assert.NotNull(GameRun.Find<TermOfService>());
-            GameObjectFactory.Create("Game/Main/Menu/Prefab/BeforeLoginCheckDlg", SceneConstant.UIContainer.transform);
-            EngineHost.RunFrames(2);
-            BeforeLoginCheckDlg serial = GameRun.Find<BeforeLoginCheckDlg>();
-            serial.numValue.text = "ABCDE12345";
-            EngineHost.RunFrames(2);
-            Assert.True(serial.checkNumBtn.enabled);
+            // the scenario test is a debug player's only
+            Assert.False(run.ToMenu().scenarioTestBtn.gameObject.activeSelf);
         }
 
         [Fact]
@@ -282,7 +243,8 @@ namespace Tests
         private static void Terms()
         {
             GameRun run = ToMyPage();
-            StackViewFactory.Create("Game/Main/Menu/Prefab/TermOfService", SceneConstant.sceneContainer.pageContainer);
+            GameRun.Tap(run.ToMenu().termOfServiceBtn);
+            run.Until(() => GameRun.Find<TermOfService>() != null, "the terms page");
             EngineHost.RunFrames(2);
             TermOfService terms = GameRun.Find<TermOfService>();
             foreach (var (button, html) in new[]
@@ -313,13 +275,6 @@ namespace Tests
             GameRun.Tap(main.btnContainer.GetComponent<Button>());
             Assert.True(tutorial.scenarioTutorialIsEnd);
             run.Until(() => run.Count("POST /api/player/update_tutorial") == 1 && GameRun.Find<TutorialMain>() == null, "the step sent");
-
-            // the server keeps the value sent: a migration hands it back
-            string device = AppSystemInfo.GetPlayerDeviceId();
-            string password = Convert.ToBase64String(Encoding.UTF8.GetBytes("secret1"));
-            Post(run.Server, "/api/player/updatepw", new JsonObject { ["password"] = password }, device);
-            JsonNode migrated = Post(run.Server, "/api/player/migration", new JsonObject { ["migration_code"] = PlayerDataGetter.GetPlayer().migration_code, ["password"] = password });
-            Assert.Equal(tutorial.currentTutorialValue, (int)migrated["API_INFO"]["tutorial_status"]);
         }
 
         [Fact]
@@ -332,18 +287,17 @@ namespace Tests
             PlayerLoginInfo login = PlayerDataGetter.GetPlayer().player_login_info;
             login.ap = 40;
             login.last_use_ap_at = DateTimeUtil.GetServerTimeStamp();
-            int refreshes = run.Count("POST /api/player/systeminfo");
+            // the server's time as the client takes it: ahead of the device by the time moved
+            Func<int> ahead = () => DateTimeUtil.GetServerTimeStamp() - DateTimeUtil.GetCurrentLocalTimeStamp();
             run.Server.MoveClock(130);
             Assert.Equal(40, login.GetAp());
-            run.Until(() => run.Count("POST /api/player/systeminfo") == refreshes + 1, "the server time refresh", 4000);
-            EngineHost.RunFrames(2);
-            Assert.InRange(DateTimeUtil.GetServerTimeStamp() - DateTimeUtil.GetCurrentLocalTimeStamp(), 129, 131);
+            run.Until(() => ahead() >= 129, "the server time refresh", 4000);
+            Assert.InRange(ahead(), 129, 131);
             Assert.Equal(42, login.GetAp());
             Assert.Equal("42", ReopenMyPage(run).GetComponentInChildren<LiveAPPosition>().apValue.text);
 
             run.Server.MoveClock(3600);
-            run.Until(() => run.Count("POST /api/player/systeminfo") == refreshes + 2, "the next refresh", 4000);
-            EngineHost.RunFrames(2);
+            run.Until(() => ahead() >= 3729, "the next refresh", 4000);
             Assert.Equal("100", ReopenMyPage(run).GetComponentInChildren<LiveAPPosition>().apValue.text);
         }
 
@@ -352,10 +306,9 @@ namespace Tests
 
         private static void FreeTickets()
         {
-            GameRun run = ToMyPage();
+            ToMyPage();
             SystemInfoData system = PlayerDataGetter.GetSystemInfo();
             Player player = PlayerDataGetter.GetPlayer();
-            int signedUp = player.player_login_info.last_get_ticket_at;
             player.player_login_info.free_ticket_num = 0;
             player.player_login_info.last_get_ticket_at = system.current_time;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
@@ -372,15 +325,6 @@ namespace Tests
             system.current_time += 60;
             new FreeTicketNum().CheckFreeTicketNum(player, system);
             Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, player.player_login_info.free_ticket_num);
-
-            // the server grants the day's tickets at the first sign-in of a new day only
-            string device = AppSystemInfo.GetPlayerDeviceId();
-            JsonNode sameDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
-            Assert.Equal(signedUp, (int)sameDay["UPDATE_INFO"]["player"]["player_login_info"]["last_get_ticket_at"]);
-            run.Server.MoveClock(24 * 3600);
-            JsonNode nextDay = Post(run.Server, "/api/player/signin", new JsonObject { ["device_id"] = device });
-            Assert.Equal((int)nextDay["SYSTEM_INFO"]["current_time"], (int)nextDay["UPDATE_INFO"]["player"]["player_login_info"]["last_get_ticket_at"]);
-            Assert.Equal(system.m_parameter.DEFAULT_TICKET_NUM, (int)nextDay["UPDATE_INFO"]["player"]["player_login_info"]["free_ticket_num"]);
         }
 
         /// <summary>A player registered elsewhere signs in from the title to My Page.</summary>

@@ -53,7 +53,7 @@ namespace GameServer
             string[] eventRow = events.FindRow("id", eventId.ToString());
             if (eventRow == null)
             {
-                return Replies.Error(master, "unknown_event", "no m_event row has this id");
+                return EventRefusal(path, body, eventId, player, "unknown_event", "no m_event row has this id");
             }
             if (path == "/api/rank/event")
             {
@@ -78,7 +78,7 @@ namespace GameServer
             }
             if (current == null)
             {
-                return Replies.Error(master, "not_entered", "the player has not entered this event");
+                return EventRefusal(path, body, eventId, player, "not_entered", "the player has not entered this event");
             }
             switch (path)
             {
@@ -94,6 +94,26 @@ namespace GameServer
                     return EventGuestList(eventId, player);
                 default:
                     return EventBattle(eventId, Int(body, "guest_player_id"), player, current);
+            }
+        }
+
+        /// <summary>
+        /// The refusal of a shared check (no such event, not entered): in is_error, with what the route's logic reads either way,
+        /// where that logic reads it (event start, jacket edit, live battle, ranking); a fault for the others, whose logic reads none.
+        /// </summary>
+        private JsonObject EventRefusal(string path, JsonObject body, int eventId, PlayerRecord player, string code, string reason)
+        {
+            switch (path)
+            {
+                case "/api/rank/event":
+                    return Replies.Refusal(EventRanking(eventId, Int(body, "pageNo"), player));
+                case "/api/live/event_pk":
+                    return BattleRefusal(eventId, player);
+                case "/api/scenario/event_start":
+                case "/api/jacket/event_edit":
+                    return Replies.Refusal(EventReply(eventId, player, new JsonObject()));
+                default:
+                    return Replies.Error(master, code, reason);
             }
         }
 
@@ -121,7 +141,8 @@ namespace GameServer
                 }
                 informations.Add(new JsonObject
                 {
-                    ["id"] = players.NewId(),
+                    // The same id at every sign-in (the client keys PlayerPrefs by it): the m_event id.
+                    ["id"] = events.CellInt(row, "id"),
                     ["title"] = events.Cell(row, "title"),
                     ["url"] = string.Empty,
                     ["start_at"] = start - EventBannerMargin,
@@ -181,7 +202,7 @@ namespace GameServer
 
         /// <summary>
         /// Starts the current chapter (one ticket, free ones first, when it is not begun yet) and answers its scenario;
-        /// at a checkpoint answers the checkpoint instead.
+        /// at a checkpoint answers the checkpoint instead. A refusal holds the progress, as a reply does.
         /// </summary>
         private JsonObject EventScenarioStart(int eventId, PlayerRecord player, EventCharacterRecord character)
         {
@@ -198,13 +219,13 @@ namespace GameServer
             string[] chapter = EventChapter(eventId, character.MEventCharacterId, character.ChapterIndex);
             if (chapter == null)
             {
-                return Replies.Error(master, "no_event_chapter", "the event character has no such chapter");
+                return Replies.Refusal(EventReply(eventId, player, apiInfo));
             }
             if (character.ChapterStatus == 0)
             {
                 if (!SpendTicket(player))
                 {
-                    return Replies.Error(master, "ticket_shortage", "no scenario ticket left");
+                    return Replies.Refusal(EventReply(eventId, player, apiInfo));
                 }
                 character.ChapterStatus = 1;
                 character.ScenarioId = master.Get("m_event_chapter").CellInt(chapter, "m_scenario_id");
@@ -283,14 +304,17 @@ namespace GameServer
             }
         }
 
-        /// <summary>Stores the event character's six parts; each must be a material of its slot's type the character has or the player holds.</summary>
+        /// <summary>
+        /// Stores the event character's six parts; each must be a material of its slot's type the character has or the player holds.
+        /// A refusal (the top-level is_error, which the client reads) holds the event characters, as a reply does.
+        /// </summary>
         private JsonObject EventJacketEdit(int eventId, JsonObject body, PlayerRecord player)
         {
             // event_character_id is the id of the player's event character record (the client's EventCharacter.id).
             EventCharacterRecord character = player.EventCharacters.Find(c => c.EventId == eventId && c.Id == Int(body, "event_character_id"));
             if (character == null)
             {
-                return Replies.Error(master, "invalid_event_character", "the player has not entered with this event character");
+                return Replies.Refusal(EventReply(eventId, player, new JsonObject()));
             }
             string[] slots = { "body", "face", "making", "background", "logo", "effect" };
             int[] types = { 5, 4, 3, 6, 1, 2 };
@@ -305,7 +329,7 @@ namespace GameServer
                 bool held = parts[i] == worn[i] || player.Items.Exists(item => item.MJacketMaterialId == parts[i] && item.Num > 0);
                 if (!optional && (row == null || materials.CellInt(row, "type") != types[i] || !held))
                 {
-                    return Replies.Error(master, "invalid_material", "the " + slots[i] + " material is not one the player can wear there");
+                    return Replies.Refusal(EventReply(eventId, player, new JsonObject()));
                 }
             }
             character.SetParts(parts);
@@ -335,13 +359,9 @@ namespace GameServer
         {
             PlayerRecord guest = players.All.FirstOrDefault(p => p.Id == guestId && p != player);
             EventCharacterRecord rival = guest == null ? null : guest.EventCharacters.Find(c => c.EventId == eventId && c.IsCurrent);
-            if (rival == null)
+            if (rival == null || !player.SpendAp(EventBattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
             {
-                return Replies.Error(master, "unknown_guest", "no other player entered in this event has this id");
-            }
-            if (!player.SpendAp(EventBattleAp, master.ParameterInt("MAX_AP_VALUE", 100)))
-            {
-                return Replies.Error(master, "ap_shortage", "not enough AP for an event live");
+                return BattleRefusal(eventId, player);
             }
             bool win = JacketPoint(character) >= JacketPoint(rival);
             int points = win ? 10 : 5;
@@ -361,6 +381,12 @@ namespace GameServer
                 ["get_money"] = money
             };
             return EventReply(eventId, player, apiInfo, new JsonObject { ["player"] = Replies.Player(player) });
+        }
+
+        /// <summary>A refused battle: API_INFO.is_error with the player, the event characters and own ranking, which the client's logic reads either way.</summary>
+        private JsonObject BattleRefusal(int eventId, PlayerRecord player)
+        {
+            return Replies.Refusal(EventReply(eventId, player, new JsonObject(), new JsonObject { ["player"] = Replies.Player(player) }));
         }
 
         /// <summary>The players entered in the event by their event points, in pages of EventRankingPageSize (pageNo from 1).</summary>

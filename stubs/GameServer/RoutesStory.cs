@@ -83,7 +83,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Test setup: the newest player's free tickets (the stand-in has no daily refill).</summary>
+        /// <summary>Test setup: the newest player's free tickets.</summary>
         public void SetFreeTickets(int num)
         {
             lock (apiLock)
@@ -121,7 +121,8 @@ namespace GameServer
 
         /// <summary>
         /// Starts (one ticket: the free ticket first, else a ticket item) or continues the current
-        /// chapter; at a checkpoint it answers the checkpoint and spends nothing.
+        /// chapter; at a checkpoint it answers the checkpoint and spends nothing. Refused for a team
+        /// without a chapter group or chapter.
         /// </summary>
         private JsonObject ScenarioStart(JsonObject body, PlayerRecord player)
         {
@@ -133,7 +134,7 @@ namespace GameServer
             }
             if (progress.CheckPointId != 0)
             {
-                apiInfo["scenario_check_point"] = CheckPoint(progress.CheckPointId);
+                apiInfo["scenario_check_point"] = CheckPoint(progress.CheckPointId, player);
                 return StoryReply(player, apiInfo);
             }
             if (progress.ChapterStatus == 0)
@@ -142,7 +143,7 @@ namespace GameServer
                 {
                     progress.ChapterId = NextChapter(progress.ChapterGroupId, 0);
                 }
-                string[] first = Rows("m_scenario", "m_chapter_id", progress.ChapterId).OrderBy(r => master.Get("m_scenario").CellInt(r, "scenario_index")).FirstOrDefault();
+                string[] first = progress.ChapterGroupId == 0 || progress.ChapterId == 0 ? null : Rows("m_scenario", "m_chapter_id", progress.ChapterId).OrderBy(r => master.Get("m_scenario").CellInt(r, "scenario_index")).FirstOrDefault();
                 if (first == null)
                 {
                     return Replies.Error(master, "no_chapter", "the group has no chapter to read");
@@ -223,7 +224,7 @@ namespace GameServer
                 if (checkPointId != 0)
                 {
                     progress.CheckPointId = checkPointId;
-                    apiInfo["scenario_check_point"] = CheckPoint(checkPointId);
+                    apiInfo["scenario_check_point"] = CheckPoint(checkPointId, player);
                 }
                 else
                 {
@@ -280,7 +281,8 @@ namespace GameServer
         /// <summary>
         /// At the final checkpoint: the ending the main character's favor and the fans reach
         /// (m_ending_condition; the main character as the final checkpoint shows it) and its first
-        /// scenario; during an ending its current scenario; after the true end the secrets.
+        /// scenario, for one ticket as a story start; during an ending its current scenario; after
+        /// the true end the secrets. A refusal holds the player and progress, as a reply does.
         /// </summary>
         private JsonObject EndingStart(JsonObject body, PlayerRecord player)
         {
@@ -294,7 +296,7 @@ namespace GameServer
             {
                 if (progress.CheckPointId != -1)
                 {
-                    return Replies.Error(master, "not_final", "the story is not at its final checkpoint");
+                    return Replies.Refusal(StoryReply(player, apiInfo));
                 }
                 List<CharacterRecord> pair = player.CurrentGroup.Characters;
                 CharacterRecord main = pair.OrderByDescending(c => c.FavorPoint).ThenByDescending(c => c.FanNum).ThenBy(c => c.MCharacterId).First();
@@ -305,9 +307,9 @@ namespace GameServer
                 CsvTable endings = master.Get("m_ending");
                 string[] ending = endings.Rows.FirstOrDefault(r => endings.CellInt(r, "m_character_id") == main.MCharacterId && endings.CellInt(r, "result_type") == resultType);
                 string[] first = EndingChapters(Int(ending, "m_ending", "id")).FirstOrDefault();
-                if (first == null)
+                if (first == null || !SpendTicket(player))
                 {
-                    return Replies.Error(master, "no_ending", "no ending for this result");
+                    return Replies.Refusal(StoryReply(player, apiInfo));
                 }
                 progress.EndingId = Int(ending, "m_ending", "id");
                 progress.CheckPointId = 0;
@@ -356,7 +358,7 @@ namespace GameServer
             return reply;
         }
 
-        /// <summary>Opens a secret of the group's characters after the true end, when its fans and favor or its worn material are there.</summary>
+        /// <summary>Opens a secret of the group's characters after the true end, when its fans and favor or its worn material are there; else refused (API_INFO.is_error).</summary>
         private JsonObject OpenSecret(JsonObject body, PlayerRecord player)
         {
             string[] secret = Row("m_character_secret", Int(body, "m_character_secret_id"));
@@ -367,20 +369,20 @@ namespace GameServer
                     : Wears(character, Int(secret, "m_character_secret", "m_jacket_material_id")));
             if (!open)
             {
-                return Replies.Error(master, "secret_locked", "the secret's condition is not met");
+                return Refused();
             }
             player.OpenedSecrets.Add(Int(secret, "m_character_secret", "id"));
             return StoryReply(player, new JsonObject());
         }
 
-        /// <summary>A group whose story reached the true end starts it again from its first chapter group.</summary>
+        /// <summary>A group whose story reached the true end starts it again from its first chapter group. A refusal holds the player, groups, progress and saves, as a reply does.</summary>
         private JsonObject ResetProgress(JsonObject body, PlayerRecord player)
         {
             int groupId = Int(body, "player_character_group_id");
             GroupRecord group = player.Groups.Find(g => g.Id == groupId);
             if (group == null || ProgressOf(player, groupId).EndingId != TrueEnd)
             {
-                return Replies.Error(master, "invalid_group", "only a group at its true end is reset");
+                return Replies.Refusal(StoryReply(player, new JsonObject(), true));
             }
             ProgressRecord fresh = FreshProgress(group);
             if (groupId == player.CurrentGroupId)
@@ -395,36 +397,37 @@ namespace GameServer
             return StoryReply(player, new JsonObject(), true);
         }
 
+        /// <summary>Another group of the player becomes the current one. A refusal holds the player and progress, as a reply does.</summary>
         private JsonObject SwitchGroup(JsonObject body, PlayerRecord player)
         {
             GroupRecord group = player.Groups.Find(g => g.Id == Int(body, "player_character_group_id"));
             if (group == null || group.Id == player.CurrentGroupId)
             {
-                return Replies.Error(master, "invalid_group", "not another group of the player");
+                return Replies.Refusal(StoryReply(player, new JsonObject()));
             }
             MakeCurrent(player, group);
             return StoryReply(player, new JsonObject());
         }
 
-        /// <summary>Team-slot items (item_type 12) give as many empty save slots, up to MAX_CHARACTER_GROUP_NUM.</summary>
+        /// <summary>
+        /// Team-slot items (item_type 12) give as many empty save slots, up to MAX_CHARACTER_GROUP_NUM.
+        /// Refused or not, the reply holds the items and the save slots.
+        /// </summary>
         private JsonObject AddGroupSpace(JsonObject body, PlayerRecord player)
         {
             int num = Int(body, "num");
             ItemRecord item = player.Items.Find(i => i.ItemType == TeamSlotItem);
-            if (Int(body, "item_type") != TeamSlotItem || num <= 0 || item == null || player.Saves.Count + num > master.ParameterInt("MAX_CHARACTER_GROUP_NUM", 0)
-                || !player.SpendItem(TeamSlotItem, item.MItemId, 0, num))
-            {
-                return Replies.Error(master, "item_shortage", "no team-slot item or no room for another team");
-            }
-            for (int i = 0; i < num; i++)
+            bool refused = Int(body, "item_type") != TeamSlotItem || num <= 0 || item == null || player.Saves.Count + num > master.ParameterInt("MAX_CHARACTER_GROUP_NUM", 0)
+                || !player.SpendItem(TeamSlotItem, item.MItemId, 0, num);
+            for (int i = 0; !refused && i < num; i++)
             {
                 player.Saves.Add(new SaveRecord { Id = players.NewId(), SaveIndex = player.Saves.Max(s => s.SaveIndex) + 1 });
             }
             JsonObject updateInfo = new JsonObject { ["player_item_list"] = Replies.Items(player), ["player_save_list"] = SaveList(player) };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = refused }, updateInfo);
         }
 
-        /// <summary>A new group of two characters in an empty save slot; it becomes the current group.</summary>
+        /// <summary>A new group of two characters in an empty save slot; it becomes the current group. A refusal holds the player, groups, progress and saves, as a reply does.</summary>
         private JsonObject CreateGroup(JsonObject body, PlayerRecord player)
         {
             SaveRecord save = player.Saves.Find(s => s.Id == Int(body, "player_save_id"));
@@ -433,7 +436,7 @@ namespace GameServer
             CsvTable characters = master.Get("m_character");
             if (save == null || save.GroupId != 0 || id1 == id2 || characters.FindRow("id", id1.ToString()) == null || characters.FindRow("id", id2.ToString()) == null)
             {
-                return Replies.Error(master, "invalid_group", "an empty save slot and two different characters are needed");
+                return Replies.Refusal(StoryReply(player, new JsonObject(), true));
             }
             GroupRecord group = players.NewGroup(master, id1, id2);
             player.Groups.Add(group);
@@ -442,21 +445,24 @@ namespace GameServer
             return StoryReply(player, new JsonObject(), true);
         }
 
-        /// <summary>Favor items (item_type 13): each adds its m_item value as a share of 100 (0.1: 10 points, as the client shows it) to the character's favor, up to MAX_FAVOR_POINT.</summary>
+        /// <summary>
+        /// Favor items (item_type 13): each adds its m_item value as a share of 100 (0.1: 10 points, as the client shows it) to the character's favor, up to MAX_FAVOR_POINT.
+        /// Refused or not, the reply holds the groups and the items.
+        /// </summary>
         private JsonObject AddFavor(JsonObject body, PlayerRecord player)
         {
             int num = Int(body, "num");
             CharacterRecord character = player.CurrentGroup.Characters.Find(c => c.Id == Int(body, "player_character_id"));
             ItemRecord item = player.Items.Find(i => i.ItemType == FavorItem);
-            if (Int(body, "item_type") != FavorItem || num <= 0 || character == null || item == null || !player.SpendItem(FavorItem, item.MItemId, 0, num))
+            bool refused = Int(body, "item_type") != FavorItem || num <= 0 || character == null || item == null || !player.SpendItem(FavorItem, item.MItemId, 0, num);
+            if (!refused)
             {
-                return Replies.Error(master, "item_shortage", "no favor item or no such character");
+                double value;
+                double.TryParse(Cell(Row("m_item", item.MItemId), "m_item", "value"), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+                AddFavorPoint(character, (int)Math.Round(value * 100) * num);
             }
-            double value;
-            double.TryParse(Cell(Row("m_item", item.MItemId), "m_item", "value"), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-            AddFavorPoint(character, (int)Math.Round(value * 100) * num);
             JsonObject updateInfo = new JsonObject { ["player_character_group_list"] = Groups(player), ["player_item_list"] = Replies.Items(player) };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return Replies.Envelope(master, new JsonObject { ["is_error"] = refused }, updateInfo);
         }
 
         /// <summary>Ticket items (item_type 7, counted in ticket_num): num of them add their m_item value each to the free tickets.</summary>
@@ -465,11 +471,10 @@ namespace GameServer
             ItemRecord item = player.Items.Find(i => i.ItemType == TicketItem);
             if (item == null || num <= 0 || !SpendTicketItem(player, num))
             {
-                return Replies.Error(master, "item_shortage", "not enough recovery items");
+                return RecoverReply(player, true);
             }
             player.FreeTicketNum += Int(Row("m_item", item.MItemId), "m_item", "value") * num;
-            JsonObject updateInfo = new JsonObject { ["player"] = Replies.Player(player), ["player_item_list"] = Replies.Items(player) };
-            return Replies.Envelope(master, new JsonObject { ["is_error"] = false }, updateInfo);
+            return RecoverReply(player, false);
         }
 
         /// <summary>Spends one scenario ticket, the free ticket first, then a ticket item; false when none is left.</summary>
@@ -652,13 +657,16 @@ namespace GameServer
             return list;
         }
 
-        /// <summary>The checkpoint as the client reads it; -1 (the final one) has no row.</summary>
-        private JsonObject CheckPoint(int checkPointId)
+        /// <summary>The checkpoint as the client reads it, its success text once the player passes it; -1 (the final one) has no row.</summary>
+        private JsonObject CheckPoint(int checkPointId, PlayerRecord player)
         {
             string[] row = Row("m_check_point", checkPointId);
+            int fanNum = Int(row, "m_check_point", "fan_num");
+            bool passed = fanNum > 0 && player.CurrentGroup.Characters.Sum(c => c.FanNum) >= fanNum;
             JsonArray keys = new JsonArray();
             foreach (string[] key in Rows("m_check_point_key_material", "m_check_point_id", checkPointId))
             {
+                passed |= fanNum == 0 && player.CurrentGroup.Characters.Exists(c => Wears(c, Int(key, "m_check_point_key_material", "m_jacket_material_id")));
                 keys.Add(new JsonObject
                 {
                     ["m_check_point_key_material_id"] = Int(key, "m_check_point_key_material", "id"),
@@ -670,8 +678,8 @@ namespace GameServer
             return new JsonObject
             {
                 ["m_check_point_id"] = checkPointId,
-                ["fan_num"] = Int(row, "m_check_point", "fan_num"),
-                ["description"] = Cell(row, "m_check_point", "description_fail") ?? string.Empty,
+                ["fan_num"] = fanNum,
+                ["description"] = Cell(row, "m_check_point", passed ? "description_success" : "description_fail") ?? string.Empty,
                 ["m_check_point_key_material_list"] = keys,
                 ["point"] = 0,
                 ["m_event_check_point_id"] = 0
