@@ -57,10 +57,10 @@ namespace Tests
             return UnityEngine.Object.FindObjectOfType<T>();
         }
 
-        /// <summary>A tap as the event system makes it: nothing on an inactive, disabled or non-interactable button.</summary>
-        public static void Tap(Button button)
+        /// <summary>A tap as the event system makes it: nothing on an inactive, disabled or non-interactable button or toggle.</summary>
+        public static void Tap(IPointerClickHandler control)
         {
-            button.OnPointerClick(new PointerEventData(EventSystem.current));
+            control.OnPointerClick(new PointerEventData(EventSystem.current));
         }
 
         /// <summary>The title after the 4 s prompt: its StartTop is shown.</summary>

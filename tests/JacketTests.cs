@@ -13,10 +13,12 @@ using Game.Main.Item;
 using Game.Main.Jacket;
 using Game.Main.StoryPage;
 using Game.Main.MyPage;
+using Game.Main.Present;
 using Game.Util;
 using GameServer;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -324,10 +326,10 @@ namespace Tests
             return SceneConstant.sceneContainer.pageContainer.FindChild("AlbumDetail").GetComponent<AlbumDetails>();
         }
 
-        /// <summary>The album tab's toggle turned on, as its TabButton hands it to the page.</summary>
+        /// <summary>The album tab's toggle tapped in its tab row (the row MyPage.cs:462 names).</summary>
         private static void AlbumTab(AlbumDetails details, string name)
         {
-            details.transform.FindChild("Content/Middle/TitleContainer/TabButtonGroup/" + name).GetComponent<TabButton>().ToggleOnValueChangedHandler(true);
+            GameRun.Tap(details.transform.FindChild("Content/Middle/TitleContainer/TabButtonGroup/" + name).GetComponent<Toggle>());
             EngineHost.RunFrames(5);
         }
 
@@ -346,10 +348,10 @@ namespace Tests
             return edit;
         }
 
-        /// <summary>The tab's toggle turned on, as its TabButton hands it to the page.</summary>
+        /// <summary>The tab's toggle tapped in its tab row (the row ShopJacketGachaBuySuccessDlg.cs:142 names).</summary>
         private static void Tab(JacketEdit edit, string name)
         {
-            edit.transform.Find(name).GetComponent<TabButton>().ToggleOnValueChangedHandler(true);
+            GameRun.Tap(edit.transform.Find("Right/JacketContainer/TabButtonGroup/" + name).GetComponent<Toggle>());
             EngineHost.RunFrames(5);
         }
 
@@ -380,10 +382,7 @@ namespace Tests
             EngineHost.RunFrames(10);
             MyPage page = GameRun.Find<MyPage>();
             EngineHost.RunFrames(2);
-            GameRun.Tap(page.cameraButton);
-            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
-            run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the snapshot");
-            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            Snapshot(run, page);
             Assert.Single(PlayerDataGetter.GetPlayerAlbumJacketSaveDictionary());
 
             AlbumDetails details = OpenAlbumDetails(run);
@@ -396,6 +395,37 @@ namespace Tests
             Assert.Empty(PlayerDataGetter.GetPlayerAlbumJacketSaveDictionary());
             EngineHost.RunFrames(5);
             Assert.Empty(details.tabContainer.GetComponentsInChildren<JacketPicture>().Where(p => p.gameObject.activeInHierarchy));
+        }
+
+        [Fact]
+        public void A_camera_over_the_limit_arranges_the_snapshots_on_the_albums_jacket_tab() => Isolated.Run(typeof(JacketTests), nameof(ArrangeSnapshots));
+
+        private static void ArrangeSnapshots()
+        {
+            GameRun run = SignedIn(GameRun.Start());
+            EngineHost.RunFrames(10);
+            MyPage page = GameRun.Find<MyPage>();
+            int limit = PlayerDataGetter.GetPlayerJacketLimit().jacket_save_limit_num;
+            for (int i = 0; i < limit; i++)
+            {
+                Snapshot(run, page);
+            }
+            GameRun.Tap(page.cameraButton);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            GameRun.Tap(GameRun.Find<PackageFull>().setBtn);
+            EngineHost.RunFrames(5);
+            AlbumDetails details = GameRun.Find<AlbumDetails>();
+            Assert.Equal(limit, details.tabContainer.GetComponentsInChildren<JacketPicture>().Count(p => p.gameObject.activeInHierarchy));
+            Assert.Equal(limit, run.Count("POST /api/jacketsnap/add"));
+        }
+
+        /// <summary>My Page's camera: the jacket saved to the album.</summary>
+        private static void Snapshot(GameRun run, MyPage page)
+        {
+            GameRun.Tap(page.cameraButton);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => GameRun.Popup() != null && GameRun.Popup().textField.text == LanguageJP.SAVE_COMPLETE, "the snapshot");
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
         }
     }
 }

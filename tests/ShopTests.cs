@@ -2,11 +2,13 @@ using System.Linq;
 using Game.Common.Api.BusinessEntities;
 using Game.Common.Api.Model;
 using Game.Common.Data;
+using Game.Common.GlobalData;
 using Game.Common.Language;
 using Game.Common.Module;
 using Game.Common.Popup;
 using Game.Common.Scene;
 using Game.Main.Gacha;
+using Game.Main.Jacket;
 using Game.Main.MyPage;
 using Game.Main.Shop;
 using Game.StartSplash;
@@ -111,6 +113,15 @@ namespace Tests
             run.Until(() => GameRun.Find<ShopJacketGachaBuySuccessDlg>() != null, "the material bought");
             Assert.Equal(2, BELLocalPlayerData.GetPlayerItemNum(402));
             Assert.Equal("0", SceneConstant.sceneContainer.header.money.text);
+
+            // on to the editor, on the tab of the material bought: the scene tab's backgrounds
+            EngineHost.RunFrames(1);
+            GameRun.Tap(GameRun.Find<ShopJacketGachaBuySuccessDlg>().goToJacketBtn);
+            EngineHost.RunFrames(5);
+            JacketEdit edit = GameRun.Find<JacketEdit>();
+            Assert.NotNull(edit.tabContainer.GetComponentInChildren<ScenePage>());
+            Assert.Equal(ItemType.background, edit.itemType);
+            Assert.Null(GameRun.Find<ShopJacketDlg>());
         }
 
         [Fact]

@@ -13,10 +13,11 @@ namespace GameServer
 {
     internal sealed class AssetFiles
     {
-        // Art bundles the client fetches on demand; they are listed but carry no assets here.
+        // Art bundles the client fetches on demand; they are listed but carry no assets here. body00 is
+        // where the client looks for a body it has no name for (AssetBundleSpriteSetter.getBodyAssetBundleName).
         private static readonly string[] ArtBundles =
         {
-            "body", "face", "make", "background", "effect", "logo", "album", "newsEvent",
+            "body", "body00", "face", "make", "background", "effect", "logo", "album", "newsEvent",
             "secret", "gacha", "eventCharacter", "live"
         };
 

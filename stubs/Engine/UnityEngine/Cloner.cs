@@ -169,6 +169,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name, false);
             copy.placeholder = source.placeholder;
             copy.prefabRoot = source.prefabRoot;
+            copy.toggleHandler = source.toggleHandler;
             copy.SetActiveRaw(source.activeSelf);
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -25,6 +25,10 @@ namespace UnityEngine
         internal bool filled;
         internal bool prefabRoot;
 
+        // The method (of a behaviour on this part) that the real prefab's Toggle here calls with its new
+        // value: a tab toggle hands it to its TabButton (Resources.TabToggles).
+        internal string toggleHandler;
+
         public GameObject() : this("New Game Object")
         {
         }

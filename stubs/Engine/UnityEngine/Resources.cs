@@ -3,7 +3,7 @@
 // Texture, Texture2D, AudioClip, Material) is a blank placeholder. Anything else is a blank placeholder
 // prefab: a GameObject named as the path's last part, carrying the game's MonoBehaviour of that name
 // (if any; a few prefabs carry one of another name, as the game's code shows) with its serialized Unity-object fields filled with blank children
-// (a few of them named, hidden or carrying a behaviour as the game's code shows). Assets are cached by
+// (a few of them named, hidden, carrying a behaviour or wired as a tab as the game's code shows). Assets are cached by
 // path; prefabs are not live (Instantiate makes live copies).
 using System;
 using System.Collections.Generic;
@@ -47,7 +47,18 @@ namespace UnityEngine
         {
             { "JacketEdit.tabContainer", "TabContainer" }, { "AlbumDetails.tabContainer", "TabContainer" }, // TutorialMain.cs:727, ItemUseCommonDlg.cs:312
             { "CardPage.grid", "LayoutGroup" }, // TutorialMain.cs:727 takes a thumb from ".../LayoutGroup", CardPage.cs:437 from grid
-            { "Live.customerJacketImageParent", "LayOut" } // TutorialMain.cs:1022 takes a guest's jacket from "Live/Bottom/LayOut", Live.cs:279 puts them there
+            { "Live.customerJacketImageParent", "LayOut" }, // TutorialMain.cs:1022 takes a guest's jacket from "Live/Bottom/LayOut", Live.cs:279 puts them there
+            { "TryOnDlg.personABtn", "PersonA_Btn" }, { "TryOnDlg.personBBtn", "PersonB_Btn" }, { "TryOnDlg.bothPersonBtn", "BothPerson_Btn" } // TryOnDlg.cs:757, 800, 841
+        };
+
+        // Tab toggles that the real prefab hands on to a TabButton: the parts of a tab row (by the
+        // row's name) and a behaviour's toggle parts carry one, and their Toggle calls its handler
+        // when its value changes.
+        private static readonly Dictionary<string, string> TabToggles = new Dictionary<string, string>
+        {
+            { "TabButtonGroup", "ToggleOnValueChangedHandler" }, // MyPage.cs:462, EventMyPage.cs:320, ShopJacketGachaBuySuccessDlg.cs:142, TutorialMain.cs:848
+            { "TryOnDlg.personABtn", "ButtonOnValueChangedHandler" }, { "TryOnDlg.personBBtn", "ButtonOnValueChangedHandler" }, // TryOnDlg.cs:152-179
+            { "TryOnDlg.bothPersonBtn", "ButtonOnValueChangedHandler" }
         };
 
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -308,12 +319,22 @@ namespace UnityEngine
                     {
                         Carry(partObject, behaviourName, depth + 1);
                     }
+                    if (TabToggles.TryGetValue(part, out string handler))
+                    {
+                        TabToggle(partObject, handler, depth + 1);
+                    }
                     if (Array.IndexOf(HiddenParts, part) >= 0)
                     {
                         partObject.SetActiveRaw(false);
                     }
                 }
             }
+        }
+
+        private static void TabToggle(GameObject part, string handler, int depth)
+        {
+            Carry(part, "TabButton", depth);
+            part.toggleHandler = handler;
         }
 
         // A child carrying the component; a game behaviour's own fields are filled in turn. A
@@ -366,33 +387,42 @@ namespace UnityEngine
             }
             if (host.live)
             {
-                // The children just filled in join the running scene, then the component wakes.
-                foreach (GameObject g in EngineHost.Subtree(host))
-                {
-                    if (!g.live)
-                    {
-                        g.live = true;
-                        EngineHost.RegisterLive(g);
-                        g.components.ForEach(EngineHost.RegisterComponent);
-                    }
-                }
-                EngineHost.SyncHierarchy(host);
+                JoinScene(host);
             }
             return c;
         }
 
+        // A part made on demand; one in a tab row carries its TabButton, as TabToggles says.
         internal static Transform OnDemandChild(Transform parent, string name)
         {
             GameObject child = new GameObject(name, false);
             child.placeholder = true;
             child.transform.parentInternal = parent;
             parent.children.Add(child.transform);
+            if (TabToggles.TryGetValue(parent.name, out string handler))
+            {
+                TabToggle(child, handler, 1);
+            }
             if (parent.gameObject.live)
             {
-                child.live = true;
-                EngineHost.RegisterLive(child);
+                JoinScene(child);
             }
             return child.transform;
+        }
+
+        // Parts just made in a live object join the running scene, then their components wake.
+        private static void JoinScene(GameObject host)
+        {
+            foreach (GameObject g in EngineHost.Subtree(host))
+            {
+                if (!g.live)
+                {
+                    g.live = true;
+                    EngineHost.RegisterLive(g);
+                    g.components.ForEach(EngineHost.RegisterComponent);
+                }
+            }
+            EngineHost.SyncHierarchy(host);
         }
 
         // The type itself when it can be made, else the first non-abstract subclass (engine types

@@ -115,6 +115,11 @@ namespace UnityEngine
             {
                 return from.parentInternal == null ? null : FindPath(from.parentInternal, parts, index + 1);
             }
+            // An empty step ("a/") stays where it is: ShopJacketGachaBuySuccessDlg.cs:147 finds the tab container so.
+            if (parts[index].Length == 0)
+            {
+                return FindPath(from, parts, index + 1);
+            }
             // A placeholder lacks the real prefab's layout parts: where a part that the game filled
             // inside it is named as a step, the walk goes on there, whatever it finds; a step it
             // lacks is made on demand.

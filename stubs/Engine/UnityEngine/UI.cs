@@ -181,7 +181,7 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        // Setting a different value raises onValueChanged.
+        // Setting a different value calls the part's toggleHandler, then raises onValueChanged.
         public bool isOn
         {
             get { return m_IsOn; }
@@ -192,6 +192,11 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                // The real prefab's own listener first, as Unity calls persistent listeners first.
+                if (gameObject.toggleHandler != null)
+                {
+                    Messages.SendToObject(gameObject, gameObject.toggleHandler, value, false);
+                }
                 onValueChanged.Invoke(value);
             }
         }
