@@ -58,6 +58,7 @@ namespace Tests
             GameRun.Tap(GameRun.Find<GachaAnim>().button);
             GachaGet get = GameRun.Find<GachaGet>();
             Assert.Equal("星空", get.itemTitle.text);
+            Assert.False(get.newGetImage.gameObject.activeSelf);
             // the new player's own and the one drawn
             Assert.Equal(2, BELLocalPlayerData.GetPlayerItemNum(402));
             Assert.Null(BELLocalPlayerData.GetPlayerItemByType(9));

@@ -42,7 +42,24 @@ namespace UnityEngine
         {
             { "MyPage.jacketImageGameObject", "PlayerJacketImage" } // MyPage.cs:416 copies the jacket that PlayerJacketImage draws there
         };
-        private static readonly string[] HiddenParts = { "ScenarioContainer.scenarioSelection" }; // ScenarioContainer.cs:191 shows it in Choose
+        // Parts that the game only ever shows, for some results, and never hides: the real prefab keeps them hidden.
+        private static readonly string[] HiddenParts =
+        {
+            "ScenarioContainer.scenarioSelection", // ScenarioContainer.cs:191 shows it in Choose
+            "StartBumper.startTop", "ConfirmDlg.CloseBtn", // StartBumper.cs:60, ChangeNameDlg.cs:124, NameEntry.cs:245
+            "GachaGet.newGetImage", "GachaGet.rareGetImage", "GachaGet.onlySuitImage", "GachaGet.effectImage", // GachaGet.cs:195, 165, 171, 145, 187
+            "GachaCollectionItemDetail.onlySuitImage", "LoginBonusItemScript.bonusGet", // GachaCollectionItemDetail.cs:91, LoginBonusItemScript.cs:84, 126
+            "CharacterMessage.taiga", "CharacterMessage.touma", "CharacterMessage.kanato", "CharacterMessage.yu", // CharacterMessage.cs:38-47
+            "AlbumDlg.content", "AlbumThumb.icon", "PhotoViewThumb.voice", "SecretScenario.noneSecretText", // AlbumDlg.cs:66, AlbumThumb.cs:89, PhotoView.cs:42, SecretScenario.cs:116
+            "JacketAchieveCheckPoint.onlyIcon", "JacketBuyConfirm.onlyIcon", "JacketCheckMaterialThumb.onlyIcon", // JacketAchieveCheckPoint.cs:102, JacketBuyConfirm.cs:123, JacketCheckMaterialThumb.cs:116
+            "JacketMakingThumb1.speclialIcon", "ShopPersonThumb.icon_only", "ShopPersonBuyConfirm.onlySuit", // JacketMakingThumb1.cs:267, ShopPersonThumb.cs:91, ShopPersonBuyConfirm.cs:127
+            "ShopJacketGachaBuySuccessDlg.goToJacketBtn", "ShopJacketGachaBuySuccessDlg.goToGachaBtn", // ShopPersonThumb.cs:157, TryOnDlg.cs:919, ItemBuyThumb.cs:110, TicketBuyThumb.cs:122
+            "TryOnDlg.personAPTAdd", "TryOnDlg.personBPTAdd", "TryOnDlg.notActive", // TryOnDlg.cs:335-659, 142
+            "ItemUseCommonDlg.notActive", "TicketRecoverPopup.notActive", "LiveVSConfirm.closeNotActive", // ItemUseCommonDlg.cs:83, 114, TicketRecoverPopup.cs:74, LiveVSConfirm.cs:57
+            "Live.MaxIcon", "LiveResult.MaxIcon", "LiveResult.toShop", // Live.cs:405, LiveResult.cs:368, 222
+            "EventLive.MaxIcon", "EventLiveResult.MaxIcon", "EventLiveResult.toShop", // EventLive.cs:272, EventLiveResult.cs:235, 155
+            "EventNormalCheckPoint.NotAchieve", "EventFinalCheckPoint.readBtn" // EventNormalCheckPoint.cs:68, EventFinalCheckPoint.cs:144, 164
+        };
         private static readonly Dictionary<string, string> PartNames = new Dictionary<string, string>
         {
             { "JacketEdit.tabContainer", "TabContainer" }, { "AlbumDetails.tabContainer", "TabContainer" }, // TutorialMain.cs:727, ItemUseCommonDlg.cs:312
