@@ -7,6 +7,7 @@ using Game.Common.Scene;
 using Game.Main.Menu;
 using Game.StartSplash;
 using Game.Util;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,22 @@ namespace Tests
             GameRun.Tap(GameRun.Find<StartBumper>().startButton);
             run.Until(() => Application.loadedLevel == (int)SceneEnum.Main, "the moved player's main scene");
             Assert.Equal("sora", PlayerDataGetter.GetPlayer().first_name);
+            Isolated.Run(typeof(AccountTests), nameof(OldDevice), run.Server, oldDevice);
+        }
+
+        /// <summary>The old device after the takeover: its start is sent back to the title (system code 208).</summary>
+        private static void OldDevice(GameServerStandIn server, string deviceId)
+        {
+            GameRun run = GameRun.Start(server);
+            AppSystemInfo.PlayerDeviceOveride(deviceId);
+            run.ToTitle();
+            StartBumper title = GameRun.Find<StartBumper>();
+            GameRun.Tap(title.startButton);
+            run.Until(() => GameRun.Popup() != null, "the old device's answer");
+            Assert.Equal(LanguageJP.MIGRATION_CONTENT, GameRun.Popup().textField.text);
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => title == null && GameRun.Find<StartTop>() != null, "the title again");
+            Assert.NotEqual((int)SceneEnum.Main, Application.loadedLevel);
         }
 
         private static string Migrate(GameRun run, int code, string password)

@@ -173,6 +173,7 @@ namespace GameServer
     {
         private readonly List<PlayerRecord> players = new List<PlayerRecord>();
         private readonly Random random = new Random();
+        private readonly HashSet<string> movedDeviceIds = new HashSet<string>();
         private int nextId = 1;
 
         /// <summary>Seconds the stand-in's clock runs ahead of the real one (GameServerStandIn.MoveClock).</summary>
@@ -297,6 +298,19 @@ namespace GameServer
                 player = players.Find(p => p.Uuid == uuid);
             }
             return player;
+        }
+
+        /// <summary>The player moves to a new device id; the old one is kept as moved.</summary>
+        public void MoveDevice(PlayerRecord player)
+        {
+            movedDeviceIds.Add(player.DeviceId);
+            player.DeviceId = NewDeviceId();
+        }
+
+        /// <summary>Whether the device id is one whose player moved to another device.</summary>
+        public bool Moved(string deviceId)
+        {
+            return movedDeviceIds.Contains(deviceId);
         }
 
         public PlayerRecord ByMigration(int migrationCode, string password)
