@@ -54,7 +54,11 @@ namespace Tests
             bonus.BonusBtnConfirm();
             run.Until(() => GameRun.Find<LoginBonusDlgScript>() != null && GameRun.Find<LoginBonusDlgScript>().isCanClick, "the month's bonus calendar");
             LoginBonusDlgScript calendar = GameRun.Find<LoginBonusDlgScript>();
-            Assert.Equal(7, calendar.grid.GetComponentsInChildren<LoginBonusItemScript>().Length);
+            LoginBonusItemScript[] days = calendar.grid.GetComponentsInChildren<LoginBonusItemScript>().OrderBy(d => d.name).ToArray();
+            Assert.Equal(7, days.Length);
+            // the days in login_num order: the first is day 1's ticket, the one claimed today and the only one stamped
+            Assert.Equal("Logbo_item_ticket", days[0].bonusitem.sprite.name);
+            Assert.Equal(new[] { true, false, false, false, false, false, false }, days.Select(d => d.bonusGet.gameObject.activeSelf));
             GameRun.Tap(calendar.closeBtn);
             EngineHost.RunFrames(2);
             Assert.Null(GameRun.Find<LoginBonusDlgScript>());

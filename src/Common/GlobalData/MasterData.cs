@@ -259,6 +259,7 @@ namespace Game.Common.GlobalData
 				if (mLoginBonusDetai.m_login_bonus_id == loginBonusID)
 					loginBonusDetailList.Add(mLoginBonusDetai);
 			}
+			loginBonusDetailList.Sort((a, b) => a.login_num.CompareTo(b.login_num));
 			return loginBonusDetailList;
 		}
 		public static MReward GetReward(int id)
