@@ -17,7 +17,6 @@ using Game.StartSplash;
 using GameServer;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
