@@ -50,10 +50,15 @@ namespace Tests
             ScenePage scene = edit.tabContainer.GetComponentInChildren<ScenePage>();
             foreach (UnityEngine.UI.Toggle toggle in new[] { scene.logoToggle, scene.effectToggle })
             {
-                toggle.isOn = true;
+                GameRun.Tap(toggle);
                 EngineHost.RunFrames(2);
                 Wear(ForSale(edit));
             }
+            Assert.Equal(new[] { false, false, true }, new[] { scene.bgToggle, scene.logoToggle, scene.effectToggle }.Select(t => t.isOn));
+            // back to a tab seen before, by one tap: its row turned the scene tab off
+            Tab(edit, "CardB_Btn");
+            Assert.Equal(("CardB_Btn", false), (edit.currentTabName, edit.isCharaA));
+            Assert.NotNull(edit.tabContainer.GetComponentInChildren<CardPage>());
             Tab(edit, "Setting_Btn");
             Assert.NotNull(edit.tabContainer.GetComponentInChildren<SetPage>());
             GameRun.Tap(edit.saveBtn);

@@ -170,6 +170,7 @@ namespace UnityEngine
             copy.placeholder = source.placeholder;
             copy.prefabRoot = source.prefabRoot;
             copy.toggleHandler = source.toggleHandler;
+            copy.toggleRow = source.toggleRow;
             copy.SetActiveRaw(source.activeSelf);
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -29,6 +29,10 @@ namespace UnityEngine
         // value: a tab toggle hands it to its TabButton (Resources.TabToggles).
         internal string toggleHandler;
 
+        // The row of toggles (the real prefab's ToggleGroup) that this part's Toggle belongs to among
+        // its siblings (Resources.ToggleRows).
+        internal string toggleRow;
+
         public GameObject() : this("New Game Object")
         {
         }

@@ -78,6 +78,23 @@ namespace UnityEngine
             { "TryOnDlg.bothPersonBtn", "ButtonOnValueChangedHandler" }
         };
 
+        // Toggles that the real prefab puts in one ToggleGroup, a row among their siblings: the parts
+        // of a tab row (by the row's name) and a behaviour's toggle parts. One turned on turns the
+        // row's others off, and a tap on the one that is on changes nothing; the game's handlers
+        // ignore the false and the tab already current.
+        private static readonly Dictionary<string, string> ToggleRows = new Dictionary<string, string>
+        {
+            { "TabButtonGroup", "tab" }, // JacketEdit.cs:148, AlbumDetails.cs:103, the comment at ShopJacketGachaBuySuccessDlg.cs:145
+            { "TryOnDlg.personABtn", "person" }, { "TryOnDlg.personBBtn", "person" }, { "TryOnDlg.bothPersonBtn", "person" }, // TryOnDlg.cs:152-179
+            { "CardPage.bodyToggle", "kind" }, { "CardPage.faceToggle", "kind" }, { "CardPage.makingToggle", "kind" }, // CardPage.cs:223-297
+            { "ScenePage.effectToggle", "kind" }, { "ScenePage.bgToggle", "kind" }, { "ScenePage.logoToggle", "kind" }, // ScenePage.cs:121-157
+            { "EventCardPage.bodyToggle", "kind" }, { "EventCardPage.faceToggle", "kind" }, { "EventCardPage.makingToggle", "kind" }, // EventCardPage.cs:155-191
+            { "EventScenePage.effectToggle", "kind" }, { "EventScenePage.bgToggle", "kind" }, { "EventScenePage.logoToggle", "kind" }, // EventScenePage.cs:125-152
+            { "CardPage.haveBtn", "sort" }, { "CardPage.jpBtn", "sort" }, { "ScenePage.haveBtn", "sort" }, { "ScenePage.jpBtn", "sort" }, // CardPage.cs:140-170, ScenePage.cs:159-187
+            { "StoragePage.haveBtn", "sort" }, { "StoragePage.jpBtn", "sort" }, { "EventCardPage.haveBtn", "sort" }, { "EventCardPage.jpBtn", "sort" }, // StoragePage.cs:88-110, EventCardPage.cs:123-152
+            { "EventScenePage.haveBtn", "sort" }, { "EventScenePage.jpBtn", "sort" }, { "EventStoragePage.haveBtn", "sort" }, { "EventStoragePage.jpBtn", "sort" } // EventScenePage.cs:154-179, EventStoragePage.cs:77-95
+        };
+
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         private static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type>();
         private static Dictionary<string, List<Type>> behaviourTypes;
@@ -340,6 +357,7 @@ namespace UnityEngine
                     {
                         TabToggle(partObject, handler, depth + 1);
                     }
+                    ToggleRows.TryGetValue(part, out partObject.toggleRow);
                     if (Array.IndexOf(HiddenParts, part) >= 0)
                     {
                         partObject.SetActiveRaw(false);
@@ -409,7 +427,7 @@ namespace UnityEngine
             return c;
         }
 
-        // A part made on demand; one in a tab row carries its TabButton, as TabToggles says.
+        // A part made on demand; one in a tab row carries its TabButton and joins the row, as TabToggles and ToggleRows say.
         internal static Transform OnDemandChild(Transform parent, string name)
         {
             GameObject child = new GameObject(name, false);
@@ -420,6 +438,7 @@ namespace UnityEngine
             {
                 TabToggle(child, handler, 1);
             }
+            ToggleRows.TryGetValue(parent.name, out child.toggleRow);
             if (parent.gameObject.live)
             {
                 JoinScene(child);

@@ -181,7 +181,8 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        // Setting a different value calls the part's toggleHandler, then raises onValueChanged.
+        // Setting a different value calls the part's toggleHandler, then raises onValueChanged. One
+        // turned on in a row first turns the row's others off (Resources.ToggleRows).
         public bool isOn
         {
             get { return m_IsOn; }
@@ -192,6 +193,17 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                if (value && gameObject.toggleRow != null && transform.parent != null)
+                {
+                    foreach (Transform sibling in transform.parent.children.ToArray())
+                    {
+                        Toggle other = sibling.gameObject.components.Find(c => c is Toggle && !c.destroyed) as Toggle;
+                        if (other != null && other != this && sibling.gameObject.toggleRow == gameObject.toggleRow)
+                        {
+                            other.isOn = false;
+                        }
+                    }
+                }
                 // The real prefab's own listener first, as Unity calls persistent listeners first.
                 if (gameObject.toggleHandler != null)
                 {
@@ -201,10 +213,11 @@ namespace UnityEngine.UI
             }
         }
 
-        // A tap flips isOn; an exception thrown by a listener is logged and the frame goes on.
+        // A tap flips isOn, save on a row's toggle that is on; an exception thrown by a listener is
+        // logged and the frame goes on.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive() && IsInteractable() && !(isOn && gameObject.toggleRow != null))
             {
                 try
                 {
