@@ -101,6 +101,14 @@ namespace Tests
             Assert.Equal("100", result.totalMoney.text);
             Assert.Equal("やったね！", result.description.text);
             Assert.Equal(ap - 20, PlayerDataGetter.GetPlayer().player_login_info.GetAp());
+
+            // back on the Live page, its gauge gains a point after a recovery minute
+            result.Back();
+            run.Until(() => GameRun.Find<LiveResult>() == null, "the Live page again");
+            Live live = GameRun.Find<Live>();
+            EngineHost.RunFrames(61 * 60);
+            Assert.Equal((ap - 19).ToString(), live.ApNum.text);
+            Assert.False(live.MaxIcon.gameObject.activeSelf);
         }
 
         [Theory]

@@ -208,8 +208,7 @@ namespace Tests
             run.Until(() => GameRun.Find<ScenarioEngineController>()?.advEngine.ScenarioLabel == "ut_c801_001", "the chapter playing");
             MenuItem(run, LanguageJP.OPTION);
             OptionPopup options = GameRun.Find<OptionPopup>();
-            // the prefab's sliders run from 0 to 100, and their change events call the popup's handlers
-            options.SpeedSlider.maxValue = options.DepthSlider.maxValue = 100;
+            // the prefab's slider change events call the popup's handlers
             EngineHost.RunFrames(2);
             Assert.Equal(50f, options.SpeedSlider.value);
             options.SpeedValueChange(options.SpeedSlider.value = 80);

@@ -60,6 +60,13 @@ namespace UnityEngine
             "EventLive.MaxIcon", "EventLiveResult.MaxIcon", "EventLiveResult.toShop", // EventLive.cs:272, EventLiveResult.cs:235, 155
             "EventNormalCheckPoint.NotAchieve", "EventFinalCheckPoint.readBtn" // EventNormalCheckPoint.cs:68, EventFinalCheckPoint.cs:144, 164
         };
+        // Sliders that the real prefab gives the range 0..100: the AP gauges, filled with 100 minus AP and
+        // read back, and the options' saved 0-100 values.
+        private static readonly string[] PercentSliders =
+        {
+            "Live.Ap", "LiveResult.Ap", "EventLive.Ap", "EventLiveResult.Ap", // Live.cs:89, 391-405, LiveResult.cs:134, 355-368, EventLive.cs:88, 257-269, EventLiveResult.cs:117, 221-232
+            "LiveVSConfirm.slider", "OptionPopup.SpeedSlider", "OptionPopup.DepthSlider" // LiveVSConfirm.cs:74, 90, OptionPopup.cs:26-27
+        };
         private static readonly Dictionary<string, string> PartNames = new Dictionary<string, string>
         {
             { "JacketEdit.tabContainer", "TabContainer" }, { "AlbumDetails.tabContainer", "TabContainer" }, // TutorialMain.cs:727, ItemUseCommonDlg.cs:312
@@ -358,6 +365,10 @@ namespace UnityEngine
                         TabToggle(partObject, handler, depth + 1);
                     }
                     ToggleRows.TryGetValue(part, out partObject.toggleRow);
+                    if (Array.IndexOf(PercentSliders, part) >= 0)
+                    {
+                        ((UI.Slider)value).maxValue = 100;
+                    }
                     if (Array.IndexOf(HiddenParts, part) >= 0)
                     {
                         partObject.SetActiveRaw(false);
