@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Game.Api.Model.PlayerSignIn;
@@ -187,22 +188,46 @@ namespace Tests
 
         private static void MonthTab()
         {
-            // a rival with 100 fans from before this month; the player wins a battle against it: 20 fans this month
+            // a rival with 100 fans from before this month, then ten players more; the player wins a battle against the rival: 20 fans this month
             GameRun run = GameRun.Start();
             Post(run.Server, GameRun.Register(run.Server).deviceId, "/api/player/updatename", "{\"first_name\":\"rin\",\"last_name\":\"aoi\"}");
             run.Server.AddFans(50);
+            for (int i = 0; i < 10; i++)
+            {
+                GameRun.Register(run.Server);
+            }
             GameRun.Tap(ToMyPage(run, device => Battle(run.Server, device, GuestId(run.Server, device))).rankingButton);
             Ranking ranking = Wait<Ranking>(run, "the ranking");
             run.Until(() => ranking.canClick, "the first page");
-            // as a tab button's SendMessageUpwards calls it
+            GameRun.Tap(ranking.nextBtn);
+            run.Until(() => PlayerDataGetter.GetTotalRankingDictionary().Count == 2, "the total list's second page");
+            // as a tab button's SendMessageUpwards calls it: each tab opens on page 1 of its own list
             foreach (var (tab, type, names) in new[] { ("RankingCurrentMonth", RankingDataType.monthlyRankingData, "sora aoi,rin aoi"), ("RankingTotal", RankingDataType.totalRankingData, "rin aoi,sora aoi") })
             {
+                int asked = run.Count("POST /api/rank/list");
                 ranking.SwitchTabHandler(tab);
-                EngineHost.RunFrames(2);
+                run.Until(() => run.Count("POST /api/rank/list") > asked, "page 1 of " + tab + " asked");
+                EngineHost.RunFrames(5);
+                Assert.Equal(Enumerable.Range(1, 7), Ranks(ranking));
                 Assert.Equal(type, ranking.currentRankingDataType);
                 Assert.Equal(tab, ranking.tabContainer.GetChild(0).name);
-                Assert.Equal(names, string.Join(",", ranking.tabContainer.GetComponentsInChildren<RankingThumb>().Select(t => t.palyerName.text)));
+                Assert.StartsWith(names, string.Join(",", ranking.tabContainer.GetComponentsInChildren<RankingThumb>().Select(t => t.palyerName.text)));
+                Assert.Equal((false, true), (ranking.prevBtn.gameObject.activeSelf, ranking.nextBtn.gameObject.activeSelf));
+                if (type == RankingDataType.monthlyRankingData)
+                {
+                    GameRun.Tap(ranking.nextBtn);
+                    run.Until(() => Ranks(ranking).SequenceEqual(new[] { 11, 12 }), "the month list's second page");
+                    Assert.Equal((true, false), (ranking.prevBtn.gameObject.activeSelf, ranking.nextBtn.gameObject.activeSelf));
+                    GameRun.Tap(ranking.prevBtn);
+                    run.Until(() => Ranks(ranking).First() == 1, "the month list's first page again");
+                }
             }
+        }
+
+        /// <summary>The ranks that the open tab shows, in order.</summary>
+        private static IEnumerable<int> Ranks(Ranking ranking)
+        {
+            return ranking.tabContainer.GetComponentsInChildren<RankingThumb>().Select(t => int.Parse(t.rankingNumValue.text));
         }
 
         [Fact]

@@ -194,8 +194,7 @@ namespace Game.Main.Ranking
 		/// the buttons are set again from the new page number.
 		/// </summary>
 		private void PagingRankingListFinish(bool succeed,object obj){
-			RankingTotal rankingTabTotalScript = currentTab.GetComponent <RankingTotal> ();
-			rankingTabTotalScript.LoadData (this);
+			currentTab.SendMessage ("LoadData", this);
 
 			SetPrevNextBtnActive ();
 		}
@@ -208,18 +207,21 @@ namespace Game.Main.Ranking
 			currentTab = GameObjectFactory.Create ("Game/Main/Ranking/Prefab/" + str, tabContainer);
 			currentRankingDataType = str == "RankingCurrentMonth" ? RankingDataType.monthlyRankingData : RankingDataType.totalRankingData;
 			currentTab.SendMessage ("LoadData", this);
+			// Page 1 of that tab's list is then asked for as the next button asks, and shown when it comes.
+			totalPageNum = 0;
+			NextBtnClickHandler ();
 		}
 
 		private void SetPrevNextBtnActive(){
 			// Page 1 has no previous page. The next button shows only while the page number is
-			// below the total page count from the stored data.
+			// below the stored page count of the current tab's list.
 			if (this.totalPageNum == 1) {
 				prevBtn.gameObject.SetActive (false);
 			} else {
 				prevBtn.gameObject.SetActive (true);
 			}
 
-			int totalPage = PlayerDataGetter.GetTotalRankingPage ();
+			int totalPage = currentRankingDataType == RankingDataType.monthlyRankingData ? PlayerDataGetter.GetCurrentMonthRankingPage () : PlayerDataGetter.GetTotalRankingPage ();
 			if (this.totalPageNum < totalPage) {
 				nextBtn.gameObject.SetActive (true);
 			} else {
