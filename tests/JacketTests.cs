@@ -45,6 +45,15 @@ namespace Tests
             Wear(ForSale(edit));
             Tab(edit, "CardB_Btn");
             Wear(ForSale(edit));
+            // the page's kinds, face (which hides the package panel) and make, then back to body by one tap
+            CardPage card = edit.tabContainer.GetComponentInChildren<CardPage>();
+            foreach (UnityEngine.UI.Toggle toggle in new[] { card.faceToggle, card.makingToggle, card.bodyToggle })
+            {
+                GameRun.Tap(toggle);
+                EngineHost.RunFrames(2);
+            }
+            Assert.Equal((ItemType.body, true), (card.itemType, card.gameObject.activeInHierarchy));
+            Assert.Equal(new[] { true, false, false }, new[] { card.bodyToggle, card.faceToggle, card.makingToggle }.Select(t => t.isOn));
             Tab(edit, "Scene_Btn");
             Wear(ForSale(edit));
             ScenePage scene = edit.tabContainer.GetComponentInChildren<ScenePage>();

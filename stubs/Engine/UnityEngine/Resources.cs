@@ -3,7 +3,8 @@
 // Texture, Texture2D, AudioClip, Material) is a blank placeholder. Anything else is a blank placeholder
 // prefab: a GameObject named as the path's last part, carrying the game's MonoBehaviour of that name
 // (if any; a few prefabs carry one of another name, as the game's code shows) with its serialized Unity-object fields filled with blank children
-// (a few of them named, hidden, carrying a behaviour or wired as a tab as the game's code shows). Assets are cached by
+// (a few of them named, hidden, in a panel, carrying a behaviour, wired as a tab, in a row of toggles or with a
+// 0..100 slider, as the game's code shows). Assets are cached by
 // path; prefabs are not live (Instantiate makes live copies).
 using System;
 using System.Collections.Generic;
@@ -59,6 +60,11 @@ namespace UnityEngine
             "Live.MaxIcon", "LiveResult.MaxIcon", "LiveResult.toShop", // Live.cs:405, LiveResult.cs:368, 222
             "EventLive.MaxIcon", "EventLiveResult.MaxIcon", "EventLiveResult.toShop", // EventLive.cs:272, EventLiveResult.cs:235, 155
             "EventNormalCheckPoint.NotAchieve", "EventFinalCheckPoint.readBtn" // EventNormalCheckPoint.cs:68, EventFinalCheckPoint.cs:144, 164
+        };
+        // Parts that sit in a panel of their own, which the game shows and hides through the part's parent.
+        private static readonly Dictionary<string, string> PartPanels = new Dictionary<string, string>
+        {
+            { "CardPage.package", "PackagePanel" }, { "EventCardPage.package", "PackagePanel" } // CardPage.cs:321-327, EventCardPage.cs:241-246
         };
         // Sliders that the real prefab gives the range 0..100: the AP gauges, filled with 100 minus AP and
         // read back, and the options' saved 0-100 values.
@@ -316,20 +322,21 @@ namespace UnityEngine
                 }
                 Type ft = f.FieldType;
                 object value = null;
+                GameObject parent = PartPanels.TryGetValue(part, out string panel) ? Child(host, panel) : host;
                 if (ft == typeof(GameObject))
                 {
-                    value = Child(host, name);
+                    value = Child(parent, name);
                 }
                 else if (typeof(Transform).IsAssignableFrom(ft))
                 {
-                    value = Child(host, name).transform;
+                    value = Child(parent, name).transform;
                 }
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
                     Type concrete = Concrete(ft);
                     if (concrete != null)
                     {
-                        value = ChildWith(host, name, concrete, depth + 1);
+                        value = ChildWith(parent, name, concrete, depth + 1);
                     }
                 }
                 else if (typeof(Object).IsAssignableFrom(ft))
