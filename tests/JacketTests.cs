@@ -45,15 +45,29 @@ namespace Tests
             Wear(ForSale(edit));
             Tab(edit, "CardB_Btn");
             Wear(ForSale(edit));
+            // the page's kinds, face (which hides the package panel) and make, then back to body by one tap
+            CardPage card = edit.tabContainer.GetComponentInChildren<CardPage>();
+            foreach (UnityEngine.UI.Toggle toggle in new[] { card.faceToggle, card.makingToggle, card.bodyToggle })
+            {
+                GameRun.Tap(toggle);
+                EngineHost.RunFrames(2);
+            }
+            Assert.Equal((ItemType.body, true), (card.itemType, card.gameObject.activeInHierarchy));
+            Assert.Equal(new[] { true, false, false }, new[] { card.bodyToggle, card.faceToggle, card.makingToggle }.Select(t => t.isOn));
             Tab(edit, "Scene_Btn");
             Wear(ForSale(edit));
             ScenePage scene = edit.tabContainer.GetComponentInChildren<ScenePage>();
             foreach (UnityEngine.UI.Toggle toggle in new[] { scene.logoToggle, scene.effectToggle })
             {
-                toggle.isOn = true;
+                GameRun.Tap(toggle);
                 EngineHost.RunFrames(2);
                 Wear(ForSale(edit));
             }
+            Assert.Equal(new[] { false, false, true }, new[] { scene.bgToggle, scene.logoToggle, scene.effectToggle }.Select(t => t.isOn));
+            // back to a tab seen before, by one tap: its row turned the scene tab off
+            Tab(edit, "CardB_Btn");
+            Assert.Equal(("CardB_Btn", false), (edit.currentTabName, edit.isCharaA));
+            Assert.NotNull(edit.tabContainer.GetComponentInChildren<CardPage>());
             Tab(edit, "Setting_Btn");
             Assert.NotNull(edit.tabContainer.GetComponentInChildren<SetPage>());
             GameRun.Tap(edit.saveBtn);

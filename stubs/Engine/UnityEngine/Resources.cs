@@ -3,7 +3,8 @@
 // Texture, Texture2D, AudioClip, Material) is a blank placeholder. Anything else is a blank placeholder
 // prefab: a GameObject named as the path's last part, carrying the game's MonoBehaviour of that name
 // (if any; a few prefabs carry one of another name, as the game's code shows) with its serialized Unity-object fields filled with blank children
-// (a few of them named, hidden, carrying a behaviour or wired as a tab as the game's code shows). Assets are cached by
+// (a few of them named, hidden, in a panel, carrying a behaviour, wired as a tab, in a row of toggles or with a
+// 0..100 slider, as the game's code shows). Assets are cached by
 // path; prefabs are not live (Instantiate makes live copies).
 using System;
 using System.Collections.Generic;
@@ -60,6 +61,18 @@ namespace UnityEngine
             "EventLive.MaxIcon", "EventLiveResult.MaxIcon", "EventLiveResult.toShop", // EventLive.cs:272, EventLiveResult.cs:235, 155
             "EventNormalCheckPoint.NotAchieve", "EventFinalCheckPoint.readBtn" // EventNormalCheckPoint.cs:68, EventFinalCheckPoint.cs:144, 164
         };
+        // Parts that sit in a panel of their own, which the game shows and hides through the part's parent.
+        private static readonly Dictionary<string, string> PartPanels = new Dictionary<string, string>
+        {
+            { "CardPage.package", "PackagePanel" }, { "EventCardPage.package", "PackagePanel" } // CardPage.cs:321-327, EventCardPage.cs:241-246
+        };
+        // Sliders that the real prefab gives the range 0..100: the AP gauges, filled with 100 minus AP and
+        // read back, and the options' saved 0-100 values.
+        private static readonly string[] PercentSliders =
+        {
+            "Live.Ap", "LiveResult.Ap", "EventLive.Ap", "EventLiveResult.Ap", // Live.cs:89, 391-405, LiveResult.cs:134, 355-368, EventLive.cs:88, 257-269, EventLiveResult.cs:117, 221-232
+            "LiveVSConfirm.slider", "OptionPopup.SpeedSlider", "OptionPopup.DepthSlider" // LiveVSConfirm.cs:74, 90, OptionPopup.cs:26-27
+        };
         private static readonly Dictionary<string, string> PartNames = new Dictionary<string, string>
         {
             { "JacketEdit.tabContainer", "TabContainer" }, { "AlbumDetails.tabContainer", "TabContainer" }, // TutorialMain.cs:727, ItemUseCommonDlg.cs:312
@@ -76,6 +89,23 @@ namespace UnityEngine
             { "TabButtonGroup", "ToggleOnValueChangedHandler" }, // MyPage.cs:462, EventMyPage.cs:320, ShopJacketGachaBuySuccessDlg.cs:142, TutorialMain.cs:848
             { "TryOnDlg.personABtn", "ButtonOnValueChangedHandler" }, { "TryOnDlg.personBBtn", "ButtonOnValueChangedHandler" }, // TryOnDlg.cs:152-179
             { "TryOnDlg.bothPersonBtn", "ButtonOnValueChangedHandler" }
+        };
+
+        // Toggles that the real prefab puts in one ToggleGroup, a row among their siblings: the parts
+        // of a tab row (by the row's name) and a behaviour's toggle parts. One turned on turns the
+        // row's others off, and a tap on the one that is on changes nothing; the game's handlers
+        // ignore the false and the tab already current.
+        private static readonly Dictionary<string, string> ToggleRows = new Dictionary<string, string>
+        {
+            { "TabButtonGroup", "tab" }, // JacketEdit.cs:148, AlbumDetails.cs:103, the comment at ShopJacketGachaBuySuccessDlg.cs:145
+            { "TryOnDlg.personABtn", "person" }, { "TryOnDlg.personBBtn", "person" }, { "TryOnDlg.bothPersonBtn", "person" }, // TryOnDlg.cs:152-179
+            { "CardPage.bodyToggle", "kind" }, { "CardPage.faceToggle", "kind" }, { "CardPage.makingToggle", "kind" }, // CardPage.cs:223-297
+            { "ScenePage.effectToggle", "kind" }, { "ScenePage.bgToggle", "kind" }, { "ScenePage.logoToggle", "kind" }, // ScenePage.cs:121-157
+            { "EventCardPage.bodyToggle", "kind" }, { "EventCardPage.faceToggle", "kind" }, { "EventCardPage.makingToggle", "kind" }, // EventCardPage.cs:155-191
+            { "EventScenePage.effectToggle", "kind" }, { "EventScenePage.bgToggle", "kind" }, { "EventScenePage.logoToggle", "kind" }, // EventScenePage.cs:125-152
+            { "CardPage.haveBtn", "sort" }, { "CardPage.jpBtn", "sort" }, { "ScenePage.haveBtn", "sort" }, { "ScenePage.jpBtn", "sort" }, // CardPage.cs:140-170, ScenePage.cs:159-187
+            { "StoragePage.haveBtn", "sort" }, { "StoragePage.jpBtn", "sort" }, { "EventCardPage.haveBtn", "sort" }, { "EventCardPage.jpBtn", "sort" }, // StoragePage.cs:88-110, EventCardPage.cs:123-152
+            { "EventScenePage.haveBtn", "sort" }, { "EventScenePage.jpBtn", "sort" }, { "EventStoragePage.haveBtn", "sort" }, { "EventStoragePage.jpBtn", "sort" } // EventScenePage.cs:154-179, EventStoragePage.cs:77-95
         };
 
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -292,20 +322,21 @@ namespace UnityEngine
                 }
                 Type ft = f.FieldType;
                 object value = null;
+                GameObject parent = PartPanels.TryGetValue(part, out string panel) ? Child(host, panel) : host;
                 if (ft == typeof(GameObject))
                 {
-                    value = Child(host, name);
+                    value = Child(parent, name);
                 }
                 else if (typeof(Transform).IsAssignableFrom(ft))
                 {
-                    value = Child(host, name).transform;
+                    value = Child(parent, name).transform;
                 }
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
                     Type concrete = Concrete(ft);
                     if (concrete != null)
                     {
-                        value = ChildWith(host, name, concrete, depth + 1);
+                        value = ChildWith(parent, name, concrete, depth + 1);
                     }
                 }
                 else if (typeof(Object).IsAssignableFrom(ft))
@@ -339,6 +370,11 @@ namespace UnityEngine
                     if (TabToggles.TryGetValue(part, out string handler))
                     {
                         TabToggle(partObject, handler, depth + 1);
+                    }
+                    ToggleRows.TryGetValue(part, out partObject.toggleRow);
+                    if (Array.IndexOf(PercentSliders, part) >= 0)
+                    {
+                        ((UI.Slider)value).maxValue = 100;
                     }
                     if (Array.IndexOf(HiddenParts, part) >= 0)
                     {
@@ -409,7 +445,7 @@ namespace UnityEngine
             return c;
         }
 
-        // A part made on demand; one in a tab row carries its TabButton, as TabToggles says.
+        // A part made on demand; one in a tab row carries its TabButton and joins the row, as TabToggles and ToggleRows say.
         internal static Transform OnDemandChild(Transform parent, string name)
         {
             GameObject child = new GameObject(name, false);
@@ -420,6 +456,7 @@ namespace UnityEngine
             {
                 TabToggle(child, handler, 1);
             }
+            ToggleRows.TryGetValue(parent.name, out child.toggleRow);
             if (parent.gameObject.live)
             {
                 JoinScene(child);
