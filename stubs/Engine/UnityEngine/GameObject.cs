@@ -139,7 +139,7 @@ namespace UnityEngine
             return own != null || !placeholder ? own : (T)(object)Resources.OnDemand(this, typeof(T));
         }
 
-        private T OwnComponent<T>()
+        internal T OwnComponent<T>()
         {
             foreach (Component c in components)
             {

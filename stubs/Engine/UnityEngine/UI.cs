@@ -197,7 +197,7 @@ namespace UnityEngine.UI
                 {
                     foreach (Transform sibling in transform.parent.children.ToArray())
                     {
-                        Toggle other = sibling.gameObject.components.Find(c => c is Toggle && !c.destroyed) as Toggle;
+                        Toggle other = sibling.gameObject.OwnComponent<Toggle>();
                         if (other != null && other != this && sibling.gameObject.toggleRow == gameObject.toggleRow)
                         {
                             other.isOn = false;
