@@ -28,10 +28,10 @@ namespace Game.Common.Api.BusinessEntities
 
 		public override void UpdateLocalDataAndCallDelegateFunction (object obj)
 		{
-			// The player is overwritten before the error flag is looked at, so a failed rename
-			// still replaces local player data.
-			PlayerDataSetter.SetPlayer((obj as BELResponse).UPDATE_INFO.player);
 			BELResponse belRes= ( obj as BELResponse);
+			// The player is only overwritten when the rename succeeded.
+			if (!belRes.API_INFO.is_error)
+				PlayerDataSetter.SetPlayer(belRes.UPDATE_INFO.player);
 			// No null check on functionDel, so the caller must set it before the reply arrives.
 			functionDel ( ! belRes.API_INFO.is_error, obj);   
         }
