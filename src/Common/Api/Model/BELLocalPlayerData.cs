@@ -373,9 +373,11 @@ namespace Game.Common.Api.Model
 				foreach (BELPlayerCharacter belPlayerCharacter in copyGroup.playerCharacterList) {
 					if (belPlayerCharacter.bodySerialNum == 0) {
 						belPlayerCharacter.bodyJacketMaterial = MasterData.GetMJacketMaterial (MasterData.GetMcharacter (belPlayerCharacter.character.id).body_m_jacket_material_id);
-					} else if (belPlayerCharacter.faceSerialNum == 0) {
+					}
+					if (belPlayerCharacter.faceSerialNum == 0) {
 						belPlayerCharacter.faceJacketMaterial = MasterData.GetMJacketMaterial (MasterData.GetMcharacter (belPlayerCharacter.character.id).face_m_jacket_material_id);
-					} else if (belPlayerCharacter.makeSerialNum == 0) {
+					}
+					if (belPlayerCharacter.makeSerialNum == 0) {
 						belPlayerCharacter.makingJacketMaterial = MasterData.GetMJacketMaterial (MasterData.GetMcharacter (belPlayerCharacter.character.id).making_m_jacket_material_id);
 					}
 				}
@@ -463,9 +465,11 @@ namespace Game.Common.Api.Model
 			foreach (BELPlayerCharacter belPlayerCharacter in belPlayerCharacterGroup.playerCharacterList) {
 				if (belPlayerCharacter.bodySerialNum == 0) {
 					belPlayerCharacter.bodyJacketMaterial = MasterData.GetMJacketMaterial (MasterData.GetMcharacter (belPlayerCharacter.character.id).body_m_jacket_material_id);
-				} else if (belPlayerCharacter.faceSerialNum == 0) {
+				}
+				if (belPlayerCharacter.faceSerialNum == 0) {
 					belPlayerCharacter.faceJacketMaterial = MasterData.GetMJacketMaterial (MasterData.GetMcharacter (belPlayerCharacter.character.id).face_m_jacket_material_id);
-				} else if (belPlayerCharacter.makeSerialNum == 0) {
+				}
+				if (belPlayerCharacter.makeSerialNum == 0) {
 					belPlayerCharacter.makingJacketMaterial = MasterData.GetMJacketMaterial (MasterData.GetMcharacter (belPlayerCharacter.character.id).making_m_jacket_material_id);
 				}				
 			}
@@ -580,7 +584,7 @@ namespace Game.Common.Api.Model
 			
 			}
 
-			// A part with no matching owned copy is reset to the event master default. Unlike the
+			// A part with no matching owned copy is reset to the event master default. As in the
 			// group versions, each of the three parts is checked on its own here.
 			if (eventCharacter.bodySerialNum == 0) {
 				eventCharacter.bodyJacketMaterial = MasterData.GetMJacketMaterial (eventCharacter.eventCharacter.body_m_jacket_material_id);
