@@ -34,6 +34,13 @@ namespace Game.Common.Loading
 			this.assetBundleManager = DownLoadManager.Instance().downLoadAssetBundleManager;
 			this.assetBundleManager.UpdateProgress += new DelegateConstants.onProgressChange(this.Progress);
 		}
+		private void OnDestroy()
+		{
+			if (this.assetBundleManager != null)
+			{
+				this.assetBundleManager.UpdateProgress -= new DelegateConstants.onProgressChange(this.Progress);
+			}
+		}
 		/// <summary>
 		/// Called by the download manager. Below 1 the bar and text track the value; at 1 or above
 		/// it unsubscribes and leaves the last shown frame as is, so the display never shows 100 %.
