@@ -96,6 +96,9 @@ namespace Tests
             EngineHost.RunFrames(2);
             Assert.Null(GameRun.Find<JacketSavePopup>());
             Assert.Null(SceneConstant.sceneContainer.pageContainer.FindChild("Jacket"));
+            // back on My Page before the header's hide slide ended: the header stays shown
+            EngineHost.RunFrames(60);
+            Assert.True(SceneConstant.sceneContainer.header.gameObject.activeSelf);
 
             edit = OpenJacketEdit();
             Wear(ForSale(edit));

@@ -138,6 +138,7 @@ namespace Game.Common.Module
             SetVisible(true);
             if (!isShow)
             {
+                this.rectTransform.DOKill();
                 this.rectTransform.DOAnchorPos(new Vector2(0f, 0f), DURATION);
                 isShow = true;
             }

@@ -30,6 +30,21 @@ namespace DG.Tweening
             return tween;
         }
 
+        // Stops every running tween of the target; with complete, each first jumps to its end.
+        internal static int Kill(UnityEngine.Object target, bool complete)
+        {
+            int killed = 0;
+            foreach (Tween tween in tweens.ToArray())
+            {
+                if (tween.active && tween.target == target)
+                {
+                    tween.Kill(complete);
+                    killed++;
+                }
+            }
+            return killed;
+        }
+
         internal static void StepAll(float deltaTime)
         {
             int frame = Time.frameCount;

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's extension methods: the settings chain (OnComplete, SetDelay, SetEase,
-// SetLoops, From), Kill, and the shortcuts that tween a Transform, RectTransform, CanvasGroup or Image.
+// SetLoops, From), Kill, DOKill, and the shortcuts that tween a Transform, RectTransform, CanvasGroup or Image.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,6 +79,11 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.To(target, () => target.localScale, v => target.localScale = v, endValue, duration, Lerp.V3);
