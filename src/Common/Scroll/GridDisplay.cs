@@ -91,6 +91,8 @@ namespace Game.Common.Scroll
                 isArrorAppear = true;
                 leftArrow.gameObject.SetActive(false);
                 rightArrow.gameObject.SetActive(true);
+                leftArrow.onClick.RemoveListener(LeftArrowOnClickHandler);
+                rightArrow.onClick.RemoveListener(RightArrowOnClickHandler);
                 leftArrow.onClick.AddListener(LeftArrowOnClickHandler);
                 rightArrow.onClick.AddListener(RightArrowOnClickHandler);
             }
@@ -127,6 +129,8 @@ namespace Game.Common.Scroll
                 isArrorAppear = true;
                 leftArrow.gameObject.SetActive(false);
                 rightArrow.gameObject.SetActive(true);
+                leftArrow.onClick.RemoveListener(LeftArrowOnClickHandler);
+                rightArrow.onClick.RemoveListener(RightArrowOnClickHandler);
                 leftArrow.onClick.AddListener(LeftArrowOnClickHandler);
                 rightArrow.onClick.AddListener(RightArrowOnClickHandler);
             }
