@@ -101,7 +101,13 @@ namespace Game.Common.WebView{
 
 			// Every case except HTTP closes the page after starting its screen; an HTTP link opens
 			// the system browser and leaves the page open.
-			switch (SplitParam(message)) {
+			WebViewController.ViewEnum view;
+			try {
+				view = SplitParam(message);
+			} catch (ArgumentException) {
+				return;
+			}
+			switch (view) {
 			case WebViewController.ViewEnum.GACHA:
 				if (message.Contains (":")) {
 					// Takes the text after the first ":" as the id; a non-numeric value makes
