@@ -190,7 +190,7 @@ namespace Game.Events.Live
             // The upper bound of Next is exclusive, so index is always a valid position when the
             // list is not empty.
             int index = new System.Random().Next(0, liveResultList.Count);
-            MLiveResultDescription mliveResultDescription = liveResultList.Count == 0 ? liveResultList[0] : liveResultList[index];
+            MLiveResultDescription mliveResultDescription = liveResultList.Count == 0 ? null : liveResultList[index];
             if (apiInfo.is_win)
             {
                 gameObject.AddComponent<AssetBundleSpriteSetter>().CreateSprite(AssetBundleName.eventCharacter.ToString(), GlobalData.MasterData.GetMEventCharacter(eventCharacter.m_event_character_id).image_resource_name + "_live_win", character);
@@ -199,7 +199,7 @@ namespace Game.Events.Live
             {
                 gameObject.AddComponent<AssetBundleSpriteSetter>().CreateSprite(AssetBundleName.eventCharacter.ToString(), GlobalData.MasterData.GetMEventCharacter(eventCharacter.m_event_character_id).image_resource_name + "_live_lose", character);
             }
-            description.text = mliveResultDescription.description;
+            description.text = mliveResultDescription != null ? mliveResultDescription.description : string.Empty;
         }
 
         private void BtnToShop()
