@@ -89,6 +89,10 @@ namespace Game.Main.Album
                     icon.SetActive(true);
                     totalNumTxt.text = "<color=#FFFF00FF> " + acount.ToString() + " </color>/ " + totalAcount.ToString();
                 }
+                else
+                {
+                    icon.SetActive(false);
+                }
             }
             else if (albumTabType == AlbumTabType.music)
             {
