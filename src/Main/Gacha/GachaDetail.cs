@@ -56,8 +56,8 @@ namespace Game.Main.Gacha
         public static BELGachaCollectionMeterial getGachaCollectionMeterial = null;
 
         /// <summary>
-        /// Cleared when a draw starts and never set back to true in this class, so back, paid draw,
-        /// free draw, coin shop and collection stay blocked on this instance afterwards. Detail and
+        /// Cleared when a draw starts and set back to true when the draw request returns, so back,
+        /// paid draw, free draw, coin shop and collection are blocked while it is pending. Detail and
         /// help do not check it.
         /// </summary>
         private bool btnCanClick = true;
@@ -206,16 +206,17 @@ namespace Game.Main.Gacha
             // 开始抽卡时，关掉声音。避免再次进入Gacha时，1S声音播放结束
             Common.Sound.SoundControll.getInstance().DeleteAllSounds();
             // The pay logic component reports back through functionDel, and setting launch starts
-            // it. The click lock is set after the request is started.
+            // it. The click lock is set before the request is started.
             BELGachaPayLogic cmd = this.gameObject.AddComponent<BELGachaPayLogic>();
             cmd.gachaId = gachaInfo.id;
             cmd.functionDel = this.GachaPayFinished;
-            cmd.launch = true;
             btnCanClick = false;
+            cmd.launch = true;
         }
 
         private void GachaPayFinished(bool succeed, object obj)
         {
+            btnCanClick = true;
             // 因为抽卡中可以再次进来，这里强制更改为收费的
             Dictionary<int, GachaInfo> gachaInfoDic = PlayerDataGetter.GetPlayerGachaInfoDictionary();
             foreach (KeyValuePair<int, GachaInfo> pair in gachaInfoDic)
