@@ -287,6 +287,7 @@ namespace Game.Main.Gacha
             }
             else
             {
+                btnCanClick = true;
                 // Any failed or error reply sends the player to the shop prompt, whatever the
                 // failure was.
                 GameObject gachaConfirmDlg = GameObjectFactory.Create("Game/Main/Gacha/Prefab/GachaConfirmDlg", global::Game.Common.Scene.SceneConstant.UIContainer.transform);
