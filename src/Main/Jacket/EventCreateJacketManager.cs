@@ -80,10 +80,9 @@ namespace Game.Main.Jacket
             GameObject go = null;
             MEventCharacter mEventCharacter = MasterData.GetMEventCharacter(guestPlayer.m_event_character_id);
             guestPlayer.body_m_jacket_material_id = guestPlayer.body_m_jacket_material_id == 0 ? mEventCharacter.body_m_jacket_material_id : guestPlayer.body_m_jacket_material_id;
-            // Face and making fall back to the master default only when the body id is 0 after the
-            // line above. Their own values are not checked.
-            guestPlayer.face_m_jacket_material_id = guestPlayer.body_m_jacket_material_id == 0 ? mEventCharacter.face_m_jacket_material_id : guestPlayer.face_m_jacket_material_id;
-            guestPlayer.making_m_jacket_material_id = guestPlayer.body_m_jacket_material_id == 0 ? mEventCharacter.making_m_jacket_material_id : guestPlayer.making_m_jacket_material_id;
+            // Face and making fall back to the master default when their own id is 0.
+            guestPlayer.face_m_jacket_material_id = guestPlayer.face_m_jacket_material_id == 0 ? mEventCharacter.face_m_jacket_material_id : guestPlayer.face_m_jacket_material_id;
+            guestPlayer.making_m_jacket_material_id = guestPlayer.making_m_jacket_material_id == 0 ? mEventCharacter.making_m_jacket_material_id : guestPlayer.making_m_jacket_material_id;
             
             string bodyName = JacketCharacterData.GetImageName(guestPlayer.m_event_character_id, MasterData.GetMJacketMaterialImage(guestPlayer.body_m_jacket_material_id));
             string faceName = JacketCharacterData.GetImageName(guestPlayer.m_event_character_id, MasterData.GetMJacketMaterialImage(guestPlayer.face_m_jacket_material_id));
@@ -114,8 +113,8 @@ namespace Game.Main.Jacket
         {
             MEventCharacter mEventCharacter = MasterData.GetMEventCharacter(guestPlayer.m_event_character_id);
             guestPlayer.body_m_jacket_material_id = guestPlayer.body_m_jacket_material_id == 0 ? mEventCharacter.body_m_jacket_material_id : guestPlayer.body_m_jacket_material_id;
-            guestPlayer.face_m_jacket_material_id = guestPlayer.body_m_jacket_material_id == 0 ? mEventCharacter.face_m_jacket_material_id : guestPlayer.face_m_jacket_material_id;
-            guestPlayer.making_m_jacket_material_id = guestPlayer.body_m_jacket_material_id == 0 ? mEventCharacter.making_m_jacket_material_id : guestPlayer.making_m_jacket_material_id;
+            guestPlayer.face_m_jacket_material_id = guestPlayer.face_m_jacket_material_id == 0 ? mEventCharacter.face_m_jacket_material_id : guestPlayer.face_m_jacket_material_id;
+            guestPlayer.making_m_jacket_material_id = guestPlayer.making_m_jacket_material_id == 0 ? mEventCharacter.making_m_jacket_material_id : guestPlayer.making_m_jacket_material_id;
 
             string bodyName = JacketCharacterData.GetImageName(guestPlayer.m_event_character_id, MasterData.GetMJacketMaterialImage(guestPlayer.body_m_jacket_material_id));
             string faceName = JacketCharacterData.GetImageName(guestPlayer.m_event_character_id, MasterData.GetMJacketMaterialImage(guestPlayer.face_m_jacket_material_id));
