@@ -113,8 +113,7 @@ namespace Game.Main.Jacket
 
 		public void OnDrag(PointerEventData eventData)
 		{
-			// Accumulated over the whole drag and reset to zero only after a drag that moved
-			// toward the other side.
+			// Accumulated over the whole drag and reset to zero when it ends.
 			diffDistance += eventData.delta.x;
 
 			// Only movement toward the other figure's side counts; the image is clamped so it
@@ -171,11 +170,11 @@ namespace Game.Main.Jacket
 		public void OnEndDrag(PointerEventData eventData)
 		{
 			dragable = false;
-			// A drag that ended moving away from the other side leaves the image where it is and
-			// keeps diffDistance for the next drag.
+			// A drag that ended moving away from the other side counts as no movement, so the
+			// image snaps back to its start.
 			if(!hasChange)
 			{
-				return;
+				diffDistance = 0;
 			}
 
 			// Example: a drag of 15 units snaps both figures back; 25 units swaps them and
