@@ -154,6 +154,10 @@ namespace Tests
             MJacketMaterial material = thumb.playerItem.jacketMaterial;
             thumb.OnPointerDown(new PointerEventData(EventSystem.current));
             EngineHost.RunFrames(45);
+            // the finger lifts after the long press: the click that follows puts nothing on
+            thumb.OnPointerUp(new PointerEventData(EventSystem.current));
+            thumb.OnPointerClick(new PointerEventData(EventSystem.current));
+            Assert.False(thumb.canCancle);
             GameRun.Popup().GetComponentInChildren<JacketSellPopup>().SellClickHandler();
             EngineHost.RunFrames(1);
             GameRun.Find<JacketSaveConfirm>().ConfirmClickeHandler();

@@ -62,6 +62,8 @@ namespace Game.Main.Jacket
 
 		private bool isPress;
 
+		private bool longPressed;
+
 		private float startTime;
 
 		private Vector3 mousePosition = Vector3.zero;
@@ -119,11 +121,12 @@ namespace Game.Main.Jacket
 			{
 				Vector3 vector = Input.mousePosition;
 				// A long press needs the pointer to stay within 5 pixels on each axis for at least
-				// 0.7 seconds. Clearing isPress makes it fire once and stops the click that
-				// follows from equipping.
+				// 0.7 seconds. Clearing isPress makes it fire once, and longPressed stops the
+				// click that follows from equipping.
 				if (Mathf.Abs(vector.y - mousePosition.y) < 5f && Mathf.Abs(vector.x - mousePosition.x) < 5f && Time.time - startTime >= 0.7f && canSell)
 				{
 					isPress = false;
+					longPressed = true;
 					// Items without a material, or with a sell price of 0 or less, never raise the
 					// sell handler.
 					if (jacketMakingThumbPress != null && playerItem.jacketMaterial != null && playerItem.jacketMaterial.sell_price > 0)
@@ -138,7 +141,7 @@ namespace Game.Main.Jacket
 		{
 			if (allowClick)
 			{
-				if (!isPress)
+				if (!isPress && !longPressed)
 				{
 					// The click handler is skipped for a make item that is already in use. The
 					// decorate step below does not depend on it.
@@ -172,6 +175,7 @@ namespace Game.Main.Jacket
 		public void OnPointerDown(PointerEventData eventData)
 		{
 			isPress = true;
+			longPressed = false;
 			mousePosition = Input.mousePosition;
 			startTime = Time.time;
 		}
