@@ -40,7 +40,7 @@ namespace Game.Main.Live
                 {
                     // Recomputed from the end time each second rather than decremented, so frame
                     // timing can't make the countdown drift.
-                    leaveSecond = DateTimeUtil.GetSecondInterval(fever_end_at);
+                    leaveSecond = Mathf.Max(0, DateTimeUtil.GetSecondInterval(fever_end_at));
                     UpdateFeverTxt ();
                     currentTime = 0f;
                 }
