@@ -305,6 +305,10 @@ namespace Game.Events.Live
                     }
                 }
             }
+            else if (PlayerSenceData.eventDuringFeverTime)
+            {
+                UpdateFeverStars();
+            }
         }
 
         private void UpdateFeverStars()

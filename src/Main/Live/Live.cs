@@ -430,13 +430,17 @@ namespace Game.Main.Live
                         increaseMild = 0;
                     }
 
-                    // The fever check rides on the same one-second tick, so it only runs while the
-                    // slider is above 0.
+                    // The fever check rides on the same one-second tick while the slider is above
+                    // 0; at 0 it runs every frame instead.
                     if (PlayerSenceData.duringFeverTime)
                     {
                         UpdateFeverStars();
                     }
                 }
+            }
+            else if (PlayerSenceData.duringFeverTime)
+            {
+                UpdateFeverStars();
             }
         }
 
