@@ -77,8 +77,8 @@ namespace Game.Main.Live
         /// </summary>
         private bool FeverTimeIcon()
         {
-            // Needs feverTimeScript to be set, because SetData calls this without a null check.
-            if (feverTimeScript.isFeverTime())
+            // With no feverTimeScript set, this is treated as not in fever.
+            if (null != feverTimeScript && feverTimeScript.isFeverTime())
             {               
                 win.SetActive(true);
                 winTimes.SetActive(false);
