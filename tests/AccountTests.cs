@@ -104,6 +104,16 @@ namespace Tests
             run.Until(() => GameRun.Popup() != null && GameRun.Popup().title.text == LanguageJP.MENU_CHANGE_DEVICE_FIRSTLOGIN_TITLE, "the first-set answer");
             Assert.Equal(1, PlayerDataGetter.GetPlayer().has_pw);
             Assert.Equal(code, PlayerDataGetter.GetPlayer().migration_code);
+
+            // a code of nine characters that is not a number is refused here, not sent
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            GameRun.Tap(page.oldBtn);
+            ChangeDeviceMigrate migrate = GameRun.Popup().GetComponentInChildren<ChangeDeviceMigrate>();
+            migrate.IDInput.text = "12345678a";
+            migrate.PassInput.text = "abcdef";
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            Assert.Equal(LanguageJP.MENU_CHANGE_DEVICE_MIGRATE_FAILURE_TITLE, GameRun.Popup().title.text);
+            Assert.Equal(0, run.Count("POST /api/player/migration"));
         }
 
         private static string Base64(string password)

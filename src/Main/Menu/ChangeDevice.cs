@@ -78,7 +78,8 @@ namespace Game.Main.Menu
 				btn.GetComponent<Button>().enabled = false;
 			}
 
-			bool valid = changeDeviceMigrate.InputValid();
+			int migrationCode = 0;
+			bool valid = changeDeviceMigrate.InputValid() && int.TryParse(changeDeviceMigrate.GetMigrateCode(), out migrationCode);
 
 			if (!valid)
 			{
@@ -92,9 +93,9 @@ namespace Game.Main.Menu
 			else
 			{
 				BELDeviceMigrationLogic logic = this.gameObject.AddComponent<BELDeviceMigrationLogic>();
-				// int.Parse runs only after InputValid has passed. The code has exactly 9
-				// characters, but non-digit input would still throw here.
-				logic.migration_code = int.Parse(changeDeviceMigrate.GetMigrateCode());
+				// The code has passed InputValid and was parsed as a number above, so
+				// non-digit input is reported as invalid instead of reaching here.
+				logic.migration_code = migrationCode;
 				logic.password = changeDeviceMigrate.GetPasswd();
 				logic.functionDel = new BELGeneralAPILogic.FunctionDel(this.MigrateCallBack);
 				logic.launch = true;
