@@ -120,13 +120,13 @@ namespace Game.Main.MyPage
 
         private void NewsInformationClick(Information info)
         {
-            if (!string.IsNullOrEmpty(info.url))
+            if (!string.IsNullOrEmpty(info.url) && info.is_external_links != 1)
             {
                 PopupWebView(info);
             }
             else
             {
-                if (info.is_external_links == 1)
+                if (info.is_external_links == 1 && !string.IsNullOrEmpty(info.url))
                 {
                     Application.OpenURL(info.url);
                 }
