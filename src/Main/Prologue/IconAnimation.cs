@@ -22,6 +22,7 @@ namespace Game.Main.Prologue
 		private void Start()
 		{
 			startPoint = Icon.localPosition;
+			actionTo();
 		}
 
 		private void actionTo()
