@@ -88,8 +88,9 @@ namespace Game.Main.Ranking
 			if (currentTime > voteStartTime) {
 				rankingBtn.enabled = true;
 				rankingBtn_none.SetActive (false);
-				// The listener is added on every call in which results are open. Calling this
-				// method again stacks duplicate handlers.
+				// The listener is removed before it is added, so calling this method again
+				// keeps a single handler.
+				rankingBtn.onClick.RemoveListener (RankingResultBtnClickHandler);
 				rankingBtn.onClick.AddListener (RankingResultBtnClickHandler);
 			} else {
 				rankingBtn.enabled = false;
@@ -97,7 +98,7 @@ namespace Game.Main.Ranking
 			}
 
 			// Entry is allowed while the player has not entered, which is is_entry == 0, and
-			// voting has not ended. The same duplicate-listener caveat applies here.
+			// voting has not ended. Calling this method again here stacks duplicate handlers.
 			if (voteRankingInfo.is_entry == 0 && currentTime < voteEndTime) {
 				voteEntryBtn.enabled = true;
 				voteEntryBtn_none.SetActive (false);
