@@ -64,7 +64,8 @@ namespace Game.Main
             PlayerJacketLimit playerJacetLimit = PlayerDataGetter.GetPlayerJacketLimit();
             limitNum = playerJacetLimit.jacket_save_limit_num;
             SaveLabel.text = limitNum.ToString();
-            SpreadLabel.text = "⇒" + SaveLabel.text;
+            limitNum += ChoiceNum * unit;
+            SpreadLabel.text = "⇒" + limitNum;
         }
 
 		//加号按钮显示控制
