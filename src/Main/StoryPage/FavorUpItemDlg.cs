@@ -199,7 +199,7 @@ namespace Game.Main.StoryPage
             {
                 Status.Status status = statusTransform.GetComponent<Status.Status>();
                 status.currentPlayerCharacterGroup = BELLocalPlayerData.GetCurrentPlayerCharacterGroup(PlayerDataGetter.GetPlayerCharacterGroupDictionary());
-                StartCoroutine(status.SetFavorPoint(true));
+                status.StartCoroutine(status.SetFavorPoint(true));
 
                 // The item list is removed only when the status page is also open, which returns
                 // the player to status.
@@ -212,9 +212,9 @@ namespace Game.Main.StoryPage
             if (finalCheckPointTransform != null)
             {
                 FinalCheckPoint finalCheckPoint = finalCheckPointTransform.GetComponent<FinalCheckPoint>();
-                // Coroutines started on this object end when it is destroyed on the next line, so
-                // SetData may be stopped early.
-                StartCoroutine(finalCheckPoint.SetData());
+                // Started on the checkpoint page so SetData keeps running after this object is
+                // destroyed on the next line.
+                finalCheckPoint.StartCoroutine(finalCheckPoint.SetData());
             }
 
             Destroy(this.gameObject);
