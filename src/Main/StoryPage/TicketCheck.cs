@@ -95,7 +95,7 @@ namespace Game.Main.StoryPage
                     // of its chapters.
                     int count = GlobalData.MasterData.GetEndingChapterListByEndingId(playerEnding.m_ending_id) == null ?
                         0 : GlobalData.MasterData.GetEndingChapterListByEndingId(playerEnding.m_ending_id).Count;
-                    int chapterIndex = GlobalData.MasterData.GetEndingChapterByScenarioId(progress.m_scenario_id) == null ?
+                    int chapterIndex = progress == null || GlobalData.MasterData.GetEndingChapterByScenarioId(progress.m_scenario_id) == null ?
                         1 : GlobalData.MasterData.GetEndingChapterByScenarioId(progress.m_scenario_id).index;
                     process.text = string.Format(LanguageJP.TICKETCHECK_ENDING_PRECESS,
                         chapterIndex,
