@@ -237,7 +237,7 @@ namespace Game.Manager
 		/// </summary>
 		public static BELResponse LoadLocalJson()
 		{
-			string text = Resources.Load("/Json/event_scenario_start_response.json").ToString();
+			string text = Resources.Load("Json/event_scenario_start_response").ToString();
 			return JsonMapper.ToObject<BELResponse>(text);
 		}
 	}
