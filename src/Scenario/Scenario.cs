@@ -116,8 +116,8 @@ namespace Game.Scenario
                 else
                 {
                     advEngine.Param.TrySetParameter("player_name", lc.first_name + " " + lc.last_name);
-                    advEngine.Param.TrySetParameter("player_firstname", GlobalData.PlayerSenceData.playerLastName);
-                    advEngine.Param.TrySetParameter("player_lastname", GlobalData.PlayerSenceData.playerFirstName);
+                    advEngine.Param.TrySetParameter("player_firstname", lc.last_name);
+                    advEngine.Param.TrySetParameter("player_lastname", lc.first_name);
                 }
             }
         }
