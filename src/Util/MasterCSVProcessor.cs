@@ -347,7 +347,7 @@ namespace Game.Util
             {
                 MJacketMaterialRarity data = new MJacketMaterialRarity();
                 data.id= int.Parse(csv[Enum_JacketMaterialRarity.id.ToString()]);
-                data.image_resource_name= csv[Enum_JacketMaterialRarity.id.ToString()];
+                data.image_resource_name= csv[Enum_JacketMaterialRarity.image_resource_name.ToString()];
                 // rarity_num must be numeric, while image_resource_name is stored without any
                 // conversion.
                 data.rarity_num = int.Parse(csv[Enum_JacketMaterialRarity.rarity_num.ToString()]);
