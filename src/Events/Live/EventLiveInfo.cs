@@ -71,7 +71,7 @@ namespace Game.Events.Live
             pointNum.text = StringUtils.NumberFormat(eventCharacter.point);
 
             // This replaces any feverTimeScript set in the Inspector with the one found among the
-            // children. When none is found it becomes null, and FeverTimeIcon would then throw.
+            // children. When none is found it becomes null, and FeverTimeIcon then reads no fever.
             feverTimeScript = gameObject.GetComponentInChildren<EventFeverTime>();
             if (null != feverTimeScript)
             {
@@ -82,7 +82,7 @@ namespace Game.Events.Live
 
         private bool FeverTimeIcon()
         {
-            if (feverTimeScript.isFeverTime())
+            if (null != feverTimeScript && feverTimeScript.isFeverTime())
             {
                 win.SetActive(true);
                 winTimes.SetActive(false);
