@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J6 migration from another device and J7 the migration password.</summary>
+    /// <summary>Migration from another device and the migration password.</summary>
     public class AccountTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J3's version list on a later start: its parse, the fast path and the slow path.</summary>
+    /// <summary>The version list on a later start: its parse, the fast path and the slow path.</summary>
     public class DownloadTests
     {
         private const string VersionList = "GET /assetfiles/android/vesionfile.csv";

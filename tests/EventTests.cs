@@ -31,7 +31,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J13 and J51 to J55 (events from My Page's news banner) and J68 (an event that expires while the player plays).</summary>
+    /// <summary>Events from My Page's news banner, and an event that expires while the player plays.</summary>
     public class EventTests
     {
         [Fact]
@@ -126,7 +126,7 @@ namespace Tests
 
 namespace Tests
 {
-    /// <summary>The jobs without a screen: J60 bundles on demand, J62 KPI, J63 FOX, J64 notifications, J69 debug-player tools.</summary>
+    /// <summary>The jobs without a screen: bundles on demand, KPI, FOX, notifications, debug-player tools.</summary>
     public class ScreenlessTests
     {
         [Fact]

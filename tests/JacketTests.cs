@@ -23,7 +23,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J31 jacket edit, J32 material selling, J34 storage expansion, J50 album, J56 item list.</summary>
+    /// <summary>Jacket edit, material selling, storage expansion, album, item list.</summary>
     public class JacketTests
     {
         [Fact]

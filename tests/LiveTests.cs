@@ -25,7 +25,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>J41 to J49: live battles, AP recovery, ranking and votes, presents, serial codes.</summary>
+    /// <summary>Live battles, AP recovery, ranking and votes, presents, serial codes.</summary>
     public class LiveTests
     {
         /// <summary>A player registered elsewhere (after the setup on its device id) signs in to My Page.</summary>

@@ -23,7 +23,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J9 to J12, J14 to J16, J57, J58, J61, J65 and J66: My Page and the screens around it.</summary>
+    /// <summary>My Page and the screens around it.</summary>
     public class MyPageTests
     {
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J8: what the server's system codes and HTTP errors make the client do.</summary>
+    /// <summary>What the server's system codes and HTTP errors make the client do.</summary>
     public class ServerCodeTests
     {
         private const string SignIn = "POST /api/player/signin";

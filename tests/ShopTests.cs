@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J35-J40 and J67: gacha, the shop, coins through billing, purchase history, unfinished purchases.</summary>
+    /// <summary>Gacha, the shop, coins through billing, purchase history, unfinished purchases.</summary>
     public class ShopTests
     {
         [Fact]

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J2 to J5 and J59: a first start through the download and sign-up, and a second start.</summary>
+    /// <summary>A first start through the download and sign-up, and a second start.</summary>
     public class SignUpTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J1, the start to the title, and the restart that the server codes and migration use.</summary>
+    /// <summary>The start to the title, and the restart that the server codes and migration use.</summary>
     public class StartTests
     {
         [Fact]

@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J17 to J30: the story from My Page's story button.</summary>
+    /// <summary>The story from My Page's story button.</summary>
     public class StoryTests
     {
         [Fact]

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The new player's tutorial over the story, the ticket items, the jacket and the live (J17 to J26, J31, J42), saved by J61.</summary>
+    /// <summary>The new player's tutorial over the story, the ticket items, the jacket and the live, with its progress saved.</summary>
     public class TutorialTests
     {
         [Fact]
