@@ -177,8 +177,8 @@ public class CardPage : GridScroll
         bodyToggle.onValueChanged.AddListener(BodyToggleClick);
         faceToggle.onValueChanged.AddListener(FaceToggleClick);
         makingToggle.onValueChanged.AddListener(MakingToggleClick);
-        leftArrow.onClick.AddListener(RightArrowClick);
-        rightArrow.onClick.AddListener(LeftArrowClicked);
+        leftArrow.onClick.AddListener(LeftArrowClicked);
+        rightArrow.onClick.AddListener(RightArrowClicked);
     }
 
     private void OpenTabOn()

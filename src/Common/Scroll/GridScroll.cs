@@ -141,7 +141,7 @@ namespace Game.Common.Scroll
 			scrollRect.horizontalNormalizedPosition = 0;
 		}
 
-        public void LeftArrowClicked()
+        public void RightArrowClicked()
         {
             // This moves toward position 1, the right end. If less than a full step remains, it
             // snaps to 1 and hides the right arrow.
@@ -157,7 +157,7 @@ namespace Game.Common.Scroll
             }
         }
 
-        public void RightArrowClick()
+        public void LeftArrowClicked()
         {
             // This moves toward position 0, the left edge. If less than a full step remains, it
             // snaps to 0 and hides the left arrow.

@@ -116,8 +116,8 @@ namespace Game.Events.Jacket
             bodyToggle.onValueChanged.AddListener(BodyToggleClick);
             faceToggle.onValueChanged.AddListener(FaceToggleClick);
             makingToggle.onValueChanged.AddListener(MakingToggleClick);
-            leftArrow.onClick.AddListener(RightArrowClick);
-            rightArrow.onClick.AddListener(LeftArrowClicked);
+            leftArrow.onClick.AddListener(LeftArrowClicked);
+            rightArrow.onClick.AddListener(RightArrowClicked);
         }
 
         private void HaveBtnClick(bool valueChanged)

@@ -57,9 +57,8 @@ namespace  Game.Events.Jacket {
             effectToggle.onValueChanged.AddListener(EffectToggleClick);
             bgToggle.onValueChanged.AddListener(BgToggleClick);
             logoToggle.onValueChanged.AddListener(LogoToggleClick);
-            // The left arrow is wired to RightArrowClick and the right arrow to LeftArrowClicked.
-            leftArrow.onClick.AddListener(RightArrowClick);
-            rightArrow.onClick.AddListener(LeftArrowClicked);
+            leftArrow.onClick.AddListener(LeftArrowClicked);
+            rightArrow.onClick.AddListener(RightArrowClicked);
 
         }
 

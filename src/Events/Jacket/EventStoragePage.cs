@@ -186,9 +186,8 @@ namespace  Game.Events.Jacket {
             haveBtn.onValueChanged.AddListener(HaveBtnClick);
             jpBtn.onValueChanged.AddListener(JpBtnClick);
 
-            // The left arrow is wired to RightArrowClick and the right arrow to LeftArrowClicked.
-            leftArrow.onClick.AddListener (RightArrowClick);
-            rightArrow.onClick.AddListener (LeftArrowClicked);
+            leftArrow.onClick.AddListener (LeftArrowClicked);
+            rightArrow.onClick.AddListener (RightArrowClicked);
         }
 
         private void DestoryObjects()

@@ -38,8 +38,8 @@ namespace Game.Main.Album
 
 		void Start ()
 		{
-			leftArrow.onClick.AddListener (RightArrowClick);
-			rightArrow.onClick.AddListener (LeftArrowClicked);
+			leftArrow.onClick.AddListener (LeftArrowClicked);
+			rightArrow.onClick.AddListener (RightArrowClicked);
 
 			StartCoroutine (Init ());
 		}

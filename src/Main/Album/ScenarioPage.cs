@@ -42,8 +42,8 @@ namespace Game.Main.Album {
 		private int scrollCount = 4;
 
 		void Start () {
-			leftArrow.onClick.AddListener (RightArrowClick);
-			rightArrow.onClick.AddListener (LeftArrowClicked);
+			leftArrow.onClick.AddListener (LeftArrowClicked);
+			rightArrow.onClick.AddListener (RightArrowClicked);
 
 			StartCoroutine (Init ());
 		}

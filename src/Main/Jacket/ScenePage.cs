@@ -112,10 +112,8 @@ public class ScenePage : GridScroll
 		effectToggle.onValueChanged.AddListener( EffectToggleClick );
 		bgToggle.onValueChanged.AddListener( BgToggleClick );
 		logoToggle.onValueChanged.AddListener( LogoToggleClick );
-		// The left arrow is wired to RightArrowClick and the right arrow to LeftArrowClicked, so
-		// each button calls the handler named for the other side.
-		leftArrow.onClick.AddListener( RightArrowClick );
-		rightArrow.onClick.AddListener( LeftArrowClicked );
+		leftArrow.onClick.AddListener( LeftArrowClicked );
+		rightArrow.onClick.AddListener( RightArrowClicked );
 	}
 
 	private void EffectToggleClick( bool valueChanged )

@@ -203,8 +203,8 @@ namespace Game.Main.Jacket
       private void BtnEventRegister() {
         haveBtn.onValueChanged.AddListener(HaveBtnClick);
         jpBtn.onValueChanged.AddListener(JpBtnClick);
-        leftArrow.onClick.AddListener(RightArrowClick);
-        rightArrow.onClick.AddListener(LeftArrowClicked);
+        leftArrow.onClick.AddListener(LeftArrowClicked);
+        rightArrow.onClick.AddListener(RightArrowClicked);
       }
 
       private void DestoryObjects() {
