@@ -219,18 +219,18 @@ namespace Game.Main.Jacket
 
 		private void LeftPhoto()
 		{
-			string imageName = JacketCharacterData.GetImageName(leftCharacter.character.id, MasterData.GetMJacketMaterialImage(leftCharacter.bodyJacketMaterial.id));
-			string imageName2 = JacketCharacterData.GetImageName(leftCharacter.character.id, MasterData.GetMJacketMaterialImage(leftCharacter.faceJacketMaterial.id));
-			string imageName3 = JacketCharacterData.GetImageName(leftCharacter.character.id, MasterData.GetMJacketMaterialImage(leftCharacter.makingJacketMaterial.id));
-			string imageName4 = JacketCharacterData.GetImageName(rightCharacter.character.id, MasterData.GetMJacketMaterialImage(rightCharacter.bodyJacketMaterial.id));
-			string imageName5 = JacketCharacterData.GetImageName(rightCharacter.character.id, MasterData.GetMJacketMaterialImage(rightCharacter.faceJacketMaterial.id));
-			string imageName6 = JacketCharacterData.GetImageName(rightCharacter.character.id, MasterData.GetMJacketMaterialImage(rightCharacter.makingJacketMaterial.id));
+			string leftBodyName = JacketCharacterData.GetImageName(leftCharacter.character.id, MasterData.GetMJacketMaterialImage(leftCharacter.bodyJacketMaterial.id));
+			string leftFaceName = JacketCharacterData.GetImageName(leftCharacter.character.id, MasterData.GetMJacketMaterialImage(leftCharacter.faceJacketMaterial.id));
+			string leftMakeName = JacketCharacterData.GetImageName(leftCharacter.character.id, MasterData.GetMJacketMaterialImage(leftCharacter.makingJacketMaterial.id));
+			string rightBodyName = JacketCharacterData.GetImageName(rightCharacter.character.id, MasterData.GetMJacketMaterialImage(rightCharacter.bodyJacketMaterial.id));
+			string rightFaceName = JacketCharacterData.GetImageName(rightCharacter.character.id, MasterData.GetMJacketMaterialImage(rightCharacter.faceJacketMaterial.id));
+			string rightMakeName = JacketCharacterData.GetImageName(rightCharacter.character.id, MasterData.GetMJacketMaterialImage(rightCharacter.makingJacketMaterial.id));
 			// Background, effect and logo may be unset, and a null passed to JacketData means that
 			// layer is not drawn. Only the first image entry of each material is used.
-			string text = (currentCharacterGroup.backgroundJacketMaterial != null) ? MasterData.GetMJacketMaterialImage(currentCharacterGroup.backgroundJacketMaterial.id)[0].image_resource_name : null;
-			string text2 = (currentCharacterGroup.effectJacketMaterial != null) ? MasterData.GetMJacketMaterialImage(currentCharacterGroup.effectJacketMaterial.id)[0].image_resource_name : null;
-			string text3 = (currentCharacterGroup.logoJacketMaterial != null) ? MasterData.GetMJacketMaterialImage(currentCharacterGroup.logoJacketMaterial.id)[0].image_resource_name : null;
-			JacketData image_data = new JacketData(imageName, imageName2, imageName3, imageName4, imageName5, imageName6, text, text2, text3);
+			string backgroundName = (currentCharacterGroup.backgroundJacketMaterial != null) ? MasterData.GetMJacketMaterialImage(currentCharacterGroup.backgroundJacketMaterial.id)[0].image_resource_name : null;
+			string effectName = (currentCharacterGroup.effectJacketMaterial != null) ? MasterData.GetMJacketMaterialImage(currentCharacterGroup.effectJacketMaterial.id)[0].image_resource_name : null;
+			string logoName = (currentCharacterGroup.logoJacketMaterial != null) ? MasterData.GetMJacketMaterialImage(currentCharacterGroup.logoJacketMaterial.id)[0].image_resource_name : null;
+			JacketData image_data = new JacketData(leftBodyName, leftFaceName, leftMakeName, rightBodyName, rightFaceName, rightMakeName, backgroundName, effectName, logoName);
 			// The preview object is built once and then redrawn in place, so repeated edits do not
 			// pile up preview objects in the container.
 			if (jacketImageGameObject == null)
