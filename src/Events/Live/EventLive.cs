@@ -171,7 +171,7 @@ namespace Game.Events.Live
             int ap = PlayerDataGetter.GetPlayer().player_login_info.GetAp();
             // Item type 8 is used here as the stamina recovery item; the recover dialog is offered
             // only when the player holds at least one.
-            PlayerItem ap_recover = BELLocalPlayerData.GetPlayerItemByType(8);
+            PlayerItem ap_recover = BELLocalPlayerData.GetPlayerItemByType((int)ItemType.ApRecovery);
             // A match needs battleAp stamina. With enough stamina the confirm dialog opens;
             // otherwise the recover dialog if an item is held, else the shortage dialog.
             if (ap >= battleAp)

@@ -140,7 +140,7 @@ namespace Game.Main.Gacha
         {
             // Item type 9 is read as the draw coin here and again in GachaBtnClickHandler. A
             // missing item counts as zero coins.
-            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType(9);
+            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType((int)GlobalData.ItemType.gachaTicket);
             gachaItemNum = item == null ? 0 : item.num;
             gachaMoney.text = NumberFormat.NumberThreeSprite(gachaItemNum);
         }
@@ -177,7 +177,7 @@ namespace Game.Main.Gacha
             // The balance is read again here instead of using the shown value, so a purchase made
             // since the last refresh is counted. A price equal to the balance still allows the
             // draw.
-            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType(9);
+            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType((int)GlobalData.ItemType.gachaTicket);
             gachaItemNum = item == null ? 0 : item.num;
             if (gachaItemNum >= gachaInfo.price)
             {

@@ -13,6 +13,7 @@ using Game.Common.Scene;
 using Game.Common.MasterEntities;
 using Game.Common.View;
 using DG.Tweening;
+using Game.Common.GlobalData;
 
 namespace Game.Main.Gacha
 {
@@ -207,7 +208,7 @@ namespace Game.Main.Gacha
 
             // Item type 9 is read as the draw ticket count; a missing entry counts as zero
             // tickets.
-            PlayerItem playerItem = BELLocalPlayerData.GetPlayerItemByType(9);
+            PlayerItem playerItem = BELLocalPlayerData.GetPlayerItemByType((int)ItemType.gachaTicket);
             int ticketCount = playerItem == null ? 0 : playerItem.num;
 
             GameObject gachaConfirmDlg = GameObjectFactory.Create("Game/Main/Gacha/Prefab/GachaConfirmDlg", global::Game.Common.Scene.SceneConstant.UIContainer.transform);

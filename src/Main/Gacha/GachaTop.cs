@@ -12,6 +12,7 @@ using Game.Common.Scene;
 using Game.Common.Scroll;
 using Game.Common.Api.Model;
 using Game.Common.View;
+using Game.Common.GlobalData;
 
 namespace Game.Main.Gacha
 {
@@ -55,7 +56,7 @@ namespace Game.Main.Gacha
             }
 
             // Item type 9 is the draw ticket; with no entry the count shows 0.
-            PlayerItem playerItem = BELLocalPlayerData.GetPlayerItemByType(9);
+            PlayerItem playerItem = BELLocalPlayerData.GetPlayerItemByType((int)ItemType.gachaTicket);
             if (playerItem == null)
             {
                 ticketNum.text = "0";

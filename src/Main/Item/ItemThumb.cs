@@ -6,6 +6,7 @@ using Game.Common.Api.Model;
 using DG.Tweening;
 using Game.Common.Language;
 using Game.Common.Sound;
+using Game.Common.GlobalData;
 
 namespace Game.Main.Item
 {
@@ -45,7 +46,7 @@ namespace Game.Main.Item
 				detailBtn.enabled = false;
 			} else if(playerItem.item_type == 12) {
 				var player_saves = Game.Common.Data.PlayerDataGetter.GetPlayerSaveDictionary();
-				var _player_item = Game.Common.Api.Model.BELLocalPlayerData.GetPlayerItemByType(12);
+				var _player_item = Game.Common.Api.Model.BELLocalPlayerData.GetPlayerItemByType((int)ItemType.CharacterGroupAdd);
 				int count = _player_item == null ? 0 : _player_item.num;
 				if (player_saves.Count >= Game.Common.Data.PlayerDataGetter.GetSystemInfo().m_parameter.MAX_CHARACTER_GROUP_NUM) {
 					notActive.SetActive(true);

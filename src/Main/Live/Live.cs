@@ -156,7 +156,7 @@ namespace Game.Main.Live
             int ap = PlayerDataGetter.GetPlayer().player_login_info.GetAp();
             // Item type 8 is the one that lets AddLPDlg offer a top-up; that dialog calls
             // SetAPValue afterwards to redraw the counter.
-            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType(8);
+            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType((int)ItemType.ApRecovery);
             if (ap >= battleAp)
             {
                 GameObject vsDlg = GameObjectFactory.Create("Game/Main/Live/Prefab/LiveVSConfirm", SceneConstant.UIContainer.transform);

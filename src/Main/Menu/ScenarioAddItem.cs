@@ -113,7 +113,7 @@ namespace Game.Main.Menu
         /// </summary>
         private void AddScenarioBtnOnClickHandler()
         {
-            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType(12);
+            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType((int)ItemType.CharacterGroupAdd);
             if (item != null)
             {
                 BELPlayerItem belpItem = BELLocalPlayerData.GetBELPlayerItem(item, 0, string.Empty);

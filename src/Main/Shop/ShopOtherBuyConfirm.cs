@@ -102,7 +102,7 @@ namespace Game.Main.Shop
             {
                 case 12:
                     var groupDic = PlayerDataGetter.GetPlayerSaveDictionary();
-                    var personBagItem = BELLocalPlayerData.GetPlayerItemByType(12);
+                    var personBagItem = BELLocalPlayerData.GetPlayerItemByType((int)GlobalData.ItemType.CharacterGroupAdd);
                     var currentPersonBagItemNum = personBagItem == null ? 0 : personBagItem.num;
                     // Owned groups plus unopened group items plus this purchase must stay within
                     // MAX_CHARACTER_GROUP_NUM. Example: 8 groups + 1 held + 2 bought = 11 is
@@ -122,7 +122,7 @@ namespace Game.Main.Shop
                     break;
                 case 11:
                     var currentJacketMaterialNum = PlayerDataGetter.GetPlayerJacketLimit().jacket_material_limit_num;
-                    var jacketMaterialItem = BELLocalPlayerData.GetPlayerItemByType(11);
+                    var jacketMaterialItem = BELLocalPlayerData.GetPlayerItemByType((int)GlobalData.ItemType.JacketMaterial);
                     var currentJacketMaterialItemNum = jacketMaterialItem == null ? 0 : jacketMaterialItem.num;
                     var jacketMaterialMItem = GlobalData.MasterData.GetMItemByType(11);
                     if (jacketMaterialMItem != null)
@@ -146,7 +146,7 @@ namespace Game.Main.Shop
                     break;
                 case 10:
                     var currentJacketSaveNum = PlayerDataGetter.GetPlayerJacketLimit().jacket_save_limit_num;
-                    var jacketSaveItem = BELLocalPlayerData.GetPlayerItemByType(10);
+                    var jacketSaveItem = BELLocalPlayerData.GetPlayerItemByType((int)GlobalData.ItemType.JacketSnap);
                     var currentjacketSaveItemNum = jacketSaveItem == null ? 0 : jacketSaveItem.num;
                     var jacketSaveMItem = GlobalData.MasterData.GetMItemByType(10);
                     if (jacketSaveMItem != null)
