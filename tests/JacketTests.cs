@@ -23,7 +23,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J31 jacket edit, J32 material selling, J34 storage expansion, J50 album, J56 item list.</summary>
+    /// <summary>Jacket edit, material selling, storage expansion, album, item list.</summary>
     public class JacketTests
     {
         [Fact]
@@ -96,6 +96,9 @@ namespace Tests
             EngineHost.RunFrames(2);
             Assert.Null(GameRun.Find<JacketSavePopup>());
             Assert.Null(SceneConstant.sceneContainer.pageContainer.FindChild("Jacket"));
+            // back on My Page before the header's hide slide ended: the header stays shown
+            EngineHost.RunFrames(60);
+            Assert.True(SceneConstant.sceneContainer.header.gameObject.activeSelf);
 
             edit = OpenJacketEdit();
             Wear(ForSale(edit));
@@ -151,6 +154,10 @@ namespace Tests
             MJacketMaterial material = thumb.playerItem.jacketMaterial;
             thumb.OnPointerDown(new PointerEventData(EventSystem.current));
             EngineHost.RunFrames(45);
+            // the finger lifts after the long press: the click that follows puts nothing on
+            thumb.OnPointerUp(new PointerEventData(EventSystem.current));
+            thumb.OnPointerClick(new PointerEventData(EventSystem.current));
+            Assert.False(thumb.canCancle);
             GameRun.Popup().GetComponentInChildren<JacketSellPopup>().SellClickHandler();
             EngineHost.RunFrames(1);
             GameRun.Find<JacketSaveConfirm>().ConfirmClickeHandler();

@@ -156,7 +156,7 @@ namespace Game.Main.Live
             int ap = PlayerDataGetter.GetPlayer().player_login_info.GetAp();
             // Item type 8 is the one that lets AddLPDlg offer a top-up; that dialog calls
             // SetAPValue afterwards to redraw the counter.
-            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType(8);
+            PlayerItem item = BELLocalPlayerData.GetPlayerItemByType((int)ItemType.ApRecovery);
             if (ap >= battleAp)
             {
                 GameObject vsDlg = GameObjectFactory.Create("Game/Main/Live/Prefab/LiveVSConfirm", SceneConstant.UIContainer.transform);
@@ -430,13 +430,17 @@ namespace Game.Main.Live
                         increaseMild = 0;
                     }
 
-                    // The fever check rides on the same one-second tick, so it only runs while the
-                    // slider is above 0.
+                    // The fever check rides on the same one-second tick while the slider is above
+                    // 0; at 0 it runs every frame instead.
                     if (PlayerSenceData.duringFeverTime)
                     {
                         UpdateFeverStars();
                     }
                 }
+            }
+            else if (PlayerSenceData.duringFeverTime)
+            {
+                UpdateFeverStars();
             }
         }
 
