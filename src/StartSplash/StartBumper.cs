@@ -120,8 +120,7 @@ namespace Game.StartSplash
 			GameObject g = GameObject.Find ("UIContainer/ConfirmDlg/Container/Bottom/YesBtn");
 			g.GetComponent<Button> ().enabled = false;
 
-			int migrationCode = 0;
-			bool inputValid = changeDeviceMigrate.InputValid () && int.TryParse (changeDeviceMigrate.GetMigrateCode (), out migrationCode);
+			bool inputValid = changeDeviceMigrate.InputValid ();
 			if(! inputValid){
 				Debug.Log("input not valid");
 				string TITLE = LanguageJP.MENU_CHANGE_DEVICE_MIGRATE_FAILURE_TITLE;
@@ -137,8 +136,9 @@ namespace Game.StartSplash
 				return;
 			}
 			BELDeviceMigrationLogic el = gameObject.AddComponent<BELDeviceMigrationLogic>();
-			// The code was parsed as a whole number above, so other input gets the failure popup.
-			el.migration_code = migrationCode;
+			// int.Parse throws on a code that is not a whole number, so InputValid must reject
+			// such input first.
+			el.migration_code = int.Parse(changeDeviceMigrate.GetMigrateCode());
 			el.password = changeDeviceMigrate.GetPasswd();
 			el.functionDel = new BELGeneralAPILogic.FunctionDel(MigrateCallBack);
 			// Setting launch sends the request; MigrateCallBack gets the result.

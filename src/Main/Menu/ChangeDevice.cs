@@ -78,8 +78,7 @@ namespace Game.Main.Menu
 				btn.GetComponent<Button>().enabled = false;
 			}
 
-			int migrationCode = 0;
-			bool valid = changeDeviceMigrate.InputValid() && int.TryParse(changeDeviceMigrate.GetMigrateCode(), out migrationCode);
+			bool valid = changeDeviceMigrate.InputValid();
 
 			if (!valid)
 			{
@@ -93,9 +92,9 @@ namespace Game.Main.Menu
 			else
 			{
 				BELDeviceMigrationLogic logic = this.gameObject.AddComponent<BELDeviceMigrationLogic>();
-				// The code has passed InputValid and was parsed as a number above, so
-				// non-digit input is reported as invalid instead of reaching here.
-				logic.migration_code = migrationCode;
+				// int.Parse runs only after InputValid has passed, which also checks that the
+				// code is a number.
+				logic.migration_code = int.Parse(changeDeviceMigrate.GetMigrateCode());
 				logic.password = changeDeviceMigrate.GetPasswd();
 				logic.functionDel = new BELGeneralAPILogic.FunctionDel(this.MigrateCallBack);
 				logic.launch = true;

@@ -91,7 +91,9 @@ namespace Game.Main.Menu
 				return false;
 			}
 
-			return true;
+			// The code is sent as a number, so nine characters that are not one are rejected too.
+			int migrationCode;
+			return int.TryParse(GetMigrateCode(), out migrationCode);
 		}
 
 		/// <summary>
