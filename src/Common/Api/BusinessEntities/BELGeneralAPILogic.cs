@@ -313,7 +313,8 @@ namespace Game.Common.Api.BusinessEntities{
         private void ErrorHandler()
         {
 		    BELGeneralAPILogic.isShowErrorPopUp=false;
-			ReSendRequest();
+			if(needResent)
+				ReSendRequest();
         }
 
 
