@@ -276,8 +276,11 @@ namespace Tests
             Assert.False(tutorial.scenarioTutorialIsEnd);
             TutorialMain main = tutorial.ShowTutorialMain();
             main.ShowJacketCheckPointTutorial();
+            // a double tap, before the answer takes the overlay away: the bit is cleared once
+            GameRun.Tap(main.btnContainer.GetComponent<Button>());
             GameRun.Tap(main.btnContainer.GetComponent<Button>());
             Assert.True(tutorial.scenarioTutorialIsEnd);
+            Assert.Equal(0x7f & ~0x02, tutorial.currentTutorialValue);
             run.Until(() => run.Count("POST /api/player/update_tutorial") == 1 && GameRun.Find<TutorialMain>() == null, "the step sent");
         }
 

@@ -54,16 +54,15 @@ namespace Game.Tutorial
 
         public bool gachaTutorialIsEnd
         {
-            // A set bit means the tutorial is still pending. Setting true subtracts the bit
-            // without checking it, so setting the same value twice corrupts other bits, for
-            // example 0x01 minus 0x01 minus 0x01 gives -1.
+            // A set bit means the tutorial is still pending. Setting true clears the bit and
+            // false sets it, so setting the same value twice leaves the other bits as they are.
             get { return ((currentTutorialValue & 0x01) != 0x01); }
             set
             {
                 if(value){
-                    currentTutorialValue -= 0x01;
+                    currentTutorialValue &= ~0x01;
                 }else{
-                    currentTutorialValue += 0x01;
+                    currentTutorialValue |= 0x01;
                 }
             }
         }
@@ -74,11 +73,11 @@ namespace Game.Tutorial
             {
                 if (value)
                 {
-                    currentTutorialValue -= 0x02;
+                    currentTutorialValue &= ~0x02;
                 }
                 else
                 {
-                    currentTutorialValue += 0x02;
+                    currentTutorialValue |= 0x02;
                 }
             }
         }
@@ -89,11 +88,11 @@ namespace Game.Tutorial
             {
                 if (value)
                 {
-                    currentTutorialValue -= 0x04;
+                    currentTutorialValue &= ~0x04;
                 }
                 else
                 {
-                    currentTutorialValue += 0x04;
+                    currentTutorialValue |= 0x04;
                 }
             }
         }
@@ -105,11 +104,11 @@ namespace Game.Tutorial
             {
                 if (value)
                 {
-                    currentTutorialValue += 0x08;
+                    currentTutorialValue |= 0x08;
                 }
                 else
                 {
-                    currentTutorialValue -= 0x08;
+                    currentTutorialValue &= ~0x08;
                 }
             }
         }
@@ -120,11 +119,11 @@ namespace Game.Tutorial
             {
                 if (value)
                 {
-                    currentTutorialValue -= 0x10;
+                    currentTutorialValue &= ~0x10;
                 }
                 else
                 {
-                    currentTutorialValue += 0x10;
+                    currentTutorialValue |= 0x10;
                 }
             }
         }
@@ -135,11 +134,11 @@ namespace Game.Tutorial
             {
                 if (value)
                 {
-                    currentTutorialValue -= 0x20;
+                    currentTutorialValue &= ~0x20;
                 }
                 else
                 {
-                    currentTutorialValue += 0x20;
+                    currentTutorialValue |= 0x20;
                 }
             }
         }
