@@ -76,6 +76,30 @@ namespace Tests
         }
 
         [Fact]
+        public void A_refused_ticket_recovery_gives_the_use_button_back() => Isolated.Run(typeof(StoryTests), nameof(RefusedRecovery));
+
+        private static void RefusedRecovery()
+        {
+            string device = null;
+            GameRun run = StoryRun.NewPlayer((server, id) =>
+            {
+                device = id;
+                StoryRun.Post(server, id, "/api/player/recover", "{\"item_type\":7,\"num\":4}");
+                server.SetFreeTickets(0);
+            });
+            StoryRun.TapStory(run);
+            GameRun.Tap(GameRun.Find<TicketItemUse>().UseBtn);
+            EngineHost.RunFrames(1);
+            TicketRecoverPopup popup = GameRun.Find<TicketRecoverPopup>();
+            // the last ticket item is used elsewhere first, so the server refuses this one
+            StoryRun.Post(run.Server, device, "/api/player/recover", "{\"item_type\":7,\"num\":1}");
+            GameRun.Tap(popup.ticketUseBtn);
+            run.Until(() => PlayerDataGetter.GetPlayer().player_login_info.ticket_num == 0, "the refusal");
+            EngineHost.RunFrames(2);
+            Assert.True(popup != null && popup.ticketUseBtn.enabled);
+        }
+
+        [Fact]
         public void Fan_checkpoint_passes_with_enough_fans_to_the_ticket_page() => Isolated.Run(typeof(StoryTests), nameof(FanCheck));
 
         private static void FanCheck()

@@ -109,7 +109,7 @@ namespace Game.Main.StoryPage
                 Game.Common.Assetbundle.AssetBundleName.sound.ToString(),
                 null);
             // Adding BELRecoverLogic with launch set sends the recover request. The button stays
-            // disabled until success, so the request cannot be sent twice.
+            // disabled until the answer, so the request cannot be sent twice.
             BELRecoverLogic bEL = this.gameObject.AddComponent<BELRecoverLogic>();
             bEL.itemType = (int)ItemType.TicketRecovery;
             bEL.num = ChoiceNum;
@@ -119,9 +119,9 @@ namespace Game.Main.StoryPage
         }
         private void SuccessHandler(bool succeed, object obj)
         {
+            this.ticketUseBtn.enabled = true;
             if (succeed)
             {
-                this.ticketUseBtn.enabled = true;
                 if (checkAndShow != null)
                 {
                     // Rebuilds TicketCheck's panel from the updated counts. The old TicketItemUse
