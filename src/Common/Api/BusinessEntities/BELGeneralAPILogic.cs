@@ -388,6 +388,7 @@ namespace Game.Common.Api.BusinessEntities{
 		
 		private void UnityApiError(Response response)
 		{
+			OtherError(response.code);
 			if(!needResent)
 			{
 				GameObject.Destroy(this);
