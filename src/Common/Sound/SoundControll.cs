@@ -157,9 +157,12 @@ namespace Game.Common.Sound
 
 		public void CreateSoundQuitStart (string name, SoundData soundData, string assetBundleName)
 		{
-			// The sound is not registered, so the layer switches, SetVolume and the delete methods
-			// never reach it.
-			PlaySoundRegist (name, soundData, assetBundleName, false);
+			// A sound of the same name stops first. The new one is registered, so the layer
+			// switches, SetVolume and the delete methods reach it.
+			if (playingList.ContainsKey (name)) {
+				DeleteFromPlayinglist (name);
+			}
+			PlaySoundRegist (name, soundData, assetBundleName);
 		}
 
 		//どれかが鳴っていなかったら、すべてストップして再生
