@@ -400,14 +400,14 @@ namespace Game.Common.Sound
 		{
 			if (BACKGROUNDMUSIC_ON) {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer == (int)SoundType.BGM) {
+					if (localSoundController.myLayer == (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.DisableSoundVolume ();
 					}
 				}
 				BACKGROUNDMUSIC_ON = false;
 			} else {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer == (int)SoundType.BGM) {
+					if (localSoundController.myLayer == (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.RestoreSoundVolume ();
 					}
 				}
@@ -422,14 +422,14 @@ namespace Game.Common.Sound
 		{
 			if (SOUNDEFFECT_ON) {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer != (int)SoundType.BGM) {
+					if (localSoundController.myLayer != (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.DisableSoundVolume ();
 					}
 				}
 				SOUNDEFFECT_ON = false;
 			} else {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer != (int)SoundType.BGM) {
+					if (localSoundController.myLayer != (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.RestoreSoundVolume ();
 					}
 				}
