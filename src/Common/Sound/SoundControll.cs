@@ -132,7 +132,10 @@ namespace Game.Common.Sound
 		public void CreateSoundOne (string name, SoundData soundData, string assetBundleName)
 		{
 			// Skips when this exact key is registered, so a long press or fast repeated taps don't
-			// stack copies.
+			// stack copies. A one-shot that has ended, its sound object destroyed, is dropped first.
+			if (playingList.ContainsKey (name) && playingList [name].audioSource == null) {
+				playingList.Remove (name);
+			}
 			if (!playingList.ContainsKey (name)) {
 				PlaySoundRegist (name, soundData, assetBundleName);
 			}
@@ -383,8 +386,8 @@ namespace Game.Common.Sound
 		//すべてのサウンドをストップしてリストから削除
 		public void DeleteAllSounds ()
 		{
-			// Entries leave the playing list only through these delete methods, not when a
-			// one-shot ends on its own.
+			// Entries leave the playing list through these delete methods, or when CreateSoundOne
+			// finds its one-shot ended, not when a one-shot ends on its own.
 			foreach (SoundControllLocal localSoundController in playingList.Values) {
 				localSoundController.DestroySound ();
 			}
