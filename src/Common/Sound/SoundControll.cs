@@ -288,6 +288,9 @@ namespace Game.Common.Sound
 			}
 			
 			SoundControllLocal controller = new SoundControllLocal (audioclip, soundData);
+			if (soundData.MyLayer == (int)SoundType.BGM ? !BACKGROUNDMUSIC_ON : !SOUNDEFFECT_ON) {
+				controller.DisableSoundVolume ();
+			}
 			if (soundCompleteHandler != null) {
 				Invoke ("CompleteHandler", audioclip.length);
 			}
@@ -396,8 +399,8 @@ namespace Game.Common.Sound
 
 		/// <summary>
 		/// Each call flips BACKGROUNDMUSIC_ON. Off sets playing BGM-layer sounds to 0. On restores
-		/// SoundData.DefaultVolume, not the stored BGM_VOLUME. Sounds started later don't read the
-		/// flag.
+		/// SoundData.DefaultVolume, not the stored BGM_VOLUME. Sounds started while it is off start
+		/// at 0.
 		/// </summary>
 		public void BackgoundMusicSwitch ()
 		{
