@@ -277,8 +277,8 @@ namespace Game.Common.Sound
 
 		/// <summary>
 		/// A null clip plays nothing, registers nothing and schedules no completion. The completion
-		/// fires after one clip length, also for looping clips. Dictionary.Add throws on a
-		/// duplicate key, so callers must free or uniquify the key first.
+		/// fires one clip length after the latest sound given a handler, also for looping clips.
+		/// Dictionary.Add throws on a duplicate key, so callers must free or uniquify the key first.
 		/// </summary>
 		private void PlaySoundRegist (string name, SoundData soundData, string assetBundleName, bool needAddToPlayingList = true)
 		{
@@ -292,6 +292,7 @@ namespace Game.Common.Sound
 				controller.DisableSoundVolume ();
 			}
 			if (soundCompleteHandler != null) {
+				CancelInvoke ("CompleteHandler");
 				Invoke ("CompleteHandler", audioclip.length);
 			}
 			if (needAddToPlayingList) {
