@@ -33,7 +33,7 @@ namespace Game.Common.Sound
 		/// this turns sound off only while the static flag is still true. The playing list is empty
 		/// here, so only the flag changes.
 		/// </summary>
-		public SoundControll ()
+		void Awake ()
 		{
 			isBgmOn = PlayerPrefs.GetInt ("isBgmOn", 1);
 			isEfmOn = PlayerPrefs.GetInt ("isEfmOn", 1);
