@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Game.Common.Language;
+using Game.Common.Popup;
 using Game.Prologue;
 using Game.StartSplash;
 using GameServer;
@@ -64,6 +65,9 @@ namespace Tests
             run.Until(() => GameRun.Popup() != null, "the download error");
             Assert.Equal(LanguageJP.NETWORK_ERROR_DLG_TITLE, GameRun.Popup().title.text);
             Assert.Null(GameRun.Find<ProloguePage>());
+            // its OK retries with the list fetched again
+            GameRun.TapPopup(GameRun.Popup(), ConfirmButtonType.YesBtn);
+            run.Until(() => GameRun.Find<ProloguePage>() != null, "the prologue after the retry");
         }
 
         private static string DataFile(string dataDir, string name)

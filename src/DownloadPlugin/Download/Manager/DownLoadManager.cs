@@ -151,7 +151,9 @@ namespace Game.DownloadPlugin.Download.Manager
             catch (Exception)
             {
                 // A bad row (non-numeric column or duplicate file name) makes parsing throw. It is
-                // reported a second later through DownError, which Invoke calls by its name.
+                // reported a second later through DownError, which Invoke calls by its name. The bad
+                // list is removed, so the retry fetches the list again instead of reading it back.
+                FileManager.DeleteFile(FileManager.PathFormat(DownloadConfigure.Instance().ResFileVersionInfoNew));
                 Invoke("DownError", 1);
                 return;
             }
