@@ -16,6 +16,9 @@ namespace Tests
         private static void Title()
         {
             GameRun run = GameRun.Start();
+            // the splash scene loads behind the loading screen
+            EngineHost.RunFrames(1);
+            Assert.NotNull(SceneConstant.UIContainer.transform.FindChild("LongLoadingUI"));
             EngineHost.RunFrames(200);
             StartBumper bumper = GameRun.Find<StartBumper>();
             Assert.True(bumper.text.activeSelf);

@@ -26,15 +26,15 @@ namespace Game.Common.Scene
 		}
 
 		/// <summary>
-		/// The loading UI is destroyed right after the load starts. Once the load finishes, the
-		/// page children are cleared and unused assets are freed.
+		/// The loading UI shows until the load finishes. Then it is destroyed, the page children
+		/// are cleared and unused assets are freed.
 		/// </summary>
 		IEnumerator LoadScene (SceneEnum sceneConstant)
 		{
 			GameObject longLoadingUI = GameObjectFactory.Create ("Game/Loading/Prefab/LongLoadingUI", SceneConstant.UIContainer.transform);
 			asyncOperation = Application.LoadLevelAsync ((int)sceneConstant);
-			Destroy (longLoadingUI);
 			yield return asyncOperation;
+			Destroy (longLoadingUI);
 			Debuger.Log ("LoadScene: " + sceneConstant + " Complete!");
 			DestroyChildrenInPageContainer ();
 			Resources.UnloadUnusedAssets ();
