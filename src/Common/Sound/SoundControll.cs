@@ -176,13 +176,14 @@ namespace Game.Common.Sound
 		//同じサウンドのときは止めずに立て直し
 		public void CreateSoundQuitStartAllinLayerAndNoRepeat (string name, int mylayer, SoundData soundData, string assetBundleName)
 		{
-			// A sound of the same name already in this layer makes the method return before
-			// anything stops, so a repeated title BGM carries on. Keys are collected first because
-			// removing from the dictionary while enumerating it throws.
+			// A sound of the same name still playing in this layer makes the method return before
+			// anything stops, so a repeated title BGM carries on; an ended one-shot is replaced.
+			// Keys are collected first because removing from the dictionary while enumerating it
+			// throws.
 			List<string> deleteList = new List<string> ();
 			foreach (KeyValuePair<string, SoundControllLocal> pair in playingList) {
 				if (pair.Value.myLayer == mylayer) {
-					if (pair.Key == name) {
+					if (pair.Key == name && pair.Value.audioSource != null) {
 						return;
 					}
 					deleteList.Add (pair.Key);
