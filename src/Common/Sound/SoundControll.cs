@@ -33,7 +33,7 @@ namespace Game.Common.Sound
 		/// this turns sound off only while the static flag is still true. The playing list is empty
 		/// here, so only the flag changes.
 		/// </summary>
-		public SoundControll ()
+		void Awake ()
 		{
 			isBgmOn = PlayerPrefs.GetInt ("isBgmOn", 1);
 			isEfmOn = PlayerPrefs.GetInt ("isEfmOn", 1);
@@ -132,7 +132,10 @@ namespace Game.Common.Sound
 		public void CreateSoundOne (string name, SoundData soundData, string assetBundleName)
 		{
 			// Skips when this exact key is registered, so a long press or fast repeated taps don't
-			// stack copies.
+			// stack copies. A one-shot that has ended, its sound object destroyed, is dropped first.
+			if (playingList.ContainsKey (name) && playingList [name].audioSource == null) {
+				playingList.Remove (name);
+			}
 			if (!playingList.ContainsKey (name)) {
 				PlaySoundRegist (name, soundData, assetBundleName);
 			}
@@ -157,9 +160,12 @@ namespace Game.Common.Sound
 
 		public void CreateSoundQuitStart (string name, SoundData soundData, string assetBundleName)
 		{
-			// The sound is not registered, so the layer switches, SetVolume and the delete methods
-			// never reach it.
-			PlaySoundRegist (name, soundData, assetBundleName, false);
+			// A sound of the same name stops first. The new one is registered, so the layer
+			// switches, SetVolume and the delete methods reach it.
+			if (playingList.ContainsKey (name)) {
+				DeleteFromPlayinglist (name);
+			}
+			PlaySoundRegist (name, soundData, assetBundleName);
 		}
 
 		//どれかが鳴っていなかったら、すべてストップして再生
@@ -170,13 +176,14 @@ namespace Game.Common.Sound
 		//同じサウンドのときは止めずに立て直し
 		public void CreateSoundQuitStartAllinLayerAndNoRepeat (string name, int mylayer, SoundData soundData, string assetBundleName)
 		{
-			// A sound of the same name already in this layer makes the method return before
-			// anything stops, so a repeated title BGM carries on. Keys are collected first because
-			// removing from the dictionary while enumerating it throws.
+			// A sound of the same name still playing in this layer makes the method return before
+			// anything stops, so a repeated title BGM carries on; an ended one-shot is replaced.
+			// Keys are collected first because removing from the dictionary while enumerating it
+			// throws.
 			List<string> deleteList = new List<string> ();
 			foreach (KeyValuePair<string, SoundControllLocal> pair in playingList) {
 				if (pair.Value.myLayer == mylayer) {
-					if (pair.Key == name) {
+					if (pair.Key == name && pair.Value.audioSource != null) {
 						return;
 					}
 					deleteList.Add (pair.Key);
@@ -271,8 +278,8 @@ namespace Game.Common.Sound
 
 		/// <summary>
 		/// A null clip plays nothing, registers nothing and schedules no completion. The completion
-		/// fires after one clip length, also for looping clips. Dictionary.Add throws on a
-		/// duplicate key, so callers must free or uniquify the key first.
+		/// fires one clip length after the latest sound given a handler, also for looping clips.
+		/// Dictionary.Add throws on a duplicate key, so callers must free or uniquify the key first.
 		/// </summary>
 		private void PlaySoundRegist (string name, SoundData soundData, string assetBundleName, bool needAddToPlayingList = true)
 		{
@@ -282,7 +289,11 @@ namespace Game.Common.Sound
 			}
 			
 			SoundControllLocal controller = new SoundControllLocal (audioclip, soundData);
+			if (soundData.MyLayer == (int)SoundType.BGM ? !BACKGROUNDMUSIC_ON : !SOUNDEFFECT_ON) {
+				controller.DisableSoundVolume ();
+			}
 			if (soundCompleteHandler != null) {
+				CancelInvoke ("CompleteHandler");
 				Invoke ("CompleteHandler", audioclip.length);
 			}
 			if (needAddToPlayingList) {
@@ -380,8 +391,8 @@ namespace Game.Common.Sound
 		//すべてのサウンドをストップしてリストから削除
 		public void DeleteAllSounds ()
 		{
-			// Entries leave the playing list only through these delete methods, not when a
-			// one-shot ends on its own.
+			// Entries leave the playing list through these delete methods, or when CreateSoundOne
+			// finds its one-shot ended, not when a one-shot ends on its own.
 			foreach (SoundControllLocal localSoundController in playingList.Values) {
 				localSoundController.DestroySound ();
 			}
@@ -390,21 +401,21 @@ namespace Game.Common.Sound
 
 		/// <summary>
 		/// Each call flips BACKGROUNDMUSIC_ON. Off sets playing BGM-layer sounds to 0. On restores
-		/// SoundData.DefaultVolume, not the stored BGM_VOLUME. Sounds started later don't read the
-		/// flag.
+		/// SoundData.DefaultVolume, not the stored BGM_VOLUME. Sounds started while it is off start
+		/// at 0.
 		/// </summary>
 		public void BackgoundMusicSwitch ()
 		{
 			if (BACKGROUNDMUSIC_ON) {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer == (int)SoundType.BGM) {
+					if (localSoundController.myLayer == (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.DisableSoundVolume ();
 					}
 				}
 				BACKGROUNDMUSIC_ON = false;
 			} else {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer == (int)SoundType.BGM) {
+					if (localSoundController.myLayer == (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.RestoreSoundVolume ();
 					}
 				}
@@ -419,14 +430,14 @@ namespace Game.Common.Sound
 		{
 			if (SOUNDEFFECT_ON) {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer != (int)SoundType.BGM) {
+					if (localSoundController.myLayer != (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.DisableSoundVolume ();
 					}
 				}
 				SOUNDEFFECT_ON = false;
 			} else {
 				foreach (SoundControllLocal localSoundController in playingList.Values) {
-					if (localSoundController.myLayer != (int)SoundType.BGM) {
+					if (localSoundController.myLayer != (int)SoundType.BGM && localSoundController.audioSource != null) {
 						localSoundController.RestoreSoundVolume ();
 					}
 				}

@@ -313,7 +313,8 @@ namespace Game.Common.Api.BusinessEntities{
         private void ErrorHandler()
         {
 		    BELGeneralAPILogic.isShowErrorPopUp=false;
-			ReSendRequest();
+			if(needResent)
+				ReSendRequest();
         }
 
 
@@ -387,6 +388,7 @@ namespace Game.Common.Api.BusinessEntities{
 		
 		private void UnityApiError(Response response)
 		{
+			OtherError(response.code);
 			if(!needResent)
 			{
 				GameObject.Destroy(this);
