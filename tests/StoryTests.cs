@@ -12,6 +12,7 @@ using Game.Main.Prologue;
 using Game.Main.StoryPage;
 using Game.Prologue;
 using Game.Scenario;
+using Game.Util;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -80,11 +81,9 @@ namespace Tests
 
         private static void RefusedRecovery()
         {
-            string device = null;
-            GameRun run = StoryRun.NewPlayer((server, id) =>
+            GameRun run = StoryRun.NewPlayer((server, device) =>
             {
-                device = id;
-                StoryRun.Post(server, id, "/api/player/recover", "{\"item_type\":7,\"num\":4}");
+                StoryRun.Post(server, device, "/api/player/recover", "{\"item_type\":7,\"num\":4}");
                 server.SetFreeTickets(0);
             });
             StoryRun.TapStory(run);
@@ -92,7 +91,7 @@ namespace Tests
             EngineHost.RunFrames(1);
             TicketRecoverPopup popup = GameRun.Find<TicketRecoverPopup>();
             // the last ticket item is used elsewhere first, so the server refuses this one
-            StoryRun.Post(run.Server, device, "/api/player/recover", "{\"item_type\":7,\"num\":1}");
+            StoryRun.Post(run.Server, AppSystemInfo.GetPlayerDeviceId(), "/api/player/recover", "{\"item_type\":7,\"num\":1}");
             GameRun.Tap(popup.ticketUseBtn);
             run.Until(() => PlayerDataGetter.GetPlayer().player_login_info.ticket_num == 0, "the refusal");
             EngineHost.RunFrames(2);
